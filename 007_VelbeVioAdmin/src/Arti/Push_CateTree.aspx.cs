@@ -1,0 +1,96 @@
+using System;
+using System.Text;
+using System.Web.UI;
+using Base.Fun;
+using Web.Language;
+using Web.UI.Admin;
+using Web.UI.Admin.Manager;
+using Web.Model.Admin.System;
+using Web.Model.BasicEnum;
+using VelbeVio.Window;
+namespace VelbeVio.Admin.Arti
+{
+    /// <summary>
+    /// 内容管理类
+    /// </summary>
+    public partial class Push_CateTree : Web.UI.Permissions
+    {
+        protected string Action = "";
+        protected string ClassId = "";
+        protected string ModelId = "";
+        protected string Move = "";
+        protected int cateType;
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+
+                Action = Fetch.getpost("action");
+                ClassId = Fetch.getpost("ClassId");
+                ModelId = Fetch.getpost("ModelId");
+                Move = Fetch.getpost("Move");
+                string Type = fun.IsZero(Fetch.getpost("Type"));
+
+                if (fun.pnumeric(ClassId) || fun.pnumeric(ModelId))
+                {
+                    if (Action.Equals("save"))
+                    {
+                        string Id = Fetch.getpost("Id");
+                        if (fun.pnumericArray(Id))
+                        {
+                            string AddSpecialid = Fetch.getpost("AddSpecialid");
+                            string AddClassId = Fetch.getpost("AddClassId");
+                            if (fun.pnumeric(AddClassId.Replace(",", "")) || fun.pnumeric(AddSpecialid.Replace(",", "")))
+                            {
+
+                                StringBuilder str = new StringBuilder();
+                                Web.UI.Admin.Arti arti = new Web.UI.Admin.Arti();
+                                if (fun.pnumeric(AddClassId.Replace(",", "")))
+                                {
+                                    str.Append(arti.ArtiPush(Type, ClassId, ModelId, Id, AddClassId, "0", UserID, UserRoles));
+                                }
+                                if (fun.pnumeric(AddSpecialid.Replace(",", "")))
+                                {
+                                    str.Append(arti.ArtiPush(Type, ClassId, ModelId, Id, AddSpecialid, "1", UserID, UserRoles));
+                                }
+                                WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("推送成功。"));
+                                if (str.Length > 0)
+                                {
+                                    Response.Write("<script type=\"text/javascript\">" + str.ToString() + "</script>");
+                                }
+                                Response.End();
+                                return;
+                            }
+                            WindowsReturn.WindowsReturnAlert( Language.getKeyValue("错误：没有选择任何栏目。"));
+                            Response.End();
+                            return;
+
+                        }
+                        WindowsReturn.WindowsReturnAlert( Language.getKeyValue("错误：源错误。"));
+                        Response.End();
+                        return;
+                    }
+                    else
+                    {
+                        if (fun.pnumeric(ClassId))
+                        {
+                            if (Type.Equals("0"))
+                            {
+                                ModelId = Category.GetModelId(ClassId);
+                                cateType = Category.GetCateType(ClassId);
+                            }
+                            else
+                            {
+                                ModelId = Special.GetModelId(ClassId);
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    WindowsReturn.WindowsReturnAlert( Language.getKeyValue("错误：参数传递错误。"));
+                    Response.End();
+                }
+
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using System;
+using Base.Fun;
+using Web.UI;
+using Base.IO;
+using System.Collections.Generic;
+using Web.UI.Admin.Tem;
+
+namespace VelbeVio.Admin.Tem.Class
+{
+    /// <summary>
+    /// Del
+    /// </summary>
+    public class Del_Css : Permissions
+    {
+        /// <summary>
+        /// Page_Load
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            string Css = Fetch.getpost("id");
+            string ClassID = Fetch.getpost("ClassID");
+            if (!string.IsNullOrEmpty(Css)&&Css.IndexOfAny(new[] { '/', '\\', ':' }) < 0&&fun.pnumeric(ClassID))
+            {
+                //查看类别
+                var BllClass = new Web.UI.Admin.Tem.Class();
+                var Class = BllClass.View(ClassID);
+                if (Class != null)
+                {
+                    string Path = Class.Path;
+                    if (Path.Length > 0)
+                    {
+                        string realpath = Management.RealDirectory("/Template/" + Path + "/");
+                        string str = File.ReadFile(realpath + "default.yq");
+                        File.DelFileNoDir(realpath + Css + ".css");
+                        if (str.Equals(Css))
+                        {
+                            var dirfile = Dir.ReadDirFile(realpath, "", false, "*.css");
+                            if (dirfile.Count>0)
+                            {
+                                str=dirfile[0].ToString().Split('.')[0] ;
+                                File.createfile(str, realpath + "default.yq");
+                                string Css1=File.ReadFile(realpath +dirfile[0].ToString());
+                                Web.UI.Admin.Tem.Class.CreateClassCss(Css1,Path);
+                            }
+                            else
+                            {
+                                File.DelFileNoDir(realpath+"default.yq");
+                                File.DelFileNoDir(realpath+"Style/all.Css");
+                                Web.UI.Admin.Tem.Class.ModiCssTime(ClassID);
+                                Web.UI.Admin.Tem.List.CreateCss("4", ClassID);
+                            }
+                        }
+                    }
+                }
+
+            }
+        }
+    } 
+}

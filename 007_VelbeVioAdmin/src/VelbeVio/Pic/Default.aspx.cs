@@ -1,0 +1,23 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Drawing.Imaging;
+
+namespace VelbeVio.Pic
+{
+    /// <summary>
+    /// 缩略图DLL的处理类
+    /// </summary>
+    public partial class Default : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            picfun.GetSrc.GetSrcUrl();
+            Response.End();
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using Base.Fun;
+using Web.UI;
+
+namespace VelbeVio.Plus.BaiduMap
+{
+    public partial class Default : System.Web.UI.Page
+    {
+        protected string zoom = "";
+        protected string width = "";
+        protected string height = "";
+        protected string saddr = "";
+        protected string ll = "";
+
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            zoom = Fetch.getpost("zoom");
+            width = Fetch.getpost("width");
+            height = Fetch.getpost("height");
+            saddr = Fetch.getpost("saddr");
+            ll = Fetch.getpost("ll");
+
+            if (!fun.IsSelfRefer()) { Response.End(); }
+
+            if (string.IsNullOrEmpty(zoom) || string.IsNullOrEmpty(width)
+                || string.IsNullOrEmpty(height) || string.IsNullOrEmpty(saddr)
+                || string.IsNullOrEmpty(ll))
+            {
+                Response.End();
+            }
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using WebLogin.Model;
+using WebLogin.DAL;
+using WebLogin.UI;
+using Base.Fun;
+
+namespace WebUser.User
+{
+    public partial class logout : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, System.EventArgs e)
+        {
+            WebLogin.Logout.UserLogout();
+            String surl = Fetch.getpost("surl");
+            if (surl.Length == 0)
+            {
+                surl = Fetch.CurrentPath;
+            }
+            Response.Redirect(surl);
+            Response.End();
+        }
+
+    }
+}
