@@ -218,7 +218,7 @@ namespace picfun
                 for (int i = 0; i < c; i++)
                 {
                     imgGif.SelectActiveFrame(fd, i);
-                    Image Image1 = SlicePic(imgGif, whstr);
+                    Image Image1 = SlicePic(new Bitmap(imgGif), whstr);
                     Image1 = PicCut(Path + FileName, Image1, whstr, false);
                     s.AddFrame(Image1);
                 }

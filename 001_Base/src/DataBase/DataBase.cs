@@ -147,6 +147,13 @@ namespace Base.DataBase
             return database.RestoreDataBase(databasename, databasefile, ref errormessage, forceRestore);
         }
         /// <summary>
+        /// 恢复数据库(强制还原:先断开库上的其它连接)
+        /// </summary>
+        public bool RestoreDataBase(string databasename, string databasefile, ref string errormessage)
+        {
+            return RestoreDataBase(databasename, databasefile, ref errormessage, true);
+        }
+        /// <summary>
         /// 复制数据表
         /// </summary>
         public void CopyDataTable(string TableName, DataTable dt)

@@ -1,4 +1,3 @@
-using Base.Codes;
 
 namespace Base.DataBase
 {
@@ -87,6 +86,47 @@ namespace Base.DataBase
             /// </summary>
             [System.ComponentModel.Description("System.Data.OrlaceClient")]
             Oracle,
+            /// <summary>
+            /// ODBC 连接的 Access 数据库
+            /// </summary>
+            [System.ComponentModel.Description("System.Data.Odbc")]
+            ODBC_Access,
+            /// <summary>
+            /// Sybase 数据库
+            /// </summary>
+            [System.ComponentModel.Description("Sybase.Data.AseClient")]
+            Sybase,
+            // 调用处使用的同义名(值与描述同上)
+            [System.ComponentModel.Description("")]
+            System = Auto,
+            [System.ComponentModel.Description("System.Data.SqlClient")]
+            Mssql = SqlServer,
+            [System.ComponentModel.Description("System.Data.SqlClient")]
+            MsSql = SqlServer,
+            [System.ComponentModel.Description("System.Data.SqlClient")]
+            MSSQL = SqlServer,
+            [System.ComponentModel.Description("System.Data.SqlClient")]
+            sqlserver = SqlServer,
+            [System.ComponentModel.Description("System.Data.SqlClient")]
+            Mssql_2000 = SqlServer,
+            [System.ComponentModel.Description("System.Data.OleDb")]
+            ACCESS = Access,
+            [System.ComponentModel.Description("System.Data.OleDb")]
+            access = Access,
+            [System.ComponentModel.Description("System.Data.OleDb")]
+            OleDB_Access = Access,
+            [System.ComponentModel.Description("System.Data.OleDb")]
+            Access_2007 = Access,
+            [System.ComponentModel.Description("System.Data.SQLite")]
+            SQLite = SqLite,
+            [System.ComponentModel.Description("System.Data.SQLite")]
+            SqlLite = SqLite,
+            [System.ComponentModel.Description("System.Data.SQLite")]
+            sqlite = SqLite,
+            [System.ComponentModel.Description("MySql.Data.MySqlClient")]
+            mysql = MySql,
+            [System.ComponentModel.Description("System.Data.OrlaceClient")]
+            oracle = Oracle,
         }
     }
 }

@@ -672,7 +672,11 @@ namespace Base.DataBase
             /// <summary>
             /// 图片
             /// </summary>
-            Images
+            Images,
+            // 调用处使用的同义名
+            ID = AutoID,
+            Text = Ntext,
+            BigInt = Int
         }
 
         #region//------------------- 数据库操作XML转换操作------------------------

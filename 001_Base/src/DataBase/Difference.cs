@@ -38,7 +38,10 @@ namespace Base.DataBase
             Day,
             Hour,
             Minute,
-            Second
+            Second,
+            // 调用处使用的同义名
+            minute = Minute,
+            DateSecond = Second
         }
 
         /// <summary>

@@ -3,6 +3,7 @@ using System.Text;
 using System.IO;
 using Base.Fun;
 using Base.IO;
+using File = System.IO.File;
 
 namespace Base.Error
 {

@@ -143,7 +143,9 @@ namespace Base.IO
                 path = path.Split('?')[0];
             }
             path = path.TrimEnd('/') + "/";
-            if (!path.Contains(":"))
+            // A physical path (a drive letter, or under the site's root) stays as it is, and so does
+            // any path outside a web request.
+            if (!path.Contains(":") && HttpContext.Current != null && !path.StartsWith(HttpRuntime.AppDomainAppPath.Replace("\\", "/")))
             {
                 if (path.StartsWith("/") && !path.StartsWith("~"))
                 {
@@ -227,7 +229,7 @@ namespace Base.IO
                     {
                         // d always ends in "/" after Plain, so plain concatenation with the file
                         // name is enough.
-                        file.CopyTo(d + file.ToString(), true);//设置true是为了覆盖掉目标目录下的同名文件 
+                        file.CopyTo(d + file.Name, true);//设置true是为了覆盖掉目标目录下的同名文件 
                     }
                     catch (Exception)
                     {
@@ -237,8 +239,8 @@ namespace Base.IO
                 foreach (DirectoryInfo dirin in source1.GetDirectories())
                 {
                     // source + name goes back through Plain, which may call MapPath again on an
-                    // already physical path. It works only because such paths contain ":".
-                    CopyDir(source + dirin.ToString(), d + dirin.ToString());
+                    // already physical path, which it leaves as it is.
+                    CopyDir(source + dirin.Name, d + dirin.Name);
                 }
             }
         }
@@ -367,7 +369,7 @@ namespace Base.IO
             {
                 foreach (DirectoryInfo s in objDir.GetDirectories())
                 {
-                    myList.Add(s.ToString());
+                    myList.Add(s.Name);
                 }
             }
             catch (Exception e1)
@@ -390,7 +392,7 @@ namespace Base.IO
             {
                 foreach (DirectoryInfo s in objDir.GetDirectories())
                 {
-                    myList.Add(new DirMessage(s.ToString(),s.CreationTime.ToString("u"),s.LastWriteTime.ToString("u")));
+                    myList.Add(new DirMessage(s.Name,s.CreationTime.ToString("u"),s.LastWriteTime.ToString("u")));
                 }
             }
             catch (Exception e1)
@@ -541,13 +543,13 @@ namespace Base.IO
             {
                 foreach (FileInfo s in objDir.GetFiles(fileext))//"*.*"
                 {
-                    myList.Add(NameDir + s.ToString());
+                    myList.Add(NameDir + s.Name);
                 }
                 if (DirDepth)
                 {
                     foreach (DirectoryInfo s2 in objDir.GetDirectories())
                     {
-                        myList.AddRange(ReadDirFile(dir.TrimEnd('/') + "/" + s2.ToString(), NameDir + s2.ToString(), DirDepth, fileext));
+                        myList.AddRange(ReadDirFile(dir.TrimEnd('/') + "/" + s2.Name, NameDir + s2.Name, DirDepth, fileext));
                     }
                 }
             }
@@ -594,7 +596,7 @@ namespace Base.IO
             {
                 foreach (FileInfo s in objDir.GetFiles(fileext))//"*.*"
                 {
-                    myList.Add(new FileMessage(s.ToString(),s.CreationTime.ToString("u"),s.LastWriteTime.ToString("u"), Base.Fun.fun.ByteSize(s.Length.ToString())));
+                    myList.Add(new FileMessage(s.Name,s.CreationTime.ToString("u"),s.LastWriteTime.ToString("u"), Base.Fun.fun.ByteSize(s.Length.ToString())));
                 }
             }
             catch (Exception e1)

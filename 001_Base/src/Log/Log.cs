@@ -8,10 +8,7 @@ using Base.Conn;
 using Base.DataBase;
 using Base.Page;
 using Base.Error;
-using Base.Security;
 using Base.Fun;
-using Base.Config; 
-using Base.Enum;
 using System.Text.RegularExpressions;
 
 namespace Base.Log

@@ -11,7 +11,6 @@ using NPOI.XSSF.UserModel;
 using NPOI.SS.UserModel;
 using System.Web;
 using NPOI.POIFS.Storage;
-using Base.DataBase.SqlHelper;
 using NPOI.SS.Util;
 
 namespace Base.Office
@@ -192,7 +191,7 @@ namespace Base.Office
                         headerRow2.HeightInPoints = 25;
                         headerRow2.CreateCell(0).SetCellValue(dtSource.TableName);
                         ICellStyle headStyle2 = workbook.CreateCellStyle();
-                        headStyle2.Alignment = HorizontalAlignment.CENTER;
+                        headStyle2.Alignment = HorizontalAlignment.Center;
                         IFont font2 = workbook.CreateFont();
                         font2.FontHeightInPoints = 20;
                         font2.Boldweight = 700;
@@ -205,7 +204,7 @@ namespace Base.Office
                     //Row3
                     IRow headerRow = sheet.CreateRow(1);
                     ICellStyle headStyle = workbook.CreateCellStyle();
-                    headStyle.Alignment = HorizontalAlignment.CENTER;
+                    headStyle.Alignment = HorizontalAlignment.Center;
                     IFont font = workbook.CreateFont();
                     font.FontHeightInPoints = 10;
                     font.Boldweight = 700;

@@ -12,7 +12,6 @@ using System.Drawing;
 using Base.Fun;
 using Base.Xml;
 using Base.Error;
-using Base.DataBase.SqlHelper;
 using Base.IO;
 
 namespace Base.Office

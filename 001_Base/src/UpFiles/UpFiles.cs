@@ -6,14 +6,13 @@ using System.Web.UI.HtmlControls;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Base;
-using Base.Data;
 using Base.Fun;
 namespace Base.UpFiles
 {
     /// <summary>
     /// 上传操作类，文件按类型和日期保存在上传目录下
     /// </summary>
-    public class UpFiles
+    public partial class UpFiles
     {
         public UpFiles()
         {

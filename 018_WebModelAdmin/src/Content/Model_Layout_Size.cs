@@ -1,0 +1,12 @@
+namespace Web.Model.Admin.Content
+{
+    /// <summary>
+    /// 布局窗口大小
+    /// </summary>
+    public class Model_Layout_Size
+    {
+        public string WinWidth { get; set; } = "";
+        public string WinHeight { get; set; } = "";
+        public string WinMove { get; set; } = "";
+    }
+}

@@ -1,0 +1,17 @@
+using System;
+
+namespace Web.Model.Admin.Manager
+{
+    /// <summary>
+    /// 菜单文件
+    /// </summary>
+    public class MenuFiles
+    {
+        public string Mcid { get; set; }
+        public string FileName { get; set; }
+        public string Url { get; set; }
+        public string Key { get; set; }
+        public string Ishow { get; set; }
+        public string Issys { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Web.Model.Admin.Manager
+{
+    /// <summary>
+    /// 当前登录的管理员信息
+    /// </summary>
+    public class UserLogin
+    {
+        public string UserID { get; set; }
+        public string UserName { get; set; }
+        public string RoleIDS { get; set; }
+    }
+}

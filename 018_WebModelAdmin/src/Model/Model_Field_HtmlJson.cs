@@ -1,0 +1,18 @@
+namespace Web.Model.Admin.Model
+{
+    /// <summary>
+    /// 组合字段中一个子项的设置（由 JSON 读入）
+    /// </summary>
+    public class Model_Field_HtmlJson
+    {
+        public string Title { get; set; } = "";
+        public string Type { get; set; } = "";
+        public string Value { get; set; } = "";
+        public string Content { get; set; } = "";
+        public string Format { get; set; } = "";
+        public string Size { get; set; } = "";
+        public string Width { get; set; } = "";
+        public string Other1 { get; set; } = "";
+        public string Other2 { get; set; } = "";
+    }
+}

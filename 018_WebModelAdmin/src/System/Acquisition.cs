@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace Web.Model.Admin.System
+{
+    /// <summary>
+    /// 采集配置
+    /// </summary>
+    public class Acquisition
+    {
+        public string ID { get; set; }
+        public string Title { get; set; }
+        public string DoMainCode { get; set; }
+        public string Url { get; set; }
+        public string IsDirectLink { get; set; }
+        public string LinkUrl { get; set; }
+        public string Content { get; set; }
+        public string Export { get; set; }
+        public string OrderBy { get; set; }
+        public string LastTime { get; set; }
+        public string ModelID { get; set; }
+    }
+}

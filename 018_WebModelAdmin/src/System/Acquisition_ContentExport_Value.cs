@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+
+namespace Web.Model.Admin.System
+{
+    /// <summary>
+    /// 导出字段
+    /// </summary>
+    public class Acquisition_ContentExport_Value
+    {
+        public string Name { get; set; }
+        public string Field { get; set; }
+        public string IsNotNull { get; set; }
+        public string IsExist { get; set; }
+        public string IsKeyWords { get; set; }
+        public List<Acquisition_ContentExport_Value_List> List { get; set; }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+
+namespace Web.Model.Admin.System
+{
+    /// <summary>
+    /// 自定义项分组
+    /// </summary>
+    public class Custom
+    {
+        public string id { get; set; }
+        public string title { get; set; }
+        public string isclose { get; set; }
+        public string userroleid { get; set; }
+    }
+}

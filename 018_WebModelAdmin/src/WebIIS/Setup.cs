@@ -1,0 +1,16 @@
+using System;
+
+namespace Web.Model.Admin.WebIIS
+{
+    /// <summary>
+    /// IIS设置
+    /// </summary>
+    public class Setup
+    {
+        public string UserName { get; set; }
+        public string UserPassWord { get; set; }
+        public string DoMain { get; set; }
+        public string IsCreate { get; set; }
+        public string PostValue { get; set; }
+    }
+}
