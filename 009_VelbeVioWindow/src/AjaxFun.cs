@@ -3,7 +3,6 @@ using Base.Fun;
 using System.Web;
 using System.Web.UI;
 using VelbeVio.Window;
-using Base.SqlSafe;
 using System.Text;
 
 namespace VelbeVio.Window

@@ -1,5 +1,4 @@
 using Base.Fun;
-using Base.Sql;
 using System;
 using System.Web;
 using VelbeVio.Window;

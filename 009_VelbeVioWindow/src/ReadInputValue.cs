@@ -1,7 +1,6 @@
 using System.Web;
 using Base.Conn;
 using Base.Fun;
-using Base.CMS;
 using Base;
 
 namespace VelbeVio.Window

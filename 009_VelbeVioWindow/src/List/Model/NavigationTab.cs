@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Base;
-using Base.Data;
 using Base.Fun;
 
 namespace VelbeVio.Window.List.Model
