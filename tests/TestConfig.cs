@@ -11,16 +11,19 @@ namespace Tests
 {
     static class TestConfig
     {
-        // Under Mono, the first touch of System.Web's runtime swaps the configuration system for the
-        // web one, which outside a hosted site no longer reads Tests.dll.config. The test domain keeps
-        // its own: the swap is made here once, before any test, and undone.
+        // Under Mono, the first touch of System.Web's runtime swaps the configuration system and its
+        // factory for the web ones, which outside a hosted site no longer read Tests.dll.config. The
+        // test domain keeps its own: the swap is made here once, before any test, and undone.
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void KeepOwnConfig()
         {
             FieldInfo system = typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static);
-            object own = system.GetValue(null);
+            FieldInfo factory = typeof(ConfigurationManager).GetField("configFactory", BindingFlags.NonPublic | BindingFlags.Static);
+            object ownSystem = system.GetValue(null), ownFactory = factory.GetValue(null);
             System.Web.Caching.Cache cache = System.Web.HttpRuntime.Cache;
-            system.SetValue(null, own);
+            System.Collections.Specialized.NameValueCollection web = System.Web.Configuration.WebConfigurationManager.AppSettings;
+            system.SetValue(null, ownSystem);
+            factory.SetValue(null, ownFactory);
         }
     }
 }
