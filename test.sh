@@ -14,4 +14,6 @@ CREATE USER IF NOT EXISTS 'velbevio'@'localhost' IDENTIFIED BY 'velbevio';
 GRANT ALL ON velbevio_test.* TO 'velbevio'@'127.0.0.1';
 GRANT ALL ON velbevio_test.* TO 'velbevio'@'localhost';
 SQL
+mariadb velbevio_test < 007_VelbeVioAdmin/db/schema.sql
+mariadb velbevio_test < 007_VelbeVioAdmin/db/data.sql
 dotnet test VelbeVio.sln "$@"

@@ -9,25 +9,14 @@ using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
-using Base.BaseCode;
-using Base.BaseCode.Create;
-using Base.Collect;
 using Base.DataBase;
 using Base.Fun;
-using Base.Html;
 using Base.IO;
-using Base.WebBase;
 using Base.Xml;
 using CmsHtml.Model.Cookie;
 using CmsHtml.Model.Get;
-using CmsHtml.Model.GetList;
-using CmsHtml.Model.If;
-using CmsHtml.Model.Include;
 using CmsHtml.Model.Label;
 using CmsHtml.Model.Plus;
-using CmsHtml.Model.RunSql;
-using CmsHtml.Model.With;
-using CmsHtml.Page;
 using Winista.Text.HtmlParser;
 using Winista.Text.HtmlParser.Util;
 using Web.Model.Admin;
@@ -111,7 +100,7 @@ namespace CmsHtml
                             }
                             else
                             {
-                                ReturnString = fun.Get_Date(NewTime, "YYO4-MM-DD HH:MI:SS");
+                                ReturnString = fun.Get_Date(NewTime, "YY04-MM-DD HH:MI:SS");
                             }
                             break;
                         case "ID":

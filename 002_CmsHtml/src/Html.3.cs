@@ -8,22 +8,17 @@ using System.Web;
 using System.Web.UI;
 using System.Text.RegularExpressions;
 using System.Web.SessionState;
-using Base.Common;
 using Base.Page;
 using Web.BLL;
 using Web.Model;
 using Base.Fun;
 using Base.Cache;
 using CmsHtml.Model;
-using Base.FtpFunWeb;
 using Base.Error;
 using WebLogin;
 using Winista.Text.HtmlParser;
-using Winista.Text.HtmlParser.Tags;
 using Winista.Text.HtmlParser.Util;
 
-using Base.Pic;
-using Base.Cmd;
 using Base.DataBase;
 #pragma warning disable 1591
 namespace CmsHtml
@@ -416,7 +411,7 @@ public partial class Html : System.Web.UI.Page, IDisposable
                             }
                             catch (Exception ex)
                             {
-                                Error.WriteError(ex, YQTemDepth);
+                                Base.Error.Error.WriteError(ex, YQTemDepth);
                                 rows.Clear();
                             }
                             
@@ -484,7 +479,7 @@ public partial class Html : System.Web.UI.Page, IDisposable
                         catch (Exception ex)
                         {
                             rows.Clear();
-                            Error.WriteError(ex, YQTemDepth);
+                            Base.Error.Error.WriteError(ex, YQTemDepth);
                         }
                         #endregion
                     }
@@ -606,7 +601,7 @@ public partial class Html : System.Web.UI.Page, IDisposable
                         }
                         catch (Exception ex)
                         {
-                            Error.WriteError(ex, YQTemDepth);
+                            Base.Error.Error.WriteError(ex, YQTemDepth);
                         }
                     }
                     finally

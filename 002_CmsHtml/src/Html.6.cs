@@ -8,21 +8,13 @@ using System.Collections.Generic;
 using Base;
 using Base.Fun;
 using Base.Xml;
-using Xscm.Base;
-using CmsAdmin.BLL;
 using Web.Model;
 using Web.BLL;
-using Web.Build;
-using Web.Build.Admin;
 using CmsHtml.Model;
 using CmsHtml.Model.Var;
 using Winista.Text.HtmlParser;
-using Winista.Text.HtmlParser.Nodes;
 using Winista.Text.HtmlParser.Lex;
-using Winista.Text.HtmlParser.Tags;
 using Winista.Text.HtmlParser.Util;
-using Firefox_Web;
-using PicFun;
 
 //Version 1.0 
 

@@ -5,19 +5,13 @@ using System.IO;
 using Base.Fun;
 using CmsHtml.Model;
 using Web.Model.Admin.Tem;
-using CmsHtml.Model.CmsLabel;
 using System.Collections.Generic;
-using Web.Model.Admin.Basic;
 using System.Web;
 using Base.IO;
-using Base.HtmlParser.My;
-using Web.Model.Admin.Var;
-using Web.Model.Admin.List;
 using Winista.Text.HtmlParser.Lex;
 using Web.Model.Admin.Plus;
 using CmsHtml.Model.Var;
 using System.Text.RegularExpressions;
-using Web.BLL.Admin.Main;
 
 namespace CmsHtml
 {

@@ -1,11 +1,6 @@
 using System;
 using System.Web;
-using Web.Attribute;
-using Base.String;
-using Winista.Text.HtmlParser.Visitors;
-using Winista.Text.HtmlParser.Nodes;
 using Winista.Text.HtmlParser.Util;
-using Winista.Text.HtmlParser.Filters;
 using Winista.Text.HtmlParser;
 namespace CmsHtml
 {

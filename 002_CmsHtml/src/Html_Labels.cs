@@ -6,10 +6,8 @@ using System.Web.UI;
 using CmsHtml.Model;
 using Base.Fun;
 using CmsHtml.Model.Label;
-using CmsHtml.Model.Page;
 using System.Collections.Generic;
 using CmsHtml.Model.Var;
-using CmsHtml.Model.Foreach;
 
 namespace CmsHtml
 {
@@ -614,7 +612,7 @@ namespace CmsHtml
                     DataTable W_Table = null;
                     // Only the model whose Shortname equals MdbName and that passes the Id, IsSys
                     // and Sortrank filter is used.
-                    Web.Model.Admin.Tem.Mdb W_Mdb = ReadRowsValue_Mdb(m => (m.Id != "0" && (m.IsSys == 0 || (m.IsSys == 2 && m.Sortrank == 0))) && m.Shortname == VarValueModel.MdbName);
+                    Web.Model.Admin.Tem.Mdb W_Mdb = ReadRowsValue_Mdb(m => (m.Id != "0" && (m.IsSys == "0" || (m.IsSys == "2" && m.Sortrank == 0))) && m.Shortname == VarValueModel.MdbName);
                     if (fun.pnumeric(W_Mdb.Id))
                     {
                         List<Web.Model.Admin.Tem.Relation> W_Relation_Model = ReadRelation(W_Mdb.Id);
@@ -829,12 +827,12 @@ namespace CmsHtml
                                         {
                                             List<Web.Model.Admin.Tem.Word> W_Word_Model = ReadWordList(MdbIdn);
                                             Web.Model.Admin.Tem.Word W_Model = ReadRowsValue_Word(W_Word_Model, w => w.Mdbid == MdbIdn && w.Wordname == W_Name1[1]);
-                                            Model.WordNode.WordInfoModel W_Word_Info = new Model.WordNode.WordInfoModel(W_Model.IsProperty, W_Model.Type);
+                                            WordInfoModel W_Word_Info = new WordInfoModel(W_Model.IsProperty, W_Model.Type);
 
                                             W_Word_Model.Clear();
                                             W_Word_Model = null;
 
-                                            Temp_Cache = HtmlFormatResponse(WordReplaceFormat(VarModel.Format, VarModel.Format.Name, dt.Rows[0][ArrVarName[2]].ToString(), false, W_Word_Info, new Model.WordNode.WordXmlInfoModel(), RunDepth, DataPageCount), VarModel.htmlFormat);
+                                            Temp_Cache = HtmlFormatResponse(WordReplaceFormat(VarModel.Format, VarModel.Format.Name, dt.Rows[0][ArrVarName[2]].ToString(), false, W_Word_Info, new WordXmlInfoModel(), RunDepth, DataPageCount), VarModel.htmlFormat);
                                         }
                                     }
                                 }

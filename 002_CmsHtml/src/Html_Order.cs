@@ -4,17 +4,18 @@ using System.Text;
 using System.Web.UI;
 using Web.BLL.Admin.Tem;
 using Web.Model.Admin.Tem;
+using Mdb = Web.Model.Admin.Tem.Mdb;
+using Relation = Web.Model.Admin.Tem.Relation;
+using Word = Web.Model.Admin.Tem.Word;
 using System.Data.SqlClient;
 using System.Web;
 using Base.Fun;
-using Web.BLL.Admin.User;
 using Base.DataBase;
 namespace CmsHtml
 {
     /// <summary>
     /// 生成静态文件
     /// </summary>
-    [Serializable]
     public partial class Html : System.Web.UI.Page, IDisposable
     {
         #region 排序处理

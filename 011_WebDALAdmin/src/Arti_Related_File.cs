@@ -145,7 +145,7 @@ namespace Web.DAL.Admin
         public void SetNumRemove(string TableName, string ClassID, string ArtiID)
         {
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
             // Every file logged against this table, class and article loses one reference,
             // whatever its IsOper flag. Call this before the Log rows are deleted, or the subquery
             // finds nothing.
@@ -248,7 +248,7 @@ namespace Web.DAL.Admin
         {
             List<Arti_Related_File_Model> list = new List<Arti_Related_File_Model>();
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
             // A left join is used, so a Log row whose file row is gone still yields a model with
             // empty fields. Only links with IsOper = 1 are returned.
             DataTable dt = DB.GetData("SELECT b.[FileUrl],b.[Num],b.[FileID],b.[Type],b.[ExpirationTime] FROM [" + TablePrefix.GetTableName("Arti_Related_File_Log") + "] as a Left Join [" + TablePrefix.GetTableName("Arti_Related_File") + "] as b on (a.[FileID]=b.[FileID]) WHere a.[IsOper]=1 and a.[TableName]=@TableName and a.[ClassID]=" + SafeIDList(ClassID) + " and a.[ArtiID]=" + SafeIDList(ArtiID), Parameter);
@@ -275,7 +275,7 @@ namespace Web.DAL.Admin
         {
             List<Arti_Related_File_Model> list = new List<Arti_Related_File_Model>();
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
             // ArtiID may be a comma-separated list here, unlike in ReadList_If, so one call can
             // gather files for several articles.
             DataTable dt = DB.GetData("SELECT b.[FileUrl],b.[Num],b.[FileID],b.[Type],b.[ExpirationTime] FROM [" + TablePrefix.GetTableName("Arti_Related_File_Log") + "] as a Left Join [" + TablePrefix.GetTableName("Arti_Related_File") + "] as b on (a.[FileID]=b.[FileID]) WHere a.[TableName]=@TableName and a.[ClassID]=" + SafeIDList(ClassID) + " and a.[ArtiID] in (" + SafeIDList(ArtiID) + ")", Parameter);
@@ -301,7 +301,7 @@ namespace Web.DAL.Admin
         {
             List<Arti_Related_File_Model> list = new List<Arti_Related_File_Model>();
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
             DataTable dt = DB.GetData("SELECT b.[FileUrl],b.[Num],b.[FileID],b.[Type],b.[ExpirationTime] FROM [" + TablePrefix.GetTableName("Arti_Related_File_Log") + "] as a Left Join [" + TablePrefix.GetTableName("Arti_Related_File") + "] as b on (a.[FileID]=b.[FileID]) WHere a.[TableName]=@TableName and a.[ClassID]=" + SafeIDList(ClassID), Parameter);
             DB.Dispose();
             DataRow dr;

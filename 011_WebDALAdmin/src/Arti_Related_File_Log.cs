@@ -46,7 +46,7 @@ namespace Web.DAL.Admin
         public void Delete(string TableName, string ClassID, string ArtiID)
         {
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
             // ArtiID accepts a list, so this can drop links for many articles at once. Reference
             // counts in Arti_Related_File are left as they are.
             DB.ExeSql("Delete FROM [" + TablePrefix.GetTableName("Arti_Related_File_Log") + "] Where [TableName]=@TableName and [ClassID]=" + SafeIDList(ClassID) + " and [ArtiID] in(" + SafeIDList(ArtiID) + ")", Parameter);
@@ -62,7 +62,7 @@ namespace Web.DAL.Admin
         public void SetIsOper(string TableName, string ClassID, string ArtiID)
         {
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
             // This marks every link of the article as active. ReadList_If and DeleteIsOper only
             // act on rows with IsOper = 1.
             DB.ExeSql("UPDATE [" + TablePrefix.GetTableName("Arti_Related_File_Log") + "] SET [IsOper] = 1 WHERE [TableName] = @TableName and [ClassID]=" + SafeIDList(ClassID) + " and [ArtiID] = " + SafeIDList(ArtiID), Parameter);
@@ -78,7 +78,7 @@ namespace Web.DAL.Admin
         public void DeleteIsOper(string TableName, string ClassID, string ArtiID)
         {
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
             // Only active links are deleted. Links first reset by SetIsOperZero survive this step.
             DB.ExeSql("Delete FROM [" + TablePrefix.GetTableName("Arti_Related_File_Log") + "] Where IsOper=1 and [TableName]=@TableName and [ClassID]=" + SafeIDList(ClassID) + " and [ArtiID]=" + SafeIDList(ArtiID), Parameter);
             DB.Dispose();
@@ -95,7 +95,7 @@ namespace Web.DAL.Admin
         public int SetIsOperZero(string TableName, string FileID, string ClassID, string ArtiID)
         {
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
             // FileID goes through IsZero before filtering, so an empty id can still form a valid
             // comparison. Only rows that are currently active can change, so calling this twice
             // returns 0 the second time.
@@ -116,7 +116,7 @@ namespace Web.DAL.Admin
         public int SetMoveClassID(string TableName, string FileIDList, string ClassID, string ArtiID, string NewClassID)
         {
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
             // If FileIDList is empty, "in()" is invalid SQL. Starting the list with 0, for example
             // "0,5,9", keeps the statement valid and matches nothing extra as long as no file has
             // ID 0.
@@ -133,7 +133,7 @@ namespace Web.DAL.Admin
         public void Delete(string TableName, string ClassID)
         {
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
             DB.ExeSql("Delete FROM [" + TablePrefix.GetTableName("Arti_Related_File_Log") + "] Where [TableName]=@TableName and [ClassID]=" + SafeIDList(ClassID), Parameter);
             DB.Dispose();
         }
@@ -144,7 +144,7 @@ namespace Web.DAL.Admin
         public void Insert(Arti_Related_File_Log_Model LogModel)
         {
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", LogModel.TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", LogModel.TableName, DbType.String);
             // Every value except TableName is spliced in as digits only. An empty ClassID, ArtiID
             // or IsOper therefore leaves an empty slot in VALUES, and that statement fails.
             DB.ExeSql("INSERT INTO [" + TablePrefix.GetTableName("Arti_Related_File_Log") + "] ([TableName],[ClassID],[ArtiID],[FileID],[IsOper]) VALUES (@TableName," + SafeIDList(LogModel.ClassID) + "," + SafeIDList(LogModel.ArtiID) + "," + SafeIDList(fun.IsZero(LogModel.FileID)) + "," + SafeIDList(LogModel.IsOper) + ")", Parameter);
@@ -172,7 +172,7 @@ namespace Web.DAL.Admin
         public string ReadFileID(string TableName, string FileID, string ClassID, string ArtiID)
         {
             Base.Conn.Database DB = new Database();
-            System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
+            global::System.Data.Common.DbParameter Parameter = DB.CreateParameter("@TableName", TableName, DbType.String);
             // All four keys must match. The result is used as an existence check for one specific
             // link.
             FileID = DB.GetValue("Select [FileID] From [" + TablePrefix.GetTableName("Arti_Related_File_Log") + "] Where [FileID]=" + SafeIDList(FileID) + " and [TableName]=@TableName and [ClassID]=" + SafeIDList(ClassID) + " and [ArtiID]=" + SafeIDList(ArtiID), Parameter).ToString();

@@ -6,6 +6,7 @@ using Base.Fun;
 using WebLogin.DAL;
 using WebLogin.Model;
 using Web.BLL.Admin.System;
+using RankJurisdiction = WebLogin.Model.RankJurisdiction;
 namespace WebLogin
 {
     public class Login

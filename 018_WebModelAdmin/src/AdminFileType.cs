@@ -12,7 +12,12 @@ namespace Web.Model
         Modi = 8,
         Del = 16,
         Audit = 32,
+        Order = 64,
         Push = 128,
+        Layout = 256,
+        Export = 512,
+        Recycle = 1024,
+        Format = 2048,
 
         Browse = View,
         OpenDoc = View,

@@ -18,7 +18,7 @@ namespace Web.BLL.Admin.Content
         /// Arguments go through as given, so which row to read and which hashtable to fill are
         /// decided only by the data layer.
         /// </summary>
-        public string AddDataTableData(DataTable dt, int DataRow_i, System.Collections.Hashtable TableValue)
+        public string AddDataTableData(DataTable dt, int DataRow_i, global::System.Collections.Hashtable TableValue)
         {
             return ModelDAL.AddDataTableData(dt, DataRow_i, TableValue);
         }

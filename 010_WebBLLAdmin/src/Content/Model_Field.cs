@@ -9,7 +9,7 @@ namespace Web.BLL.Admin.Content
     public class Model_Field
     {
         Web.DAL.Admin.Content.Model_Field ModelFieldDAL = new Web.DAL.Admin.Content.Model_Field();
-        public string AddDataTableData(DataTable dt, int DataRow_i, System.Collections.Hashtable ht)
+        public string AddDataTableData(DataTable dt, int DataRow_i, global::System.Collections.Hashtable ht)
         {
             return ModelFieldDAL.AddDataTableData(dt, DataRow_i, ht);
         }

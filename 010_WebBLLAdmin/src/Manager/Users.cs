@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using Web.Model.Admin.Manager;
 using Web.DAL.Admin.Manager;
-using Base.Conn.Json;
+using static Base.Conn.Json;
 using Base.Fun;
 
 namespace Web.BLL.Admin.Manager

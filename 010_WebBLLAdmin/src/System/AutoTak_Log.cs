@@ -1,4 +1,4 @@
-using Base.Conn.Json;
+using static Base.Conn.Json;
 using Web.Model.Admin.System;
 namespace Web.BLL.Admin.System
 {

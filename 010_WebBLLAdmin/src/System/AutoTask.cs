@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Base.Conn.Json;
+using static Base.Conn.Json;
 
 namespace Web.BLL.Admin.System
 {

@@ -6,12 +6,12 @@ namespace Web.DAL.Admin.Content
     using Base.Error;
     using Base.Fun;
     using Base.IO;
-    using System;
-    using System.Collections;
-    using System.Collections.Generic;
-    using System.Data;
-    using System.Data.Common;
-    using System.Text;
+    using global::System;
+    using global::System.Collections;
+    using global::System.Collections.Generic;
+    using global::System.Data;
+    using global::System.Data.Common;
+    using global::System.Text;
     using Web.Model.Admin.Content;
 
     public class Model_Field

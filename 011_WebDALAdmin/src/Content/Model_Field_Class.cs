@@ -3,10 +3,10 @@ namespace Web.DAL.Admin.Content
     using Base.Conn;
     using Base.Fun;
     using System;
-    using System.Collections.Generic;
-    using System.Data;
-    using System.Data.Common;
-    using System.Text;
+    using global::System.Collections.Generic;
+    using global::System.Data;
+    using global::System.Data.Common;
+    using global::System.Text;
     using Web.Model.Admin.Content;
 
     /// <summary>

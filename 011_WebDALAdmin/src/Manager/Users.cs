@@ -180,7 +180,7 @@ namespace Web.DAL.Admin.Manager
         {
             Web.Model.Admin.Manager.Users model = null;
             Database database = new Database();
-            System.Data.DataTable dataTable = new System.Data.DataTable();
+            global::System.Data.DataTable dataTable = new global::System.Data.DataTable();
             try
             {
                 DbParameter[] parm = new DbParameter[] { 
@@ -216,7 +216,7 @@ namespace Web.DAL.Admin.Manager
         public string View(int PageSize, string userName, string UserID, string admindepartmentid)
         {
             StringBuilder sb = new StringBuilder();
-            System.Data.DataTable dataTable = new System.Data.DataTable();
+            global::System.Data.DataTable dataTable = new global::System.Data.DataTable();
             Base.Page.Dividepage Dividepage = new Base.Page.Dividepage();
             try
             {
@@ -394,18 +394,18 @@ namespace Web.DAL.Admin.Manager
         /// </summary>
         /// <param name="RoleID">角色RoleID</param>
         /// <returns>包含用戶ID的集合</returns>
-        public System.Collections.Generic.List<Web.Model.Admin.Manager.Users> ReadOnRoles(string RoleID)
+        public global::System.Collections.Generic.List<Web.Model.Admin.Manager.Users> ReadOnRoles(string RoleID)
         {
             if (string.IsNullOrEmpty(RoleID) || !fun.pnumeric(RoleID))
             {
-                return new System.Collections.Generic.List<Web.Model.Admin.Manager.Users>();
+                return new global::System.Collections.Generic.List<Web.Model.Admin.Manager.Users>();
             }
             Database database = new Database();
-            System.Data.DataTable dataTable = database.GetData("SELECT [UserID] FROM [" + tableName + "] Where (" +
+            global::System.Data.DataTable dataTable = database.GetData("SELECT [UserID] FROM [" + tableName + "] Where (" +
             Difference.SplitJointString("", new string[] { "','", "[RoleIDS]", "','" }) + ") like '%," + RoleID + ",%'");
             database.Dispose();
-            System.Collections.Generic.List<Web.Model.Admin.Manager.Users> UsersList = new System.Collections.Generic.List<Web.Model.Admin.Manager.Users>();
-            foreach (System.Data.DataRow dr in dataTable.Rows)
+            global::System.Collections.Generic.List<Web.Model.Admin.Manager.Users> UsersList = new global::System.Collections.Generic.List<Web.Model.Admin.Manager.Users>();
+            foreach (global::System.Data.DataRow dr in dataTable.Rows)
             {
                 Web.Model.Admin.Manager.Users model = new Web.Model.Admin.Manager.Users();
                 model.UserID = int.Parse(dr["UserID"].ToString());
@@ -421,15 +421,15 @@ namespace Web.DAL.Admin.Manager
         /// 讀取管理員信息Arti是否有權限類別管理
         /// </summary>
         /// <returns>包含有權限的管理員的集合</returns>
-        public System.Collections.Generic.List<Web.Model.Admin.Manager.Users> ReadArtiRole()
+        public global::System.Collections.Generic.List<Web.Model.Admin.Manager.Users> ReadArtiRole()
         {
-            System.Collections.Generic.List<Web.Model.Admin.Manager.Users> UsersList = new System.Collections.Generic.List<Web.Model.Admin.Manager.Users>();
+            global::System.Collections.Generic.List<Web.Model.Admin.Manager.Users> UsersList = new global::System.Collections.Generic.List<Web.Model.Admin.Manager.Users>();
 
             Database database = new Database();
-            System.Data.DataTable dataTable = new System.Data.DataTable();
+            global::System.Data.DataTable dataTable = new global::System.Data.DataTable();
             dataTable = database.GetData("SELECT distinct [UserID],[UserName] FROM [" + tableName + "] where (" +
             Difference.SplitJointString("", new string[] { "','", "[RoleIDS]", "','" }) + ") like '%,1,%'");
-            foreach (System.Data.DataRow dr in dataTable.Rows)
+            foreach (global::System.Data.DataRow dr in dataTable.Rows)
             {
                 Web.Model.Admin.Manager.Users model = new Web.Model.Admin.Manager.Users();
                 model.UserID = int.Parse(dr["UserID"].ToString());
@@ -445,7 +445,7 @@ namespace Web.DAL.Admin.Manager
             + " or (" + Difference.SplitJointString("", new string[] { "','", "c.[RoleIDS]", "','" }) + ") like '%,1,%')) Inner Join [" +
             TablePrefix.GetTableName("Manager_MenuFiles") + "] as b on (a.[FileID]=b.[ID]) where b.[AllUrl] Like '/Arti/Lists.aspx?%'");
             database.Dispose();
-            foreach (System.Data.DataRow dr in dataTable.Rows)
+            foreach (global::System.Data.DataRow dr in dataTable.Rows)
             {
                 Web.Model.Admin.Manager.Users model = new Web.Model.Admin.Manager.Users();
                 model.UserID = int.Parse(dr["UserID"].ToString());
@@ -499,13 +499,13 @@ namespace Web.DAL.Admin.Manager
         /// 讀取未鎖定的管理員列表
         /// </summary>
         /// <returns>管理員集合</returns>
-        public System.Collections.Generic.List<Web.Model.Admin.Manager.Users> Readlist()
+        public global::System.Collections.Generic.List<Web.Model.Admin.Manager.Users> Readlist()
         {
             Database database = new Database();
-            System.Data.DataTable dataTable = database.GetData("SELECT [UserID],[RoleIDS],[UserName] FROM [" + tableName + "] where [islock]=0");
+            global::System.Data.DataTable dataTable = database.GetData("SELECT [UserID],[RoleIDS],[UserName] FROM [" + tableName + "] where [islock]=0");
             database.Dispose();
-            System.Collections.Generic.List<Web.Model.Admin.Manager.Users> UsersList = new System.Collections.Generic.List<Web.Model.Admin.Manager.Users>();
-            foreach (System.Data.DataRow dr in dataTable.Rows)
+            global::System.Collections.Generic.List<Web.Model.Admin.Manager.Users> UsersList = new global::System.Collections.Generic.List<Web.Model.Admin.Manager.Users>();
+            foreach (global::System.Data.DataRow dr in dataTable.Rows)
             {
                 Web.Model.Admin.Manager.Users model = new Web.Model.Admin.Manager.Users();
                 model.UserID = int.Parse(dr["UserID"].ToString());
@@ -524,7 +524,7 @@ namespace Web.DAL.Admin.Manager
         /// </summary>
         /// <param name="dr">DataRow</param>
         /// <returns>系統管理員實體</returns>
-        private Web.Model.Admin.Manager.Users DatRowToModel(System.Data.DataRow dr)
+        private Web.Model.Admin.Manager.Users DatRowToModel(global::System.Data.DataRow dr)
         {
             Web.Model.Admin.Manager.Users model = new Web.Model.Admin.Manager.Users();
             model.UserID = int.Parse(dr["UserID"].ToString());
@@ -557,7 +557,7 @@ namespace Web.DAL.Admin.Manager
 
             DbParameter[] parm = new DbParameter[] { 
                 database.CreateParameter("@UserName", userName,DbType.String) };
-            System.Data.DataTable dataTable = database.GetData("SELECT [userID],[groupID],[UserName],[UserPass],[RoleIDS],[IsLock],[LoginTimes],[LastLoginTime],[LastLoginIP],[LastLoginOutTime],[LoginErrorTimes],[Email],[DepartmentID],[AdminDepartmentID] FROM [" + tableName + "] WHERE [UserName]=@UserName", parm);
+            global::System.Data.DataTable dataTable = database.GetData("SELECT [userID],[groupID],[UserName],[UserPass],[RoleIDS],[IsLock],[LoginTimes],[LastLoginTime],[LastLoginIP],[LastLoginOutTime],[LoginErrorTimes],[Email],[DepartmentID],[AdminDepartmentID] FROM [" + tableName + "] WHERE [UserName]=@UserName", parm);
             database.Dispose();
             Web.Model.Admin.Manager.Users model = null;
             if (dataTable.Rows.Count > 0)

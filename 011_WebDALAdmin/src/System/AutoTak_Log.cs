@@ -19,7 +19,7 @@ namespace Web.DAL.Admin.System
         {
             Base.Conn.Database dc = new Base.Conn.Database();
             // The new ID is stored back on the passed model as well as returned.
-            atlModel.Id = dc.insert(Web.Model.TablePrefix.GetTableName("System_AutoTak_Log"), atlModel).ToString();
+            atlModel.Id = dc.insert(Web.DAL.TablePrefix.GetTableName("System_AutoTak_Log"), atlModel).ToString();
             dc.Dispose();
             return atlModel.Id;
         }
@@ -30,7 +30,7 @@ namespace Web.DAL.Admin.System
         {
             Base.Conn.Database dc = new Base.Conn.Database();
             // Only Type and Content change; the task link and AddTime stay as inserted.
-            string sql_upt = "Update [" + Web.Model.TablePrefix.GetTableName("System_AutoTak_Log") + "] set "+
+            string sql_upt = "Update [" + Web.DAL.TablePrefix.GetTableName("System_AutoTak_Log") + "] set "+
                              "[Type]=@Type,[Content]=@Content Where [id]=@Id";
             global::System.Data.Common.DbParameter[] parameters = {
                        dc.CreateParameter("@Type", atlModel.Type, global::System.Data.DbType.Int32)
@@ -48,7 +48,7 @@ namespace Web.DAL.Admin.System
         {
             Web.Model.Admin.System.AutoTak_Log atlModel = new Web.Model.Admin.System.AutoTak_Log();
             Base.Conn.Database dc= new Base.Conn.Database();
-            atlModel = dc.select<Web.Model.Admin.System.AutoTak_Log>(Web.Model.TablePrefix.GetTableName("System_AutoTak_Log"), Id);
+            atlModel = dc.select<Web.Model.Admin.System.AutoTak_Log>(Web.DAL.TablePrefix.GetTableName("System_AutoTak_Log"), Id);
             dc.Dispose();
             return atlModel;
         }
@@ -60,7 +60,7 @@ namespace Web.DAL.Admin.System
             Base.Conn.Database dc = new Base.Conn.Database();
             // ids is a comma list. "4,abc,9" deletes IDs 4 and 9, and nothing parseable gives "IN
             // (0)".
-            int result = dc.GetRowCount("Delete From [" + Web.Model.TablePrefix.GetTableName("System_AutoTak_Log") + "] Where [Id] in (" + ToIdList(ids) + ")");
+            int result = dc.GetRowCount("Delete From [" + Web.DAL.TablePrefix.GetTableName("System_AutoTak_Log") + "] Where [Id] in (" + ToIdList(ids) + ")");
             dc.Dispose();
             return result;
         }           
@@ -81,7 +81,7 @@ namespace Web.DAL.Admin.System
                 // Unlike the other View methods, the caller picks the page.
                 pageTo.Page = pageIndex;
                 pageTo.PageSize = PageSize;
-                pageTo.TableName = "[" + Web.Model.TablePrefix.GetTableName("System_AutoTak_Log") + "]";
+                pageTo.TableName = "[" + Web.DAL.TablePrefix.GetTableName("System_AutoTak_Log") + "]";
                 // Newest log entries first.
                 pageTo.OrderBy = "order by [Id] desc";
                 pageTo.Index = "[Id]";

@@ -6,7 +6,6 @@ using Base.Page;
 using Base.Conn;
 using Base.Cache;
 using Base.Fun;
-using Base.Rule;
 using System.Collections.Generic;
 
 namespace Web.DAL.Admin.System

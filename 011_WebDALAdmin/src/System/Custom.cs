@@ -147,7 +147,7 @@ namespace Web.DAL.Admin.System
                     PageSize = 15;
                 }
                 pageTo.PageSize = PageSize;
-                pageTo.TableName = "[" + Web.Model.TablePrefix.GetTableName("Sys_Custom") + "]";
+                pageTo.TableName = "[" + Web.DAL.TablePrefix.GetTableName("Sys_Custom") + "]";
                 // No page index is set here, so the pager's own default page is returned.
                 pageTo.OrderBy = "order by [id]";
                 pageTo.Index = "[id]";

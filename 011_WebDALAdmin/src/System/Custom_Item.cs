@@ -154,7 +154,7 @@ namespace Web.DAL.Admin.System
                     PageSize = 15;
                 }
                 pageTo.PageSize = PageSize;
-                pageTo.TableName = "[" + Web.Model.TablePrefix.GetTableName("Sys_Custom_Item") + "]";
+                pageTo.TableName = "[" + Web.DAL.TablePrefix.GetTableName("Sys_Custom_Item") + "]";
                 // Siblings are shown in their manual OrderID order. ID settles equal OrderIDs.
                 pageTo.OrderBy = "order by [OrderID] asc,[id] asc";
                 pageTo.Index = "[id]";

@@ -17,7 +17,7 @@ namespace Web.DAL.Admin.System
         /// <summary>
         /// 字段列表
         /// </summary>
-        public string FieldList = Base.DataBase.Difference.SelectTop("","SELECT Top 1 [ID],[WebName],[CacheName],[WebUrl],[IsCreateHtml],[IsZipHtml],[HtmlExt],[WebTitle],[WebKeywords],[WebDescription],[CopyRight],[ICPRecordNumber],[IsOpenSecondDomain],[ModelDomainUrl],[PicDomainUrl],[JsDomainUrl],[WebKey],[AllowAdminIP],[AdminLoginErrorTimes],[BadWords],[CutPicPath],[UpFilePath],[UpFileExt],[UpFileSize],[WaterMark],[WaterMark_WH],[WaterMark_Word],[WaterMark_Pic],[EmailSmtp],[EmailFrom],[EmailName],[EmailCnName],[EmailPass],[Version],[Old_Version],[IsConsole],[IsAutoCreate],[DefaultPageType],[IsOpenWord],[PageSize],[IsAutoDel],[EditorStyle] FROM "+Web.Model.TablePrefix.GetTableName("WebSiteInfo"));
+        public string FieldList = Base.DataBase.Difference.SelectTop("","SELECT Top 1 [ID],[WebName],[CacheName],[WebUrl],[IsCreateHtml],[IsZipHtml],[HtmlExt],[WebTitle],[WebKeywords],[WebDescription],[CopyRight],[ICPRecordNumber],[IsOpenSecondDomain],[ModelDomainUrl],[PicDomainUrl],[JsDomainUrl],[WebKey],[AllowAdminIP],[AdminLoginErrorTimes],[BadWords],[CutPicPath],[UpFilePath],[UpFileExt],[UpFileSize],[WaterMark],[WaterMark_WH],[WaterMark_Word],[WaterMark_Pic],[EmailSmtp],[EmailFrom],[EmailName],[EmailCnName],[EmailPass],[Version],[Old_Version],[IsConsole],[IsAutoCreate],[DefaultPageType],[IsOpenWord],[PageSize],[IsAutoDel],[EditorStyle] FROM "+Web.DAL.TablePrefix.GetTableName("WebSiteInfo"));
         /// <summary>
         /// 修改操作
         /// </summary>
@@ -71,7 +71,7 @@ namespace Web.DAL.Admin.System
                                           ,dc.CreateParameter("@EditorStyle",SIModel.EditorStyle,global::System.Data.DbType.String)
                                           };
             strsql.Append(
-                "UPDATE ["+Web.Model.TablePrefix.GetTableName("WebSiteInfo")+"] SET " +
+                "UPDATE ["+Web.DAL.TablePrefix.GetTableName("WebSiteInfo")+"] SET " +
                 "WebName=@WebName,CacheName=@CacheName,IsAutoCreate=@IsAutoCreate,isCreateHtml=@isCreateHtml,IsZipHtml=@IsZipHtml,WebUrl=@WebUrl,HtmlExt=@HtmlExt,WebTitle=@WebTitle,WebKeywords=@WebKeywords");
             strsql.Append(",WebDescription=@WebDescription,CopyRight=@CopyRight,ICPRecordNumber=@ICPRecordNumber,WebKey=@WebKey,AllowAdminIP=@AllowAdminIP");
             strsql.Append(",AdminLoginErrorTimes=@AdminLoginErrorTimes,BadWords=@BadWords,CutPicPath=@CutPicPath,UpFilePath=@UpFilePath,UpFileExt=@UpFileExt,UpFileSize=@UpFileSize");
@@ -182,7 +182,7 @@ namespace Web.DAL.Admin.System
             Base.Conn.Database dc = new Base.Conn.Database();
             // Sets IsAutoDel on every row of the settings table. The cached copy read by Read is
             // not refreshed here.
-            dc.ExeSql("Update ["+Web.Model.TablePrefix.GetTableName("WebSiteInfo")+"] Set [IsAutoDel]=@IsAutoDel"
+            dc.ExeSql("Update ["+Web.DAL.TablePrefix.GetTableName("WebSiteInfo")+"] Set [IsAutoDel]=@IsAutoDel"
                 , dc.CreateParameter("@IsAutoDel", IsAutoDel, DbType.Int32));
             dc.Dispose();
         }
@@ -194,7 +194,7 @@ namespace Web.DAL.Admin.System
             Base.Conn.Database dc = new Base.Conn.Database();
             // FieldName is inserted as written into the SELECT list; every row of the settings
             // table is returned.
-            global::System.Data.DataTable dt = dc.GetData("Select " + FieldName + " From ["+Web.Model.TablePrefix.GetTableName("WebSiteInfo")+"]");
+            global::System.Data.DataTable dt = dc.GetData("Select " + FieldName + " From ["+Web.DAL.TablePrefix.GetTableName("WebSiteInfo")+"]");
             dc.Dispose();
             return dt;
         }

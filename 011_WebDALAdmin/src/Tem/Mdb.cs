@@ -474,7 +474,7 @@ namespace Web.DAL.Admin.Tem
         public List<Web.Model.Admin.Tem.Mdb> DataTableFileToModel(string FileNameSchema, string FileName)
         {
             List<Web.Model.Admin.Tem.Mdb> mdbList = new List<Web.Model.Admin.Tem.Mdb>();
-            System.Data.DataTable dt = new System.Data.DataTable();
+            global::System.Data.DataTable dt = new global::System.Data.DataTable();
             // The schema is loaded before the data so that columns get their declared types.
             // Without it, ReadXml would infer the columns from the file itself.
             dt.ReadXmlSchema(FileNameSchema);
@@ -484,8 +484,8 @@ namespace Web.DAL.Admin.Tem
                 // Column names are lowered for the existence checks, and the case-insensitive
                 // DataRow indexer then reads them. A column missing from the file leaves that
                 // property at its default value.
-                System.Collections.Generic.Dictionary<string, string> cols = new System.Collections.Generic.Dictionary<string, string>();
-                foreach (System.Data.DataColumn col in dt.Columns)
+                global::System.Collections.Generic.Dictionary<string, string> cols = new global::System.Collections.Generic.Dictionary<string, string>();
+                foreach (global::System.Data.DataColumn col in dt.Columns)
                 {
                     // Two columns whose names differ only by case would throw here, because
                     // Dictionary.Add rejects a duplicate key.
@@ -493,7 +493,7 @@ namespace Web.DAL.Admin.Tem
                 }
 
                 Web.Model.Admin.Tem.Mdb mdb;
-                foreach (System.Data.DataRow dr in dt.Rows)
+                foreach (global::System.Data.DataRow dr in dt.Rows)
                 {
                     mdb = new Web.Model.Admin.Tem.Mdb();
                     if (cols.ContainsKey("id"))

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Data.SqlClient;
 using Base.Conn;
-using Ilibrary.Common;
 
 using Web.Model.Admin.Tem;
 namespace Web.DAL.Admin.Tem

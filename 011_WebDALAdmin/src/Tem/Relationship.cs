@@ -431,7 +431,7 @@ namespace Web.DAL.Admin.Tem
             // matching. Page ",5,12" matches PageID 12, but PageID 2 does not match "12". Rows
             // with a null Page are excluded first, so the concatenation is never tested against
             // null.
-            DataTable dt = dbcom.GetData("SELECT distinct [ListID] FROM [" + TablePrefix.GetTableName("Tem_Tem_Relationship") + "] Where " + Difference.Ntext_IsNull("", "[Page]", false) + " and (','+[Page]+',') Like '%," + SafeIds(PageID) + ",%'");
+            DataTable dt = dbcom.GetData("SELECT distinct [ListID] FROM [" + TablePrefix.GetTableName("Tem_Tem_Relationship") + "] Where " + Difference.Ntext_IsNull("", "[Page]", false) + " and (" + Difference.SplitJointString("", "','", "[Page]", "','") + ") Like '%," + SafeIds(PageID) + ",%'");
             dbcom.Dispose();
             List<Model.Admin.Tem.Relationship> ny = new List<Model.Admin.Tem.Relationship>();
             Model.Admin.Tem.Relationship ls;

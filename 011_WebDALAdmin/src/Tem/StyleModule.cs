@@ -24,10 +24,10 @@ namespace Web.DAL.Admin.Tem
         public int ExistID(Model.Admin.Tem.StyleModule SMModel)
         {
             Conn.Database DB = new Conn.Database();
-            System.Data.Common.DbParameter[] parameters = {
-                   DB.CreateParameter("@title",SMModel.Title, System.Data.DbType.String)
-                   , DB.CreateParameter("@id", fun.IsZero(SMModel.Id), System.Data.DbType.Int32)
-                   , DB.CreateParameter("@mdbid", SMModel.Mdbid, System.Data.DbType.Int32)
+            global::System.Data.Common.DbParameter[] parameters = {
+                   DB.CreateParameter("@title",SMModel.Title, global::System.Data.DbType.String)
+                   , DB.CreateParameter("@id", fun.IsZero(SMModel.Id), global::System.Data.DbType.Int32)
+                   , DB.CreateParameter("@mdbid", SMModel.Mdbid, global::System.Data.DbType.Int32)
                                           };
 
             // Excludes the record's own id, so saving an unchanged title while editing does not
@@ -45,9 +45,9 @@ namespace Web.DAL.Admin.Tem
         public int Exist(Model.Admin.Tem.StyleModule SMModel)
         {
             Conn.Database DB = new Conn.Database();
-            System.Data.Common.DbParameter[] parameters = {
-                  DB.CreateParameter("@title",SMModel.Title, System.Data.DbType.String)
-                      ,DB.CreateParameter("@mdbid", SMModel.Mdbid, System.Data.DbType.Int32)
+            global::System.Data.Common.DbParameter[] parameters = {
+                  DB.CreateParameter("@title",SMModel.Title, global::System.Data.DbType.String)
+                      ,DB.CreateParameter("@mdbid", SMModel.Mdbid, global::System.Data.DbType.Int32)
                    };
             // Checks for a new record, so no id is excluded. A result above 0 means the title is
             // already used under this mdbid.
@@ -64,22 +64,22 @@ namespace Web.DAL.Admin.Tem
         public Model.Admin.Tem.StyleModule Insert(Model.Admin.Tem.StyleModule SMModel)
         {
             Conn.Database DB = new Conn.Database();
-            System.Data.Common.DbParameter[] parameter ={
-                 DB.CreateParameter("@Title",SMModel.Title, System.Data.DbType.String)
-                ,DB.CreateParameter("@Item",SMModel.Item, System.Data.DbType.String)
-                ,DB.CreateParameter("@NoItem",SMModel.NoItem, System.Data.DbType.String)
-                ,DB.CreateParameter("@HeaderItem",SMModel.HeaderItem, System.Data.DbType.String)
-                ,DB.CreateParameter("@FooterItem",SMModel.FooterItem, System.Data.DbType.String)
-                ,DB.CreateParameter("@SeparItem",SMModel.SeparItem, System.Data.DbType.String)
-                ,DB.CreateParameter("@AlterItem",SMModel.AlterItem, System.Data.DbType.String)
-                ,DB.CreateParameter("@IsSysId",SMModel.IsSysid, System.Data.DbType.Int32)
-                ,DB.CreateParameter("@Css",SMModel.Css, System.Data.DbType.String)
-                ,DB.CreateParameter("@mdbid",SMModel.Mdbid, System.Data.DbType.Int32)
-                ,DB.CreateParameter("@IsTem",SMModel.IsTem, System.Data.DbType.Int32)
-                ,DB.CreateParameter("@Path",SMModel.Path, System.Data.DbType.String)
-                ,DB.CreateParameter("@isuser",SMModel.IsUser, System.Data.DbType.Int32)
-                ,DB.CreateParameter("@PathFile",SMModel.PathFile, System.Data.DbType.String)
-                , DB.CreateParameter("@CssModiTime", SMModel.Css.Length > 0 ? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") : null, System.Data.DbType.DateTime)
+            global::System.Data.Common.DbParameter[] parameter ={
+                 DB.CreateParameter("@Title",SMModel.Title, global::System.Data.DbType.String)
+                ,DB.CreateParameter("@Item",SMModel.Item, global::System.Data.DbType.String)
+                ,DB.CreateParameter("@NoItem",SMModel.NoItem, global::System.Data.DbType.String)
+                ,DB.CreateParameter("@HeaderItem",SMModel.HeaderItem, global::System.Data.DbType.String)
+                ,DB.CreateParameter("@FooterItem",SMModel.FooterItem, global::System.Data.DbType.String)
+                ,DB.CreateParameter("@SeparItem",SMModel.SeparItem, global::System.Data.DbType.String)
+                ,DB.CreateParameter("@AlterItem",SMModel.AlterItem, global::System.Data.DbType.String)
+                ,DB.CreateParameter("@IsSysId",SMModel.IsSysid, global::System.Data.DbType.Int32)
+                ,DB.CreateParameter("@Css",SMModel.Css, global::System.Data.DbType.String)
+                ,DB.CreateParameter("@mdbid",SMModel.Mdbid, global::System.Data.DbType.Int32)
+                ,DB.CreateParameter("@IsTem",SMModel.IsTem, global::System.Data.DbType.Int32)
+                ,DB.CreateParameter("@Path",SMModel.Path, global::System.Data.DbType.String)
+                ,DB.CreateParameter("@isuser",SMModel.IsUser, global::System.Data.DbType.Int32)
+                ,DB.CreateParameter("@PathFile",SMModel.PathFile, global::System.Data.DbType.String)
+                , DB.CreateParameter("@CssModiTime", SMModel.Css.Length > 0 ? DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") : null, global::System.Data.DbType.DateTime)
             };
             // CssModiTime is set only when Css is non-empty and is null otherwise. Css must not be
             // null, or Length throws before any SQL runs.
@@ -98,18 +98,18 @@ namespace Web.DAL.Admin.Tem
         public int Update(Model.Admin.Tem.StyleModule SMModel)
         {
             Conn.Database DB = new Conn.Database();
-            System.Data.Common.DbParameter[] parameter = {
-	                DB.CreateParameter("@Title",SMModel.Title, System.Data.DbType.String)
-	                ,DB.CreateParameter("@Item",SMModel.Item, System.Data.DbType.String)
-	                ,DB.CreateParameter("@NoItem",SMModel.NoItem, System.Data.DbType.String)
-	                ,DB.CreateParameter("@HeaderItem",SMModel.HeaderItem, System.Data.DbType.String)
-	                ,DB.CreateParameter("@FooterItem",SMModel.FooterItem, System.Data.DbType.String)
-	                ,DB.CreateParameter("@SeparItem",SMModel.SeparItem, System.Data.DbType.String)
-	                ,DB.CreateParameter("@AlterItem",SMModel.AlterItem, System.Data.DbType.String)
-	                ,DB.CreateParameter("@Css",SMModel.Css, System.Data.DbType.String)
-	                ,DB.CreateParameter("@mdbid",SMModel.Mdbid, System.Data.DbType.Int32)
-	                ,DB.CreateParameter("@IsTem",SMModel.IsTem, System.Data.DbType.Int32)
-	                ,DB.CreateParameter("@ID",SMModel.Id, System.Data.DbType.Int32) };
+            global::System.Data.Common.DbParameter[] parameter = {
+	                DB.CreateParameter("@Title",SMModel.Title, global::System.Data.DbType.String)
+	                ,DB.CreateParameter("@Item",SMModel.Item, global::System.Data.DbType.String)
+	                ,DB.CreateParameter("@NoItem",SMModel.NoItem, global::System.Data.DbType.String)
+	                ,DB.CreateParameter("@HeaderItem",SMModel.HeaderItem, global::System.Data.DbType.String)
+	                ,DB.CreateParameter("@FooterItem",SMModel.FooterItem, global::System.Data.DbType.String)
+	                ,DB.CreateParameter("@SeparItem",SMModel.SeparItem, global::System.Data.DbType.String)
+	                ,DB.CreateParameter("@AlterItem",SMModel.AlterItem, global::System.Data.DbType.String)
+	                ,DB.CreateParameter("@Css",SMModel.Css, global::System.Data.DbType.String)
+	                ,DB.CreateParameter("@mdbid",SMModel.Mdbid, global::System.Data.DbType.Int32)
+	                ,DB.CreateParameter("@IsTem",SMModel.IsTem, global::System.Data.DbType.Int32)
+	                ,DB.CreateParameter("@ID",SMModel.Id, global::System.Data.DbType.Int32) };
             // Updates only the listed columns. IsSysId, Path, IsUser, PathFile and CssModiTime
             // keep their stored values and must be changed through their own methods.
             string sql = "UPDATE [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] SET [Title] = @Title,[Item] =@Item,[NoItem] = @NoItem,[HeaderItem] = @HeaderItem,[FooterItem] = @FooterItem,[SeparItem] = @SeparItem,[AlterItem] = @AlterItem,[Css]=@Css,[mdbid]=@mdbid,[IsTem]=@IsTem WHERE [ID]=@ID";
@@ -205,8 +205,8 @@ namespace Web.DAL.Admin.Tem
         {
             Conn.Database DB = new Conn.Database();
 
-            System.Data.Common.DbParameter[] parameter ={
-                  DB.CreateParameter("@Path",Path, System.Data.DbType.String)
+            global::System.Data.Common.DbParameter[] parameter ={
+                  DB.CreateParameter("@Path",Path, global::System.Data.DbType.String)
                };
             // Only rows with IsSysID equal to 1 are counted, so a style at this path that is not a
             // system style does not count.
@@ -319,7 +319,7 @@ namespace Web.DAL.Admin.Tem
             DataTable Dt = new DataTable();
             // The title must match exactly, not as a keyword. IsTem and MdbID are forced to
             // integers, and invalid values become 0.
-            Dt = DB.GetData("SELECT [ID],[Title],[Item],[NoItem],[HeaderItem],[FooterItem],[SeparItem],[AlterItem],[Css],[mdbid],[IsTem],[IsUser],[Path],[PathFile],[IsSysID],[CssModiTime] FROM [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] Where [Title]=@Title and [IsTem]=" + SafeInt(IsTem) + " and [MdbID]=" + SafeInt(MdbID) + "", DB.CreateParameter("@Title", Title, System.Data.DbType.String));
+            Dt = DB.GetData("SELECT [ID],[Title],[Item],[NoItem],[HeaderItem],[FooterItem],[SeparItem],[AlterItem],[Css],[mdbid],[IsTem],[IsUser],[Path],[PathFile],[IsSysID],[CssModiTime] FROM [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] Where [Title]=@Title and [IsTem]=" + SafeInt(IsTem) + " and [MdbID]=" + SafeInt(MdbID) + "", DB.CreateParameter("@Title", Title, global::System.Data.DbType.String));
             DB.Dispose();
 
             List<Model.Admin.Tem.StyleModule> Model = new List<Model.Admin.Tem.StyleModule>();
@@ -382,8 +382,8 @@ namespace Web.DAL.Admin.Tem
             // The ID is reduced to an integer by SafeInt, and the timestamp is the server's local
             // time at call time.
             string strSql = "UPDATE [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] SET [CssModiTime]=@CssModiTime Where [ID]=" + SafeInt(ID);
-            System.Data.Common.DbParameter[] parameter ={
-                DB.CreateParameter("@CssModiTime",System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), System.Data.DbType.DateTime)
+            global::System.Data.Common.DbParameter[] parameter ={
+                DB.CreateParameter("@CssModiTime",global::System.DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), global::System.Data.DbType.DateTime)
             };
             var Numeric = DB.GetRowCount(strSql, parameter);
             DB.Dispose();
@@ -413,8 +413,8 @@ namespace Web.DAL.Admin.Tem
         public int SelectPathNoID(string ID, string Path)
         {
             Conn.Database DB = new Conn.Database();
-            System.Data.Common.DbParameter[] parameters = {DB.CreateParameter("@ID", ID, System.Data.DbType.Int32)
-                                                          ,DB.CreateParameter("@Path", Path, System.Data.DbType.String)
+            global::System.Data.Common.DbParameter[] parameters = {DB.CreateParameter("@ID", ID, global::System.Data.DbType.Int32)
+                                                          ,DB.CreateParameter("@Path", Path, global::System.Data.DbType.String)
                                                       };
             // Counts other records already using Path. Passing the current record's ID lets it
             // keep its own path on edit.
@@ -547,8 +547,8 @@ namespace Web.DAL.Admin.Tem
             // parameter. Nothing is returned, so a missing ID goes unnoticed. The other Update_
             // methods below follow the same pattern.
             string sql = "UPDATE [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] SET [Item] = @Item WHERE [id]=" + SafeInt(ID) + "";
-            System.Data.Common.DbParameter[] parameter = {
-	                DB.CreateParameter("@Item",Content.NoCon(), System.Data.DbType.String)
+            global::System.Data.Common.DbParameter[] parameter = {
+	                DB.CreateParameter("@Item",Content.NoCon(), global::System.Data.DbType.String)
 	            };
             DB.ExeSql(sql, parameter);
             DB.Dispose();
@@ -563,8 +563,8 @@ namespace Web.DAL.Admin.Tem
         {
             Conn.Database DB = new Conn.Database();
             string sql = "UPDATE [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] SET [NoItem] = @NoItem WHERE [id]=" + SafeInt(ID) + "";
-            System.Data.Common.DbParameter[] parameter = {
-	                DB.CreateParameter("@NoItem",Content.NoCon(), System.Data.DbType.String)
+            global::System.Data.Common.DbParameter[] parameter = {
+	                DB.CreateParameter("@NoItem",Content.NoCon(), global::System.Data.DbType.String)
 	            };
             DB.ExeSql(sql, parameter);
             DB.Dispose();
@@ -580,8 +580,8 @@ namespace Web.DAL.Admin.Tem
         {
             Conn.Database DB = new Conn.Database();
             string sql = "UPDATE [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] SET [HeaderItem] = @HeaderItem WHERE [id]=" + SafeInt(ID) + "";
-            System.Data.Common.DbParameter[] parameter = {
-	                DB.CreateParameter("@HeaderItem",Content.NoCon(), System.Data.DbType.String)
+            global::System.Data.Common.DbParameter[] parameter = {
+	                DB.CreateParameter("@HeaderItem",Content.NoCon(), global::System.Data.DbType.String)
 	            };
             DB.ExeSql(sql, parameter);
             DB.Dispose();
@@ -597,8 +597,8 @@ namespace Web.DAL.Admin.Tem
         {
             Conn.Database DB = new Conn.Database();
             string sql = "UPDATE [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] SET [FooterItem] = @FooterItem WHERE [id]=" + SafeInt(ID) + "";
-            System.Data.Common.DbParameter[] parameter = {
-	                DB.CreateParameter("@FooterItem",Content.NoCon(), System.Data.DbType.String)
+            global::System.Data.Common.DbParameter[] parameter = {
+	                DB.CreateParameter("@FooterItem",Content.NoCon(), global::System.Data.DbType.String)
 	            };
             DB.ExeSql(sql, parameter);
             DB.Dispose();
@@ -614,8 +614,8 @@ namespace Web.DAL.Admin.Tem
         {
             Conn.Database DB = new Conn.Database();
             string sql = "UPDATE [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] SET [SeparItem] = @SeparItem WHERE [id]=" + SafeInt(ID) + "";
-            System.Data.Common.DbParameter[] parameter = {
-	                DB.CreateParameter("@SeparItem",Content.NoCon(), System.Data.DbType.String)
+            global::System.Data.Common.DbParameter[] parameter = {
+	                DB.CreateParameter("@SeparItem",Content.NoCon(), global::System.Data.DbType.String)
 	            };
             DB.ExeSql(sql, parameter);
             DB.Dispose();
@@ -631,8 +631,8 @@ namespace Web.DAL.Admin.Tem
         {
             Conn.Database DB = new Conn.Database();
             string sql = "UPDATE [" + TablePrefix.GetTableName("Tem_Tem_StyleModule") + "] SET [AlterItem] = @AlterItem WHERE [id]=" + SafeInt(ID) + "";
-            System.Data.Common.DbParameter[] parameter = {
-	                DB.CreateParameter("@AlterItem",Content.NoCon(), System.Data.DbType.String)
+            global::System.Data.Common.DbParameter[] parameter = {
+	                DB.CreateParameter("@AlterItem",Content.NoCon(), global::System.Data.DbType.String)
 	            };
             DB.ExeSql(sql, parameter);
             DB.Dispose();

@@ -296,7 +296,7 @@ namespace Web.DAL.Admin.Tem
         /// </summary>
         public string View(int PageSize, string ListID, string NumSql)
         {
-            System.Text.StringBuilder json = new System.Text.StringBuilder();
+            global::System.Text.StringBuilder json = new global::System.Text.StringBuilder();
             DataTable dt = new DataTable();
             Dividepage page = new Dividepage();
             try

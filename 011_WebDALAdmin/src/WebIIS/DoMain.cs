@@ -23,7 +23,7 @@ namespace Web.DAL.Admin.WebIIS
             // of 0 means the edited values are free to keep.
             Database db = new Database();
             
-            System.Data.Common.DbParameter[] parms ={
+            global::System.Data.Common.DbParameter[] parms ={
 					                    db.CreateParameter("@webname", DModel.WebName, DbType.String),
 										db.CreateParameter("@path", DModel.Path, DbType.String),
                                         db.CreateParameter("@domainname", DModel.DoMainName, DbType.String),
@@ -44,7 +44,7 @@ namespace Web.DAL.Admin.WebIIS
             // single matching field counts as a clash.
             Database db = new Database();
             
-            System.Data.Common.DbParameter[] parms ={
+            global::System.Data.Common.DbParameter[] parms ={
 					                        db.CreateParameter("@webname", DModel.WebName, DbType.String),
 										    db.CreateParameter("@path", DModel.Path, DbType.String),
                                             db.CreateParameter("@domainname", DModel.DoMainName, DbType.String)
@@ -63,7 +63,7 @@ namespace Web.DAL.Admin.WebIIS
             // directory or its status; status goes through SetStatus.
             Database db = new Database();
 
-            System.Data.Common.DbParameter[] parms = {
+            global::System.Data.Common.DbParameter[] parms = {
 					                    db.CreateParameter("@WebName", DModel.WebName, DbType.String),
                                         db.CreateParameter("@DomainName", DModel.DoMainName, DbType.String),
                                         db.CreateParameter("@IsHttps", DModel.IsHttps, DbType.Int32),
@@ -95,7 +95,7 @@ namespace Web.DAL.Admin.WebIIS
             // object back, now holding its new ID.
             Database db = new Database();            
 
-            System.Data.Common.DbParameter[] parms = {
+            global::System.Data.Common.DbParameter[] parms = {
 					                    db.CreateParameter("@WebName", DoMainModel.WebName, DbType.String),
                                         db.CreateParameter("@DomainName",DoMainModel.DoMainName, DbType.String),
                                         db.CreateParameter("@IsHttps",DoMainModel.IsHttps, DbType.Int32),

@@ -23,7 +23,7 @@ namespace Web.DAL.Admin.WebIIS
             // View below.
             Database db = new Database();
 
-            System.Data.Common.DbParameter[] parms ={
+            global::System.Data.Common.DbParameter[] parms ={
                                      db.CreateParameter("@IsDir", flModel.IsDir, DbType.Int32),
                                      db.CreateParameter("@IsCreate", flModel.IsCreate, DbType.Int32),
                                      db.CreateParameter("@Name", flModel.Name, DbType.String),
@@ -50,7 +50,7 @@ namespace Web.DAL.Admin.WebIIS
 
             // Only the message, content and time change. IsDir, IsCreate and Name keep the values
             // set when the row was inserted.
-            System.Data.Common.DbParameter[] parms ={
+            global::System.Data.Common.DbParameter[] parms ={
                                      db.CreateParameter("@ErrorMess", flModel.ErrorMess, DbType.String),
                                      db.CreateParameter("@FtpContent", flModel.FtpContent, DbType.String),
                                                        db.CreateParameter("@addTime", flModel.addTime, DbType.DateTime),

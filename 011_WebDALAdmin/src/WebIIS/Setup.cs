@@ -20,7 +20,7 @@ namespace Web.DAL.Admin.WebIIS
         {
             Database db = new Database();
 
-            System.Data.Common.DbParameter[] parms = {
+            global::System.Data.Common.DbParameter[] parms = {
 					                                     db.CreateParameter("@UserName", SetupModel.UserName, DbType.String),
                                                          db.CreateParameter("@UserPassWord",SetupModel.UserPassWord, DbType.String),
                                                          db.CreateParameter("@Domain",SetupModel.DoMain, DbType.String),
@@ -43,7 +43,7 @@ namespace Web.DAL.Admin.WebIIS
             // all of which Update then rewrites.
             Database db = new Database();
 
-            System.Data.Common.DbParameter[] parms = {
+            global::System.Data.Common.DbParameter[] parms = {
 					                                     db.CreateParameter("@UserName", SetupModel.UserName, DbType.String),
                                                          db.CreateParameter("@UserPassWord",SetupModel.UserPassWord, DbType.String),
                                                          db.CreateParameter("@Domain",SetupModel.DoMain, DbType.String),

@@ -11,7 +11,8 @@ using Web.Model.Admin.System;
 using Base.Mail;
 namespace WebLogin.UI
 {
-    public class User
+    using Login = WebLogin.Model.Login;
+    public partial class User
     {
         public static Login LoginInfo(WebLogin.Model.User UserModel)
         {

@@ -7,5 +7,9 @@ namespace Web.Model.Admin.Manager
     /// </summary>
     public class MenuClassFile
     {
+        public string Id { get; set; }
+        public string Url { get; set; }
+        public string DirectoryName { get; set; }
+        public string PDirectoryName { get; set; }
     }
 }

@@ -7,5 +7,8 @@ namespace Web.Model.Admin.Manager
     /// </summary>
     public class MenuClassFileCount
     {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public string Num { get; set; }
     }
 }

@@ -1,0 +1,883 @@
+-- VelbeVio database schema for MariaDB / MySQL (InnoDB, utf8mb4).
+-- Load into an empty database, then data.sql. Each content model's own table (VelbeVio_*)
+-- and its _Special twin are created by the admin at run time and are not listed here.
+SET NAMES utf8mb4;
+
+-- Managers, roles, departments, menus, permissions, logs
+CREATE TABLE `Manager_Users` (
+  `UserID` INT NOT NULL AUTO_INCREMENT,
+  `groupID` INT NULL DEFAULT 0,
+  `UserName` VARCHAR(255) NULL,
+  `UserPass` VARCHAR(64) NULL,
+  `RoleIDS` VARCHAR(500) NULL,
+  `IsLock` INT NULL DEFAULT 0,
+  `LoginTimes` INT NULL DEFAULT 0,
+  `LastLoginTime` DATETIME NULL,
+  `LastLoginIP` VARCHAR(50) NULL,
+  `LastLoginOutTime` DATETIME NULL,
+  `LoginErrorTimes` INT NULL DEFAULT 0,
+  `Email` VARCHAR(255) NULL,
+  `DepartmentID` INT NULL DEFAULT 0,
+  `AdminDepartmentID` VARCHAR(500) NULL,
+  `DirMessage` LONGTEXT NULL,
+  PRIMARY KEY (`UserID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- RoleID mirrors ID: the role rename check filters on [RoleID]<>@RoleID
+CREATE TABLE `Manager_Roles` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `RoleName` VARCHAR(255) NULL,
+  `RoleDescription` VARCHAR(1000) NULL,
+  `RoleID` INT AS (`ID`) VIRTUAL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Manager_Department` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `Roles` LONGTEXT NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Manager_MenuClass` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Pid` INT NULL DEFAULT 0,
+  `Name` VARCHAR(255) NULL,
+  `DirectoryName` VARCHAR(255) NULL,
+  `Key` VARCHAR(50) NULL,
+  `OrderID` INT NULL DEFAULT 0,
+  `Ishow` INT NULL DEFAULT 1,
+  `IsSys` INT NULL DEFAULT 0,
+  `FieldID` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Manager_MenuFiles` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `MCID` INT NULL DEFAULT 0,
+  `FileName` VARCHAR(255) NULL,
+  `Url` VARCHAR(500) NULL,
+  `AllUrl` VARCHAR(500) NULL,
+  `Key` VARCHAR(50) NULL,
+  `OrderID` INT NULL DEFAULT 0,
+  `Ishow` INT NULL DEFAULT 1,
+  `IsSys` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Manager_FilePermissions` (
+  `RoleID` INT NULL DEFAULT 0,
+  `FileID` INT NULL DEFAULT 0,
+  `Pvalue` INT NULL DEFAULT 0,
+  KEY `IX_Manager_FilePermissions_RoleID` (`RoleID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Manager_CatagroyPermissions` (
+  `RoleID` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `Pvalue` INT NULL DEFAULT 0,
+  `PArtiValue` INT NULL DEFAULT 0,
+  KEY `IX_Manager_CatagroyPermissions_ClassID` (`ClassID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Manager_Page` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `Content` LONGTEXT NULL,
+  `ModiCssTime` DATETIME NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Manager_Fast_Bar` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `UserID` INT NULL DEFAULT 0,
+  `Name` VARCHAR(255) NULL,
+  `Url` VARCHAR(500) NULL,
+  `Parameter` VARCHAR(1000) NULL,
+  `OrderID` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Manager_Log` (
+  `LogID` INT NOT NULL AUTO_INCREMENT,
+  `Name` VARCHAR(255) NULL,
+  `AddTime` DATETIME NULL,
+  `TypeID` INT NULL DEFAULT 0,
+  `OID` INT NULL DEFAULT 0,
+  `TableName` VARCHAR(255) NULL,
+  `URL` VARCHAR(1000) NULL,
+  `Description` VARCHAR(500) NULL,
+  `IP` VARCHAR(50) NULL,
+  PRIMARY KEY (`LogID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Manager_Users_LogTotal` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `UserID` INT NULL DEFAULT 0,
+  `TableName` VARCHAR(255) NULL,
+  `DateTime` DATETIME NULL,
+  `AddNum` INT NULL DEFAULT 0,
+  `ModiyNum` INT NULL DEFAULT 0,
+  `DelNum` INT NULL DEFAULT 0,
+  `AuditNum` INT NULL DEFAULT 0,
+  `OtherNum` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Categories, specials and their settings
+CREATE TABLE `Category` (
+  `ClassID` INT NOT NULL AUTO_INCREMENT,
+  `ClassName` VARCHAR(255) NULL,
+  `CateType` INT NULL DEFAULT 0,
+  `ModelId` INT NULL DEFAULT 0,
+  `Property` TEXT NULL,
+  `ChildNum` INT NULL DEFAULT 0,
+  `Depth` INT NULL DEFAULT 0,
+  `ParentID` INT NULL DEFAULT 0,
+  `ParentPath` VARCHAR(1000) NULL,
+  `OrderID` INT NULL DEFAULT 0,
+  `InsideOrderId` INT NULL DEFAULT 0,
+  `InsideMaxOrderId` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `Hits` INT NULL DEFAULT 0,
+  `ClassUrl` VARCHAR(500) NULL,
+  `ListUrl` VARCHAR(500) NULL,
+  `Content` LONGTEXT NULL,
+  `Summary` TEXT NULL,
+  `PicUrl` VARCHAR(500) NULL,
+  `ClassPic` VARCHAR(500) NULL,
+  `IsNavi` INT NULL DEFAULT 0,
+  `PageTitle` VARCHAR(500) NULL,
+  `PageKeyWord` VARCHAR(1000) NULL,
+  `PageDescription` TEXT NULL,
+  `Index_Tem` VARCHAR(500) NULL,
+  `List_Tem` VARCHAR(500) NULL,
+  `Content_Tem` VARCHAR(500) NULL,
+  `Content_Url` VARCHAR(500) NULL,
+  `Class_Model` TEXT NULL,
+  `DoMainId` INT NULL DEFAULT 0,
+  `IsPrivileges` INT NULL DEFAULT 0,
+  `WorkFlowID` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ClassID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Special` (
+  `SpecialID` INT NOT NULL AUTO_INCREMENT,
+  `SpecialName` VARCHAR(255) NULL,
+  `ModelId` INT NULL DEFAULT 0,
+  `Property` TEXT NULL,
+  `ChildNum` INT NULL DEFAULT 0,
+  `Depth` INT NULL DEFAULT 0,
+  `ParentID` INT NULL DEFAULT 0,
+  `ParentPath` VARCHAR(1000) NULL,
+  `OrderID` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `Hits` INT NULL DEFAULT 0,
+  `IsRec` INT NULL DEFAULT 0,
+  `SpecialUrl` VARCHAR(500) NULL,
+  `ClassUrl` VARCHAR(500) NULL,
+  `ListUrl` VARCHAR(500) NULL,
+  `Content` LONGTEXT NULL,
+  `Summary` TEXT NULL,
+  `PicUrl` VARCHAR(500) NULL,
+  `SpecialPic` VARCHAR(500) NULL,
+  `IsNavi` INT NULL DEFAULT 0,
+  `PageTitle` VARCHAR(500) NULL,
+  `PageKeyWord` VARCHAR(1000) NULL,
+  `PageDescription` TEXT NULL,
+  `Index_Tem` VARCHAR(500) NULL,
+  `List_Tem` VARCHAR(500) NULL,
+  `Content_Tem` VARCHAR(500) NULL,
+  `Content_Url` VARCHAR(500) NULL,
+  `Special_Model` TEXT NULL,
+  `DoMainId` INT NULL DEFAULT 0,
+  `IsPrivileges` INT NULL DEFAULT 0,
+  `WorkFlowID` INT NULL DEFAULT 0,
+  PRIMARY KEY (`SpecialID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Category_Type` (
+  `Id` INT NOT NULL AUTO_INCREMENT,
+  `type` INT NULL DEFAULT 0,
+  `IsArti` INT NULL DEFAULT 0,
+  `title` VARCHAR(255) NULL,
+  `KeyName` VARCHAR(255) NULL,
+  `TypeStr` VARCHAR(255) NULL,
+  `ViewContent` LONGTEXT NULL,
+  PRIMARY KEY (`Id`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Category_Config` (
+  `Type` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `FieldID` INT NULL DEFAULT 0,
+  `Title` VARCHAR(255) NULL,
+  `IsClose` INT NULL DEFAULT 0,
+  KEY `IX_Category_Config_ClassID` (`ClassID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `CategorySpecial_AssociateCreate` (
+  `Type` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `AssociateID` INT NULL DEFAULT 0,
+  `Conventional` INT NULL DEFAULT 0,
+  `Order` INT NULL DEFAULT 0,
+  `Property` VARCHAR(500) NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `CategorySpecial_ViewScheme` (
+  `Type` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `Title` VARCHAR(255) NULL,
+  `Depth` VARCHAR(100) NULL,
+  `ParentID` INT NULL DEFAULT 0,
+  `Default` INT NULL DEFAULT 0
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Repeat_Url` (
+  `Type` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `Url` VARCHAR(500) NULL,
+  `TemID` INT NULL DEFAULT 0
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Content models: definitions, fields, layouts, sorts and per-category settings
+CREATE TABLE `Content_Model` (
+  `ModelID` INT NOT NULL AUTO_INCREMENT,
+  `ModelName` VARCHAR(255) NULL,
+  `Description` TEXT NULL,
+  `TableName` VARCHAR(255) NULL,
+  `Type` INT NULL DEFAULT 0,
+  `FileName` VARCHAR(255) NULL,
+  `IsOpen` INT NULL DEFAULT 0,
+  `WinHeight` INT NULL DEFAULT 0,
+  `WinWidth` INT NULL DEFAULT 0,
+  `WinMove` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ModelID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Content_Model_Field` (
+  `FieldID` INT NOT NULL AUTO_INCREMENT,
+  `ModelID` INT NULL DEFAULT 0,
+  `Position` INT NULL DEFAULT 0,
+  `FieldName` VARCHAR(255) NULL,
+  `Description` TEXT NULL,
+  `Tips` TEXT NULL,
+  `FieldType` VARCHAR(255) NULL,
+  `Parameters` LONGTEXT NULL,
+  `LongRange` VARCHAR(255) NULL,
+  `Regular` TEXT NULL,
+  `RegularTips` TEXT NULL,
+  `IsBaseInfo` INT NULL DEFAULT 0,
+  `IsSearchCondition` INT NULL DEFAULT 0,
+  `OrderID` INT NULL DEFAULT 0,
+  `IsSys` INT NULL DEFAULT 0,
+  `IsAuto` INT NULL DEFAULT 0,
+  `IsList` INT NULL DEFAULT 0,
+  `IsDisable` INT NULL DEFAULT 0,
+  `ParentID` INT NULL DEFAULT 0,
+  `LikeSearch` VARCHAR(255) NULL,
+  PRIMARY KEY (`FieldID`),
+  KEY `IX_Content_Model_Field_ModelID` (`ModelID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Content_Model_Field_Class` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `ModelID` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `Title` VARCHAR(255) NULL,
+  `IsSys` INT NULL DEFAULT 0,
+  `OrderID` INT NULL DEFAULT 0,
+  `LayoutID` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Content_Model_Layout` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `RoleID` INT NULL DEFAULT 0,
+  `ModelID` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `CateType` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `WinHeight` INT NULL DEFAULT 0,
+  `WinWidth` INT NULL DEFAULT 0,
+  `WinMove` INT NULL DEFAULT 0,
+  `Content` LONGTEXT NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Content_Model_Sort` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `ModelID` INT NULL DEFAULT 0,
+  `Name` VARCHAR(255) NULL,
+  `Column1` VARCHAR(255) NULL,
+  `Column2` VARCHAR(255) NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Content_Model_Name` (
+  `FieldID` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `Title` VARCHAR(255) NULL,
+  `ClassID` INT NULL DEFAULT 0,
+  KEY `IX_Content_Model_Name_ClassID` (`ClassID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Content_Model_Setup` (
+  `Type` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `Content` LONGTEXT NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Content_Model_View` (
+  `Type` INT NULL DEFAULT 0,
+  `ListType` INT NULL DEFAULT 0,
+  `UserID` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `Field` INT NULL DEFAULT 0,
+  `Width` VARCHAR(50) NULL,
+  `IsType` INT NULL DEFAULT 0
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Article files, article info lists (source, author ...) and their settings
+CREATE TABLE `Arti_File` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Type` INT NULL DEFAULT 0,
+  `FileType` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `ArtiID` INT NULL DEFAULT 0,
+  `FieldId` INT NULL DEFAULT 0,
+  `FileUrl` VARCHAR(500) NULL,
+  `FileName` VARCHAR(255) NULL,
+  `FileSize` VARCHAR(50) NULL,
+  `FileExt` VARCHAR(50) NULL,
+  `FileMess` TEXT NULL,
+  `Hits` INT NULL DEFAULT 0,
+  `OrderID` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Arti_Related_File` (
+  `FileID` INT NOT NULL AUTO_INCREMENT,
+  `FileUrl` VARCHAR(500) NULL,
+  `Num` INT NULL DEFAULT 0,
+  `FileMd5` VARCHAR(64) NULL,
+  `Type` INT NULL DEFAULT 0,
+  `ExpirationTime` DATETIME NULL,
+  PRIMARY KEY (`FileID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Arti_Related_File_Log` (
+  `TableName` VARCHAR(255) NULL,
+  `ClassID` INT NULL DEFAULT 0,
+  `ArtiID` INT NULL DEFAULT 0,
+  `FileID` INT NULL DEFAULT 0,
+  `IsOper` INT NULL DEFAULT 0,
+  KEY `IX_Arti_Related_File_Log_FileID` (`FileID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_Arti_Info` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `Url` VARCHAR(500) NULL,
+  `FieldType` VARCHAR(50) NULL,
+  `Type` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `Orders` INT NULL DEFAULT 0,
+  `Num` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_Arti_Info_Setup` (
+  `FieldType` VARCHAR(50) NULL,
+  `Type` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `IsAlone` INT NULL DEFAULT 0,
+  `IsExpand` INT NULL DEFAULT 0
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Templates: groups, templates, modules, style modules, spreads, labels, parameter tables
+CREATE TABLE `Tem_Tem_Class` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `IsSys` INT NULL DEFAULT 0,
+  `Path` VARCHAR(255) NULL,
+  `MdbID` INT NULL DEFAULT 0,
+  `ModiCssTime` DATETIME NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Tem_Tem_List` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `IsSys` INT NULL DEFAULT 0,
+  `Path` VARCHAR(255) NULL,
+  `ClassID` INT NULL DEFAULT 0,
+  `ListID` INT NULL DEFAULT 0,
+  `FileName` VARCHAR(255) NULL,
+  `IsNoClassCss` INT NULL DEFAULT 0,
+  `CssModiTime` DATETIME NULL,
+  `CssCreateTime` DATETIME NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Tem_Tem_Tem` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `ListID` INT NULL DEFAULT 0,
+  `Html` LONGTEXT NULL,
+  `Css` LONGTEXT NULL,
+  `Label` LONGTEXT NULL,
+  `IsJs` INT NULL DEFAULT 0,
+  `TemMessage` TEXT NULL,
+  `CssModiTime` DATETIME NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- ID is the module (Type 0), spread (1) or style module (2) that the template ListID uses
+CREATE TABLE `Tem_Tem_Relationship` (
+  `ListID` INT NULL DEFAULT 0,
+  `ID` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `AddTime` DATETIME NULL,
+  `Page` VARCHAR(1000) NULL,
+  `IsRead` INT NULL DEFAULT 0,
+  KEY `IX_Tem_Tem_Relationship_ListID` (`ListID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Tem_Tem_ListSpread` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `CssName` VARCHAR(255) NULL,
+  `Css` LONGTEXT NULL,
+  `StyleModuleID` INT NULL DEFAULT 0,
+  `ListID` INT NULL DEFAULT 0,
+  `CssModiTime` DATETIME NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Tem_Tem_StyleModule` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `Item` LONGTEXT NULL,
+  `NoItem` LONGTEXT NULL,
+  `HeaderItem` LONGTEXT NULL,
+  `FooterItem` LONGTEXT NULL,
+  `SeparItem` LONGTEXT NULL,
+  `AlterItem` LONGTEXT NULL,
+  `IsSysID` INT NULL DEFAULT 0,
+  `Css` LONGTEXT NULL,
+  `MdbID` INT NULL DEFAULT 0,
+  `IsTem` INT NULL DEFAULT 0,
+  `Path` VARCHAR(255) NULL,
+  `IsUser` INT NULL DEFAULT 0,
+  `PathFile` LONGTEXT NULL,
+  `CssModiTime` DATETIME NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Tem_Tem_Label` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `Content` LONGTEXT NULL,
+  `Type` INT NULL DEFAULT 0,
+  `LabelType` VARCHAR(50) NULL,
+  `UserID` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Tem_Tem_WebSiteInfo` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `WordName` VARCHAR(255) NULL,
+  `Title` VARCHAR(255) NULL,
+  `IsBeing` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Tem_Mdb_List` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `SqlLink` TEXT NULL,
+  `MdbName` VARCHAR(255) NULL,
+  `ShortName` VARCHAR(20) NULL,
+  `IsSetup` INT NULL DEFAULT 0,
+  `IsView` INT NULL DEFAULT 0,
+  `IsSys` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Tem_Mdb_Word` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `WordName` VARCHAR(255) NULL,
+  `Type` INT NULL DEFAULT 0,
+  `Show` INT NULL DEFAULT 0,
+  `Search` INT NULL DEFAULT 0,
+  `Sort` INT NULL DEFAULT 0,
+  `Get` INT NULL DEFAULT 0,
+  `MdbID` INT NULL DEFAULT 0,
+  `IsBeing` INT NULL DEFAULT 0,
+  `Iscolstat` INT NULL DEFAULT 0,
+  `IsProperty` INT NULL DEFAULT 0,
+  `IsFullSearch` INT NULL DEFAULT 0,
+  `IsDefault` INT NULL DEFAULT 0,
+  `DefaultValue` VARCHAR(255) NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Tem_Mdb_Relation` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `MdbID` INT NULL DEFAULT 0,
+  `RelationId` INT NULL DEFAULT 0,
+  `MdbWordId` INT NULL DEFAULT 0,
+  `RelationWordId` INT NULL DEFAULT 0,
+  `IsBeing` INT NULL DEFAULT 0,
+  `IsJoin` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- System: site settings, scheduled tasks, workflow, task messages, crawling, keywords, custom items
+CREATE TABLE `WebSiteInfo` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `WebName` VARCHAR(255) NULL,
+  `CacheName` VARCHAR(255) NULL,
+  `WebUrl` VARCHAR(500) NULL,
+  `IsCreateHtml` INT NULL DEFAULT 0,
+  `IsZipHtml` INT NULL DEFAULT 0,
+  `HtmlExt` VARCHAR(50) NULL,
+  `WebTitle` VARCHAR(500) NULL,
+  `WebKeywords` VARCHAR(1000) NULL,
+  `WebDescription` TEXT NULL,
+  `CopyRight` TEXT NULL,
+  `ICPRecordNumber` VARCHAR(255) NULL,
+  `IsOpenSecondDomain` INT NULL DEFAULT 0,
+  `ModelDomainUrl` VARCHAR(500) NULL,
+  `PicDomainUrl` VARCHAR(500) NULL,
+  `JsDomainUrl` VARCHAR(500) NULL,
+  `WebKey` TEXT NULL,
+  `AllowAdminIP` TEXT NULL,
+  `AdminLoginErrorTimes` INT NULL DEFAULT 0,
+  `BadWords` LONGTEXT NULL,
+  `CutPicPath` VARCHAR(500) NULL,
+  `UpFilePath` VARCHAR(500) NULL,
+  `UpFileExt` VARCHAR(1000) NULL,
+  `UpFileSize` VARCHAR(50) NULL,
+  `WaterMark` INT NULL DEFAULT 0,
+  `WaterMark_WH` INT NULL DEFAULT 0,
+  `WaterMark_Word` VARCHAR(255) NULL,
+  `WaterMark_Pic` VARCHAR(500) NULL,
+  `EmailSmtp` VARCHAR(255) NULL,
+  `EmailFrom` VARCHAR(255) NULL,
+  `EmailName` VARCHAR(255) NULL,
+  `EmailCnName` VARCHAR(255) NULL,
+  `EmailPass` VARCHAR(255) NULL,
+  `Version` VARCHAR(50) NULL,
+  `Old_Version` VARCHAR(50) NULL,
+  `IsConsole` INT NULL DEFAULT 0,
+  `IsAutoCreate` INT NULL DEFAULT 0,
+  `DefaultPageType` INT NULL DEFAULT 0,
+  `IsOpenWord` INT NULL DEFAULT 0,
+  `PageSize` INT NULL DEFAULT 15,
+  `IsAutoDel` INT NULL DEFAULT 0,
+  `EditorStyle` VARCHAR(50) NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `System_AutoTak` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Type` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `Content` LONGTEXT NULL,
+  `AutoTime` LONGTEXT NULL,
+  `Run` INT NULL DEFAULT 0,
+  `RunTime` DATETIME NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `System_AutoTak_Log` (
+  `Id` INT NOT NULL AUTO_INCREMENT,
+  `AtId` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `Content` LONGTEXT NULL,
+  `AddTime` DATETIME NULL,
+  PRIMARY KEY (`Id`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `System_ContentKeyword` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `Url` VARCHAR(500) NULL,
+  `Target` VARCHAR(50) NULL,
+  `ReplaceCount` INT NULL DEFAULT 0,
+  `IsClose` INT NULL DEFAULT 0,
+  `OrderID` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `IsSys` INT NULL DEFAULT 0,
+  `Num` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_TaskMess` (
+  `ID` VARCHAR(64) NOT NULL,
+  `MessType` INT NULL DEFAULT 0,
+  `ObjectType` INT NULL DEFAULT 0,
+  `UserID` INT NULL DEFAULT 0,
+  `RoleID` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `ArtiID` INT NULL DEFAULT 0,
+  `Num` INT NULL DEFAULT 0,
+  `Content` LONGTEXT NULL,
+  `AddTime` DATETIME NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_WorkFlow` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(500) NULL,
+  `Content` LONGTEXT NULL,
+  `AuditLevel` INT NULL DEFAULT 0,
+  `AuditType` INT NULL DEFAULT 0,
+  `IsOpen` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_WorkFlow_Log` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Type` INT NULL DEFAULT 0,
+  `ClassID` INT NULL DEFAULT 0,
+  `ArtiID` INT NULL DEFAULT 0,
+  `UserName` VARCHAR(500) NULL,
+  `Status` INT NULL DEFAULT 0,
+  `Step` INT NULL DEFAULT 0,
+  `Content` LONGTEXT NULL,
+  `AddTime` DATETIME NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_WorkFlow_User` (
+  `WFID` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `UserID` INT NULL DEFAULT 0,
+  `Step` INT NULL DEFAULT 0,
+  `IsAudit` INT NULL DEFAULT 0,
+  KEY `IX_Sys_WorkFlow_User_WFID` (`WFID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_User_CreateDir` (
+  `RootDir` VARCHAR(255) NULL,
+  `DirPath` VARCHAR(500) NULL,
+  `UserID` INT NULL DEFAULT 0
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_Acquisition` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `DoMainCode` VARCHAR(50) NULL,
+  `Url` VARCHAR(500) NULL,
+  `IsDirectLink` INT NULL DEFAULT 0,
+  `LinkUrl` VARCHAR(500) NULL,
+  `LastTime` DATETIME NULL,
+  `Content` LONGTEXT NULL,
+  `OrderBy` INT NULL DEFAULT 0,
+  `Export` LONGTEXT NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_Acquisition_Content` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `AcqID` INT NULL DEFAULT 0,
+  `AddTime` DATETIME NULL,
+  `IsDown` INT NULL DEFAULT 0,
+  `IsExport` INT NULL DEFAULT 0,
+  `SourceUrl` VARCHAR(1000) NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_Acquisition_KeyWords` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `OldTitle` VARCHAR(255) NULL,
+  `NewTitle` VARCHAR(255) NULL,
+  `OrderID` INT NULL DEFAULT 0,
+  `Num` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_Custom` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(500) NULL,
+  `IsClose` INT NULL DEFAULT 0,
+  `UserroleID` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_Custom_Item` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `CustomID` INT NULL DEFAULT 0,
+  `Title` VARCHAR(500) NULL,
+  `ParentID` INT NULL DEFAULT 0,
+  `Depth` INT NULL DEFAULT 0,
+  `OrderID` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- WebIIS: bound domains, IIS setup, FTP log
+CREATE TABLE `WebIIS_DoMain` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `WebName` VARCHAR(255) NULL,
+  `DomainName` VARCHAR(255) NULL,
+  `IsHttps` INT NULL DEFAULT 0,
+  `Path` VARCHAR(500) NULL,
+  `Status` INT NULL DEFAULT 0,
+  `FtpIP` VARCHAR(200) NULL,
+  `FtpUName` VARCHAR(200) NULL,
+  `FtpUPass` VARCHAR(200) NULL,
+  `FtpPost` INT NULL DEFAULT 0,
+  `FtpPassive` INT NULL DEFAULT 0,
+  `FtpPath` VARCHAR(200) NULL,
+  `DelSourceFile` INT NULL DEFAULT 0,
+  `IsDoMain` INT NULL DEFAULT 0,
+  `Type` INT NULL DEFAULT 0,
+  `OssName` VARCHAR(200) NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `WebIIS_Setup` (
+  `UserName` VARCHAR(255) NULL,
+  `UserPassWord` VARCHAR(255) NULL,
+  `DoMain` VARCHAR(255) NULL,
+  `IsCreate` INT NULL DEFAULT 0,
+  `PostValue` VARCHAR(50) NULL
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `Sys_WebIIS_FtpLog` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `IsDir` INT NULL DEFAULT 0,
+  `IsCreate` INT NULL DEFAULT 0,
+  `Name` VARCHAR(500) NULL,
+  `ErrorMess` LONGTEXT NULL,
+  `FtpContent` LONGTEXT NULL,
+  `addTime` DATETIME NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Plug-ins
+CREATE TABLE `Plus_Management` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `Content` LONGTEXT NULL,
+  `PlusID` VARCHAR(255) NULL,
+  `Path` VARCHAR(255) NULL,
+  `Version` VARCHAR(50) NULL,
+  `AddTime` DATETIME NULL,
+  `jsAuto` INT NULL DEFAULT 0,
+  `FieldCall` VARCHAR(255) NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- Members (WebLogin, WebUser). RegisterTime and LoginTime are written as text by the member model.
+CREATE TABLE `All_Users` (
+  `UserID` INT NOT NULL AUTO_INCREMENT,
+  `UserName` VARCHAR(255) NULL,
+  `Name` VARCHAR(255) NULL,
+  `UserEmail` VARCHAR(255) NULL,
+  `IsUserEmail` INT NULL DEFAULT 0,
+  `Mobile` VARCHAR(50) NULL,
+  `IsMobile` INT NULL DEFAULT 0,
+  `UserPassword` VARCHAR(64) NULL,
+  `UserFaceUrl` VARCHAR(500) NULL,
+  `RegisterIP` VARCHAR(50) NULL,
+  `RegisterTime` VARCHAR(50) NULL,
+  `LoginTime` VARCHAR(50) NULL,
+  `LoginIP` VARCHAR(50) NULL,
+  `Status` INT NULL DEFAULT 0,
+  `UserSex` INT NULL DEFAULT 0,
+  `UserType` INT NULL DEFAULT 0,
+  `UserRank` INT NULL DEFAULT 0,
+  `UserInfo` LONGTEXT NULL,
+  `Birthday` VARCHAR(15) NULL,
+  `EmailCode` VARCHAR(100) NULL,
+  `PassCode` VARCHAR(100) NULL,
+  `ThreeLogin` VARCHAR(50) NULL,
+  `OpenID` VARCHAR(500) NULL,
+  `UnionID` VARCHAR(500) NULL,
+  `AccessToken` VARCHAR(500) NULL,
+  PRIMARY KEY (`UserID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+-- The member DAL also names the table All_users; table names are case-sensitive here
+CREATE VIEW `All_users` AS SELECT * FROM `All_Users`;
+
+CREATE TABLE `All_UserVerificationCode` (
+  `id` INT NOT NULL AUTO_INCREMENT,
+  `target` VARCHAR(255) NULL,
+  `type` INT NULL DEFAULT 0,
+  `code` VARCHAR(100) NULL,
+  `isLogin` INT NULL DEFAULT 0,
+  `createTime` DATETIME NULL,
+  `lastTime` DATETIME NULL,
+  PRIMARY KEY (`id`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `All_UserOnline` (
+  `SessionID` VARCHAR(255) NULL,
+  `UserID` INT NULL DEFAULT 0,
+  `IP` VARCHAR(50) NULL,
+  `ComeTime` DATETIME NULL,
+  `LastTime` DATETIME NULL,
+  `ActURL` TEXT NULL,
+  KEY `IX_All_UserOnline_SessionID` (`SessionID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `All_UserSetup` (
+  `IsReg` INT NULL DEFAULT 0,
+  `StopReg` LONGTEXT NULL,
+  `RegMessage` LONGTEXT NULL,
+  `IsEmail` INT NULL DEFAULT 0,
+  `EmailTime` INT NULL DEFAULT 0,
+  `EmailContent` LONGTEXT NULL,
+  `PassContent` LONGTEXT NULL,
+  `IpTime` INT NULL DEFAULT 0,
+  `IsOpenLoginCode` INT NULL DEFAULT 0,
+  `IsUserType` INT NULL DEFAULT 0
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `All_UserRank` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `RankName` VARCHAR(255) NULL,
+  `RankPic` VARCHAR(500) NULL,
+  `IsDef` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `All_UserMenu` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `Title` VARCHAR(255) NULL,
+  `Depth` INT NULL DEFAULT 0,
+  `ParentID` INT NULL DEFAULT 0,
+  `Url` VARCHAR(500) NULL,
+  `UserType` VARCHAR(500) NULL,
+  `IsFrame` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `All_RankJurisdiction` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `UserRankID` INT NULL DEFAULT 0,
+  `MenuID` INT NULL DEFAULT 0,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
+
+CREATE TABLE `All_UserThreeLogin` (
+  `ID` INT NOT NULL AUTO_INCREMENT,
+  `title` VARCHAR(100) NULL,
+  `code` VARCHAR(100) NULL,
+  `isopen` INT NULL DEFAULT 0,
+  `openid` VARCHAR(200) NULL,
+  `openkey` VARCHAR(500) NULL,
+  `access_token` VARCHAR(500) NULL,
+  `expires_in` DATETIME NULL,
+  `refresh_token` VARCHAR(500) NULL,
+  PRIMARY KEY (`ID`)
+) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;

@@ -1,0 +1,137 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Web;
+using Xunit;
+
+namespace Tests
+{
+    // CmsHtml renders a stored list template to a static page the way Web.UI.Admin.CreateArti
+    // (through Category.CreateClass) drives it, over a content table registered in Tem_Mdb_List.
+    public class CmsHtmlTests
+    {
+        static string Unique(string head)
+        {
+            return head + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        // The data table of a content model, registered as a model table with its fields, as the
+        // admin's Tem/Mdb pages do.
+        static string RegisterTable(Base.Conn.Database db, string table, string shortName)
+        {
+            db.RunSql("CREATE TABLE [" + table + "] ([ID] INT NOT NULL AUTO_INCREMENT PRIMARY KEY, [ClassID] INT NOT NULL, [Title] VARCHAR(200) NULL)");
+            Web.Model.Admin.Tem.Mdb mdb = new Web.Model.Admin.Tem.Mdb();
+            mdb.Title = shortName;
+            mdb.SqlLink = "";
+            mdb.Mdbname = table;
+            mdb.Shortname = shortName;
+            mdb.IsSetup = "1";
+            mdb.IsView = "1";
+            mdb.IsSys = "0";
+            mdb = new Web.BLL.Admin.Tem.Mdb().Insert(mdb);
+            Assert.Matches("^[1-9][0-9]*$", mdb.Id);
+            string[][] fields = { new[] { "ID", "1", "1" }, new[] { "ClassID", "1", "0" }, new[] { "Title", "2", "0" } };
+            foreach (string[] f in fields)
+            {
+                Web.Model.Admin.Tem.Word word = new Web.Model.Admin.Tem.Word();
+                word.Title = f[0];
+                word.Wordname = f[0];
+                word.Type = f[1];
+                word.Iscolstat = f[2];
+                word.Mdbid = mdb.Id;
+                word.IsProperty = "0";
+                word.Show = "1";
+                word.Search = "0";
+                word.Sort = "0";
+                word.Get = "0";
+                word.IsFullSearch = "0";
+                word.IsDefault = "0";
+                word.DefaultValue = "";
+                word = new Web.BLL.Admin.Tem.Word().Insert(word);
+                Assert.Matches("^[1-9][0-9]*$", word.Id);
+            }
+            return mdb.Id;
+        }
+
+        static void Row(Base.Conn.Database db, string table, int classId, string title)
+        {
+            db.RunSql("INSERT INTO [" + table + "] ([ClassID],[Title]) VALUES (@ClassID,@Title)",
+                db.CreateParameter("@ClassID", classId, DbType.Int32), db.CreateParameter("@Title", title, DbType.String));
+        }
+
+        [Fact]
+        public void ListTemplateWithFieldLabelsIsRenderedOverDatabaseRows()
+        {
+            string table = Unique("cms_news_");
+            string n = Unique("N");
+            Base.Conn.Database db = new Base.Conn.Database();
+            string site = Path.Combine(Path.GetTempPath(), Unique("cmshtml_")) + "/";
+            try
+            {
+                string mdbId = RegisterTable(db, table, n);
+                Row(db, table, 5, "First & one");
+                Row(db, table, 6, "Other class");
+                Row(db, table, 5, "Second");
+                Row(db, table, 5, "Third");
+
+                // A stored list template: Template/Velbevio_List/Path_<id>.yq names its folder,
+                // whose Index.html holds the labels. The list label's body is the URL-encoded item,
+                // with a field (Word) label for each column it shows.
+                string temId = new Random().Next(100000, 999999).ToString();
+                Directory.CreateDirectory(site + "Template/Velbevio_List");
+                Directory.CreateDirectory(site + "Template/News");
+                File.WriteAllText(site + "Template/Velbevio_List/Path_" + temId + ".yq", "News");
+                File.WriteAllText(site + "Template/Velbevio_List/ParentPath_" + temId + ".yq", "News");
+                string item = "<li><a href=\"/news/<velbevio type=\"Word\" name=\"" + n + ".ID\" />.html\"><velbevio type=\"Word\" name=\"" + n + ".Title\" /></a></li>";
+                string template = "<!DOCTYPE html>\r\n<html>\r\n<head><meta charset=\"utf-8\" /><title>News</title></head>\r\n<body>\r\n<ul class=\"news\">"
+                    + "<velbevio type=\"List\" name=\"" + n + "\" at=\"::" + n + ".ClassID:=:5;\" order=\"" + n + ".ID:Asc;\">"
+                    + HttpUtility.UrlEncode(item).Replace("+", "%20") + "</velbevio></ul>\r\n</body>\r\n</html>";
+                File.WriteAllText(site + "Template/News/Index.html", template);
+
+                // Other tests may have cached the model list; CreateHtml must see the new table.
+                Base.Cache.Cache.RemoveAllCache();
+                CmsHtml.Html html = new CmsHtml.Html(site);
+                try
+                {
+                    html.SetQuerystring = "?Classid=5";
+                    html.TemId = temId;
+                    html.FilePath = "";
+                    html.FileName = "/news/index.html";
+                    html.CreateHtml();
+                    Assert.Contains("/news/index.html", html.CreateFileList);
+                }
+                finally
+                {
+                    html.Dispose();
+                }
+
+                string page = File.ReadAllText(site + "news/index.html");
+                DataTable rows = db.GetData("SELECT [ID],[Title] FROM [" + table + "] WHERE [ClassID]=5 ORDER BY [ID]");
+                Assert.Equal(3, rows.Rows.Count);
+                string expected = "<ul class=\"news\">";
+                foreach (DataRow r in rows.Rows)
+                {
+                    expected += "<li><a href=\"/news/" + r["ID"] + ".html\">" + r["Title"] + "</a></li>";
+                }
+                expected += "</ul>";
+                Assert.Contains(expected, page);
+                Assert.DoesNotContain("Other class", page);
+                Assert.DoesNotContain("velbevio", page);
+                Assert.StartsWith("<!DOCTYPE html>", page);
+                Assert.Contains("<title>News</title>", page);
+            }
+            finally
+            {
+                db.RunSql("DELETE FROM [Tem_Mdb_Word] WHERE [MdbId] IN (SELECT [id] FROM [Tem_Mdb_List] WHERE [MdbName]=@t)", db.CreateParameter("@t", table, DbType.String));
+                db.RunSql("DELETE FROM [Tem_Mdb_List] WHERE [MdbName]=@t", db.CreateParameter("@t", table, DbType.String));
+                db.RunSql("DROP TABLE IF EXISTS [" + table + "]");
+                db.Dispose();
+                Base.Cache.Cache.RemoveAllCache();
+                if (Directory.Exists(site))
+                {
+                    Directory.Delete(site, true);
+                }
+            }
+        }
+    }
+}
