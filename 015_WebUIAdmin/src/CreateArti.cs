@@ -125,15 +125,15 @@ namespace Web.UI.Admin
                 DomainId = fun.GetRequest("ParDomainid", QueryString);//二级域名ID
 
                 {
-                    Html html;
+                    CmsHtml.Html html;
                     // An empty Path selects the parameterless Html constructor.
                     if (Path.Length > 0)
                     {
-                        html = new Html(Path);
+                        html = new CmsHtml.Html(Path);
                     }
                     else
                     {
-                        html = new Html();
+                        html = new CmsHtml.Html();
                     }
                     try
                     {

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using Base.Fun;
 using Base.IO;
 using Base.Error;
-using Base.DB;
-using Base.XML;
 using Web.Model.Admin;
 
 namespace Web.UI.Admin

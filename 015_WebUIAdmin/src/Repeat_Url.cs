@@ -4,8 +4,6 @@ using System.Web.UI;
 using Base.Fun;
 using Base.Error;
 using Base.IO;
-using Base.DB;
-using Base.XML;
 using Web.Model.Admin;
 using Web.Language;
 using Web.UI.Admin.Tem;

@@ -1233,7 +1233,7 @@ namespace Web.UI.Admin
         {
             bool GetRolePer = Roles.GetRolePer();
             DataTable dt = new DataTable();
-            string strReturn = SpecialBLL.ReadList(SiteInfo.GetPageSize(), GetRolePer, Users.GetUserInfo().RoleIDS, ParentID, ParentName, out dt);
+            string strReturn = SpecialBLL.ReadList(SiteInfo.GetPageSize(), GetRolePer, Users.GetUserInfo().RoleIDS, ParentID, ParentName, ref dt);
 
             bool ViewMng = true;
             bool ViewEdit = false;
@@ -1347,6 +1347,10 @@ namespace Web.UI.Admin
         /// <param name="ResponseFileName">生成文件名</param>
         /// <param name="ContentType"></param>
         /// <param name="Str"></param>
+        public void ModelSpecial(CmsHtml.Html html, string SpecialID, string ResponseFileName, string ContentType)
+        {
+            ModelSpecial(html, SpecialID, ResponseFileName, ContentType, new string[] { });
+        }
         public void ModelSpecial(CmsHtml.Html html, string SpecialID, string ResponseFileName, string ContentType, string[] Str)
         {
             

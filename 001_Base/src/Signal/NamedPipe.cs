@@ -82,7 +82,12 @@ namespace Base.Signal
                 PipeSecurity pipeSecurity = new PipeSecurity();
                
                 pipeSecurity.SetAccessRule(new PipeAccessRule(new SecurityIdentifier(WellKnownSidType.AuthenticatedUserSid, null), PipeAccessRights.ReadWrite, System.Security.AccessControl.AccessControlType.Allow));
-                namedPipeServerStream = new NamedPipeServerStream(_portName, PipeDirection.InOut, 10, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 1024, 1024,pipeSecurity);
+                // Mono outside Windows has no pipe ACLs: the constructor taking a PipeSecurity throws
+                // PlatformNotSupportedException there, so the pipe is made without one.
+                if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                    namedPipeServerStream = new NamedPipeServerStream(_portName, PipeDirection.InOut, 10, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 1024, 1024,pipeSecurity);
+                else
+                    namedPipeServerStream = new NamedPipeServerStream(_portName, PipeDirection.InOut, 10, PipeTransmissionMode.Byte, PipeOptions.Asynchronous, 1024, 1024);
                 namedPipeServerStream.BeginWaitForConnection(new AsyncCallback(CallBackReceiveData), namedPipeServerStream);
             }
             catch(Exception ex)

@@ -94,7 +94,7 @@ namespace Web.UI.Admin.ArtiFun
                 }
                 // Run for both insert and update, with the final ID, so the picture index follows
                 // the stored URL.
-                Arti_Pic.UpdatePic(TablePrefix.GetTableName("Arti_File"), "0", Text, FileUrl, 1);
+                Arti_Pic.UpdatePic(Web.BLL.TablePrefix.GetTableName("Arti_File"), "0", Text, FileUrl, 1);
             }
             catch (Exception ex)
             {
@@ -120,7 +120,7 @@ namespace Web.UI.Admin.ArtiFun
                 {
                     // The picture index is updated with mode 2 before the rows are deleted, while
                     // the IDs still exist.
-                    Arti_Pic.UpdatePic(TablePrefix.GetTableName("Arti_File"), "0", Id, "", 2);
+                    Arti_Pic.UpdatePic(Web.BLL.TablePrefix.GetTableName("Arti_File"), "0", Id, "", 2);
                     BLL.Admin.ArtiFun.File Del = new BLL.Admin.ArtiFun.File();
                     Del.Del(Id);
                 }
@@ -277,7 +277,7 @@ namespace Web.UI.Admin.ArtiFun
             {
                 if (!file.FileUrl.Contains("://") && !file.FileUrl.StartsWith("//"))
                 {
-                    Arti_Pic.UpdatePic(TablePrefix.GetTableName("Arti_File"), "0", file.ID.ToString(), file.FileUrl, 1);
+                    Arti_Pic.UpdatePic(Web.BLL.TablePrefix.GetTableName("Arti_File"), "0", file.ID.ToString(), file.FileUrl, 1);
                 }
             }
         }
@@ -319,7 +319,7 @@ namespace Web.UI.Admin.ArtiFun
                                     ToFieldList = ToFieldList + id + ",";
                                     // Picture index rows are copied from the source file to the
                                     // new ID, keyed by the target class.
-                                    Arti_Pic.UpdatePic_Copy(TablePrefix.GetTableName("Arti_File"), classID, file.ID.ToString(), id);
+                                    Arti_Pic.UpdatePic_Copy(Web.BLL.TablePrefix.GetTableName("Arti_File"), classID, file.ID.ToString(), id);
                                 }
                             }
                             else

@@ -388,6 +388,13 @@ namespace Web.UI.Admin.ArtiFun
             }
         }
         /// <summary>
+        /// 下拉选项：无默认选中项，按单选方式填充模板
+        /// </summary>
+        public static string ViewOption(string FiledName, string FieldType, string Type, string ClassID)
+        {
+            return ViewOption(FiledName, FieldType, Type, ClassID, "", Model.Admin.ArtiFun.InfoView.InfoViewSelect.Radio, "");
+        }
+        /// <summary>
         /// Fills a stored template for one form field: style, name, id, selected values and input
         /// type; placeholders left over are removed at the end.
         /// </summary>

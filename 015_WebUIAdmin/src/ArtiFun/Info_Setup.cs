@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Web.BLL.Admin.ArtiFun;
-using Web.Model.Admin.ArtiFun.InfoView;
+using static Web.Model.Admin.ArtiFun.InfoView;
 using Web.Model.Admin.ArtiFun;
 
 namespace Web.UI.Admin.ArtiFun

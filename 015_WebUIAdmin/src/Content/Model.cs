@@ -20,7 +20,7 @@ using Web.UI.Admin.Tem;
 using Web.UI.Admin.System;
 using Web.BLL.Admin.Content;
 using Web.Model.Admin.Content;
-using Web.Model.Admin.Content.Model_Layout;
+using static Web.Model.Admin.Content.Model_Layout;
 
 namespace Web.UI.Admin.Content
 {
@@ -230,7 +230,7 @@ namespace Web.UI.Admin.Content
                         Model_Sort.ModelDel(List.ModelID);
                     }
                     //模型设计布局页面 
-                    List<string> TemplateList = Dir.ReadDirFile(ManageFolder + "Template/System/Model/", true);
+                    List<string> TemplateList = Base.IO.Dir.ReadDirFile(ManageFolder + "Template/System/Model/", true);
                     foreach (string Texts in TemplateList)
                     {
                         // Template names are split on '_', '.' and 'V', and the second piece must
@@ -544,7 +544,7 @@ namespace Web.UI.Admin.Content
                 }
                 // A local page that does not exist yields "", so RunFileName then does nothing.
                 // Values that still contain ':' skip this check.
-                if (!FileName.Contains(":") && !File.isexist(Management.RealDirectory() + FileName)) FileName = "";
+                if (!FileName.Contains(":") && !Base.IO.File.isexist(Management.RealDirectory() + FileName)) FileName = "";
             }
             return FileName;
         }
@@ -696,7 +696,7 @@ namespace Web.UI.Admin.Content
             File.createfile(string.Format(str, tableName, "Add"), Path + "/Add.aspx");
             //创建生成栏目版式页面;
             string PostStr = "<%@ Page Language=\"c#\" Inherits=\"Web.UI.Admin.Content.Model_Layout_UI.Add\" Trace=\"false\" AutoEventWireup=\"false\" %>";
-            File.createfile(PostStr, Dir.Combine("/Plus/", PlusName, "/Add.aspx"));
+            File.createfile(PostStr, Base.IO.Dir.Combine("/Plus/", PlusName, "/Add.aspx"));
             //增加菜单
             CreateMenuSys(fun.pnumeric(memuid) ? memuid : MenuClass.GetPlusID(), ModelID, modelName, PlusName);
         }

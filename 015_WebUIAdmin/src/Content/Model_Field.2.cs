@@ -2,7 +2,7 @@ using System;
 using System.Data;
 
 namespace Web.UI.Admin.Content{
-	public class Model_Field{
+	public partial class Model_Field{
 		/// <summary>
 		/// Rebuilds a model's field export and, for article and product models, the grid column
 		/// script and the query field lists. Per-user files need a numeric UserId.
@@ -396,11 +396,11 @@ namespace Web.UI.Admin.Content{
 									// The file names hold the list type, Type, user and class, so
 									// each user keeps separate files per list; the suffix 1 or 2
 									// marks which field list was used.
-									File.createfile(fieldListView.TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"_["+ListType+"]"+Type+"_"+UserId+"_"+ClassID+"View1.yq");
-									File.createfile(fieldListSql.TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"_["+ListType+"]"+Type+"_"+UserId+"_"+ClassID+"ViewSql1.yq");
+									File.createfile(fieldListView.TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"_["+ListType+"]"+Type+"_"+UserId+"_"+ClassID+"View1.yq","",0);
+									File.createfile(fieldListSql.TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"_["+ListType+"]"+Type+"_"+UserId+"_"+ClassID+"ViewSql1.yq","",0);
 								}else{
-									File.createfile(fieldListView.TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"_["+ListType+"]"+Type+"_"+UserId+"_"+ClassID+"View2.yq");
-									File.createfile(fieldListSql.TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"_["+ListType+"]"+Type+"_"+UserId+"_"+ClassID+"ViewSql2.yq");
+									File.createfile(fieldListView.TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"_["+ListType+"]"+Type+"_"+UserId+"_"+ClassID+"View2.yq","",0);
+									File.createfile(fieldListSql.TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"_["+ListType+"]"+Type+"_"+UserId+"_"+ClassID+"ViewSql2.yq","",0);
 								};
 							}else{
 								// With no saved rows for this user, the per-user files are deleted
@@ -417,9 +417,9 @@ namespace Web.UI.Admin.Content{
 							};
 						}else{
 							//写文件
-							File.createfile(string.Join("",listView.ToArray()).TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"View.yq");
-							File.createfile(string.Join(",",list_FieldList.ToArray()).TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"ViewSql1.yq");
-							File.createfile(string.Join(",",list_ViewFieldList.ToArray()).TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"ViewSql2.yq");
+							File.createfile(string.Join("",listView.ToArray()).TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"View.yq","",0);
+							File.createfile(string.Join(",",list_FieldList.ToArray()).TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"ViewSql1.yq","",0);
+							File.createfile(string.Join(",",list_ViewFieldList.ToArray()).TrimEnd(','),Path,"/Template/System/Model/Field_"+modelID+"ViewSql2.yq","",0);
 						};
 					};
 				};

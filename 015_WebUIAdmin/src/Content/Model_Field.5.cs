@@ -11,7 +11,6 @@ using Web.UI.Admin.Manager;
 using Web.Model.Admin.Manager;
 using CmsHtml;
 using System.Text.RegularExpressions;
-using Base.Security;
 using Web.UI.Admin.Content;
 using System.Data.SqlClient;
 using Web.Model.Admin.Model;
@@ -23,6 +22,7 @@ namespace Web.UI.Admin.Content
 {
     using Language = Web.Language.Language;
     using SiteInfo = Web.UI.Admin.System.SiteInfo;
+    using Users = Web.UI.Admin.Manager.Users;
 
     /// <summary>
     /// 模型字段
@@ -571,7 +571,7 @@ namespace Web.UI.Admin.Content
                         {
                             if (fun.pnumeric(parametersArr[6]))
                             {
-                                string Models = GetModelID(classID, Type);
+                                string Models = Arti.GetModelID(Type, classID, "");
                                 FieldMessage = GetInfoList(Models, parametersArr[6]);
                                 if (FieldMessage.Count > 0)
                                 {

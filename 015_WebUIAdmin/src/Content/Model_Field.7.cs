@@ -21,6 +21,11 @@ namespace Web.UI.Admin.Content
     using Web.UI.Admin.WebIIS;
     using ModelField = Web.Model.Admin.Content.Model_Field;
     using ModelTypeEnum = Web.Model.Admin.Content.Model.TypeEnum;
+    using Config = Web.UI.Admin.Config;
+    using Category = Web.UI.Admin.Category;
+    using Special = Web.UI.Admin.Special;
+    using DataBase = Base.DataBase.DataBase;
+    using Arti = Web.UI.Admin.Arti;
 
     public partial class Model_Field
     {
@@ -85,11 +90,11 @@ namespace Web.UI.Admin.Content
                     {
                         // The first "<tr" of each field's markup gets a per-field class, so the
                         // client script can show or hide the row by FieldID.
-                        builder.Append("<tr><td>" + fun.Replace(Model_Field.GetShowText(modelTableType, fun.pnumeric(ClassID) ? ClassID : ParentID, field.FieldID, field.FieldName, description, field.Tips, field.FieldType, field.Parameters, field.LongRange, field.Regular, field.RegularTips, ClassID, Type, table, str4, tableName, info.IsCreateHtml, permission, info.IsOpenWord, "0", false, Model_Layout.TypeLayout.DataCall, false, field.Position), "<tr", "<tr class=\"tabList_B7_" + field.FieldID + "\"", 1) + "</td></tr>");
+                        builder.Append("<tr><td>" + fun.Replace(Model_Field.GetShowText(modelTableType, fun.pnumeric(ClassID) ? ClassID : ParentID, field.FieldID, field.FieldName, description, field.Tips, field.FieldType, field.Parameters, field.LongRange, field.Regular, field.RegularTips, ClassID, Type, table, str4, tableName, info.IsCreateHtml, permission, info.IsOpenWord, "0", false, Web.Model.Admin.Content.Model_Layout.TypeLayout.DataCall, false, field.Position), "<tr", "<tr class=\"tabList_B7_" + field.FieldID + "\"", 1) + "</td></tr>");
                     }
                     else
                     {
-                        builder.Append("<tr><td>" + fun.Replace(Model_Field.GetShowText(modelTableType, fun.pnumeric(ClassID) ? ClassID : ParentID, field.FieldID, field.FieldName, description, field.Tips, field.FieldType, field.Parameters, field.LongRange, field.Regular, field.RegularTips, ClassID, Type, table, str4, tableName, info.IsCreateHtml, permission, info.IsOpenWord, "0", false, Model_Layout.TypeLayout.DataCall, false, field.Position), "<tr", "<tr class=\"tabList_B7_" + field.FieldID + "\"", 1) + "</td></tr>");
+                        builder.Append("<tr><td>" + fun.Replace(Model_Field.GetShowText(modelTableType, fun.pnumeric(ClassID) ? ClassID : ParentID, field.FieldID, field.FieldName, description, field.Tips, field.FieldType, field.Parameters, field.LongRange, field.Regular, field.RegularTips, ClassID, Type, table, str4, tableName, info.IsCreateHtml, permission, info.IsOpenWord, "0", false, Web.Model.Admin.Content.Model_Layout.TypeLayout.DataCall, false, field.Position), "<tr", "<tr class=\"tabList_B7_" + field.FieldID + "\"", 1) + "</td></tr>");
                     }
                 }
                 table.Dispose();

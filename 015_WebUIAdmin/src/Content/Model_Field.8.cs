@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Web;
-using Web.BLL.Admin.Arti;
 using Base.Fun;
 using System.Text.RegularExpressions;
 using System.Data.Common;
 using Web.BLL.Admin.ArtiFun;
 using System.IO;
 using System.Web.UI;
-using Base.Const;
 using Web.BLL.Admin.Content;
 using Web.UI.Admin.ArtiFun;
-using Web.Model.xml;
 using Web.UI.Html;
 using Web.UI.Admin.Content;
 namespace Web.UI.Admin.Content

@@ -5,15 +5,11 @@ using Base.Conn;
 using Base.Fun;
 using Web.Language;
 using Web.UI.Admin.System;
-using Web.UI.Extract;
 
 using Base.IO;
-using Web.UI.Extract.TabelAggregation.Upload;
 using System.Data;
 using Web.UI.Html;
 using System.Web;
-using confing = Web.BLL.Admin.Config.Config;
-using art = Web.BLL.Admin.Content.Article;
 namespace Web.UI.Admin.Content
 {
     /// <summary>
@@ -21,7 +17,6 @@ namespace Web.UI.Admin.Content
     /// </summary>
     public partial class Model_Field
     {
-        private Web.BLL.Admin.Content.Model_Field ModelFieldBLL = new Web.BLL.Admin.Content.Model_Field();
 
         public delegate bool GetModelNameDelegate(Web.Model.Admin.Content.Model_Field f);
 
@@ -294,10 +289,10 @@ namespace Web.UI.Admin.Content
                 ZipClass zipclass = new ZipClass();
                 zipclass.UnZipFile(root + ModelFilePath, WebTemplatePath, "", true);
                 // All four model and field files are required. Layout and sort files are optional.
-                if (File.isexist(WebTemplatePath + "Model.xml")
-                    && File.isexist(WebTemplatePath + "Model_Schema.xml")
-                    && File.isexist(WebTemplatePath + "Field.xml")
-                    && File.isexist(WebTemplatePath + "Field_Schema.xml")
+                if (Base.IO.File.isexist(WebTemplatePath + "Model.xml")
+                    && Base.IO.File.isexist(WebTemplatePath + "Model_Schema.xml")
+                    && Base.IO.File.isexist(WebTemplatePath + "Field.xml")
+                    && Base.IO.File.isexist(WebTemplatePath + "Field_Schema.xml")
                     )
                 {
                     Web.BLL.Admin.Content.Model Model_BLL = new Web.BLL.Admin.Content.Model();
@@ -354,7 +349,7 @@ namespace Web.UI.Admin.Content
 
 
                                     //替换 Content 字段文件是 {整数},,{整数},,{整数} 
-                                    if (File.isexist(WebTemplatePath + "Layout.xml") && File.isexist(WebTemplatePath + "Layout_Schema.xml"))
+                                    if (Base.IO.File.isexist(WebTemplatePath + "Layout.xml") && Base.IO.File.isexist(WebTemplatePath + "Layout_Schema.xml"))
                                     {
                                         Web.BLL.Admin.Content.Model_Layout Model_Layout_DAL = new Web.BLL.Admin.Content.Model_Layout();
                                         List<Web.Model.Admin.Content.Model_Layout> Model_Layout_List = Model_Layout_DAL.ReadTableFileNameToModel(WebTemplatePath + "Layout_Schema.xml", WebTemplatePath + "Layout.xml");
@@ -376,7 +371,7 @@ namespace Web.UI.Admin.Content
                                             Web.UI.Admin.Content.Model_Layout.SaveLayoutOnModel(Model_Layout_List[i]);
                                         }
                                     }
-                                    if (File.isexist(WebTemplatePath + "Sort.xml") && File.isexist(WebTemplatePath + "Sort_Schema.xml"))
+                                    if (Base.IO.File.isexist(WebTemplatePath + "Sort.xml") && Base.IO.File.isexist(WebTemplatePath + "Sort_Schema.xml"))
                                     {
                                         Web.BLL.Admin.Content.Model_Sort Model_Sort_BLL = new Web.BLL.Admin.Content.Model_Sort();
                                         List<Web.Model.Admin.Content.Model_Sort> Model_Sort_List = Model_Sort_BLL.ReadTableFileNameToModel(WebTemplatePath + "Sort_Schema.xml", WebTemplatePath + "Sort.xml");

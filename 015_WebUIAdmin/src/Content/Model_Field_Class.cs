@@ -1,15 +1,15 @@
 namespace Web.UI.Admin.Content
 {
     using System;
-    using System.Data;
+    using global::System.Data;
     using Base;
     using Base.Xml;
     using Web.BLL.Admin.Content;
     using Web.Model.Admin.Content;
     using Web.UI.Admin.Manager;
     using Web.Language;
-    using System.Collections.Generic;
-    using System.Text;
+    using global::System.Collections.Generic;
+    using global::System.Text;
 
     public class Model_Field_Class
     {
@@ -51,7 +51,7 @@ namespace Web.UI.Admin.Content
                     // Only the first tab gets class "dq", and each tab passes its index and the
                     // total count to ShowArtiBar, so the ids itemLink_Layout_0..n-1 must stay in
                     // the same order as the list.
-                    sbTmp.Append("<a href=\"\" id=\"itemLink_Layout_" + intTmp + "\" onclick=\"return false;\"" + (intTmp == 0 ? " class=\"dq\"" : "") + "><img src=\"images/tab/modi.png\" style=\"margin-right:5px;\" onclick=\"return diagTabModi(this);\" alt=\"" + Language.getKeyValue("修改") + "\" valign=\"middle\" /><span onclick=\"ShowArtiBar(" + intTmp + "," + mLstmfclClass.Count + ",'_Layout_');\">" + System.Web.HttpUtility.HtmlEncode(mfcClassItem.Title) + "</span>" + (mfcClassItem.IsSys.Equals("0") ? "<img src=\"images/tab/Del.png\" style=\"margin-left:5px;\" alt=\"" + Language.getKeyValue("删除") + "\" onclick=\"return diagTabDel(this);\" valign=\"middle\" />" : "") + "</a>");
+                    sbTmp.Append("<a href=\"\" id=\"itemLink_Layout_" + intTmp + "\" onclick=\"return false;\"" + (intTmp == 0 ? " class=\"dq\"" : "") + "><img src=\"images/tab/modi.png\" style=\"margin-right:5px;\" onclick=\"return diagTabModi(this);\" alt=\"" + Language.getKeyValue("修改") + "\" valign=\"middle\" /><span onclick=\"ShowArtiBar(" + intTmp + "," + mLstmfclClass.Count + ",'_Layout_');\">" + global::System.Web.HttpUtility.HtmlEncode(mfcClassItem.Title) + "</span>" + (mfcClassItem.IsSys.Equals("0") ? "<img src=\"images/tab/Del.png\" style=\"margin-left:5px;\" alt=\"" + Language.getKeyValue("删除") + "\" onclick=\"return diagTabDel(this);\" valign=\"middle\" />" : "") + "</a>");
                     intTmp++;
                 }
             }

@@ -5,12 +5,10 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Text;
 using Web.Model.Admin.Content;
-using Web.Model.Plus.Shop;
 using System.Text.RegularExpressions;
 using Web.Language;
 using Web.Model.Admin.Model;
 using VelbeVio.Window.List.Grid;
-using Web.UI.Admin.Temple.Label;
 using Web.Model.Admin.System;
 using System.Web.UI;
 using Base.Fun;
@@ -18,10 +16,8 @@ using Web.BLL.Admin.Content;
 using VelbeVio.Window.List.Model;
 using VelbeVio.Window.Model;
 using VelbeVio.Window;
-using Web.Model.Admin.Class;
 using Base.IO;
-using Base.Conn.Json;
-using Web.Model.Admin.Menu;
+using static Base.Conn.Json;
 using VelbeVio.Window.List.Grid.Model;
 using Model = Web.UI.Admin.Content.Model;
 using Management = Base.Fun.Management;
@@ -694,11 +690,11 @@ namespace Web.UI.Admin.Content
             string BllLayoutStr = Management.RealDirectory("Template/System/Model/");
             // Copying is by file only; when the source file is missing nothing happens and true is
             // still returned.
-            if (File.isexist(BllLayoutStr + "Layout_" + ModelID + "_" + Type + "_" + YClassID + ".yq"))
+            if (Base.IO.File.isexist(BllLayoutStr + "Layout_" + ModelID + "_" + Type + "_" + YClassID + ".yq"))
             {
                 string FileName = BllLayoutStr + "Layout_" + ModelID + "_" + Type + "_" + YClassID + ".yq";
 
-                File.CopyFile(FileName, BllLayoutStr + "Layout_" + ModelID + "_" + Type + "_" + TClassID + ".yq");
+                Base.IO.File.CopyFile(FileName, BllLayoutStr + "Layout_" + ModelID + "_" + Type + "_" + TClassID + ".yq");
             }
             return CopyBool;
         }

@@ -306,7 +306,7 @@ namespace Web.UI.Admin.Manager
                                 sb.Append("padding-bottom:5px;\"><span style=\"color:red;\">栏目移除权限：</span>");
                                 int Fpvalue = int.Parse(Item.Fpvalue);
                                 int c_Pvalue = int.Parse(Base.Fun.fun.IsZero(((Web.Model.Admin.Manager.CatagroyPermissions)Item).Pvalue));
-                                Web.UI.Admin.Manager.AdminFileType CFType = new AdminFileType();
+                                Web.Model.AdminFileType CFType = new Web.Model.AdminFileType();
                                 string SCategorySpecailRoles = CFType.CategorySpecailRoles(Fpvalue, c_Pvalue, index, Item.ID, "UserRolePerm_Pvalue_", DisAbled, " onmousedown=\"Cateondblclick(this,'UserRolePerm_Pvalue_" + Item.ID + "')\"");
                                 if (SCategorySpecailRoles.Length > 0)
                                 {
@@ -321,7 +321,7 @@ namespace Web.UI.Admin.Manager
                                 sb.Append("<div style=\"clear:both;padding-bottom:5px;\"><span style=\"color:red;\">内容移除权限：</span>");
                                 int Fpvalue = int.Parse(Item.FArtipvalue);
                                 int c_Pvalue = int.Parse(Base.Fun.fun.IsZero(((Web.Model.Admin.Manager.CatagroyPermissions)Item).PArtiValue));
-                                Web.UI.Admin.Manager.AdminFileType CFType = new AdminFileType();
+                                Web.Model.AdminFileType CFType = new Web.Model.AdminFileType();
                                 string SCategorySpecailRoles = CFType.CategorySpecailRoles(Fpvalue, c_Pvalue, index, Item.ID, "UserRolePerm_PArtivalue_", DisAbled, " onmousedown=\"Cateondblclick(this,'UserRolePerm_PArtivalue_" + Item.ID + "')\"");
                                 if (SCategorySpecailRoles.Length > 0)
                                 {

@@ -18,6 +18,8 @@ using Web.Model.Admin.System;
 
 namespace Web.UI.Admin.NoTable
 {
+    using Dir = global::Base.IO.Dir;
+
     using Language = Web.Language.Language;
 
     /// <summary>

@@ -212,7 +212,7 @@ namespace Web.UI.Admin.Plus
                     }
                 }
                 config.saveConfigDoc();
-                File.createfile("/Web.Config");
+                Web.UI.File.createfile("/Web.Config");
                 foreach (Web.Model.Admin.WebIIS.DoMain domain in list)
                 {
                     config = new Base.Xml.Config(str6 + domain.Path + "Web.Config");
@@ -226,7 +226,7 @@ namespace Web.UI.Admin.Plus
                         }
                     }
                     config.saveConfigDoc();
-                    File.createfile(int.Parse(domain.ID), domain.Path + "Web.Config");
+                    Web.UI.File.createfile(int.Parse(domain.ID), domain.Path + "Web.Config");
                 }
             }
             nodeLength = helper.GetNodeLength("autoplay");
@@ -432,7 +432,7 @@ namespace Web.UI.Admin.Plus
                                 }
                                 dictionary.Clear();
                                 config.saveConfigDoc();
-                                File.createfile("/web.config");
+                                Web.UI.File.createfile("/web.config");
                                 List<Web.Model.Admin.WebIIS.DoMain> list3 = Web.UI.Admin.WebIIS.DoMain.ViewDataTable();
                                 string[] strArray = new string[0];
                                 if (str6.Length > 0)
@@ -451,7 +451,7 @@ namespace Web.UI.Admin.Plus
                                     for (int n = 0; n < strArray.Length; n++)
                                     {
                                         Base.IO.File.CopyFile(str + "Bin/" + strArray[n], str + domain.Path + "/Bin/" + strArray[n]);
-                                        File.createfile(int.Parse(domain.ID), domain.Path + "/Bin/" + strArray[n]);
+                                        Web.UI.File.createfile(int.Parse(domain.ID), domain.Path + "/Bin/" + strArray[n]);
                                     }
                                     config = new Base.Xml.Config(str + domain.Path + "web.config");
                                     for (int num10 = 0; num10 < nodeLength; num10++)
@@ -474,7 +474,7 @@ namespace Web.UI.Admin.Plus
                                     }
                                     dictionary.Clear();
                                     config.saveConfigDoc();
-                                    File.createfile(int.Parse(domain.ID), domain.Path + "web.config");
+                                    Web.UI.File.createfile(int.Parse(domain.ID), domain.Path + "web.config");
                                 }
                             }
                             nodeLength = helper2.GetNodeLength("autoplay");

@@ -1,12 +1,9 @@
 using System.Web;
 using Base;
-using Base.Conn.Json;
-using Base.Conn.SQL;
+using static Base.Conn.Json;
 using Base.Fun;
 using Base.Time;
 using Base.Xml;
-using Base.file;
-using Base.Val;
 using Web.BLL.Admin.System;
 using Web.Model.Admin.System;
 using Web.Language;

@@ -1,27 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Platform;
 using System.Data;
 using System.Web;
-using Platform.File;
-using Base.Conn.Json;
+using static Base.Conn.Json;
 using Base.Log;
-using Base.Log.PhysicalFile;
-using Base.Conn.Page;
-using Base.Conn.Search;
 using Base.DataBase;
 using Base.Cache;
 using System.Data.SqlClient;
 using Base.Conn;
-using Base.Conn.Page.Constitute;
-using Base.Conn.SqlAnalysis;
-using Base.Conn.SqlField.Control;
-using Base.Conn.SqlField.Create;
-using Base.Conn.Page.Model;
-using Base.Conn.SqlField;
-using Base.Conn.App.BLL;
-using Base.Conn.Web;
 using Base.Fun;
 using Base.UpFiles;
 using Base.IO;
@@ -39,6 +26,7 @@ using Lucene.Net.Analysis.PanGu;
 namespace Web.UI.Admin.System
 {
     using Language = global::Web.Language.Language;
+    using TablePrefix = global::Web.BLL.TablePrefix;
 
     /// <summary>
     /// Manages content keywords. Every change that can affect linked article text ends with
@@ -624,7 +612,7 @@ namespace Web.UI.Admin.System
                     // Every enabled keyword is applied in the order the list returns them. The
                     // last argument is true only when Type is "1" and the keyword is link-type
                     // (0).
-                    Content = Html.Replace(Content, Temp.Title, "/Plus/ContentKeywords/?ID=" + Temp.ID, Temp.Target.Equals("1"), "", Temp.ReplaceCount, Type.Equals("1") ? (Temp.Type.Equals(0)) : false);
+                    Content = CmsHtml.Html.Replace(Content, Temp.Title, "/Plus/ContentKeywords/?ID=" + Temp.ID, Temp.Target.Equals("1"), "", Temp.ReplaceCount, Type.Equals("1") ? (Temp.Type.Equals(0)) : false);
                 }
             }
             return Content;

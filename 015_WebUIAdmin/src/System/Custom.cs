@@ -2,9 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Platform;
 using System.Web;
-using Base.Conn.Json;
+using static Base.Conn.Json;
 using Base.Fun;
 using Base.IO;
 using Base.UpFiles;
@@ -279,7 +278,7 @@ namespace Web.UI.Admin.System
             bool Success = false;
             Web.BLL.Admin.System.Custom CBLL = new Web.BLL.Admin.System.Custom();
             // The group title is cleaned and then used as the download file name.
-            string FileName = File.FileNameSpecial(fun.FNoSql(CBLL.Read(GroupID).title));
+            string FileName = Base.IO.File.FileNameSpecial(fun.FNoSql(CBLL.Read(GroupID).title));
             Web.BLL.Admin.System.Custom_Item NCBLL = new Web.BLL.Admin.System.Custom_Item();
             List<Web.Model.Admin.System.Custom_Item> Models = NCBLL.ReadList(GroupID);
             StringBuilder Str = new StringBuilder();
@@ -305,7 +304,7 @@ namespace Web.UI.Admin.System
         /// </summary>
         static public void Import(string GroupID, string FileUrl, bool IsCover)
         {
-            string Text = File.ReadFile(Management.RealDirectory(FileUrl));
+            string Text = Base.IO.File.ReadFile(Management.RealDirectory(FileUrl));
             if (Text.Length > 0)
             {
                 // Splitting on both \r and \n while dropping empty entries accepts either

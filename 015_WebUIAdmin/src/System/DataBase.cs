@@ -18,6 +18,10 @@ using Base.Xml;
 
 namespace Web.UI.Admin.System
 {
+    using IO = global::Base.IO;
+    using Config = global::Base.Xml.Config;
+    using TablePrefix = global::Web.BLL.TablePrefix;
+
     public class DataBase
     {
         const string DataBaseDir = "DbBack/";

@@ -8,11 +8,8 @@ using Web.BLL.Admin.System;
 using Web.BLL;
 using Base;
 using Base.Cache;
-using Base.Database;
 using Base.Log;
 using Base.Xml;
-using Base.Validator;
-using Base.Globalization;
 using Base.Fun;
 
 namespace Web.UI.Admin.System

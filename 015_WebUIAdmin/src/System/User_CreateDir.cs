@@ -5,8 +5,6 @@ using Web.BLL.Admin.System;
 using Web.BLL;
 using Base;
 using Base.Cache;
-using Base.Database;
-using Base.Globalization;
 using Base.Log;
 using Base.Fun;
 

@@ -11,7 +11,6 @@ using Web.BLL.Admin.System;
 using Web.Language;
 
 using Base.Fun;
-using Base.Model;
 
 namespace Web.UI.Admin.System
 {

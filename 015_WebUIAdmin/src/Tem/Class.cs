@@ -180,7 +180,7 @@ namespace Web.UI.Admin.Tem
                             {
                                 if (!string.IsNullOrEmpty(item.Path))
                                 {
-                                    User_CreateDir.UserDeleteLikeRootDir("~/Template/" + item.Path + "/");
+                                    Web.UI.Admin.System.User_CreateDir.UserDeleteLikeRootDir("~/Template/" + item.Path + "/");
                                     Dir.DelDir("/Template/" + item.Path);
                                 }
                             }
@@ -253,7 +253,7 @@ namespace Web.UI.Admin.Tem
         /// <returns>模块列表</returns>
         public static string GetPage(string Where, string ClassId)
         {
-            return PageMessage.ReadPage(ClassId, SiteInfo.GetPageSize(), "Tem_Tem_Class", Where);
+            return PageMessage.ReadPage(ClassId, Web.UI.Admin.System.SiteInfo.GetPageSize(), "Tem_Tem_Class", Where);
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace Web.UI.Admin.Tem
         /// <returns>模块列表</returns>
         public string ViewList(string MdbId)
         {
-            return CBLL.View(MdbId, SiteInfo.GetPageSize());
+            return CBLL.View(MdbId, Web.UI.Admin.System.SiteInfo.GetPageSize());
         }
 
         /// <summary>

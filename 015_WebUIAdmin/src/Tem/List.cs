@@ -855,7 +855,7 @@ namespace Web.UI.Admin.Tem
                       urlpath = TemUrl(Url, m.FileName);
                       if (!string.IsNullOrEmpty(urlpath))
                       {
-                          Base.IO.File.DelFile(Xdomainid, urlpath);
+                          Web.UI.File.DelFile(Xdomainid, urlpath);
                       }
                   }
               }

@@ -52,7 +52,7 @@ namespace Web.UI.Admin.Tem
                     c.clear("Word_" + MdbId);
                     c.Dispose();
                     Dictionary<string, string> dit = new Dictionary<string, string>();
-                    Dir.CheckDir(Dir.Combine(path, "/Template/System/DataBase/"));
+                    Base.IO.Dir.CheckDir(Base.IO.Dir.Combine(path, "/Template/System/DataBase/"));
                     Relation Re = new Relation();
                     Re.CreateRelationFile( path, MdbId );
                     Word.CreateWordFile( path, MdbId );

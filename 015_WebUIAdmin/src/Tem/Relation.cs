@@ -177,8 +177,8 @@ namespace Web.UI.Admin.Tem
             // The table name is fixed here so the written schema and data agree on it when they
             // are read back.
             dt.TableName = "Tem_Mdb_Relation";
-            dt.WriteXmlSchema( Dir.Combine(path, "Template/System/DataBase/Relation_" + MdbId + "_Schema.yq" ) );
-            dt.WriteXml( Dir.Combine( path, "Template/System/DataBase/Relation_" + MdbId + ".yq" ) );
+            dt.WriteXmlSchema( Base.IO.Dir.Combine(path, "Template/System/DataBase/Relation_" + MdbId + "_Schema.yq" ) );
+            dt.WriteXml( Base.IO.Dir.Combine( path, "Template/System/DataBase/Relation_" + MdbId + ".yq" ) );
             dt.Dispose();
             // createfile is called after WriteXml on the same paths.
             File.createfile( "/Template/System/DataBase/Relation_" + MdbId + "_Schema.yq" );

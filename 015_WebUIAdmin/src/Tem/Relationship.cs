@@ -48,7 +48,7 @@ namespace Web.UI.Admin.Tem
                     // Page is reset for each template tag, so the page IDs stored on that
                     // template's relationship row come only from the file that tag includes.
                     Page = "";
-                    Base.Xml.XmlHelper xh = new Base.Xml.XmlHelper("", CmsHtml.Html.ReplaceVelbeVio(ref labelindex, hl.LabelString));
+                    Base.Xml.XmlHelper xh = new Base.Xml.XmlHelper("", CmsHtml.Html.ReplaceVelbeVio(out labelindex, hl.LabelString));
                     labcontent = xh.GetAttributeValue("velbevio", "id");
                     xh.Dispose();
                     //判断此区块编号是不是数字
@@ -722,7 +722,7 @@ namespace Web.UI.Admin.Tem
             Base.Xml.XmlHelper xh;
             foreach (CmsHtml.HtmlLabel hl in ListArray)
             {
-                xh = new Base.Xml.XmlHelper("", CmsHtml.Html.ReplaceVelbeVio(ref labelindex, hl.LabelString));
+                xh = new Base.Xml.XmlHelper("", CmsHtml.Html.ReplaceVelbeVio(out labelindex, hl.LabelString));
                 // A plugin name is reported only when it is neither a built-in plugin nor
                 // registered in the database. The collected comma-separated names become the
                 // return value of UpdateList.
@@ -754,7 +754,7 @@ namespace Web.UI.Admin.Tem
             List<CmsHtml.HtmlLabel> ListArrays = html.GetHtmlArrayNoReplace(Content, "list", 15);//读取处理后的Html的list标签
             foreach (CmsHtml.HtmlLabel hl in ListArrays)
             {
-                Base.Xml.XmlHelper xha = new Base.Xml.XmlHelper("", CmsHtml.Html.ReplaceVelbeVio(ref labelindex, hl.LabelString));
+                Base.Xml.XmlHelper xha = new Base.Xml.XmlHelper("", CmsHtml.Html.ReplaceVelbeVio(out labelindex, hl.LabelString));
                 sycmstype = xha.GetAttributeValue("velbevio", "style");
                 styleid = xha.GetAttributeValue("velbevio", "stylemoduleid");
                 page = xha.GetAttributeValue("velbevio", "page");
@@ -873,7 +873,7 @@ namespace Web.UI.Admin.Tem
             List<CmsHtml.HtmlLabel> BasicTemListArray = html.GetHtmlArrayNoReplace(Content, "BasicTem", 15);
             foreach (CmsHtml.HtmlLabel hl in BasicTemListArray)
             {
-                Base.Xml.XmlHelper xha = new Base.Xml.XmlHelper("", CmsHtml.Html.ReplaceVelbeVio(ref labelindex, hl.LabelString));
+                Base.Xml.XmlHelper xha = new Base.Xml.XmlHelper("", CmsHtml.Html.ReplaceVelbeVio(out labelindex, hl.LabelString));
                 sycmstype = xha.GetAttributeValue("velbevio", "id");
                 xha.Dispose();
                 if (Base.Fun.fun.pnumeric(sycmstype))

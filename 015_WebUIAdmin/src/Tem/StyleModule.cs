@@ -9,10 +9,7 @@ using Web.UI.Admin.System;
 using Base.Fun;
 using Web.Language;
 using Web.BLL.Admin.Tem;
-using Web.BLL.Admin.Tem.Source;
 using Base.Log;
-using Web.Model.User;
-using VelbeVio.Window.Fun;
 using Base.IO;
 using VelbeVio.Window.List.Grid;
 using Base.Network;
@@ -181,7 +178,7 @@ namespace Web.UI.Admin.Tem
                                         string RealWebDir = Management.RealDirectory();
                                         foreach (string[] str in NewCssPath)
                                         {
-                                            CreateTime = File.ReadFileDate(RealWebDir + "Plus/" + str[0] + "/Css/" + str[1] + "/Style.Css");
+                                            CreateTime = Base.IO.File.ReadFileDate(RealWebDir + "Plus/" + str[0] + "/Css/" + str[1] + "/Style.Css");
                                             if (Base.Time.Time.TimeBad(DateTime.Parse(OldCssModiTime), DateTime.Parse(CreateTime)))
                                             {
                                                 UpCssModiTime = true;

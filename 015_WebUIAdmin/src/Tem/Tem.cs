@@ -16,19 +16,13 @@ using Base.Fun;
 using Web.Model.Admin;
 using Web.Model.Admin.System;
 using Web.Model.Admin.Tem;
-using Base.Config;
 using Base.Log;
-using Web.BLL.Admin.FilesRelationship;
-using Base.Page.ControlPlus;
 using Base.Xml;
 using Web.Language;
 using Web.UI.Admin.System;
-using Web.UI.Admin.Power;
 using Web.BLL.Admin.Tem;
 using Base.DataBase;
 using Base.EditorCode;
-using Base.Page.ControlPlus.Form;
-using Base.Page.OtherPlus;
 using Base.Time;
 
 namespace Web.UI.Admin.Tem
@@ -105,7 +99,7 @@ namespace Web.UI.Admin.Tem
                         if (oldTem != null) listid = oldTem.Listid;
                     }
                     string TemContentPath = listBLL.ReadParentPath(listid);
-                    ht = new Html()
+                    ht = new CmsHtml.Html()
                     {
                         TemContentPath = TemContentPath,
                         TemContent = TemModel.Html,
@@ -171,7 +165,7 @@ namespace Web.UI.Admin.Tem
                             if (oldTem_ != null) TemModel.Listid = oldTem_.Listid;
                         }
                         string content1 = list1BLL.ReadParentPath(TemModel.Listid);
-                        using (Html html = new Html())
+                        using (CmsHtml.Html html = new CmsHtml.Html())
                         {
                             html.TemContentPath = content1;
                             html.TemContent = TemModel.Html;
@@ -191,7 +185,7 @@ namespace Web.UI.Admin.Tem
                     // The rendered output may contain new scripts or comments, so it is cleaned
                     // again before the structure check.
                     ht = LegalReplace(ht);
-                    Html.HtmlDemoFor(ht, "", ref velbevio);
+                    CmsHtml.Html.HtmlDemoFor(ht, "", ref velbevio);
                     // If HtmlDemoFor leaves any text in velbevio, part of the block is outside an
                     // HTML tag. This sets the message but still goes on to the tag-matching check.
                     if (velbevio.Trim().Length > 0)
@@ -233,7 +227,7 @@ namespace Web.UI.Admin.Tem
                     List<string[]> ListCssPlusPC = new List<string[]>();
                     List<string> ListCssOld = new List<string>();
                     List<string[]> ListCssPlusPCOld = new List<string[]>();
-                    Html Bll = new Html();
+                    CmsHtml.Html Bll = new CmsHtml.Html();
                     //读取新内容
                     Bll.GetRealPlusCssAndPage(HtmlContent, ref ListCss, ref ListCssPlusPC);
                     //读取库原有内容
@@ -340,19 +334,19 @@ namespace Web.UI.Admin.Tem
                 xml.SetAttributeValue("velbevio", "id", TemModel.Id);
                 TemModel.Label = xml.Save();
                 TemBLL.SetLabel(TemModel.Label, TemModel.Id);
-                CmsHtml.File.createfile(TemModel.Html, "/Template/Velbevio_Tem/Html_" + TemModel.Id + ".yq");
+                Web.UI.File.createfile(TemModel.Html, "/Template/Velbevio_Tem/Html_" + TemModel.Id + ".yq");
                 // Empty Css removes any stale Css file that has the same id, so no Css file is
                 // left behind.
                 if (TemModel.Css.Length > 0)
                 {
-                    CmsHtml.File.createfile(TemModel.Css, "/Template/Velbevio_Tem/Css_" + TemModel.Id + ".yq");
+                    Web.UI.File.createfile(TemModel.Css, "/Template/Velbevio_Tem/Css_" + TemModel.Id + ".yq");
                 }
                 else
                 {
-                    CmsHtml.File.DelFile("/Template/Velbevio_Tem/Css_" + TemModel.Id + ".yq");
+                    Web.UI.File.DelFile("/Template/Velbevio_Tem/Css_" + TemModel.Id + ".yq");
                 }
-                CmsHtml.File.createfile(TemModel.IsJs, "/Template/Velbevio_Tem/IsJs_" + TemModel.Id + ".yq");
-                CmsHtml.File.createfile(TemModel.Label, "/Template/Velbevio_Tem/Label_" + TemModel.Id + ".yq");
+                Web.UI.File.createfile(TemModel.IsJs, "/Template/Velbevio_Tem/IsJs_" + TemModel.Id + ".yq");
+                Web.UI.File.createfile(TemModel.Label, "/Template/Velbevio_Tem/Label_" + TemModel.Id + ".yq");
                 //生成日志
                 Log.Add(LogType.添加, Web.BLL.TablePrefix.GetTableName("Tem_Tem_Tem"), "ID=" + TemModel.Id);
             }
@@ -372,19 +366,19 @@ namespace Web.UI.Admin.Tem
             }
             else
             {
-                CmsHtml.File.createfile(TemModel.Html, "/Template/Velbevio_Tem/Html_" + TemModel.Id + ".yq");
+                Web.UI.File.createfile(TemModel.Html, "/Template/Velbevio_Tem/Html_" + TemModel.Id + ".yq");
                 // Unlike Add, the Css here is trimmed, so Css made only of whitespace deletes the
                 // file.
                 if (TemModel.Css.Trim().Length > 0)
                 {
-                    CmsHtml.File.createfile(TemModel.Css, "/Template/Velbevio_Tem/Css_" + TemModel.Id + ".yq");
+                    Web.UI.File.createfile(TemModel.Css, "/Template/Velbevio_Tem/Css_" + TemModel.Id + ".yq");
                 }
                 else
                 {
-                    CmsHtml.File.DelFile("/Template/Velbevio_Tem/Css_" + TemModel.Id + ".yq");
+                    Web.UI.File.DelFile("/Template/Velbevio_Tem/Css_" + TemModel.Id + ".yq");
                 }
-                CmsHtml.File.createfile(TemModel.IsJs, "/Template/Velbevio_Tem/IsJs_" + TemModel.Id + ".yq");
-                CmsHtml.File.createfile(TemModel.Label, "/Template/Velbevio_Tem/Label_" + TemModel.Id + ".yq");
+                Web.UI.File.createfile(TemModel.IsJs, "/Template/Velbevio_Tem/IsJs_" + TemModel.Id + ".yq");
+                Web.UI.File.createfile(TemModel.Label, "/Template/Velbevio_Tem/Label_" + TemModel.Id + ".yq");
                 //生成日志
                 Log.Add(LogType.修改, Web.BLL.TablePrefix.GetTableName("Tem_Tem_Tem"), "ID=" + TemModel.Id);
             }
@@ -400,10 +394,10 @@ namespace Web.UI.Admin.Tem
             Base.IO.File.DelFile(TemPath + "Velbevio_Tem/Css_" + id + ".yq");
             Base.IO.File.DelFile(TemPath + "Velbevio_Tem/IsJs_" + id + ".yq");
             Base.IO.File.DelFile(TemPath + "Velbevio_Tem/Label_" + id + ".yq");
-            CmsHtml.File.DelFile("/Template/Velbevio_Tem/Html_" + id + ".yq");
-            CmsHtml.File.DelFile("/Template/Velbevio_Tem/Css_" + id + ".yq");
-            CmsHtml.File.DelFile("/Template/Velbevio_Tem/IsJs_" + id + ".yq");
-            CmsHtml.File.DelFile("/Template/Velbevio_Tem/Label_" + id + ".yq");
+            Web.UI.File.DelFile("/Template/Velbevio_Tem/Html_" + id + ".yq");
+            Web.UI.File.DelFile("/Template/Velbevio_Tem/Css_" + id + ".yq");
+            Web.UI.File.DelFile("/Template/Velbevio_Tem/IsJs_" + id + ".yq");
+            Web.UI.File.DelFile("/Template/Velbevio_Tem/Label_" + id + ".yq");
         }
 
         //单一删除区块
@@ -474,7 +468,7 @@ namespace Web.UI.Admin.Tem
         }
         public string ViewList(string listid)
         {
-            return TemBLL.View(SiteInfo.GetPageSize(), listid, Relationship.UseNum("[Tem_Tem_Tem].[ID]", "0"));
+            return TemBLL.View(Web.UI.Admin.System.SiteInfo.GetPageSize(), listid, Relationship.UseNum("[Tem_Tem_Tem].[ID]", "0"));
         }
         public Web.Model.Admin.Tem.Tem View(string id)
         {

@@ -14,6 +14,9 @@ using Web.UI.Admin;
 
 namespace Web.UI.Admin.WebIIS
 {
+    using Dir = global::Base.IO.Dir;
+    using Config = global::Base.Xml.Config;
+
     public class DoMain
     {
         Web.BLL.Admin.WebIIS.DoMain DoMainBLL = new Web.BLL.Admin.WebIIS.DoMain();

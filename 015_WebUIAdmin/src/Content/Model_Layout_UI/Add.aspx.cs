@@ -8,7 +8,7 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Base.Fun;
 using Web.BLL.Admin.Content;
-using Web.Model.Admin.Content.Model_Layout;
+using static Web.Model.Admin.Content.Model_Layout;
 using Base.IO;
 using Base.Mail;
 using Web.UI.Admin.System;
@@ -218,7 +218,7 @@ namespace Web.UI.Admin.Content.Model_Layout_UI
                                                     // under the site's real directory are added; the
                                                     // list is comma-joined and the trailing comma is
                                                     // trimmed when sending.
-                                                    if (dt.Rows[0][i].ToString().Length > 0 && File.isexist(filenames + dt.Rows[0][i].ToString()))
+                                                    if (dt.Rows[0][i].ToString().Length > 0 && Base.IO.File.isexist(filenames + dt.Rows[0][i].ToString()))
                                                     {
                                                         filenameid.Append(filenames + dt.Rows[0][i].ToString() + ",");
                                                     }

@@ -4,12 +4,9 @@ using Base.Fun;
 using Web.Model;
 using Web.BLL;
 using Web.Model.Admin.System;
-using Base.Service;
 using Base.Conn;
 using Base.IO;
-using Base.Language;
 using Web.UI.Admin.WebIIS;
-using Base.Log.ContentPrint;
 using Base.Cache;
 
 namespace Web.UI

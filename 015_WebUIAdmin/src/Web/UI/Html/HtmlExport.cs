@@ -12,6 +12,9 @@ using Base.Xml;
 using CmsHtml;
 namespace Web.UI.Html
 {
+    using File = global::Base.IO.File;
+    using Dir = global::Base.IO.Dir;
+
     public class HtmlExport
     {
         #region 
@@ -330,7 +333,7 @@ namespace Web.UI.Html
             XmlHelper xml;
             foreach (HtmlLabel labelMess in label)
             {
-                xml = new XmlHelper("", CmsHtml.Html.ReplaceVelbeVio(ref AutomNumber, labelMess.LabelString));
+                xml = new XmlHelper("", CmsHtml.Html.ReplaceVelbeVio(out AutomNumber, labelMess.LabelString));
                 Type = xml.GetAttributeValue("velbevio", "type").ToLower();
                 if (Type.Equals("word") || Type.Equals("mycode") || Type.Equals("mdbsql") || Type.Equals("get") || Type.Equals("sys"))
                 {

@@ -1,0 +1,208 @@
+using System;
+using System.IO;
+using System.Text;
+using System.Web;
+using System.Web.SessionState;
+using Base.Fun;
+using Xunit;
+
+namespace Tests
+{
+    // Manager login through Web.UI.Admin.Manager.Users, and the page check of Web.UI.Permissions,
+    // against the MariaDB test database.
+    public class UiManagerTests : IDisposable
+    {
+        private readonly object appVPath = AppDomain.CurrentDomain.GetData(".appVPath");
+
+        // Under Mono, System.Web reads its configuration for the request's path, which needs an
+        // application virtual path: "/" is set while a test runs and the old value put back after.
+        public UiManagerTests()
+        {
+            AppDomain.CurrentDomain.SetData(".appVPath", "/");
+        }
+
+        public void Dispose()
+        {
+            HttpContext.Current = null;
+            AppDomain.CurrentDomain.SetData(".appVPath", appVPath);
+        }
+
+        // An admin page the way the pages derive from Web.UI.Permissions.
+        class ProbePage : Web.UI.Permissions
+        {
+            public void RunInit() { OnInit(EventArgs.Empty); }
+            public string LoggedUserID { get { return UserID; } }
+            public bool CanAdd { get { return IsAdd; } }
+        }
+
+        static string Unique(string head)
+        {
+            return head + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        static StringWriter NewContext(string url)
+        {
+            StringWriter output = new StringWriter();
+            HttpRequest request = new HttpRequest("", url, "");
+            // Md5.MD5 reads Request.ContentEncoding, which Mono has only from a worker request unless it is set.
+            request.ContentEncoding = Encoding.UTF8;
+            HttpContext context = new HttpContext(request, new HttpResponse(output));
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("uimanagertest", new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current = context;
+            // The admin folder, as Management.SetDirectory keeps it; read by the language lookup and the page paths.
+            Session.AddSession("ManagementDirectory", "/");
+            return output;
+        }
+
+        // A manager row as the admin stores it: the password as Md5.MD5.
+        static Web.Model.Admin.Manager.Users AddManager(string password, string roleIds, int isLock)
+        {
+            Web.Model.Admin.Manager.Users user = new Web.Model.Admin.Manager.Users();
+            user.UserName = Unique("uim_");
+            user.UserPass = Md5.MD5(password);
+            user.RoleIDS = roleIds;
+            user.IsLock = isLock;
+            user.Email = user.UserName + "@example.org";
+            user.DepartmentID = "0";
+            user.AdminDepartmentID = "";
+            user = new Web.BLL.Admin.Manager.Users().Insert(user);
+            Assert.True(user.UserID > 0, "manager row not inserted");
+            return user;
+        }
+
+        static Web.Model.Admin.Manager.Users Read(Web.Model.Admin.Manager.Users user)
+        {
+            return new Web.UI.Admin.Manager.Users().View(user.UserID.ToString());
+        }
+
+        [Fact]
+        public void LoginWithRightPassword()
+        {
+            NewContext("http://127.0.0.1/Default.aspx");
+            Web.Model.Admin.Manager.Users user = AddManager("secret123", "1", 0);
+            string message;
+            Assert.True(Web.UI.Admin.Manager.Users.Login(user.UserName, "secret123", out message), message);
+            Assert.True(Web.UI.Admin.Manager.Users.CheckLogin());
+            Web.Model.Admin.Manager.UserLogin info = Web.UI.Admin.Manager.Users.GetUserInfo();
+            Assert.Equal(user.UserID.ToString(), info.UserID);
+            Assert.Equal(user.UserName, info.UserName);
+            Assert.Equal("1", info.RoleIDS);
+            Assert.True(Web.UI.Admin.Manager.Users.UserSuperAdmin());
+            // The operation log reads the operator from this session entry.
+            string[] session = (string[])Session.GetObjSession("UserInfo");
+            Assert.Equal(user.UserID.ToString(), session[0]);
+            Assert.Equal(user.UserName, session[1]);
+            Assert.Equal(1, Read(user).LoginTimes);
+
+            Web.UI.Admin.Manager.Users.LogOut(info.UserID);
+            Assert.False(Web.UI.Admin.Manager.Users.CheckLogin());
+        }
+
+        [Fact]
+        public void LoginWithWrongPasswordCountsTheError()
+        {
+            NewContext("http://127.0.0.1/Default.aspx");
+            Web.Model.Admin.Manager.Users user = AddManager("secret123", "1", 0);
+            string message;
+            Assert.False(Web.UI.Admin.Manager.Users.Login(user.UserName, "wrong", out message));
+            Assert.NotEqual("", message);
+            Assert.False(Web.UI.Admin.Manager.Users.CheckLogin());
+            Assert.Null(Session.GetObjSession("UserInfo"));
+            Assert.Equal(1, Read(user).LoginErrorTimes);
+            Assert.False(Web.UI.Admin.Manager.Users.Login(user.UserName, "wrong again", out message));
+            Assert.Equal(2, Read(user).LoginErrorTimes);
+            // The right password afterwards logs in and clears the count.
+            Assert.True(Web.UI.Admin.Manager.Users.Login(user.UserName, "secret123", out message), message);
+            Assert.Equal(0, Read(user).LoginErrorTimes);
+        }
+
+        [Fact]
+        public void TooManyWrongPasswordsLockTheManager()
+        {
+            NewContext("http://127.0.0.1/Default.aspx");
+            int limit = new Web.UI.Admin.System.SiteInfo().GetInfo().AdminLoginErrorTimes;
+            Assert.True(limit > 0, "the site settings row sets AdminLoginErrorTimes");
+            Web.Model.Admin.Manager.Users user = AddManager("secret123", "1", 0);
+            string message;
+            for (int i = 0; i < limit; i++)
+            {
+                Assert.False(Web.UI.Admin.Manager.Users.Login(user.UserName, "wrong", out message));
+            }
+            Assert.Equal(1, Read(user).IsLock);
+            Assert.False(Web.UI.Admin.Manager.Users.Login(user.UserName, "secret123", out message));
+            Assert.False(Web.UI.Admin.Manager.Users.CheckLogin());
+        }
+
+        [Fact]
+        public void LockedManagerCannotLogIn()
+        {
+            NewContext("http://127.0.0.1/Default.aspx");
+            Web.Model.Admin.Manager.Users user = AddManager("secret123", "1", 1);
+            string message;
+            Assert.False(Web.UI.Admin.Manager.Users.Login(user.UserName, "secret123", out message));
+            Assert.NotEqual("", message);
+            Assert.False(Web.UI.Admin.Manager.Users.CheckLogin());
+
+            // Unlocking through the Users/Operate page's call lets the manager in again.
+            Assert.Equal("0", new Web.UI.Admin.Manager.Users().SetLock(user.UserID.ToString()));
+            Assert.True(Web.UI.Admin.Manager.Users.Login(user.UserName, "secret123", out message), message);
+        }
+
+        [Fact]
+        public void PermissionsLetsInTheRoleOfThePageAndKeepsOthersOut()
+        {
+            NewContext("http://127.0.0.1/Default.aspx");
+            Web.BLL.Admin.Manager.Roles roles = new Web.BLL.Admin.Manager.Roles();
+            Web.Model.Admin.Manager.Roles allowed = roles.Insert(new Web.Model.Admin.Manager.Roles("", Unique("role_"), ""));
+            Web.Model.Admin.Manager.Roles other = roles.Insert(new Web.Model.Admin.Manager.Roles("", Unique("role_"), ""));
+
+            // A menu group with one list page, as the menu pages add them.
+            string dir = Unique("UiTest");
+            Web.Model.Admin.Manager.MenuClass group = new Web.Model.Admin.Manager.MenuClass();
+            group.Name = dir;
+            group.DirectoryName = dir;
+            group.Ishow = "1";
+            Assert.True(new Web.UI.Admin.Manager.MenuClass().Add(ref group));
+            Web.Model.Admin.Manager.MenuFiles file = new Web.Model.Admin.Manager.MenuFiles();
+            file.Mcid = group.Id;
+            file.FileName = dir;
+            file.Url = "Lists.aspx?action=view";
+            file.Ishow = "1";
+            Assert.True(new Web.UI.Admin.Manager.MenuFiles().Add(ref file));
+            Assert.Equal("/" + dir + "/Lists.aspx?action=view", new Web.BLL.Admin.Manager.MenuFiles().Read(file.Id).AllUrl);
+
+            // The role is given the view permission on the page, as Roles/Operate.aspx saves it.
+            Web.UI.Admin.Manager.Manager_FilePermissions.Update(allowed.Id, file.Id + "_" + (int)Web.Model.AdminFileType.View);
+            Web.Model.Admin.Manager.Users withRole = AddManager("secret123", allowed.Id, 0);
+            Web.Model.Admin.Manager.Users withoutRole = AddManager("secret123", other.Id, 0);
+            string page = "http://127.0.0.1/" + dir + "/Lists.aspx?action=view";
+            string message;
+
+            StringWriter output = NewContext(page);
+            Assert.True(Web.UI.Admin.Manager.Users.Login(withRole.UserName, "secret123", out message), message);
+            ProbePage probe = new ProbePage();
+            probe.RunInit();
+            Assert.Equal("", output.ToString());
+            Assert.Equal(withRole.UserID.ToString(), probe.LoggedUserID);
+            Assert.False(probe.CanAdd);
+            Assert.True(Web.UI.Admin.Manager.Users.CheckPermission("/" + dir + "/Lists.aspx", Web.Model.AdminFileType.View));
+            // The add page of the same folder needs the add permission, which the role lacks.
+            Assert.False(Web.UI.Admin.Manager.Users.CheckPermission("/" + dir + "/Add.aspx", Web.Model.AdminFileType.Add));
+
+            output = NewContext(page);
+            Assert.True(Web.UI.Admin.Manager.Users.Login(withoutRole.UserName, "secret123", out message), message);
+            probe = new ProbePage();
+            probe.RunInit();
+            Assert.Contains("权限不够", output.ToString());
+            Assert.Equal("", probe.LoggedUserID);
+            Assert.False(Web.UI.Admin.Manager.Users.CheckPermission("/" + dir + "/Lists.aspx", Web.Model.AdminFileType.View));
+
+            // Nobody logged in: the page answers with the login signal.
+            output = NewContext(page);
+            probe = new ProbePage();
+            probe.RunInit();
+            Assert.Equal("['-1']", output.ToString());
+        }
+    }
+}
