@@ -44,6 +44,20 @@ namespace Tests
         }
 
         [Fact]
+        public void DateTextBindsAsADateOnMySql()
+        {
+            using (Database da = new Database())
+            {
+                da.RunSql("DROP TABLE IF EXISTS [vb_date]");
+                da.RunSql("CREATE TABLE [vb_date] ([d] datetime)");
+                DateTime when = new DateTime(2026, 12, 13, 14, 5, 6);
+                Assert.Equal(1, da.RunSql("INSERT INTO [vb_date]([d]) VALUES(@d)", da.CreateParameter("@d", when.ToString(), DbType.DateTime)));
+                Assert.Equal(when, Convert.ToDateTime(da.GetValue("select [d] from [vb_date]")));
+                da.RunSql("DROP TABLE [vb_date]");
+            }
+        }
+
+        [Fact]
         public void DirListsFilesRecursivelyAndCountsOneFolder()
         {
             string dir = Path.Combine(Path.GetTempPath(), "vbdir" + Guid.NewGuid().ToString("N"));

@@ -9,8 +9,6 @@ using Web.Language;
 using Web.Model.Admin.System;
 using Web.UI;
 using Web.BLL.Admin.System;
-using Web.Model.Arti;
-using Web.BLL.Arti;
 using Web.UI.Admin;
 
 public partial class Admin_System_Task_Add : Permissions
@@ -44,7 +42,7 @@ public partial class Admin_System_Task_Add : Permissions
                     if (flag.pnumeric())
                     {
                         //---通知一条信息
-                        WebTask.sendMessage(new TaskMessage(TaskMessageType.Add, flag));
+                        WebTask.sendMessage(new TaskMessage(TaskMessageType.add, flag));
 
                         WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("添加成功！"));
                         Response.Write(GridReload.flexReload("flex1", flag, true));

@@ -14,7 +14,7 @@ namespace VelbeVio.Admin
     /// <summary>
     /// 菜单类
     /// </summary>
-    public partial class Banner : Page
+    public partial class Banner : System.Web.UI.Page
     {
         protected string str = "";
         protected void Page_Load(object sender, EventArgs e)
@@ -26,9 +26,9 @@ namespace VelbeVio.Admin
                 return;
             }
 
-            if (Users.CheckLogin())
+            if (Web.UI.Admin.Manager.Users.CheckLogin())
             {
-                str = MenuClass.ReadTopBanner("");
+                str = Web.UI.Admin.Manager.MenuClass.ReadTopBanner("");
                 return;
 
             }

@@ -18,7 +18,7 @@ public partial class Admin_System_Task_Del : Permissions
             if (atBll.Delete(id) > 0)
             {
                 //---通知一条信息
-                WebTask.sendMessage(new TaskMessage(TaskMessageType.Delete, id));
+                WebTask.sendMessage(new TaskMessage(TaskMessageType.del, id));
                 WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("删除成功！"));
             }
             else

@@ -1,6 +1,5 @@
 using System;
 using Web.UI.Admin.Tem;
-using Web.Model.Admin.Mdb;
 using Web.UI;
 using Web.Model.Admin.Tem;
 using Web.UI.Admin;

@@ -1,6 +1,4 @@
 using System;
-using Web.Model.Admin.Tag;
-using Web.BLL.Admin.Tag;
 using Base.Fun;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
@@ -40,7 +38,7 @@ public partial class Admin_System_Task_Modi : System.Web.UI.Page
                             if (atBll.Update(atModel) > 0)
                             {
                                 //---通知一条信息
-                                WebTask.sendMessage(new TaskMessage(TaskMessageType.Modi, id));
+                                WebTask.sendMessage(new TaskMessage(TaskMessageType.modi, id));
 
                                 WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("修改成功！"));
                                 Response.Write(GridReload.flexReload("flex1", atModel.ID, true));

@@ -13,12 +13,8 @@ using Base.Error;
 using VelbeVio.Window.List.Grid;
 using Web.Model.Admin.System;
 using VelbeVio.Task;
-using Web.Model.Arti;
-using Web.BLL.Arti;
 using Web.BLL.Admin.System;
 using Base.Process;
-using Web.Install.XmlReadWrite;
-using Web.Config.Web;
 
 public partial class Admin_System_Task_Operate : System.Web.UI.Page
 {

@@ -12,7 +12,7 @@ namespace VelbeVio.Admin
     /// Banner showing the signed-in user's name and group, plus generate links when static HTML
     /// output is enabled.
     /// </summary>
-    public class UserMess : Page
+    public class UserMess : System.Web.UI.Page
     {
         protected StringBuilder createCate = new StringBuilder();
         protected string DisplayRun = " style=\"display:none;\"";

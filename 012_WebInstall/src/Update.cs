@@ -12,7 +12,6 @@ using Base.Conn;
 using Base.Xml;
 using Base.Error;
 using System.Net;
-using Base.Xml.Common;
 using System.Data;
 using System.Xml;
 using System.Text.RegularExpressions;

@@ -413,6 +413,13 @@ namespace Web.UI.Admin
                     ErrMessage = VelbeVio.Window.WindowsReturn.WindowsReturnStr(s.Error);
                     return "";
                 }
+                // 再发布到其他栏目时，地址按目标栏目的规则生成
+                MF urlField = fields.Find(f => f.FieldType == "url");
+                if (IsOther.Equals("1") && urlField != null)
+                {
+                    s.Url = Type.Equals("1") ? Special.GetSpecialFormatFileName(ClassID) : Category.GetClassFormatFileName(ClassID);
+                    s.Ps[s.Columns.IndexOf(urlField.FieldName)].Value = s.Url;
+                }
                 // 工作流栏目的新信息要先经过审核
                 if (!fun.pnumeric(FieldID))
                 {
@@ -486,6 +493,8 @@ namespace Web.UI.Admin
             string table = TableName(modelID, Type);
             if (table.Length == 0 || !fun.pnumeric(ID)) return VelbeVio.Window.WindowsReturn.WindowsReturnStr(Language.Language.getKeyValue("错误：参数传递错误。"));
             List<MF> fields = fun.pnumeric(FieldID) ? Fields(modelID).FindAll(f => f.IsSys == 1 || f.IsDisable == 0) : FormFields(modelID, Type, ClassID, IsOperate);
+            // 只修改一个字段时只保存这个字段（及修改人、更新时间）
+            if (fun.pnumeric(ViewFieldID) && !ViewFieldID.Equals("0")) fields = fields.FindAll(f => f.FieldID == ViewFieldID || f.FieldType == "modiuser" || f.FieldType == "updatetime");
             string err = "";
             using (Database db = new Database())
             {

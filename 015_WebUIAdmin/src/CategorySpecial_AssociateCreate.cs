@@ -81,6 +81,15 @@ namespace Web.UI.Admin
             return CreateClass(ClassID, Type, "", NewsID, ManageType);
         }
         /// <summary>
+        /// 生成相关联方法(栏目或专题本身，不带内容ID)
+        /// </summary>
+        /// <param name="ClassID">栏目ID</param>
+        /// <param name="Type">0为栏目,1为专题</param>
+        public static string CreateClass(string ClassID, string Type)
+        {
+            return CreateClass(ClassID, Type, "");
+        }
+        /// <summary>
         /// 生成相关联方法
         /// </summary>
         /// <param name="ClassIDArray"></param>

@@ -264,16 +264,16 @@ namespace Base.Conn
             {
                 par.Value = DBNull.Value;
             }
-            else if (providerName == "System.Data.SQLite")
+            else if (providerName == "System.Data.SQLite" || IsMySql)
             {
                 // Date values that fun.IsDate accepts are parsed with the current culture and
-                // passed as text in the sortable pattern yyyy-MM-ddTHH:mm:ss. Values it rejects
-                // pass through unchanged.
+                // passed to SQLite as text in the sortable pattern yyyy-MM-ddTHH:mm:ss, to MySql
+                // as a DateTime. Values it rejects pass through unchanged.
                 if (dbType.Equals(DbType.DateTime) || dbType.Equals(DbType.DateTime2) || dbType.Equals(DbType.DateTimeOffset))
                 {
                     if (fun.IsDate(value.ToString()))
                     {
-                        par.Value = DateTime.Parse(value.ToString()).ToString("s");
+                        par.Value = IsMySql ? (object)DateTime.Parse(value.ToString()) : DateTime.Parse(value.ToString()).ToString("s");
                     }
                     else
                     {

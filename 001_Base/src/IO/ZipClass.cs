@@ -11,6 +11,11 @@ namespace Base.IO
     /// </summary>
     public class ZipClass
     {
+        /// <summary>
+        /// 解压失败的原因
+        /// </summary>
+        public string ErrMessage = "";
+
         private static string Plain(string path)
         {
             return Path.DirectorySeparatorChar == '/' ? path.Replace('\\', '/') : path;
@@ -114,8 +119,10 @@ namespace Base.IO
         {
             ZipPath = Plain(ZipPath);
             TargetDir = Plain(TargetDir);
+            ErrMessage = "";
             if (!System.IO.File.Exists(ZipPath))
             {
+                ErrMessage = "文件不存在：" + Path.GetFileName(ZipPath);
                 return false;
             }
             try
@@ -127,8 +134,9 @@ namespace Base.IO
                 }
                 fz.ExtractZip(ZipPath, TargetDir, OverWrite ? FastZip.Overwrite.Always : FastZip.Overwrite.Never, null, "", "", true);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                ErrMessage = ex.Message;
                 return false;
             }
             return true;

@@ -144,6 +144,40 @@ namespace Base.Xml
         }
 
         /// <summary>
+        /// GetValue 读到的值
+        /// </summary>
+        public string Message = "";
+
+        /// <summary>
+        /// 读取 appSettings 中 key 的值到 Message，有此 key 时返回 true
+        /// </summary>
+        public bool GetValue(string key)
+        {
+            return GetValue("/configuration/appSettings", "add", "key", key, "value");
+        }
+
+        /// <summary>
+        /// 在 selector 选中的节点下找 AttributeName=AttributeValue 的 ElementName 元素，找到时返回 true，
+        /// 并把它的 ValueAttribute 属性值读到 Message
+        /// </summary>
+        public bool GetValue(string selector, string ElementName, string AttributeName, string AttributeValue, string ValueAttribute)
+        {
+            Message = "";
+            foreach (XmlNode parent in doc.SelectNodes(selector))
+            {
+                foreach (XmlNode n in parent.ChildNodes)
+                {
+                    if (n.NodeType == XmlNodeType.Element && n.Name == ElementName && ((XmlElement)n).GetAttribute(AttributeName) == AttributeValue)
+                    {
+                        Message = ((XmlElement)n).GetAttribute(ValueAttribute);
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
+
+        /// <summary>
         /// 保存配置文件
         /// </summary>
         public void saveConfigDoc()

@@ -2,7 +2,6 @@ using System;
 using Web.UI.Admin.Manager;
 using Base.Fun;
 using HelpSoft;
-using Base.Global;
 
 namespace VelbeVio.Admin.AdminFun
 {

@@ -6,13 +6,11 @@ using Web.Language;
 using Web.Model.Admin.System;
 using Web.UI.Admin.System;
 using System.Text;
-using Web.Model.Admin.Adver;
 using Base.Web;
 using Web.UI.Admin.Content;
 using Web.Model.Admin.Content;
 using VelbeVio.Window;
 using Base.IO;
-using Base.Global;
 using Base.Process;
 
 namespace VelbeVio.Admin.AdminFun

@@ -24,8 +24,8 @@ namespace VelbeVio.Admin.AdminFun
                     string ModelID = HttpUtility.UrlDecode(Fetch.getpost("ModelID"));
                     string FieldI = Fetch.getpost("FieldI");
                     string otherurl = Fetch.getpost("otherurl");
-                    Model_Layout.TypeLayout ViewByType = (Model_Layout.TypeLayout)int.Parse(Fetch.getpost("view"));
-                    FieldHtml = Model_Field.ReadOptionsHtml(FormName, FieldName, FieldValue, FormQuerystring, ModelID, FieldID, FieldI, "0", ViewByType);
+                    Web.Model.Admin.Content.Model_Layout.TypeLayout ViewByType = (Web.Model.Admin.Content.Model_Layout.TypeLayout)int.Parse(Fetch.getpost("view"));
+                    FieldHtml = Web.UI.Admin.Content.Model_Field.ReadOptionsHtml(FormName, FieldName, FieldValue, FormQuerystring, ModelID, FieldID, FieldI, "0", ViewByType);
                 }
             }
 			Response.Write(FieldHtml);

@@ -16,7 +16,7 @@ namespace VelbeVio.Admin.AdminFun
 				string action=Fetch.getpost("action");
 				if(FileUrl.Length>0)
 				{
-					FileUrl=File.FilePath(FileUrl);
+					FileUrl=Web.UI.File.FilePath(FileUrl);
 				}
                 if (FileUrl.Contains("://") || FileUrl.StartsWith("//") || FileUrl.Contains("\\") || FileUrl.Contains(Base.IO.File.Separator))
                 {

@@ -25,7 +25,7 @@ namespace VelbeVio.Admin.AdminFun
 				if (WordFileUrl.Length > 0)
 				{
 					Web.Model.Admin.System.SiteInfo siteModel = new Web.UI.Admin.System.SiteInfo().GetInfo();
-                    Word word = new Word();
+                    Base.Office.Word word = new Base.Office.Word();
 					word.fileName = Management.RealDirectory(WordFileUrl);
 					word.UploadFilePath = siteModel.UpFilePath;
 					if (!IsInUploadFolder(word.fileName, siteModel.UpFilePath))

@@ -6,7 +6,6 @@ using Web.UI.Admin.Manager;
 using Base.Web;
 using Web.UI.Admin.Content;
 using Base.IO;
-using Web.UI.Admin.Site;
 using Web.UI.Admin.Tem;
 using Web.Model.Admin.Tem;
 using CmsHtml;

@@ -10,7 +10,6 @@ using Base.Xml;
 using Base.IO;
 using Base.Office;
 using Web.UI;
-using Web.UI.MasterOrChild;
 using Web.UI.Admin.System;
 using Web.UI.Admin.ArtiFun;
 using Web.Language;

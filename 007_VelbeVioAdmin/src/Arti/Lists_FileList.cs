@@ -8,8 +8,9 @@ using Base.IO;
 using Web.Model;
 using Web.Model.Admin.System;
 using Web.UI;
-using Web.UI.MasterOrChild;
 using Web.UI.Admin.System;
+using File = Base.IO.File;
+using Dir = Base.IO.Dir;
 
 namespace VelbeVio.Admin.Arti
 {

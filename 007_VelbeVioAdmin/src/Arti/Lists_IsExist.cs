@@ -1,7 +1,6 @@
 using System;
 using Base.Fun;
 using Web.UI;
-using Web.UI.MasterOrChild;
 
 namespace VelbeVio.Admin.Arti
 {

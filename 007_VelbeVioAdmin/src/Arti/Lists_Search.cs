@@ -1,10 +1,8 @@
 using System;
 using System.Web;
 using VelbeVio.Window;
-using VelbeVio.Window.SearchRadioInput;
 using Base.Fun;
 using Web.UI;
-using Web.UI.MasterOrChild;
 using Web.UI.Admin.Content;
 using Web.UI.Admin.System;
 using Web.Language;

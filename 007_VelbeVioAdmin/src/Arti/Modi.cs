@@ -3,7 +3,6 @@ using VelbeVio.Window;
 using VelbeVio.Window.List;
 using Base.Fun;
 using Web.UI;
-using Web.UI.MasterOrChild;
 using Web.UI.Admin.Content;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.System;

@@ -3,7 +3,6 @@ using VelbeVio.Window;
 using VelbeVio.Window.List;
 using Base.Fun;
 using Web.UI;
-using Web.UI.MasterOrChild;
 using Web.Language;
 
 namespace VelbeVio.Admin.Arti

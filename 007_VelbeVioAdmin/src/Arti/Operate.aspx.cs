@@ -55,13 +55,13 @@ namespace VelbeVio.Admin.Arti
                             string Models = "";
                             if (Type.Equals("0"))
                             {
-                                ModelId = Category.GetModelId(classID);
-                                Models = Category.GetClass_Model(classID);
+                                ModelId = Web.UI.Admin.Category.GetModelId(classID);
+                                Models = Web.UI.Admin.Category.GetClass_Model(classID);
                             }
                             else
                             {
-                                ModelId = Special.GetModelId(classID);
-                                Models = Special.GetSpecial_Model(classID);
+                                ModelId = Web.UI.Admin.Special.GetModelId(classID);
+                                Models = Web.UI.Admin.Special.GetSpecial_Model(classID);
                             }
                             List<Model_Field> list = Web.UI.Admin.Content.Model_Field.GetModelPosid(ModelId, Models);
                             int i = 0;

@@ -49,7 +49,7 @@ namespace VelbeVio.Admin.Arti
                                     {
                                         Response.Write(Web.UI.Admin.Content.Model.RunFileName(Web.UI.Admin.Arti.ContentModelID(Type, ClassId, FieldID), Type, "property", ClassId, id, strwordtype, FieldID, "", ""));
                                         strreturn = (L.IsCreate) ? "CreateHtml({action:'contentone',classid:'" + ClassId + "',specialid:'" + ClassId + "',id:'" + id + "',ClassType:'" + Type + "'},1);" : "";
-                                        strreturn += (L.IsCreate) ? CategorySpecial_AssociateCreate.CreateClass(ClassId, Type, strwordtype, id, new ManageType[] { ManageType.Property }) : "";
+                                        strreturn += (L.IsCreate) ? Web.UI.Admin.CategorySpecial_AssociateCreate.CreateClass(ClassId, Type, strwordtype, id, new ManageType[] { ManageType.Property }) : "";
                                         if (strreturn.Length > 0)
                                         {
                                             Response.Write("<script type=\"text/javascript\">" + strreturn + "</script>");

@@ -17,7 +17,7 @@ namespace VelbeVio.Admin.Arti
     /// <summary>
     /// 栏目类
     /// </summary>
-    public partial class Operate_Visible : Page
+    public partial class Operate_Visible : System.Web.UI.Page
     {
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -26,8 +26,8 @@ namespace VelbeVio.Admin.Arti
             {
 
                 string ListType = fun.IsZero(Fetch.getpost("ListType"));
-                if ((Users.CheckPermission(Management.GetDirectory() + "Arti/Lists.aspx", AdminFileType.Display) && (ListType.Equals("0") || ListType.Equals("2"))) ||
-                    (Users.CheckPermission(Management.GetDirectory() + "ArtiList/Lists.aspx", AdminFileType.Display) && ListType.Equals("1")))
+                if ((Web.UI.Admin.Manager.Users.CheckPermission(Management.GetDirectory() + "Arti/Lists.aspx", AdminFileType.Display) && (ListType.Equals("0") || ListType.Equals("2"))) ||
+                    (Web.UI.Admin.Manager.Users.CheckPermission(Management.GetDirectory() + "ArtiList/Lists.aspx", AdminFileType.Display) && ListType.Equals("1")))
                 {
 
                     string classID = fun.IsZero(Fetch.getpost("classid"));
@@ -36,7 +36,7 @@ namespace VelbeVio.Admin.Arti
                     string action = Fetch.getpost("action").ToLower();
                     if (fun.pnumeric(classID))
                     {
-                        UserLogin user = Users.GetUserInfo();
+                        UserLogin user = Web.UI.Admin.Manager.Users.GetUserInfo();
                         string Value = Fetch.getpost("value");
                         Web.UI.Admin.Content.Model_View view = new Web.UI.Admin.Content.Model_View();
                         Web.Model.Admin.Content.Model_View m = new Web.Model.Admin.Content.Model_View();

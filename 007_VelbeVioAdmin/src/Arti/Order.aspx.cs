@@ -24,11 +24,11 @@ namespace VelbeVio.Admin.Arti
                     string OrderID = Fetch.getpost("OrderID_" + classID + "_" + Type + "_" + FieldID);
                     if (Type.Equals("0"))
                     {
-                        Category.SetOrderID(OrderID, classID, FieldID);
+                        Web.UI.Admin.Category.SetOrderID(OrderID, classID, FieldID);
                     }
                     else if (Type.Equals("1"))
                     {
-                        Special.SetOrderID(OrderID, classID, FieldID);
+                        Web.UI.Admin.Special.SetOrderID(OrderID, classID, FieldID);
                     }
                     Response.Write(Web.UI.Admin.Content.Model.RunFileName(Web.UI.Admin.Arti.ContentModelID(Type, classID, FieldID), Type, "order", classID, OrderID, "", FieldID, "", ""));
                     WindowsReturn.WindowsReturnAlert( true, Language.getKeyValue("保存成功"));

@@ -75,12 +75,12 @@ namespace VelbeVio.Admin.Arti
                         {
                             if (Type.Equals("0"))
                             {
-                                ModelId = Category.GetModelId(ClassId);
-                                cateType = Category.GetCateType(ClassId);
+                                ModelId = Web.UI.Admin.Category.GetModelId(ClassId);
+                                cateType = Web.UI.Admin.Category.GetCateType(ClassId);
                             }
                             else
                             {
-                                ModelId = Special.GetModelId(ClassId);
+                                ModelId = Web.UI.Admin.Special.GetModelId(ClassId);
                             }
                         }
                     }

@@ -29,12 +29,12 @@ namespace VelbeVio.Admin.Arti
                 {
                     if (Type.Equals("0"))
                     {
-                        ModelId = Special.GetModelId(Classid);
-                        cateType = Category.GetCateType(Classid);
+                        ModelId = Web.UI.Admin.Special.GetModelId(Classid);
+                        cateType = Web.UI.Admin.Category.GetCateType(Classid);
                     }
                     else
                     {
-                        ModelId = Category.GetModelId(Classid);
+                        ModelId = Web.UI.Admin.Category.GetModelId(Classid);
                     }
                 }
                 else

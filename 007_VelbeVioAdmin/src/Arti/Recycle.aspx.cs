@@ -37,7 +37,7 @@ namespace VelbeVio.Admin.Arti
                     UploadUrl = config.UpFilePath;
                     UploadWebUrl = config.PicDomainUrl;
                 }
-                if (CatagroyPermissions.AddContent(classID, Type, true))
+                if (Web.UI.Admin.Manager.CatagroyPermissions.AddContent(classID, Type, true))
                 {
                     page = Fetch.post("page");
                     if (!fun.pnumeric(page))
@@ -72,7 +72,7 @@ namespace VelbeVio.Admin.Arti
 
 
 
-                        CatagroyPermissions.AddContent(classID, Type, true, ref IsOperate, ref IsAdd, ref IsModi, ref IsDel, ref IsAudit);
+                        Web.UI.Admin.Manager.CatagroyPermissions.AddContent(classID, Type, true, ref IsOperate, ref IsAdd, ref IsModi, ref IsDel, ref IsAudit);
                         Model_View view = new Model_View();
                         view.Type = Type;
                         view.ListType = "0";

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using VelbeVio.Window;
-using VelbeVio.Window.Alert;
 using Base.Fun;
 using Web.UI;
 

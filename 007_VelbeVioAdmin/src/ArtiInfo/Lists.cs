@@ -1,6 +1,5 @@
 using System;
 using VelbeVio.Window;
-using VelbeVio.Window.Alert;
 using Base.Fun;
 using Web.UI;
 

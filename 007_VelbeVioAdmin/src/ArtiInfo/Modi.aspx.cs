@@ -2,7 +2,6 @@ using System;
 using VelbeVio.Window;
 using Base.Log;
 using VelbeVio.Window.List.Grid;
-using Base.Organize;
 using Base.Fun;
 using Web.Model.Admin.ArtiFun;
 using Web.UI.Admin.ArtiFun;
@@ -13,7 +12,6 @@ using Web.Model.Admin.Manager;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.System;
 using Base.Conn;
-using VelbeVio.Window.SubWindow;
 
 namespace VelbeVio.Admin.ArtiInfo
 {

@@ -28,8 +28,8 @@ namespace VelbeVio.Admin.ArtiList
                     {
                         tabName += "_Special";
                     }
-                    string titlestr = Model_Field.GetModelName(modelID, "title");
-                    string keywordstr = Model_Field.GetModelName(modelID, "keyword");
+                    string titlestr = Model_Field.GetModelName(modelID, "title", "");
+                    string keywordstr = Model_Field.GetModelName(modelID, "keyword", "");
                     if (titlestr.Length > 0 && keywordstr.Length > 0)
                     {
                         if (page < 1) page = 1;

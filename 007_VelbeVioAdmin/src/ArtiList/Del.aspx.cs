@@ -5,9 +5,7 @@ using Web.UI.Admin.Content;
 using Base.Log;
 using Base.Fun;
 using VelbeVio.Window;
-using Base.Organize;
 using Web.UI.Admin.Manager;
-using VelbeVio.Window.List.TreeView;
 using Web.Model.Admin.Manager;
 using Web.Model.Admin.System;
 using VelbeVio.Window.List.Grid;
@@ -28,7 +26,7 @@ namespace VelbeVio.Admin.ArtiList
             if (fun.pnumeric(ID.Replace(",", "")))
             {
                 string Type = fun.IsZero(Fetch.getpost("Type"));
-                if (Roles.GetRolePer())
+                if (Web.UI.Admin.Manager.Roles.GetRolePer())
                 {
                     string jsstr = "";
                     bool Tfun = Web.UI.Admin.Arti.Del(modelID, ID, Type, out jsstr,action.Equals("recycle")?false:true,false,"","",false);

@@ -79,12 +79,12 @@ namespace VelbeVio.Admin.ArtiList
                 {
                     MoreString.Append((MoreString.Length > 0 ? "," : "") + "{ text: '" + Web.Language.Language.getKeyValue("移动到...") + "', ico: 'images/icon/chart_org_inverted.png', cmd: function() { MoveClass('ArtiList','" + Type + "',0,$('#flex1')," + modelID + "); }}");
                 }
-                if (IsRecycle && Web.UI.Admin.Content.Model_Field.GetModelName(modelID, "isdel").Length > 0)
+                if (IsRecycle && Web.UI.Admin.Content.Model_Field.GetModelName(modelID, "isdel", "").Length > 0)
                 {
                     MoreString.Append((MoreString.Length > 0 ? "," : "") + "{ line: true },{ text: '" + Web.Language.Language.getKeyValue("回收站") + "', ico: 'images/icon/bin.png', cmd: function() { AjaxFun('ArtiList/Recycle.aspx', 'action=view&Type=" + Type + "&modelID=" + modelID + "', ' ', '.Rnr');}}");
                 }
                 MoreString.Append((MoreString.Length > 0 ? "," : "") + "{ line: true },{ text: '" + Web.Language.Language.getKeyValue("我的文档") + "',selected:false, cmd: function(j) {var objGrid=$('#flex1'); if(!j){objGrid.flexReload(null,null,null,'velbevio_ismy=1');}else{objGrid.flexReload(null,null,null,'');}; }}");
-                if (IsAdd && Web.UI.Admin.Content.Model_Field.GetModelName(modelID, "keyword").Length>0)
+                if (IsAdd && Web.UI.Admin.Content.Model_Field.GetModelName(modelID, "keyword", "").Length>0)
                 {
                     MoreString.Append((MoreString.Length > 0 ? "," : "") + "{ line: true },{ text: '" + Web.Language.Language.getKeyValue("提取关键词") + "', ico: 'images/icon/text_list_numbers.png', cmd: function(j) { AjaxFun('ArtiList/Add_KeyWords.aspx', 'Type=" + Type + "&modelID=" + modelID + "', '" + Web.Language.Language.getKeyValue("正在提取关键词，请稍候......") + "'); }}");
                     onrowchecked.Append("<br/><a href=\\\"\\\" title=\\\"" + Web.Language.Language.getKeyValue("提取关键词") + "\\\" onclick=\\\"var ID = GridReadID($('#flex1'));if (ID) {AjaxFun('ArtiList/Add_KeyWords.aspx', 'Type=" + Type + "&modelID=" + modelID + "&ID='+ID, '" + Web.Language.Language.getKeyValue("正在提取关键词，请稍候......") + "');};return false;\\\">" + Web.Language.Language.getKeyValue("关键词") + "</a>");

@@ -10,7 +10,6 @@ using Web.UI.Admin.Content;
 using Web.UI.Admin.System;
 using Web.Model.BasicEnum;
 using Web.UI.Admin.NoTable;
-using Web.UI.Admin.DomainManage;
 using Fun = Base.Fun;
 using Language = Web.Language;
 
@@ -58,11 +57,11 @@ namespace VelbeVio.Admin.ArtiList
                                 {
                                     if (Type.Equals("0"))
                                     {
-                                        workflowid = Category.GetWorkFlowID(readClassid);
+                                        workflowid = Web.UI.Admin.Category.GetWorkFlowID(readClassid);
                                     }
                                     else
                                     {
-                                        workflowid = Special.GetWorkFlowID(readClassid);
+                                        workflowid = Web.UI.Admin.Special.GetWorkFlowID(readClassid);
                                     }
                                     if (Fun.fun.pnumeric(workflowid))
                                     {
@@ -75,7 +74,7 @@ namespace VelbeVio.Admin.ArtiList
                                                 AuditStepDic = Workflow.UserWorkFlowStep(workflowid, UserID, UserRoles);
                                             }
                                             string action = Fetch.getpost("action");
-                                            Web.Model.Admin.Arti setup = Arti.ArtiCreateUrl(modelID, tableName, Type, ID);
+                                            Web.Model.Admin.Arti setup = Web.UI.Admin.Arti.ArtiCreateUrl(modelID, tableName, Type, ID);
                                             if (setup.IsStatus && !setup.IsDel)
                                             {
                                                 string auditvalue = setup.AuditValue;
@@ -142,7 +141,7 @@ namespace VelbeVio.Admin.ArtiList
                                                                     }
                                                                 }
                                                             }
-                                                            Arti.SetPropertyAudit(ID, readClassid, Type, ri, ref setup);
+                                                            Web.UI.Admin.Arti.SetPropertyAudit(ID, readClassid, Type, ri, ref setup);
                                                             Web.Model.Admin.System.Workflow_Log workflowlogmodel = new Web.Model.Admin.System.Workflow_Log();
                                                             workflowlogmodel.Type = Type;
                                                             workflowlogmodel.ClassID = readClassid;
@@ -169,7 +168,7 @@ namespace VelbeVio.Admin.ArtiList
                                                             {
                                                                 Workflow.AddAuditMess(Type, readClassid, ID, setup.Title, int.Parse(step));
                                                             }
-                                                            Response.Write(Model.RunFileName(Arti.ContentModelID(Type, readClassid, ""), Type, "property", readClassid, ID, "isaudit", "", "", ""));
+                                                            Response.Write(Model.RunFileName(Web.UI.Admin.Arti.ContentModelID(Type, readClassid, ""), Type, "property", readClassid, ID, "isaudit", "", "", ""));
                                                             Response.Write("<script type=\"text/javascript\">" + VelbeVio.Window.List.Grid.GridReload.flexReload("flex" + readClassid + "_" + Type, ID, false) + (setup.IsCreate ? "CreateHtml({action:'contentone',classid:'" + readClassid + "',specialid:'" + readClassid + "',id:'" + ID + "',ClassType:'" + Type + "'},1);" : "") + (setup.IsAudit && setup.IsStatus && !setup.IsDel ? CategorySpecial_AssociateCreate.CreateClass(readClassid, Type, "isaudit", ID, new[] { ManageType.custom }) : "") + "</script>");
                                                         }
                                                         else
@@ -297,7 +296,7 @@ namespace VelbeVio.Admin.ArtiList
                                     {
                                         if (IsAudit)
                                         {
-                                            string ri = Arti.SetPropertyAudit(ID, modelID, isaudit, Type);
+                                            string ri = Web.UI.Admin.Arti.SetPropertyAudit(ID, modelID, isaudit, Type);
                                             if (ri.Length == 0)
                                             {
                                                 WindowsReturn.WindowsReturnAlert(Language.Language.getKeyValue("错误：设置属性失败。"));

@@ -25,7 +25,7 @@ namespace VelbeVio.Admin.ArtiList
             Type = Fun.fun.IsZero(Fetch.getpost("Type"));
             if (Fun.fun.pnumeric(ModelID))
             {
-                SearchStrAll = Arti.SearchStrAll(ModelID, Type);
+                SearchStrAll = Web.UI.Admin.Arti.SearchStrAll(ModelID, Type);
                 if (SearchStrAll.Length == 0)
                 {
                     WindowsReturn.WindowsReturnAlert(Language.Language.getKeyValue("错误：没有高级搜索项。"));

@@ -57,7 +57,7 @@ namespace VelbeVio.Admin.ArtiList
                             readclassid = modelmd.ReadModelMdbFieldValue(tableName, "ClassID", "ID", id);
                             if (Fun.fun.pnumeric(readclassid))
                             {
-                                Dictionary<string, Model_Layout_Size> winuiDic = Arti.WinSizeMess(Type, readclassid, "", UserRoles);
+                                Dictionary<string, Model_Layout_Size> winuiDic = Web.UI.Admin.Arti.WinSizeMess(Type, readclassid, "", UserRoles);
                                 Web.UI.Admin.Content.Model_Setup.getSetup(Type, readclassid, ref conWidth, ref conHeight, ref conDblclick);
                                 Response.Write("<script type=\"text/javascript\">GridModiy('" + id + "', 'ArtiList/Lists_View.aspx?Modelid=" + modelID + "&Type=" + Type + "','" + Language.Language.getKeyValue("查看") + "', null, " + winuiDic["view"].WinWidth + ", " + winuiDic["view"].WinHeight + ");</script>");
                             }
@@ -65,7 +65,7 @@ namespace VelbeVio.Admin.ArtiList
                     }
                     else
                     {
-                        Response.Write(Arti.GetAddStr(modelID, id, Type, Model_Layout.TypeLayout.view, UserRoles));
+                        Response.Write(Web.UI.Admin.Arti.GetAddStr(modelID, id, Type, Web.Model.Admin.Content.Model_Layout.TypeLayout.view, UserRoles));
                     }
                 }
             }

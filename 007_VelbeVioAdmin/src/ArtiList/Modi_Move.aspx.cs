@@ -10,7 +10,6 @@ using Web.UI.Admin.Content;
 using Web.Model.BasicEnum;
 using Web.Model.Admin.Content;
 using Web.UI.Admin.NoTable;
-using Web.UI.Admin.DomainManage;
 using Fun = Base.Fun;
 using Language = Web.Language;
 
@@ -51,7 +50,7 @@ namespace VelbeVio.Admin.ArtiList
                                 if (Fun.fun.pnumeric(CateId.Replace(",", "")) || Fun.fun.pnumeric(ConId.Replace(",", "")))
                                 {
                                     StringBuilder ResponseJs = new StringBuilder();
-                                    Arti art = new Arti();
+                                    Web.UI.Admin.Arti art = new Web.UI.Admin.Arti();
                                     if (Move.Equals("true"))
                                     {
                                         if (Fun.fun.pnumeric(CateId.Replace(",", "")))
@@ -93,23 +92,23 @@ namespace VelbeVio.Admin.ArtiList
                             {
                                 if (Fun.fun.pnumeric(ModelId))
                                 {
-                                    ClassId = Arti.readArtiClassId(Type, ModelId, Id);
+                                    ClassId = Web.UI.Admin.Arti.readArtiClassId(Type, ModelId, Id);
                                 }
                                 if (Fun.fun.pnumeric(ClassId))
                                 {
                                     if (Type.Equals("0"))
                                     {
-                                        cateType = Category.GetCateType(ClassId);
+                                        cateType = Web.UI.Admin.Category.GetCateType(ClassId);
                                     }
                                     if (!Fun.fun.pnumeric(ModelId))
                                     {
                                         if (Type.Equals("0"))
                                         {
-                                            ModelId = Category.GetModelId(ClassId);
+                                            ModelId = Web.UI.Admin.Category.GetModelId(ClassId);
                                         }
                                         else
                                         {
-                                            ModelId = Special.GetModelId(ClassId);
+                                            ModelId = Web.UI.Admin.Special.GetModelId(ClassId);
                                         }
                                     }
                                 }

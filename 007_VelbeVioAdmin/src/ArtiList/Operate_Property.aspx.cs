@@ -29,7 +29,7 @@ namespace VelbeVio.Admin.ArtiList
                         break;
                     case "property":
                         {
-                            string ri = Arti.SetProperty(ids, modelID, wordtype, Type);
+                            string ri = Web.UI.Admin.Arti.SetProperty(ids, modelID, wordtype, Type);
                             if (ri.Length == 0)
                             {
                                 WindowsReturn.WindowsReturnAlert(Language.Language.getKeyValue("错误：设置属性失败。"));

@@ -38,7 +38,7 @@ namespace VelbeVio.Admin.ArtiList
                         string CateId = Fetch.getpost("AddClassId");
                         if (Fun.fun.pnumeric(CateId.Replace(",", "")) || Fun.fun.pnumeric(ConId.Replace(",", "")))
                         {
-                            Arti art = new Arti();
+                            Web.UI.Admin.Arti art = new Web.UI.Admin.Arti();
                             if (Fun.fun.pnumeric(CateId.Replace(",", "")))
                             {
                                 art.ArtiPush(Type, ClassId, ModelId, Id, CateId, "0", UserID, UserRoles);
@@ -62,20 +62,20 @@ namespace VelbeVio.Admin.ArtiList
                     {
                         if (Fun.fun.pnumeric(ModelId))
                         {
-                            ClassId = Arti.readArtiClassId(Type, ModelId, Id);
+                            ClassId = Web.UI.Admin.Arti.readArtiClassId(Type, ModelId, Id);
                         }
                         if (Fun.fun.pnumeric(ClassId))
                         {
-                            cateType = Category.GetCateType(ClassId);
+                            cateType = Web.UI.Admin.Category.GetCateType(ClassId);
                             if (!Fun.fun.pnumeric(ModelId))
                             {
                                 if (Type.Equals("0"))
                                 {
-                                    ModelId = Category.GetModelId(ClassId);
+                                    ModelId = Web.UI.Admin.Category.GetModelId(ClassId);
                                 }
                                 else
                                 {
-                                    ModelId = Special.GetModelId(ClassId);
+                                    ModelId = Web.UI.Admin.Special.GetModelId(ClassId);
                                 }
                             }
                         }

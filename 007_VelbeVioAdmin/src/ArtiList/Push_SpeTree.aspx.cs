@@ -40,12 +40,12 @@ namespace VelbeVio.Admin.ArtiList
                             {
                                 if (Fun.fun.pnumeric(CateId.Replace(",", "")))
                                 {
-                                    Arti art = new Arti();
+                                    Web.UI.Admin.Arti art = new Web.UI.Admin.Arti();
                                     art.ArtiPushLink(Type, ModelId, Id, CateId, "0", UserID, UserName, UserRoles);
                                 }
                                 if (Fun.fun.pnumeric(ConId.Replace(",", "")))
                                 {
-                                    Arti art = new Arti();
+                                    Web.UI.Admin.Arti art = new Web.UI.Admin.Arti();
                                     art.ArtiPushLink(Type, ModelId, Id, ConId, "1", UserID, UserName, UserRoles);
                                 }
 
@@ -71,23 +71,23 @@ namespace VelbeVio.Admin.ArtiList
                     {
                         if (Fun.fun.pnumeric(ModelId))
                         {
-                            ClassId = Arti.readArtiClassId(Type, ModelId, Id);
+                            ClassId = Web.UI.Admin.Arti.readArtiClassId(Type, ModelId, Id);
                         }
                         if (Fun.fun.pnumeric(ClassId))
                         {
                             if (Type.Equals("0"))
                             {
-                                cateType = Category.GetCateType(ClassId);
+                                cateType = Web.UI.Admin.Category.GetCateType(ClassId);
                             }
                             if (!Fun.fun.pnumeric(ModelId))
                             {
                                 if (Type.Equals("0"))
                                 {
-                                    ModelId = Category.GetModelId(ClassId);
+                                    ModelId = Web.UI.Admin.Category.GetModelId(ClassId);
                                 }
                                 else
                                 {
-                                    ModelId = Special.GetModelId(ClassId);
+                                    ModelId = Web.UI.Admin.Special.GetModelId(ClassId);
                                 }
                             }
                         }

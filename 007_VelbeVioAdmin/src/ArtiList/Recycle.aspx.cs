@@ -83,7 +83,7 @@ namespace VelbeVio.Admin.ArtiList
                 sortname = Fetch.getpost("sortname");
                 sortorder = Fetch.getpost("sortorder");
             }
-            SearchStr = Arti.SearchStr(modelID, Type);
+            SearchStr = Web.UI.Admin.Arti.SearchStr(modelID, Type);
             if (sortname.Length == 0)
             {
                 sortname = "ID";

@@ -18,6 +18,9 @@ namespace VelbeVio.Admin.Category
     using System.Text;
     using System.Web;
     using Category = Web.UI.Admin.Category;
+    using Config = Web.UI.Admin.Config;
+    using CategorySpecial_ViewScheme = Web.UI.Admin.CategorySpecial_ViewScheme;
+    using CategorySpecial_AssociateCreate = Web.UI.Admin.CategorySpecial_AssociateCreate;
 
     /// <summary>
     /// Handles both the "view" request that prefills the add form and the "save" request that
@@ -295,13 +298,13 @@ namespace VelbeVio.Admin.Category
                     {//H5主机
                         string upError = "";
                         //栏目图片
-                        category3.PicUrl = UpFile.upFile("PicUrl", model.UpFilePath, model.UpFileExt, Int32.Parse(model.UpFileSize), false, "", "", "", out upError);
+                        category3.PicUrl = Web.UI.Admin.UpFile.upFile("PicUrl", model.UpFilePath, model.UpFileExt, Int32.Parse(model.UpFileSize), false, "", "", "", ref upError);
                         if (upError.Length > 0)
                         {
                             WindowsReturn.WindowsReturnAlert(string.Format(Language.getKeyValue("错误：:"), Config.ViewConfigName(ctModel, Int32.Parse(this.Type), "0", SchemeClassID, ConfigField.PicUrl), upError));
                             Response.End();
                         }
-                        category3.ClassPic = UpFile.upFile("ClassPic", model.UpFilePath, model.UpFileExt, Int32.Parse(model.UpFileSize), false, "", "", "", out upError); //上传栏目大图
+                        category3.ClassPic = Web.UI.Admin.UpFile.upFile("ClassPic", model.UpFilePath, model.UpFileExt, Int32.Parse(model.UpFileSize), false, "", "", "", ref upError); //上传栏目大图
                         if (upError.Length > 0)
                         {
                             WindowsReturn.WindowsReturnAlert(string.Format(Language.getKeyValue("错误：:"), Config.ViewConfigName(ctModel, Int32.Parse(this.Type), "0", SchemeClassID, ConfigField.ClassPic), upError));

@@ -22,7 +22,7 @@ namespace VelbeVio.Admin.Category
             {
                 // AddContent fills the per-category rights in the out parameters; deleting needs
                 // both that call to succeed and IsDel to be true.
-                if (CatagroyPermissions.AddContent(argClassId, "0", false, out IsOperate, out IsAdd, out IsModi, out IsDel, out IsAudit, out IsOrder))
+                if (CatagroyPermissions.AddContent(argClassId, "0", false, ref IsOperate, ref IsAdd, ref IsModi, ref IsDel, ref IsAudit, ref IsOrder))
                 {
                     if (IsDel)
                     {

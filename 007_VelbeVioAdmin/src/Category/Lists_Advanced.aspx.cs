@@ -10,6 +10,9 @@ using System.Collections.Generic;
 using System.Text;
 using System;
 using Model_Field = Web.Model.Admin.Content.Model_Field;
+using Model = Web.UI.Admin.Content.Model;
+using Mdb = Web.UI.Admin.Tem.Mdb;
+using Word = Web.BLL.Admin.Tem.Word;
 
 namespace VelbeVio.Admin.Category
 {

@@ -28,7 +28,7 @@ namespace VelbeVio.Admin.Category
                 }
                 else
                 {
-                    ModeiId = Special.GetModelId(ClassId);
+                    ModeiId = Web.UI.Admin.Special.GetModelId(ClassId);
                 }
             }
         }

@@ -9,21 +9,14 @@ using Web.Model.Admin.Manager;
 using Web.Language;
 using Web.UI;
 using Base.Fun;
-using FCKeditorNet.DeleteUpload;
 using Web.UI.Admin;
 using Web.UI.Admin.Manager;
 using VelbeVio.Window;
 using Web.UI.Admin.Tem;
-using Web.UI.Web;
-using Web.UI.Character;
-using FCKeditorNet.Model;
 using Web.Model.Admin.Content;
 using Web.UI.Admin.System;
 using Web.Model.BasicEnum;
 using Web.UI.Admin.Content;
-using Web.Model.MobileView;
-using Web.UI.Admin.Mobile;
-using diron;
 using Base;
 
 namespace VelbeVio.Admin.Category
@@ -344,13 +337,13 @@ namespace VelbeVio.Admin.Category
                                 if (SiteInfo.isH5())
                                 {
                                     string error = "";
-                                    ca.PicUrl = UpFile.upFile("PicUrl", siModel.UpFilePath, siModel.UpFileExt, int.Parse(siModel.UpFileSize), false, "", "", "", ref error);
+                                    ca.PicUrl = Web.UI.Admin.UpFile.upFile("PicUrl", siModel.UpFilePath, siModel.UpFileExt, int.Parse(siModel.UpFileSize), false, "", "", "", ref error);
                                     if (error.Length > 0)
                                     {
                                         WindowsReturn.WindowsReturnAlert(string.Format(Language.getKeyValue("错误："), Web.UI.Admin.Config.ViewConfigName(ctModel, int.Parse(ca.Type), "0", ca.ClassId, Web.Model.Admin.ConfigField.CategoryPicture)) + "," + error);
                                         Response.End();
                                     }
-                                    ca.ClassPic = UpFile.upFile("ClassPic", siModel.UpFilePath, siModel.UpFileExt, int.Parse(siModel.UpFileSize), false, "", "", "", ref error);
+                                    ca.ClassPic = Web.UI.Admin.UpFile.upFile("ClassPic", siModel.UpFilePath, siModel.UpFileExt, int.Parse(siModel.UpFileSize), false, "", "", "", ref error);
                                     if (error.Length > 0)
                                     {
                                         WindowsReturn.WindowsReturnAlert(string.Format(Language.getKeyValue("错误："), Web.UI.Admin.Config.ViewConfigName(ctModel, int.Parse(ca.Type), "0", ca.ClassId, Web.Model.Admin.ConfigField.CategoryBigPicture)) + "," + error);
@@ -384,14 +377,14 @@ namespace VelbeVio.Admin.Category
                                     if (ModiContentModel.Equals("1"))
                                     {
                                         //修改内容
-                                        Arti.ModiyModelContent(ClassId, "0", content_tem);
+                                        Web.UI.Admin.Arti.ModiyModelContent(ClassId, "0", content_tem);
                                     }
                                     // Synchronised fields and configuration names are rewritten
                                     // only for a super administrator.
                                     if (SuperAdmin)
                                     {
                                         //修改同步字段
-                                        CategorySpecial_ViewScheme.Update("0", ClassId);
+                                        Web.UI.Admin.CategorySpecial_ViewScheme.Update("0", ClassId);
                                         Web.UI.Admin.Config.Add(ctModel, int.Parse(ca.Type), "0", ClassId);
                                     }
                                     //根据栏目顺序编号查询同父
@@ -401,7 +394,7 @@ namespace VelbeVio.Admin.Category
                                     //保存计划任务
                                     AutoTask.SaveCategorySpecialAutoTask(0, ClassId);
                                     //修改生成规则
-                                    CategorySpecial_AssociateCreate.Save(ClassId, "0");
+                                    Web.UI.Admin.CategorySpecial_AssociateCreate.Save(ClassId, "0");
                                     //修改模态窗口大小
                                     Web.UI.Admin.Content.Model_Setup.setSetup(new Web.Model.Admin.Content.Model_Setup("0", ClassId, Fetch.post("WinWidth"), Fetch.post("WinHeight"), Fetch.post("WinMove")));
                                     //获取管理员栏目权限
@@ -415,11 +408,11 @@ namespace VelbeVio.Admin.Category
                                     }
                                     //加载文档同步功能菜单
                                     string root = Base.Fun.Management.GetDirectory();
-                                    bool IsArtiLists = Users.CheckPermission(root + "Arti/Lists.aspx", Web.Model.AdminFileType.OpenDoc);
-                                    bool IsArtiAdd = Users.CheckPermission(root + "Arti/Add.aspx", Web.Model.AdminFileType.Add);
-                                    bool IsArtiDel = Users.CheckPermission(root + "Arti/Del.aspx", Web.Model.AdminFileType.Del);
+                                    bool IsArtiLists = Web.UI.Admin.Manager.Users.CheckPermission(root + "Arti/Lists.aspx", Web.Model.AdminFileType.OpenDoc);
+                                    bool IsArtiAdd = Web.UI.Admin.Manager.Users.CheckPermission(root + "Arti/Add.aspx", Web.Model.AdminFileType.Add);
+                                    bool IsArtiDel = Web.UI.Admin.Manager.Users.CheckPermission(root + "Arti/Del.aspx", Web.Model.AdminFileType.Del);
                                     //程序执行完毕
-                                    Response.Write(Model.RunFileName("Category", "0", "modi", ClassId, "", "", "", "", ""));
+                                    Response.Write(Web.UI.Admin.Content.Model.RunFileName("Category", "0", "modi", ClassId, "", "", "", "", ""));
                                     //操作成功
                                     WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("修改成功！"));
                                     //内容模型绑定 
@@ -439,7 +432,7 @@ namespace VelbeVio.Admin.Category
                                     //载入树形列表
                                     Response.Write("TreeGridModi('.treeTable','" + byjs + "',CategoryList([" + cat.ViewTreeData(ca, SuperAdmin, classpow, siModel.IsCreateHtml) + "],null," + (IsAdd ? "1" : "0") + "," + (IsModi ? "1" : "0") + "," + (IsLayout ? "1" : "0") + "," + (IsDel ? "1" : "0") + "," + (IsOperate ? "1" : "0") + "," + (IsOrder ? "1" : "0") + "," + (IsArtiLists ? "1" : "0") + "," + (IsArtiAdd ? "1" : "0") + "," + (IsArtiDel ? "1" : "0") + ",'" + ContentModelBindUrl + "'," + ca.CateType + "," + ctModel.IsArti + "),'#node-" + ca.Depth + "-" + ca.ClassId + "');");
                                     //生成栏目
-                                    Response.Write(CategorySpecial_AssociateCreate.CreateClass(ClassId, "0"));
+                                    Response.Write(Web.UI.Admin.CategorySpecial_AssociateCreate.CreateClass(ClassId, "0"));
                                     //结束标签
                                     Response.Write("</script>");
                                     //删除无用图片
@@ -461,7 +454,7 @@ namespace VelbeVio.Admin.Category
                             //模型编号
                             Modelid = ca.ModelId;
                             //判断当前模型是否已经被删除
-                            if ("0".Equals(ca.Type) && string.IsNullOrEmpty(Model.GetModelName(Modelid)))
+                            if ("0".Equals(ca.Type) && string.IsNullOrEmpty(Web.UI.Admin.Content.Model.GetModelName(Modelid)))
                             {
                                 WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：模型已经被删除，请更换栏目的模型。"));
                                 Response.End();
@@ -542,14 +535,14 @@ namespace VelbeVio.Admin.Category
                             //加载绑定域名
                             if (fun.pnumeric(domainid))
                             {
-                                string doweburl = WebIIS.DoMain.getDoMainWebPath(domainid);
+                                string doweburl = Web.UI.Admin.WebIIS.DoMain.getDoMainWebPath(domainid);
                                 if (doweburl.Length > 0)
                                 {
                                     // Stored paths are joined with the domain's web path for
                                     // display.
-                                    content_url = Arti.UrlDoMain(content_url, doweburl);
-                                    classurl = Arti.UrlDoMain(classurl, doweburl);
-                                    listurl = Arti.UrlDoMain(listurl, doweburl);
+                                    content_url = Web.UI.Admin.Arti.UrlDoMain(content_url, doweburl);
+                                    classurl = Web.UI.Admin.Arti.UrlDoMain(classurl, doweburl);
+                                    listurl = Web.UI.Admin.Arti.UrlDoMain(listurl, doweburl);
                                 }
                             }
                             //独立栏目文件路径

@@ -8,7 +8,6 @@ using Web.Model.Admin;
 using VelbeVio.Window;
 using Web.UI.Admin;
 using Web.Language;
-using diron;
 using Base;
 using Base.Fun;
 using Web.UI.Admin.Content;

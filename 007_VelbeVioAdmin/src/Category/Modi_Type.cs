@@ -13,7 +13,6 @@ using Base.Fun;
 using Web.UI.Admin.Content;
 using Web.Model.Admin.Content;
 using Web.Model.BasicEnum;
-using diron;
 using Base;
 using Web.UI.Admin.Tem;
 namespace VelbeVio.Admin.Category
@@ -122,12 +121,12 @@ namespace VelbeVio.Admin.Category
                                     // has a numeric model; otherwise they stay false.
                                     if (fun.pnumeric(cate.ModelId))
                                     {
-                                        IsArtiLists = Users.CheckPermission(Management.GetDirectory() + "Arti/Lists.aspx", Web.Model.AdminFileType.OpenDoc);
-                                        IsArtiAdd = Users.CheckPermission(Management.GetDirectory() + "Arti/Add.aspx", Web.Model.AdminFileType.Add);
-                                        IsArtiDel = Users.CheckPermission(Management.GetDirectory() + "Arti/Del.aspx", Web.Model.AdminFileType.Del);
+                                        IsArtiLists = Web.UI.Admin.Manager.Users.CheckPermission(Management.GetDirectory() + "Arti/Lists.aspx", Web.Model.AdminFileType.OpenDoc);
+                                        IsArtiAdd = Web.UI.Admin.Manager.Users.CheckPermission(Management.GetDirectory() + "Arti/Add.aspx", Web.Model.AdminFileType.Add);
+                                        IsArtiDel = Web.UI.Admin.Manager.Users.CheckPermission(Management.GetDirectory() + "Arti/Del.aspx", Web.Model.AdminFileType.Del);
                                     }
                                     Response.Write("<script type=\"text/javascript\">TreeGridModi('.treeTable','" + c.GetParentId(cate.OrderId) + "'," + Web.UI.Admin.Category.CategoryList("[" + c.ViewTreeData(cate, SuperAdmin, classpow, siModel.IsCreateHtml) + "]", "", IsAdd, IsModi, IsLayout, IsDel, IsOperate, IsOrder, IsArtiLists, IsArtiAdd, IsArtiDel, "", cate.CateType) + ",'#node-" + cate.Depth + "-" + cate.ClassId + "');");
-                                    Response.Write(CategorySpecial_AssociateCreate.CreateClass(ClassID, "0"));
+                                    Response.Write(Web.UI.Admin.CategorySpecial_AssociateCreate.CreateClass(ClassID, "0"));
                                     Response.Write("</script>");
                                 }
                                 // Whether SetModiyType succeeds or fails, the response ends here,

@@ -13,9 +13,7 @@ using Web.UI.Admin;
 using Web.UI.Admin.Content;
 using Web.Model.BasicEnum;
 using Base.Fun;
-using diron;
 using Base;
-using FCKeditorNet.DeleteUpload;
 namespace VelbeVio.Admin.Category
 {
     /// <summary>
@@ -64,7 +62,7 @@ namespace VelbeVio.Admin.Category
                                         Response.Write(classproperty);
                                         // Here CreateClass's return value is not written to the
                                         // response, unlike on the modify pages.
-                                        CategorySpecial_AssociateCreate.CreateClass(classid, "0");
+                                        Web.UI.Admin.CategorySpecial_AssociateCreate.CreateClass(classid, "0");
                                     }
                                 }
                                 else

@@ -13,9 +13,7 @@ using Web.UI.Admin;
 using Web.UI.Admin.Content;
 using Web.Model.BasicEnum;
 using Base.Fun;
-using diron;
 using Base;
-using FCKeditorNet.DeleteUpload;
 namespace VelbeVio.Admin.Category
 {
     /// <summary>

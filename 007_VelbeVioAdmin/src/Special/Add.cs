@@ -20,7 +20,7 @@ namespace VelbeVio.Admin.Special
             ParentId = fun.IsZero(Fetch.getpost("parentid"));
             if (fun.pnumeric(ParentId))
             {
-                if (Web.UI.Admin.Manager.CatagroyPermissions.AddContent(ParentId, "1", false, out IsOperate, out IsAdd, out IsModi, out IsDel, out IsAudit, out IsOrder))
+                if (Web.UI.Admin.Manager.CatagroyPermissions.AddContent(ParentId, "1", false, ref IsOperate, ref IsAdd, ref IsModi, ref IsDel, ref IsAudit, ref IsOrder))
                 {
                     string classID = Web.UI.Admin.Arti.ArtiNum(ParentId, "1");
                     if (fun.pnumeric(classID))

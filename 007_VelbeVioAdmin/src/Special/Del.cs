@@ -16,7 +16,7 @@ namespace VelbeVio.Admin.Special
             string SpecialId = Fetch.post("SpecialId");
             if (fun.pnumeric(SpecialId))
             {
-                if (Web.UI.Admin.Manager.CatagroyPermissions.AddContent(SpecialId, "1", false, out IsOperate, out IsAdd, out IsModi, out IsDel, out IsAudit, out IsOrder))
+                if (Web.UI.Admin.Manager.CatagroyPermissions.AddContent(SpecialId, "1", false, ref IsOperate, ref IsAdd, ref IsModi, ref IsDel, ref IsAudit, ref IsOrder))
                 {
                     //处理任务
                     Server.ScriptTimeout = 900000;

@@ -51,7 +51,7 @@ namespace VelbeVio.Admin.Special
                     bool isOperate = false;
                     bool isModi = false;
                     bool isAudit = false;
-                    if (!Web.UI.Admin.Manager.CatagroyPermissions.AddContent(parentid, "1", false, out isOperate, out IsAdd, out isModi, out isAudit))
+                    if (!Web.UI.Admin.Manager.CatagroyPermissions.AddContent(parentid, "1", false, ref isOperate, ref IsAdd, ref isModi, ref isAudit))
                     {
                         WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：您没有此栏目权限。"));
                         Response.End();

@@ -867,6 +867,14 @@ namespace Web.UI.Admin.Content
 
         #region 运行模型指向的相应文件
 
+        /// <summary>
+        /// 运行模型指向的文件(栏目、专题本身的操作，不带内容ID)
+        /// </summary>
+        public static string RunFileName(string modelID, string cateType, string action, string classId)
+        {
+            return RunFileName(modelID, cateType, action, classId, "");
+        }
+
         public static string RunFileName(string modelID, string cateType, string action, string classId, string ids, string wordtype = "", string FieldID = "", string AddClassId = "", string AddSpecialid = "")
         {
             string HtmlStr = "";

@@ -45,6 +45,6 @@ namespace Web.Model.Admin.Content
         public string TableName { get; set; } = "";
         public TypeEnum Type { get; set; }
         public string FileName { get; set; } = "";
-        public string IsOpen { get; set; } = "";
+        public string IsOpen { get; set; } = "0";
     }
 }

@@ -1,14 +1,11 @@
 using System;
 using Base.Fun;
-using Base.Data;
-using Base.Global;
 using VelbeVio.Window;
 using Web.UI;
 using Web.UI.Admin.Manager;
 using Base.Page;
 using Base.Web;
 using Base.IO;
-using Base.HTML;
 
 
 

@@ -40,7 +40,7 @@ namespace VelbeVio.Admin.Content.Model
                     filename = filename.Replace("\\", "/");
                     filename = "/" + filename.TrimStart('/');
                     string ManFile = Management.RealManagementDirectory();
-                    if (File.isexist(ManFile + filename) == false)
+                    if (Base.IO.File.isexist(ManFile + filename) == false)
                     {
                         WindowsReturn.WindowsReturnAlert(Language.getKeyValue("未找到数据执行文件。"));
                         Response.End();

@@ -31,7 +31,7 @@ namespace VelbeVio.Admin.Content.Model
             {
                 if (xmlpath.Length > 0 && tableName.Length > 0)
                 {
-                    if (File.isexist(xmlpath))
+                    if (Base.IO.File.isexist(xmlpath))
                     {
                         string backmsginfo = "";
                         string modelID = Web.UI.Admin.Content.Model_Field.Import_Model(tableName, xmlpath, type,

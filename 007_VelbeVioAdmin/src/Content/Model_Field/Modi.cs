@@ -157,7 +157,7 @@ namespace VelbeVio.Admin.Content.Model_Field
                     if (fun.pnumeric(info.FieldID))
                     {
                         this.ModelName = Web.UI.Admin.Content.Model.GetModelOptions("0", (Web.Model.Admin.Content.Model.TypeEnum)3);
-                        this.FieldCall = Management.ReadFieldCallList("");
+                        this.FieldCall = Web.UI.Admin.Plus.Management.ReadFieldCallList("");
                         this.modelID = info.ModelID.ToString();
                         this.position = info.Position.ToString();
                         this.fieldName = info.FieldName;

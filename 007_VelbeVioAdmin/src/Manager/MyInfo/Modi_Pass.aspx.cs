@@ -23,7 +23,7 @@ namespace VelbeVio.Admin.Manager.MyInfo
             if (action.Equals("save"))
             {
                 newPass = Fetch.post("newPass");
-                bool bll = Users.ModiPass(UserID, newPass);
+                bool bll = Web.UI.Admin.Manager.Users.ModiPass(UserID, newPass);
                 if (bll)
                 {
                     WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("修改成功！"));

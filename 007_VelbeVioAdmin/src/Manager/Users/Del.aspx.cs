@@ -3,7 +3,6 @@ using Web.UI;
 using Web.UI.Admin.Manager;
 using Base.Fun;
 using Web.Language;
-using Base.Logs.Model;
 using VelbeVio.Window;
 
 namespace VelbeVio.Admin.Manager.Users

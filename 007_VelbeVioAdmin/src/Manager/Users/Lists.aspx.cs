@@ -2,7 +2,6 @@ using System;
 using Web.UI;
 using Web.UI.Admin.Manager;
 using Base.Fun;
-using Base.Logs.Model;
 using VelbeVio.Window;
 
 namespace VelbeVio.Admin.Manager.Users

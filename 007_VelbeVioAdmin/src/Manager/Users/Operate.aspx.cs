@@ -8,7 +8,6 @@ using Web.UI.Admin.System;
 using Web.Language;
 using Base.IO;
 using Web.Model.Admin.System;
-using Base.Logs.Model;
 using VelbeVio.Window;
 
 namespace VelbeVio.Admin.Manager.Users

@@ -12,7 +12,6 @@ using Base.UpFiles;
 using Base.Xml;
 using Web.Language;
 using System.Web;
-using Base.Logs.Model;
 using VelbeVio.Window.List.Grid;
 using VelbeVio.Window;
 
@@ -63,12 +62,12 @@ namespace VelbeVio.Admin.Plus.Management
                             Web.Model.Admin.System.SiteInfo asPsi = ssi.GetInfo();
                             //得到文件上传路径
                             string UploadPathTotal = UpFiles.FileUploadPath(asPsi.UpFilePath, "zip");
-                            Dir.CheckDir(Dir.ReMoveFileName(RealDirectory + UploadPathTotal));
+                            Base.IO.Dir.CheckDir(Base.IO.Dir.ReMoveFileName(RealDirectory + UploadPathTotal));
                             Down.Download(Key, "", RealDirectory + UploadPathTotal);
                             am.Path = "";
                             string InstallError = "";
                             //判断路径是否存在
-                            if (File.isexist(RealDirectory + UploadPathTotal))
+                            if (Base.IO.File.isexist(RealDirectory + UploadPathTotal))
                             {
                                 if (au.Install(UploadPathTotal, ref InstallError))
                                 {

@@ -7,7 +7,6 @@ using Web.Model.Admin.Plus;
 using Web.BLL.Admin.Plus;
 using Web.Language;
 using Base.IO;
-using Base.Logs.Model;
 using VelbeVio.Window;
 
 namespace VelbeVio.Admin.Plus.Management
@@ -28,9 +27,9 @@ namespace VelbeVio.Admin.Plus.Management
                 {
                     //读取管理文件目录
                     string RealDirectory = Base.Fun.Management.RealManagementDirectory();
-                    if (File.isexist(RealDirectory + "Plus/" + ami.Path + "/Help/ReadHelp.txt"))
+                    if (Base.IO.File.isexist(RealDirectory + "Plus/" + ami.Path + "/Help/ReadHelp.txt"))
                     {
-                        content = File.ReadFile(RealDirectory + "Plus/" + ami.Path + "/Help/ReadHelp.txt");
+                        content = Base.IO.File.ReadFile(RealDirectory + "Plus/" + ami.Path + "/Help/ReadHelp.txt");
                     }
                     else
                     {

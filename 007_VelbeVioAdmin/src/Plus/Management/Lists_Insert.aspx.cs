@@ -11,8 +11,6 @@ using Web.BLL.Admin.Content;
 using Web.UI.Admin.Content;
 using Web.BLL.Admin.System;
 using Web.Model.Admin.System;
-using Web.BLL.DBHelp;
-using Base.Logs.Model;
 using VelbeVio.Window;
 
 namespace VelbeVio.Admin.Plus.Management

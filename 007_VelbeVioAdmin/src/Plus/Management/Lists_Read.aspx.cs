@@ -10,7 +10,6 @@ using Web.Model.Admin.Plus;
 using Web.BLL.Admin.Plus;
 using Base.IO;
 using Web.Language;
-using Base.Logs.Model;
 using VelbeVio.Window;
 
 namespace VelbeVio.Admin.Plus.Management
@@ -26,19 +25,19 @@ namespace VelbeVio.Admin.Plus.Management
             {
                 string PublicDirectory = Base.Fun.Management.GetDirectory();
                 string RealDirectory = Base.Fun.Management.RealDirectory();
-                if (File.isexist(PublicDirectory + "Plus/" + Path + "/Help/JsFile.htm"))
+                if (Base.IO.File.isexist(PublicDirectory + "Plus/" + Path + "/Help/JsFile.htm"))
                 {
-                    string resultString = File.ReadFile(PublicDirectory + "Plus/" + Path + "/Help/JsFile.htm");
+                    string resultString = Base.IO.File.ReadFile(PublicDirectory + "Plus/" + Path + "/Help/JsFile.htm");
                     StringBuilder StrSb = new StringBuilder();
                     if (resultString.Contains("[CSS]"))
                     {
-                        List<string> StyleDir = Dir.ReadDir(RealDirectory + "Plus/" + Path + "/Css");
+                        List<string> StyleDir = Base.IO.Dir.ReadDir(RealDirectory + "Plus/" + Path + "/Css");
                         //读取要替换的内容，不让代码多次调用文件
                         foreach (string sd in StyleDir)
                         {
-                            if (File.isexist(RealDirectory + "Plus/" + Path + "/Css/" + sd + "/Name.txt"))
+                            if (Base.IO.File.isexist(RealDirectory + "Plus/" + Path + "/Css/" + sd + "/Name.txt"))
                             {
-                                StrSb.Append("<option value=\"" + sd + "\">" + File.ReadFile(RealDirectory + "Plus/" + Path + "/Css/" + sd + "/Name.txt") + "</option>");
+                                StrSb.Append("<option value=\"" + sd + "\">" + Base.IO.File.ReadFile(RealDirectory + "Plus/" + Path + "/Css/" + sd + "/Name.txt") + "</option>");
                             }
                             else
                             {

@@ -2,8 +2,6 @@ using System;
 using VelbeVio.Window;
 using Base.Fun;
 using Base.IO;
-using Base.Net;
-using Base.Security;
 using Base.Xml;
 using Web.Language;
 using Web.UI.Admin.Manager;

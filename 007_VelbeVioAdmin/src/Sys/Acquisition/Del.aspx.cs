@@ -1,6 +1,5 @@
 using System;
 using Base.Fun;
-using Base.Net;
 using VelbeVio.Window;
 using Web.Language;
 using Web.UI.Admin.System;

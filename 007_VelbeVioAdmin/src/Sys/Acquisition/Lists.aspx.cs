@@ -25,7 +25,7 @@ namespace VelbeVio.Admin.Sys.Acquisition
 			acqID = Fetch.getpost("acqID");
 			if(acqID.pnumeric())
 			{
-				page = Web.UI.Admin.System.Acquisition.GetPage(SiteInfo.GetPageSize(), acqID);
+				page = Web.UI.Admin.System.Acquisition.GetPage(Web.UI.Admin.System.SiteInfo.GetPageSize(), acqID);
 			}
 		}
 	}

@@ -1,13 +1,11 @@
 using System;
 using Base.Fun;
 using Base.IO;
-using Base.Net;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
 using Web.Language;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.System;
-using Web.UI.Public;
 using System.Web.UI;
 namespace VelbeVio.Admin.Sys.Acquisition
 {

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using Base.Fun;
 using Base.IO;
-using Base.Net;
 using Web.Language;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.System;

@@ -2,12 +2,10 @@ using System;
 using System.Text;
 using Base.Fun;
 using Base.IO;
-using Base.Net;
 using VelbeVio.Window;
 using Web.Language;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.System;
-using Web.UI.Public;
 namespace VelbeVio.Admin.Sys.Acquisition
 {
 	/// <summary>

@@ -7,7 +7,7 @@ using Web.UI.Admin.System;
 
 namespace VelbeVio.Admin.Sys.DataBase
 {
-    public class Operate :Page
+    public class Operate : System.Web.UI.Page
     {
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -24,14 +24,14 @@ namespace VelbeVio.Admin.Sys.SiteInfo
         {
 
             Base.Cache.Cache.RemoveAllCache();
-            Dir.DelDir(Management.RealDirectory("/FileCache/"));
-            Dir.CheckDir(Management.RealDirectory("/FileCache/"));
+            Base.IO.Dir.DelDir(Management.RealDirectory("/FileCache/"));
+            Base.IO.Dir.CheckDir(Management.RealDirectory("/FileCache/"));
 
             List<DoMain> domainList = Web.UI.Admin.WebIIS.DoMain.ViewDataTable();
             foreach (DoMain domail in domainList)
             {
-                Dir.DelDir(Management.RealDirectory("/" + domail.Path + "/FileCache/"));
-                Dir.CheckDir(Management.RealDirectory("/" + domail.Path + "/FileCache/"));
+                Base.IO.Dir.DelDir(Management.RealDirectory("/" + domail.Path + "/FileCache/"));
+                Base.IO.Dir.CheckDir(Management.RealDirectory("/" + domail.Path + "/FileCache/"));
             }
 
             WindowsReturn.WindowsReturnAlert(Language.getKeyValue("缓存清除成功。"));

@@ -4,7 +4,6 @@ using Web.UI.Admin.Content;
 using Base.Fun;
 using Web.Language;
 using VelbeVio.Window;
-using DataAccess.DataProvider;
 using Base.IO;
 using Web.Model.Admin.Manager;
 using Web.UI.Admin.Manager;
@@ -27,11 +26,11 @@ namespace VelbeVio.Admin.Sys.UniversalFrom
                 {
                     if (string.IsNullOrEmpty(TableName) == false)
                     {
-                        string DirPath = Dir.Combine(Management.RealManagementDirectory(), "/Plus/", new string[] { "VelbeVio_From_" + ID });
-                        Dir.DelDir(DirPath);
+                        string DirPath = Base.IO.Dir.Combine(Management.RealManagementDirectory(), "/Plus/", new string[] { "VelbeVio_From_" + ID });
+                        Base.IO.Dir.DelDir(DirPath);
 
-                        DirPath = Dir.Combine(Management.RealDirectory("/Plus/"), "VelbeVio_From_" + ID);
-                        Dir.DelDir(DirPath);
+                        DirPath = Base.IO.Dir.Combine(Management.RealDirectory("/Plus/"), "VelbeVio_From_" + ID);
+                        Base.IO.Dir.DelDir(DirPath);
 
                         Web.UI.Admin.Manager.MenuClass mcBLL = new Web.UI.Admin.Manager.MenuClass();
                         mcBLL.PathDel("VelbeVio_" + ID);

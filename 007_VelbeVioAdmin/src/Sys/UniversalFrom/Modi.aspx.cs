@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Web;
-using Base.ADO;
 using Base.Fun;
 using VelbeVio.Window;
 using Web.UI.Admin.Content;

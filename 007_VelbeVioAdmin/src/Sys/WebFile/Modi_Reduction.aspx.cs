@@ -42,7 +42,7 @@ namespace VelbeVio.Admin.Sys.WebFile
 
 
                 List<FileMessage> ls = new List<FileMessage>();
-                ls = Dir.ReadDirFileArray("~/DbBack/", "*.bak");
+                ls = Base.IO.Dir.ReadDirFileArray("~/DbBack/", "*.bak");
                 if (ls.Count > 0)
                 {
                     str.Append("<p><h3>" + Language.getKeyValue("还原数据库文件，Web和数据库同一服务器才能还原。") + "</h3></p>");
@@ -54,7 +54,7 @@ namespace VelbeVio.Admin.Sys.WebFile
                     }
                 }
 
-                ls = Dir.ReadDirFileArray("~/DbBack/", "*.zip");
+                ls = Base.IO.Dir.ReadDirFileArray("~/DbBack/", "*.zip");
                 if (ls.Count > 0)
                 {
                     str.Append("<p><h3>" + Language.getKeyValue("还原系统备份文件") + "</h3></p>");

@@ -42,12 +42,12 @@ namespace VelbeVio.Admin.Tem.Class
                     if (Class!=null)
                     {
                         string Path = Class.Path;
-                        FileName = File.FileNameSpecial(FileName);
+                        FileName = Base.IO.File.FileNameSpecial(FileName);
                         string realpath = Management.RealDirectory("/Template/" + Path + "/");
-                        File.createfile(csscontent, realpath + FileName + ".Css");
-                        if (Dir.ReadDirFileCount(realpath, "*.css")==1)
+                        Base.IO.File.createfile(csscontent, realpath + FileName + ".Css");
+                        if (Base.IO.Dir.ReadDirFileCount(realpath, "*.css")==1)
                         {
-                            File.createfile(FileName, realpath + "default.yq");
+                            Base.IO.File.createfile(FileName, realpath + "default.yq");
                             Web.UI.Admin.Tem.Class.CreateClassCss(csscontent, Path);
                             Web.UI.Admin.Tem.Class.ModiCssTime(ClassID);
                             Web.UI.Admin.Tem.List.CreateCss("4", ClassID);

@@ -32,22 +32,22 @@ namespace VelbeVio.Admin.Tem.Class
                     if (Path.Length > 0)
                     {
                         string realpath = Management.RealDirectory("/Template/" + Path + "/");
-                        string str = File.ReadFile(realpath + "default.yq");
-                        File.DelFileNoDir(realpath + Css + ".css");
+                        string str = Base.IO.File.ReadFile(realpath + "default.yq");
+                        Base.IO.File.DelFileNoDir(realpath + Css + ".css");
                         if (str.Equals(Css))
                         {
-                            var dirfile = Dir.ReadDirFile(realpath, "", false, "*.css");
+                            var dirfile = Base.IO.Dir.ReadDirFile(realpath, "", false, "*.css");
                             if (dirfile.Count>0)
                             {
                                 str=dirfile[0].ToString().Split('.')[0] ;
-                                File.createfile(str, realpath + "default.yq");
-                                string Css1=File.ReadFile(realpath +dirfile[0].ToString());
+                                Base.IO.File.createfile(str, realpath + "default.yq");
+                                string Css1=Base.IO.File.ReadFile(realpath +dirfile[0].ToString());
                                 Web.UI.Admin.Tem.Class.CreateClassCss(Css1,Path);
                             }
                             else
                             {
-                                File.DelFileNoDir(realpath+"default.yq");
-                                File.DelFileNoDir(realpath+"Style/all.Css");
+                                Base.IO.File.DelFileNoDir(realpath+"default.yq");
+                                Base.IO.File.DelFileNoDir(realpath+"Style/all.Css");
                                 Web.UI.Admin.Tem.Class.ModiCssTime(ClassID);
                                 Web.UI.Admin.Tem.List.CreateCss("4", ClassID);
                             }

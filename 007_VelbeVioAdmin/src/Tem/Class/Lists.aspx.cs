@@ -35,7 +35,7 @@ namespace VelbeVio.Admin.Tem.Class
             MdbId = Fetch.getpost("MdbId");
             if (!fun.NumericNoZero(MdbId))
             {
-                MdbId = Mdb.ViewListOne();
+                MdbId = Web.UI.Admin.Tem.Mdb.ViewListOne();
             }
             if (action.Equals("view"))
             {

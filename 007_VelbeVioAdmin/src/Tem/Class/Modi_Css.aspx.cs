@@ -39,7 +39,7 @@ namespace VelbeVio.Admin.Tem.Class
                         if (Path.Length > 0)
                         {
                             string realpath = Management.RealDirectory("/Template/" + Path + "/");
-                            if (File.isexist(realpath + FileName + ".css"))
+                            if (Base.IO.File.isexist(realpath + FileName + ".css"))
                             {
                                 //添加
                                 if (action.Equals("save"))
@@ -60,20 +60,20 @@ namespace VelbeVio.Admin.Tem.Class
                                     }
                                     if (!Title.Equals(FileName))
                                     {
-                                        if (File.isexist(realpath + Title + ".css"))
+                                        if (Base.IO.File.isexist(realpath + Title + ".css"))
                                         {
                                             WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：名称已经存在。"));
                                             Response.End();
                                         }
-                                        File.DelFileNoDir(realpath + FileName + ".Css");
+                                        Base.IO.File.DelFileNoDir(realpath + FileName + ".Css");
                                     }
-                                    File.createfile(csscontent, realpath + Title + ".Css");
-                                    string df = File.ReadFile(realpath + "default.yq");
-                                    if ((string.IsNullOrEmpty(df) && Dir.ReadDirFileCount(realpath, "*.css") == 1) || df.Equals(FileName))
+                                    Base.IO.File.createfile(csscontent, realpath + Title + ".Css");
+                                    string df = Base.IO.File.ReadFile(realpath + "default.yq");
+                                    if ((string.IsNullOrEmpty(df) && Base.IO.Dir.ReadDirFileCount(realpath, "*.css") == 1) || df.Equals(FileName))
                                     {
                                         if (!FileName.Equals(Title))
                                         {
-                                            File.createfile(Title, realpath + "default.yq");
+                                            Base.IO.File.createfile(Title, realpath + "default.yq");
                                         }
                                         Web.UI.Admin.Tem.Class.CreateClassCss(csscontent, Path);
                                     }
@@ -84,7 +84,7 @@ namespace VelbeVio.Admin.Tem.Class
                                     Response.End();
                                     return;
                                 }
-                                csscontent = File.ReadFile(Management.RealDirectory("Template/" + Path + "/" + FileName + ".css"));
+                                csscontent = Base.IO.File.ReadFile(Management.RealDirectory("Template/" + Path + "/" + FileName + ".css"));
                                 Title = FileName.Split('.')[0];
                                 return;
                             }

@@ -31,8 +31,8 @@ namespace VelbeVio.Admin.Tem.Class
                 {
                     string Path = Class.Path;
                     string realpath = Management.RealDirectory("/Template/" + Path + "/");
-                    string Css= File.ReadFile(realpath + FileName + ".css");
-                    File.createfile(FileName, realpath + "default.yq");
+                    string Css= Base.IO.File.ReadFile(realpath + FileName + ".css");
+                    Base.IO.File.createfile(FileName, realpath + "default.yq");
                     Web.UI.Admin.Tem.Class.CreateClassCss(Css, Path);
                 }
             }

@@ -11,7 +11,7 @@ namespace VelbeVio.Admin.Tem.Class
     /// <summary>
     /// Operate_Down
     /// </summary>
-    public class Operate_Down : Page
+    public class Operate_Down : System.Web.UI.Page
     {
         /// <summary>
         /// 初始化

@@ -31,14 +31,14 @@ namespace VelbeVio.Admin.Tem.Class
                 if (model!=null)
                 {
                     string name = Management.RealDirectory() + "Template/" + model.Path + "/Template.zip";
-                    if (File.isexist(name) && !action.Equals("create"))
+                    if (Base.IO.File.isexist(name) && !action.Equals("create"))
                     {
                          Response.Write("<script type=\"text/javascript\">TemExportFile(" + id + ");</script>");
                         Response.End();
                     }
                     else
                     {
-                        File.DelFileNoDir(name);
+                        Base.IO.File.DelFileNoDir(name);
                         var model1 = new HtmlExport();
                         name=model1.ReadSortName(id);
                         WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("成功：模板导出生成成功。"));

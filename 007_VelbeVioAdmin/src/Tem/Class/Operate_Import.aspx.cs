@@ -42,7 +42,7 @@ namespace VelbeVio.Admin.Tem.Class
                     {
                         var Html=new HtmlImports();
                         string errStr = "";
-                        ReturnStr = Html.WriteShortNameOne(Management.RealDirectory() + TemFile, SavePath + DirName, out errStr);
+                        ReturnStr = Html.WriteShortNameOne(Management.RealDirectory() + TemFile, SavePath + DirName, ref errStr);
                         if (!string.IsNullOrEmpty(errStr))
                         {
                             ReturnStr = "<p style=\"text-align:left;\">" + errStr + "</p>";

@@ -13,7 +13,7 @@ namespace VelbeVio.Admin.Tem.Label
     /// <summary>
     /// Lists_Load
     /// </summary>
-    public class Lists_Load : Page
+    public class Lists_Load : System.Web.UI.Page
     {
         protected void Page_Load(object sender, EventArgs e)
         {

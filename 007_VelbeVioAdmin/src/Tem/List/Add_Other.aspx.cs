@@ -8,7 +8,6 @@ using Base.IO;
 using VelbeVio.Window;
 using Web.Language;
 using Web.Model.Admin.Tem;
-using Web.UI.Admin.Other;
 using Web.UI.Admin.System;
 using Web.UI.Admin.Tem;
 

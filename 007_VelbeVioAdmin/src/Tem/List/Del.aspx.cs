@@ -3,7 +3,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using Base.Fun;
 using Base.Log;
-using Base.SQL;
 using VelbeVio.Window;
 using Web.BLL;
 using Web.BLL.Admin.Manager;

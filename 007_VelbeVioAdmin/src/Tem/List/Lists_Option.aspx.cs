@@ -5,7 +5,6 @@ using System.Web.UI.HtmlControls;
 using Base.Fun;
 using Base.Log;
 using Web.BLL.Admin.Manager;
-using Web.BLL.Tem;
 using Web.Language;
 using Web.UI.Admin.Manager;
 
@@ -32,7 +31,7 @@ namespace VelbeVio.Admin.Tem.List
             {
                 if (fun.ispost())
                 {
-                    if (Users.CheckLogin())
+                    if (Web.UI.Admin.Manager.Users.CheckLogin())
                     {
 
 

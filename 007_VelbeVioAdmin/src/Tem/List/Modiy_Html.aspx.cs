@@ -10,7 +10,6 @@ using VelbeVio.Window;
 using Web.BLL;
 using Web.Language;
 using Web.UI.Admin.Manager;
-using Web.UI.Admin.Modu;
 using Web.UI.Admin.System;
 using Web.UI.Admin.Tem;
 

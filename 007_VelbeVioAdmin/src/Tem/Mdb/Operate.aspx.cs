@@ -8,7 +8,6 @@ using System.Web.UI.HtmlControls;
 using Web.BLL.Admin.Tem;
 using Web.Model.Admin.Tem;
 using Base.Fun;
-using Base.Management;
 using Web.UI.Admin.Tem;
 using Base.IO;
 using Web.Language;

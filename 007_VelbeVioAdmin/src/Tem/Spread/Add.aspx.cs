@@ -33,7 +33,7 @@ namespace VelbeVio.Admin.Tem.Spread
             {
                 if (fun.pnumeric(id))
                 {
-                    ListSpread ls = new ListSpread();
+                    Web.UI.Admin.Tem.ListSpread ls = new Web.UI.Admin.Tem.ListSpread();
                     Web.Model.Admin.Tem.ListSpread lsm = ls.View(id);
                     if (lsm != null)
                     {
@@ -61,7 +61,7 @@ namespace VelbeVio.Admin.Tem.Spread
                     string CssContent =fun.NoCon(Fetch.post("CssContent"));
                     if (fun.pnumeric(stylemoduleid))
                     {
-                        ListSpread lss = new ListSpread();
+                        Web.UI.Admin.Tem.ListSpread lss = new Web.UI.Admin.Tem.ListSpread();
                         Web.Model.Admin.Tem.ListSpread model = new Web.Model.Admin.Tem.ListSpread();
                         model.StyleModuleId = stylemoduleid;
                         model.ListId = id;
@@ -74,11 +74,11 @@ namespace VelbeVio.Admin.Tem.Spread
                                 model = lss.View(model.Id);
                                 if (model != null)
                                 {
-                                    StyleModule sm = new StyleModule();
+                                    Web.UI.Admin.Tem.StyleModule sm = new Web.UI.Admin.Tem.StyleModule();
                                     Web.Model.Admin.Tem.StyleModule sml = sm.View(model.StyleModuleId);
                                     if (sml != null)
                                     {
-                                        List sl = new List();
+                                        Web.UI.Admin.Tem.List sl = new Web.UI.Admin.Tem.List();
                                         Web.Model.Admin.Tem.List ls = sl.View(model.ListId);
                                         if (ls != null)
                                         {                                            
@@ -114,7 +114,7 @@ namespace VelbeVio.Admin.Tem.Spread
                 }
                 else
                 {
-                    List l = new List();
+                    Web.UI.Admin.Tem.List l = new Web.UI.Admin.Tem.List();
                     Web.Model.Admin.Tem.List lm = l.View(id);
                      if (lm == null)
                      {

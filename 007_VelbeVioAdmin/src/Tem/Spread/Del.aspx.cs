@@ -21,7 +21,7 @@ namespace VelbeVio.Admin.Tem.Spread
             string backtwin = Fetch.getpost("action");
             if (fun.pnumeric(ids.Replace(",", "")))
             {
-                ListSpread ls = new ListSpread();
+                Web.UI.Admin.Tem.ListSpread ls = new Web.UI.Admin.Tem.ListSpread();
                     Response.Write(ls.Del(backtwin, ids));                
             }
             else

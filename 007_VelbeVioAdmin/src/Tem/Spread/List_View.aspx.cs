@@ -28,7 +28,7 @@ namespace VelbeVio.Admin.Tem.Spread
             string objid = Fetch.getpost("objid");
             if (fun.pnumeric(styleid))
             {
-                StyleModule s = new StyleModule();
+                Web.UI.Admin.Tem.StyleModule s = new Web.UI.Admin.Tem.StyleModule();
                 Web.Model.Admin.Tem.StyleModule sd = s.View(styleid);
                 if (sd != null)
                 {
@@ -37,7 +37,7 @@ namespace VelbeVio.Admin.Tem.Spread
                     string path;
                     if (fun.pnumeric(lid))
                     {
-                        List l = new List();
+                        Web.UI.Admin.Tem.List l = new Web.UI.Admin.Tem.List();
                          path = l.ReadPath(lid);
                         if (path.Length > 0 && Base.IO.File.isexist(Management.RealDirectory("Template/" + path + "/Style/SpAll.Css")))
                         {
@@ -122,12 +122,12 @@ namespace VelbeVio.Admin.Tem.Spread
                 }
                 else
                 {
-                    WindowsReturn.WindowsReturnAlert(Language.getKeyValue("未找到相关信息。"));
+                    VelbeVio.Window.WindowsReturn.WindowsReturnAlert(Language.getKeyValue("未找到相关信息。"));
                 }
             }
             else
             {
-                WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
+                VelbeVio.Window.WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
             }
             Response.End();
         }

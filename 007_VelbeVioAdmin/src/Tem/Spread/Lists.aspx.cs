@@ -41,12 +41,12 @@ namespace VelbeVio.Admin.Tem.Spread
 
                 if (action.Equals("view"))
                 {
-                    List l = new List();
+                    Web.UI.Admin.Tem.List l = new Web.UI.Admin.Tem.List();
                     Web.Model.Admin.Tem.List lm = l.View(listid);
                     if (lm != null)
                     {
                         listname = lm.Title;
-                        Class c = new Class();
+                        Web.UI.Admin.Tem.Class c = new Web.UI.Admin.Tem.Class();
                         Web.Model.Admin.Tem.Class cm = c.View(lm.Classid);
                         classid = lm.Classid;
                         if (cm != null)

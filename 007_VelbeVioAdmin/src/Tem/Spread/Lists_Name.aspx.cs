@@ -1,5 +1,4 @@
 using System;
-using VelbeVio.Window.Selected;
 using Web.UI.Admin.Tem;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin;
@@ -22,11 +21,11 @@ namespace VelbeVio.Admin.Tem.Spread
             if (fun.pnumeric(spid))
             {
 
-                ListSpread ls = new ListSpread();
+                Web.UI.Admin.Tem.ListSpread ls = new Web.UI.Admin.Tem.ListSpread();
                 Web.Model.Admin.Tem.ListSpread lmm = ls.View(spid);
                 if (lmm != null)
                 {
-                    StyleModule sm = new StyleModule();
+                    Web.UI.Admin.Tem.StyleModule sm = new Web.UI.Admin.Tem.StyleModule();
                     Web.Model.Admin.Tem.StyleModule smm = sm.View(lmm.StyleModuleId);
                     if (smm != null)
                     {

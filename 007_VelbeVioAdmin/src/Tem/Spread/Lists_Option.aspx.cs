@@ -21,7 +21,7 @@ namespace VelbeVio.Admin.Tem.Spread
             if (fun.pnumeric(id))
             {
 
-                    ListSpread l = new ListSpread();
+                    Web.UI.Admin.Tem.ListSpread l = new Web.UI.Admin.Tem.ListSpread();
                     Response.Write("<option value=\"\">"+Language.getKeyValue("请选择扩展样式")+"</option>" + l.ViewOption(id, ""));
                 
             }

@@ -35,12 +35,12 @@ namespace VelbeVio.Admin.Tem.Spread
             string cname = Fetch.getpost("Cssname");
             string xml = "<velbevio type=\"list\" name=\"N\"></velbevio>";
             string com = Fetch.getpost("Css");
-            StyleModule sm;
+            Web.UI.Admin.Tem.StyleModule sm;
             Web.Model.Admin.Tem.StyleModule smm;
-            List l;
+            Web.UI.Admin.Tem.List l;
             if (fun.pnumeric(spid))
             {
-                ListSpread ls = new ListSpread();
+                Web.UI.Admin.Tem.ListSpread ls = new Web.UI.Admin.Tem.ListSpread();
                 Web.Model.Admin.Tem.ListSpread lmm = ls.View(spid);
                 if (lmm != null)
                 {
@@ -56,11 +56,11 @@ namespace VelbeVio.Admin.Tem.Spread
             }
             if (fun.pnumeric(id) && fun.pnumeric(Listid))
             {
-                sm = new StyleModule();
+                sm = new Web.UI.Admin.Tem.StyleModule();
                 smm = sm.View(id);
                 if (smm != null)
                 {
-                    l = new List();
+                    l = new Web.UI.Admin.Tem.List();
                     XmlHelper xml2 = new XmlHelper("", xml);
                     if (fun.pnumeric(spid))
                     {
@@ -140,12 +140,12 @@ namespace VelbeVio.Admin.Tem.Spread
                 }
                 else
                 {
-                    WindowsReturn.WindowsReturnAlert( Language.getKeyValue("未找到相关信息。"));
+                    VelbeVio.Window.WindowsReturn.WindowsReturnAlert( Language.getKeyValue("未找到相关信息。"));
                 }
             }
             else
             {
-                WindowsReturn.WindowsReturnAlert( Language.getKeyValue("错误：参数传递错误。"));
+                VelbeVio.Window.WindowsReturn.WindowsReturnAlert( Language.getKeyValue("错误：参数传递错误。"));
             }
             Response.End();
         }

@@ -44,7 +44,7 @@ namespace VelbeVio.Admin.Tem.Spread
             if (fun.pnumeric(id))
             {
                 action = Fetch.getpost("action");
-                ListSpread sp = new ListSpread();
+                Web.UI.Admin.Tem.ListSpread sp = new Web.UI.Admin.Tem.ListSpread();
                 if (action.Equals("save"))
                 {
 
@@ -60,10 +60,10 @@ namespace VelbeVio.Admin.Tem.Spread
                             ls.Css = CssContent;
                             ls.StyleModuleId = styleid;
 
-                            ListSpread.CssModiTime(id, CssContent);
+                            Web.UI.Admin.Tem.ListSpread.CssModiTime(id, CssContent);
                             if (sp.Modiy(ls))
                             {
-                                List.CreateCss("2",this.ID);
+                                Web.UI.Admin.Tem.List.CreateCss("2",this.ID);
                                 WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("扩展样式修改成功。"));
                                 Response.Write(VelbeVio.Window.List.Grid.GridReload.flexReload("flex1", id, true));
                                 Response.End();
@@ -94,7 +94,7 @@ namespace VelbeVio.Admin.Tem.Spread
                 if (lm != null)
                 {
                     listid = lm.ListId;
-                    StyleModule sm = new StyleModule();
+                    Web.UI.Admin.Tem.StyleModule sm = new Web.UI.Admin.Tem.StyleModule();
                     Web.Model.Admin.Tem.StyleModule smm = sm.View(lm.StyleModuleId);
                     styleid = lm.StyleModuleId;
                     if (smm != null)
@@ -105,7 +105,7 @@ namespace VelbeVio.Admin.Tem.Spread
                         string aheight = "200";
                         if (fun.pnumeric(lm.ListId))
                         {
-                            List l = new List();
+                            Web.UI.Admin.Tem.List l = new Web.UI.Admin.Tem.List();
                             path = l.ReadPath(lm.ListId);
                             if (path.Length > 0 && Base.IO.File.isexist(Management.RealDirectory("Template/" + path + "/Style/SpAll.Css")))
                             {

@@ -41,19 +41,19 @@ namespace VelbeVio.Admin.Tem.StyleModule
             yid = Fetch.post("yid");
             pyid = Fetch.getpost("ySpid");
 
-            title = Fun.fun.NoCon(Server.UrlDecode(Fetch.post("title")));
-            string spview = Fun.fun.IsZero(Fetch.post("SpView"));
-            string itemhtml = Fun.fun.NoCon(Server.UrlDecode(Fetch.post("itemhtml")));
-            string alterstyle = Fun.fun.NoCon(Server.UrlDecode(Fetch.post("alter")));
-            string footerstyle = Fun.fun.NoCon(Server.UrlDecode(Fetch.post("Footer")));
-            string headerstyle = Fun.fun.NoCon(Server.UrlDecode(Fetch.post("Header")));
-            string seperstyle = Fun.fun.NoCon(Server.UrlDecode(Fetch.post("Separ")));
-            string nostyle = Fun.fun.NoCon(Server.UrlDecode(Fetch.post("NoItem")));
-            string listid = Fun.fun.IsZero(Fetch.post("listid"));
-            string mdbid = Fun.fun.IsZero(Fetch.post("Mdbid"));
-            string istem = Fun.fun.IsZero(Fetch.post("istem"));
+            title = Base.Fun.fun.NoCon(Server.UrlDecode(Fetch.post("title")));
+            string spview = Base.Fun.fun.IsZero(Fetch.post("SpView"));
+            string itemhtml = Base.Fun.fun.NoCon(Server.UrlDecode(Fetch.post("itemhtml")));
+            string alterstyle = Base.Fun.fun.NoCon(Server.UrlDecode(Fetch.post("alter")));
+            string footerstyle = Base.Fun.fun.NoCon(Server.UrlDecode(Fetch.post("Footer")));
+            string headerstyle = Base.Fun.fun.NoCon(Server.UrlDecode(Fetch.post("Header")));
+            string seperstyle = Base.Fun.fun.NoCon(Server.UrlDecode(Fetch.post("Separ")));
+            string nostyle = Base.Fun.fun.NoCon(Server.UrlDecode(Fetch.post("NoItem")));
+            string listid = Base.Fun.fun.IsZero(Fetch.post("listid"));
+            string mdbid = Base.Fun.fun.IsZero(Fetch.post("Mdbid"));
+            string istem = Base.Fun.fun.IsZero(Fetch.post("istem"));
 
-            css = Fun.fun.NoCon(Server.UrlDecode(Fetch.post("css1")));
+            css = Base.Fun.fun.NoCon(Server.UrlDecode(Fetch.post("css1")));
 
             if (action.Equals("string"))
             {
@@ -73,7 +73,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
 
                             if (fun.pnumeric(id))
                             {
-                                UI.Admin.Tem.StyleModule UList = new UI.Admin.Tem.StyleModule();
+                                Web.UI.Admin.Tem.StyleModule UList = new Web.UI.Admin.Tem.StyleModule();
                                 Web.Model.Admin.Tem.StyleModule Model = new Web.Model.Admin.Tem.StyleModule();
 
                                 Model.Title = title;
@@ -92,7 +92,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                                     Model.NoItem = nostyle;
                                     Model.Css = css;
 
-                                    UI.Admin.Tem.Relationship Rel = new UI.Admin.Tem.Relationship();
+                                    Web.UI.Admin.Tem.Relationship Rel = new Web.UI.Admin.Tem.Relationship();
 
                                     string error = Rel.UpdateStyleModule(itemhtml+alterstyle+footerstyle+headerstyle+seperstyle+nostyle, id);
 
@@ -102,10 +102,10 @@ namespace VelbeVio.Admin.Tem.StyleModule
                                     }
                                     else
                                     {
-                                        UI.Admin.Tem.StyleModule.CssModiTime(id, Model);
+                                        Web.UI.Admin.Tem.StyleModule.CssModiTime(id, Model);
                                         if (UList.Modiy(Model))
                                         {
-                                            List.CreateCss("3", id);
+                                            Web.UI.Admin.Tem.List.CreateCss("3", id);
 
                                             if (fun.pnumeric(spview))
                                             {
@@ -116,7 +116,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                                             {
                                               
 
-                                                List.CreateCss("3", id);
+                                                Web.UI.Admin.Tem.List.CreateCss("3", id);
 
                                                 WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("修改标签模块成功。"));
                                                 Response.Write(GridReload.flexReload("flex1", Model.Id, PageMessage.ReadPage(Model.Id, SiteInfo.GetPageSize(), "Tem_Tem_StyleModule", "MdbId=" + mdbid), true));
@@ -145,7 +145,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                                 }
 
 
-                                UI.Admin.Tem.StyleModule UList = new UI.Admin.Tem.StyleModule();
+                                Web.UI.Admin.Tem.StyleModule UList = new Web.UI.Admin.Tem.StyleModule();
                                 Web.Model.Admin.Tem.StyleModule Model = new Web.Model.Admin.Tem.StyleModule();
 
                                 if (fun.pnumeric(yid))
@@ -166,7 +166,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                                     Model.NoItem = nostyle;
                                     Model.IsTem = istem;
                                     Model.Css = css;
-                                    UI.Admin.Tem.StyleModule.CssModiTime("0", Model);
+                                    Web.UI.Admin.Tem.StyleModule.CssModiTime("0", Model);
                                     if (UList.Add(ref Model))
                                     {   
                                         if (fun.pnumeric(spview))

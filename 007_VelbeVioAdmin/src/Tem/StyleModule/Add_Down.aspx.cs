@@ -29,12 +29,12 @@ namespace VelbeVio.Admin.Tem.StyleModule
             {
                 string create = Fetch.getpost("create");
                 string newcreate = Fetch.getpost("newcreate");
-                if (create.Equals("1") || !UI.Admin.Tem.StyleModule.WwwDowhStyleIsexit(action))
+                if (create.Equals("1") || !Web.UI.Admin.Tem.StyleModule.WwwDowhStyleIsexit(action))
                 {
                     string mess = "";
                     string styleid = "";
 
-                    if (UI.Admin.Tem.StyleModule.WwwDowhStyle(MdbId, action, dir, newcreate, ref mess, ref styleid))
+                    if (Web.UI.Admin.Tem.StyleModule.WwwDowhStyle(MdbId, action, dir, newcreate, ref mess, ref styleid))
                     {
                         if (iswin.Length > 0 && fun.pnumeric(styleid))
                         {

@@ -36,12 +36,12 @@ namespace VelbeVio.Admin.Tem.StyleModule
             
             if (!fun.pnumeric(MdbId))
             {
-                MdbId = Mdb.ViewListOne();
+                MdbId = Web.UI.Admin.Tem.Mdb.ViewListOne();
             }
 
             if (action.Equals("view"))
             {
-                Mdb UMdb = new Mdb();
+                Web.UI.Admin.Tem.Mdb UMdb = new Web.UI.Admin.Tem.Mdb();
                 Web.Model.Admin.Tem.Mdb Model = UMdb.View(MdbId);
 
                 MdbName = "<a href=\"\" onclick=\"return false;\" class=\"dq\">" + Model.Title + "</a>";

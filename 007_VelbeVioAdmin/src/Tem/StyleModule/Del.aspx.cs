@@ -25,7 +25,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
 
             if (fun.pnumeric(id.Replace(",", "")))
             {
-                UI.Admin.Tem.StyleModule UList = new UI.Admin.Tem.StyleModule();
+                Web.UI.Admin.Tem.StyleModule UList = new Web.UI.Admin.Tem.StyleModule();
                 string mess = UList.Del(action,id);
 
 

@@ -37,7 +37,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                 
                 if (!fun.pnumeric(MdbId))
                 {
-                    MdbId = Mdb.ViewListOne();
+                    MdbId = Web.UI.Admin.Tem.Mdb.ViewListOne();
                 }
             }
 

@@ -29,7 +29,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
         protected bool IsStyleAdd = false;
         protected void Page_Load(object sender, EventArgs e)
         {
-            IsStyleAdd = UI.Admin.Manager.Users.CheckPermission(Fun.Management.GetDirectory()+"Tem/StyleModule/Add.aspx", Web.Model.AdminFileType.Column);
+            IsStyleAdd = Web.UI.Admin.Manager.Users.CheckPermission(Base.Fun.Management.GetDirectory()+"Tem/StyleModule/Add.aspx", Web.Model.AdminFileType.Column);
 
 
             listid = fun.IsZero(Fetch.getpost("listid"));
@@ -38,13 +38,13 @@ namespace VelbeVio.Admin.Tem.StyleModule
 
             if (fun.pnumeric(listid))
             {
-                UI.Admin.Tem.List UList = new UI.Admin.Tem.List();
+                Web.UI.Admin.Tem.List UList = new Web.UI.Admin.Tem.List();
                 Web.Model.Admin.Tem.List Model = UList.View(listid);
                 if (Model != null)
                 {
                     classlist = UList.ViewOption("1",Model.Classid, listid);
 
-                    UI.Admin.Tem.Class Class = new UI.Admin.Tem.Class();
+                    Web.UI.Admin.Tem.Class Class = new Web.UI.Admin.Tem.Class();
                     Web.Model.Admin.Tem.Class mClass = Class.View(Model.Classid);
                     if (mClass != null)
                     {
@@ -63,7 +63,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
             else
             {
                 
-                Class Class=new Class();
+                Web.UI.Admin.Tem.Class Class=new Web.UI.Admin.Tem.Class();
                 groupclass=Class.ViewOption("");
                
             }

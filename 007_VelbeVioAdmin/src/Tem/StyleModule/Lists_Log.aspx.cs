@@ -30,7 +30,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                 Web.Model.Admin.Tem.ListSpread mLSpread = LSpread.View(spid);
                 if (mLSpread != null)
                 {
-                    html +="<b>[" + Fun.fun.pnumericArray("扩展样式") + "]</b>"+ Relationship.ListSpreadView(spid,mLSpread.ListId);
+                    html +="<b>[" + Base.Fun.fun.pnumericArray("扩展样式") + "]</b>"+ Relationship.ListSpreadView(spid,mLSpread.ListId);
                     id = mLSpread.StyleModuleId;
                 }
             }

@@ -21,7 +21,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
 
             if (fun.pnumeric(id))
             {
-                UI.Admin.Tem.StyleModule UList = new UI.Admin.Tem.StyleModule();
+                Web.UI.Admin.Tem.StyleModule UList = new Web.UI.Admin.Tem.StyleModule();
                 Web.Model.Admin.Tem.StyleModule Model = UList.View(id);
 
                 if (Model != null)

@@ -25,7 +25,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
 
             if (fun.pnumeric(id))
             {
-                UI.Admin.Tem.StyleModule UList = new UI.Admin.Tem.StyleModule();
+                Web.UI.Admin.Tem.StyleModule UList = new Web.UI.Admin.Tem.StyleModule();
 
                 Response.Write("<option value=\"\">" + Language.getKeyValue("请选择样式") + "</option>");
                 Response.Write(UList.ViewOption(Temid,id,action.Equals("tem")?"0":""));

@@ -32,7 +32,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                     Path = "/Template/Js/StyleModule/" + Path + "/";
                 }
 
-                if (Base.IO.Dir.IsDir(Fun.Management.RealDirectory(Path)))
+                if (Base.IO.Dir.IsDir(Base.Fun.Management.RealDirectory(Path)))
                 {
 
                     Response.Write("<script type=\"text/javascript\">DirImgWin(null,'0','&UploadPath=" + HttpUtility.JavaScriptStringEncode(Server.UrlEncode(Path)) + "');</script>");

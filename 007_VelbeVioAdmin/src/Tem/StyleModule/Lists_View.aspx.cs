@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Web.Language;
-using VelbeVio.Window.Lists.Control;
 using Base.Fun;
 using Web.UI.Admin.Tem;
 
@@ -50,7 +49,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
 
             if (fun.pnumeric(id))
             {
-                UI.Admin.Tem.Tem UTem = new UI.Admin.Tem.Tem();
+                Web.UI.Admin.Tem.Tem UTem = new Web.UI.Admin.Tem.Tem();
                 Web.Model.Admin.Tem.Tem Tem = UTem.View(id);
 
                 if (Tem != null)
@@ -65,12 +64,12 @@ namespace VelbeVio.Admin.Tem.StyleModule
                     }
 
 
-                    UI.Admin.Tem.List UList = new UI.Admin.Tem.List();
+                    Web.UI.Admin.Tem.List UList = new Web.UI.Admin.Tem.List();
                     Web.Model.Admin.Tem.List Model = UList.View(listid);
                     if (Model != null)
                     {
                         classlist = UList.ViewOption("1", Model.Classid, listid);
-                        UI.Admin.Tem.Class Class = new UI.Admin.Tem.Class();
+                        Web.UI.Admin.Tem.Class Class = new Web.UI.Admin.Tem.Class();
                         Web.Model.Admin.Tem.Class mClass = Class.View(Model.Classid);
                         if (mClass != null)
                         {
@@ -94,13 +93,13 @@ namespace VelbeVio.Admin.Tem.StyleModule
             }
             else if (fun.pnumeric(listid))
             {
-                UI.Admin.Tem.List UList = new UI.Admin.Tem.List();
+                Web.UI.Admin.Tem.List UList = new Web.UI.Admin.Tem.List();
                 Web.Model.Admin.Tem.List Model = UList.View(listid);
                 if (Model != null)
                 {
                     classlist = UList.ViewOption("1", Model.Classid, listid);
 
-                    UI.Admin.Tem.Class Class = new UI.Admin.Tem.Class();
+                    Web.UI.Admin.Tem.Class Class = new Web.UI.Admin.Tem.Class();
                     Web.Model.Admin.Tem.Class mClass = Class.View(Model.Classid);
                     if (mClass != null)
                     {
@@ -115,7 +114,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
             else
             {
 
-                UI.Admin.Tem.Class Class = new UI.Admin.Tem.Class();
+                Web.UI.Admin.Tem.Class Class = new Web.UI.Admin.Tem.Class();
                 groupclass = Class.ViewOption("");
             }
 

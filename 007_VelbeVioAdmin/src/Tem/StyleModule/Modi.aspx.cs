@@ -9,9 +9,7 @@ using VelbeVio.Window;
 using Web.Language;
 using Base.Fun;
 using Web.UI.Admin.Tem;
-using Web.UI.Admin.Mdb;
 using Web.UI;
-using Web.Model.Admin.Mdb;
 
 namespace VelbeVio.Admin.Tem.StyleModule
 {
@@ -42,7 +40,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
 
             if (fun.pnumeric(id))
             {
-                UI.Admin.Tem.StyleModule UList = new UI.Admin.Tem.StyleModule();
+                Web.UI.Admin.Tem.StyleModule UList = new Web.UI.Admin.Tem.StyleModule();
 
                 Web.Model.Admin.Tem.StyleModule Model = UList.View(id);
 
@@ -71,12 +69,12 @@ namespace VelbeVio.Admin.Tem.StyleModule
                     {
                         Str.Append("$('#" + action + "T11_1').attr(\"checked\",true);");
                     }
-                    Str.Append("InsertAtCaret($('#" + action + "T11_2').get(0),'" + JScript.htmltojavascript(Fun.fun.FNoCon(itemhtml)) + "',true);");
-                    Str.Append("InsertAtCaret($('#" + action + "T11_3').get(0),'" + JScript.htmltojavascript(Fun.fun.FNoCon(alterstyle)) + "',true);");
-                    Str.Append("InsertAtCaret($('#" + action + "T11_4').get(0),'" + JScript.htmltojavascript(Fun.fun.FNoCon(nostyle)) + "',true);");
-                    Str.Append("InsertAtCaret($('#" + action + "T11_5').get(0),'" + JScript.htmltojavascript(Fun.fun.FNoCon(seperstyle)) + "',true);");
-                    Str.Append("InsertAtCaret($('#" + action + "T11_6').get(0),'" + JScript.htmltojavascript(Fun.fun.FNoCon(headerstyle)) + "',true);");
-                    Str.Append("InsertAtCaret($('#" + action + "T11_7').get(0),'" + JScript.htmltojavascript(Fun.fun.FNoCon(footerstyle)) + "',true);");
+                    Str.Append("InsertAtCaret($('#" + action + "T11_2').get(0),'" + JScript.htmltojavascript(Base.Fun.fun.FNoCon(itemhtml)) + "',true);");
+                    Str.Append("InsertAtCaret($('#" + action + "T11_3').get(0),'" + JScript.htmltojavascript(Base.Fun.fun.FNoCon(alterstyle)) + "',true);");
+                    Str.Append("InsertAtCaret($('#" + action + "T11_4').get(0),'" + JScript.htmltojavascript(Base.Fun.fun.FNoCon(nostyle)) + "',true);");
+                    Str.Append("InsertAtCaret($('#" + action + "T11_5').get(0),'" + JScript.htmltojavascript(Base.Fun.fun.FNoCon(seperstyle)) + "',true);");
+                    Str.Append("InsertAtCaret($('#" + action + "T11_6').get(0),'" + JScript.htmltojavascript(Base.Fun.fun.FNoCon(headerstyle)) + "',true);");
+                    Str.Append("InsertAtCaret($('#" + action + "T11_7').get(0),'" + JScript.htmltojavascript(Base.Fun.fun.FNoCon(footerstyle)) + "',true);");
                     Str.Append("$('#" + action + "T14').val('" + JScript.htmltojavascript(js) + "');");
 
                     if (!string.IsNullOrEmpty(Model.Path))
@@ -85,7 +83,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                         Str.Append("$('#" + action + "VierLabelItemHelp').bind('click',function(){StyleModuleWHelpView('" + Model.Path + "','" + Model.IsSysid + "')});");
                         Str.Append("$('#" + action + "VierLabelItemView').bind('click',function(){StyleModuleWHelpDemo('http://styles.example/Library/" + Model.Path + "/Demo/');});");
 
-                        if (Base.IO.Dir.IsDir(Fun.Management.RealDirectory("/Template/Images/StyleModule/" + Model.Path + "/")))
+                        if (Base.IO.Dir.IsDir(Base.Fun.Management.RealDirectory("/Template/Images/StyleModule/" + Model.Path + "/")))
                         {
                             Str.Append("$('#" + action + "VierLabelItemImages').bind('click',function(){DirImgWin(null,'0','&UploadPath=" + Server.UrlEncode("/Template/Images/StyleModule/" + Model.Path + "/") + "');;});");
                         }
@@ -94,7 +92,7 @@ namespace VelbeVio.Admin.Tem.StyleModule
                             Str.Append("$('#" + action + "VierLabelItemImages').hide();");
                         }
 
-                        if (Base.IO.Dir.IsDir(Fun.Management.RealDirectory("/Template/Js/StyleModule/" + Model.Path + "/")))
+                        if (Base.IO.Dir.IsDir(Base.Fun.Management.RealDirectory("/Template/Js/StyleModule/" + Model.Path + "/")))
                         {
                             Str.Append("$('#" + action + "VierLabelItemJs').bind('click',function(){DirImgWin(null,'0','&UploadPath=" + Server.UrlEncode("/Template/Js/StyleModule/" + Model.Path + "/") + "');;});");
                         }

@@ -92,7 +92,7 @@ namespace VelbeVio.Admin.Tem.Tem
                                         model = BLL.View(model.Id);
                                         if (model != null)
                                         {
-                                            var listBll = new List();
+                                            var listBll = new Web.UI.Admin.Tem.List();
                                             var list = new Web.Model.Admin.Tem.List();
                                             Html demo = new Html();
                                             // A numeric ListId from the form overrides the
@@ -106,8 +106,8 @@ namespace VelbeVio.Admin.Tem.Tem
                                             // The preview is built from the list folder's stored
                                             // variable values followed by the posted Label, with
                                             // that folder's query parameters.
-                                            string oldcode = File.ReadFile(WorkingDirectory + "Template/" + temdir + "/VarValue.yq");
-                                            demo.SetQuerystring = File.ReadFile(WorkingDirectory + "Template/" + temdir + "/Parameter.yq");
+                                            string oldcode = Base.IO.File.ReadFile(WorkingDirectory + "Template/" + temdir + "/VarValue.yq");
+                                            demo.SetQuerystring = Base.IO.File.ReadFile(WorkingDirectory + "Template/" + temdir + "/Parameter.yq");
                                             demo.TemContentPath = listBll.ReadParentPath(list.Id);
                                             demo.TemContent = oldcode + Label;
                                             demo.IsDemo = 1;
@@ -193,7 +193,7 @@ namespace VelbeVio.Admin.Tem.Tem
                             var sb = new StringBuilder();
                             sb.Append("<option value=\"\">" + Language.getKeyValue("请选择样式") + "</option>");
                             var xml = new Base.Xml.XmlHelper("",
-                                File.ReadFile(WorkingDirectory + "Template/nav/nav.xml"));
+                                Base.IO.File.ReadFile(WorkingDirectory + "Template/nav/nav.xml"));
                             var xmlnodelist = xml.GetNodeList("/root/lists/group");
                             foreach (System.Xml.XmlNode xn in xmlnodelist)
                             {

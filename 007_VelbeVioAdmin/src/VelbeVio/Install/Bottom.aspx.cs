@@ -3,7 +3,6 @@ using Web.UI;
 using Web.Model;
 using VelbeVio.Window;
 using Base.Fun;
-using Web.Model.Install;
 using Web.Language;
 using Web.UI.Admin.WebIIS;
 

@@ -1,6 +1,5 @@
 using System;
 using Base.Fun;
-using Web.UI.Install;
 using Base.IO;
 
 namespace VelbeVio.Install

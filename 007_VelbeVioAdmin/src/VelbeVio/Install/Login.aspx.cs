@@ -1,5 +1,4 @@
 using System;
-using Web.UI.Install;
 using Base.Fun;
 using Base.IO;
 

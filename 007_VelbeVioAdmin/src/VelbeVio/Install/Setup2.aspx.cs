@@ -1,5 +1,4 @@
 using System;
-using Web.UI.Install;
 
 namespace VelbeVio.Install
 {

@@ -8,13 +8,11 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Base.Fun;
-using Base.Grammar;
 using Base.Conn;
 using Base.DataBase;
 using Web.Model;
 using Web.BLL;
 using Web.UI;
-using Web.UI.Install;
 using System.IO;
 using System.Xml;
 using System.Security.Principal;
@@ -247,7 +245,7 @@ namespace VelbeVio.Install
             else if (s_DbType.Equals("SQLite"))
             {
                 s_AccessPath = Server.MapPath("~/" + s_AccessPath);
-                if (!File.Exists(s_AccessPath))
+                if (!System.IO.File.Exists(s_AccessPath))
                 {
                     string path = Path.GetDirectoryName(s_AccessPath);
                     if (!Directory.Exists(path))

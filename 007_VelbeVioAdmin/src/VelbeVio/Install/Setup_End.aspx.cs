@@ -8,11 +8,9 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Base.Conn;
 using Base.Fun;
-using Base.Grammar;
 using Web.UI;
 using Web.UI.Admin;
 using Web.UI.Admin.Tem;
-using Web.UI.Install;
 
 namespace VelbeVio.Install
 {

@@ -8,10 +8,8 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using Base.Conn;
 using Base.Fun;
-using Base.Grammar;
 using Base.IO;
 using Web.UI;
-using Web.UI.Install;
 using Web.UI.Admin;
 
 namespace VelbeVio.Install
@@ -87,7 +85,7 @@ namespace VelbeVio.Install
             else
             {
                 List<FileMessage> list = new List<FileMessage>();
-                list = Dir.ReadDirFileArray("~/DbBack/", "*.bak");
+                list = Base.IO.Dir.ReadDirFileArray("~/DbBack/", "*.bak");
                 if (list.Count > 0)
                 {
                     FileStr += "<p><h3>还原数据库文件————Web和数据库同一服务器才能还原</h3></p>";
@@ -98,7 +96,7 @@ namespace VelbeVio.Install
                         i++;
                     }
                 }
-                list = Dir.ReadDirFileArray("~/DbBack/", "*.zip");
+                list = Base.IO.Dir.ReadDirFileArray("~/DbBack/", "*.zip");
                 if (list.Count > 0)
                 {
                     FileStr += "<p><h3>还原系统备份文件</h3></p>";

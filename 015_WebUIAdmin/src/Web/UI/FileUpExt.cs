@@ -36,5 +36,33 @@ namespace Web.UI
                 ExtSize = fun.IsZero(site.UpFileSize);
             }
         }
+
+        /// <summary>
+        /// 按切图方式（cut、cen、hwc、h、w）把已上传的图片切成新图，RealPath 与 WebPath 换成新图的路径；
+        /// Logo 为 "1" 时加水印，IsDelOld 时删除原图。没有切图方式或宽高时不切，返回 false
+        /// </summary>
+        public static bool SysCutPic(string CutType, string Logo, string Width, string Height, ref string RealPath, ref string WebPath, bool IsDelOld)
+        {
+            if (CutType.Length == 0 || CutType.Equals("user") || !(fun.pnumeric(Width) || fun.pnumeric(Height)))
+            {
+                return false;
+            }
+            int r = System.Math.Max(RealPath.LastIndexOf('/'), RealPath.LastIndexOf('\\')) + 1;
+            int w = System.Math.Max(WebPath.LastIndexOf('/'), WebPath.LastIndexOf('\\')) + 1;
+            string Dir = RealPath.Substring(0, r), OldName = RealPath.Substring(r);
+            string NewName = picfun.GetSrc.HtmlSrcUrl(Dir, OldName, fun.IsZero(Width), fun.IsZero(Height), CutType, Logo.Equals("1"));
+            if (NewName.Length == 0 || NewName.Equals(OldName) || !System.IO.File.Exists(Dir + NewName))
+            {
+                return false;
+            }
+            if (IsDelOld)
+            {
+                Base.IO.File.DelFileNoDir(RealPath);
+                Base.IO.File.DelFileNoDir(Dir + OldName.Substring(0, OldName.LastIndexOf('.') < 0 ? OldName.Length : OldName.LastIndexOf('.')) + "_Log.config");
+            }
+            RealPath = Dir + NewName;
+            WebPath = WebPath.Substring(0, w) + NewName;
+            return true;
+        }
     }
 }

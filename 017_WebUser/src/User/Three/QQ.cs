@@ -22,7 +22,7 @@ namespace WebUser.User.Three
                 Server.UrlDecode(Fetch.CurrentUrl_Http).Split(new char[] { '?' })[0];
             if (code.Length > 0 && state.Length > 0)
             {
-                WebLogin.Model.Login LoginModel = ThreeLogin.LoginQQ(code, state, url);
+                WebLogin.Model.Login LoginModel = WebLogin.UI.ThreeLogin.LoginQQ(code, state, url);
                 if (fun.pnumeric(LoginModel.UserID))
                 {
                     string Returnurl = Base.Fun.Session.GetSession("ThreeUrl");

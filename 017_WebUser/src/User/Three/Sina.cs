@@ -17,7 +17,7 @@ namespace WebUser.User.Three
                 Server.UrlDecode(Fetch.CurrentUrl_Http).Split(new char[] { '?' })[0];
             if (code.Length > 0 && state.Length > 0)
             {
-                WebLogin.Model.Login LoginModel = ThreeLogin.LoginSina(code, state, url);
+                WebLogin.Model.Login LoginModel = WebLogin.UI.ThreeLogin.LoginSina(code, state, url);
                 if (fun.pnumeric(LoginModel.UserID))
                 {
                     string Returnurl = Base.Fun.Session.GetSession("ThreeUrl");

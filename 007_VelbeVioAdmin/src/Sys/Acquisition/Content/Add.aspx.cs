@@ -2,7 +2,6 @@ using System;
 using Base.Fun;
 using Base.IO;
 using VelbeVio.Window;
-using VelbeVio.Window.Box.Grid;
 using VelbeVio.Window.List.Grid;
 using Web.Language;
 using Web.UI.Admin.System;

@@ -2,15 +2,11 @@ using System;
 using System.Data.SqlClient;
 using Base.Fun;
 using Base.IO;
-using Base.Net;
-using Base.Text;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;
-using VelbeVio.Window.Util;
 using Web.Language;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.System;
-using Base.Data.SqlServer;
 namespace VelbeVio.Admin.Sys.Acquisition.Content
 {
 	/// <summary>

@@ -2,11 +2,9 @@ using System;
 using VelbeVio.Window;
 using Base.Fun;
 using Base.IO;
-using Base.Net;
 using Web.Language;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.System;
-using Web.UI.Public;
 namespace VelbeVio.Admin.Sys.Acquisition.KeyWords
 {
 	/// <summary>

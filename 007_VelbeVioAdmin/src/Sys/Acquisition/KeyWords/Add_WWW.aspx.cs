@@ -1,7 +1,6 @@
 using System;
 using Base.Fun;
 using Base.IO;
-using Base.Net;
 using VelbeVio.Window;
 using Web.Language;
 using Web.UI.Admin.System;

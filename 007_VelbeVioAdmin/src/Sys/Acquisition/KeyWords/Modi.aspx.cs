@@ -1,9 +1,7 @@
 using System;
 using VelbeVio.Window;
-using Base.Text;
 using Base.Fun;
 using Base.IO;
-using Base.Net;
 using Web.Language;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.System;

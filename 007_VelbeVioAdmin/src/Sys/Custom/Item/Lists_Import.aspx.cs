@@ -25,7 +25,7 @@ namespace VelbeVio.Admin.Sys.Custom.Item
                     bool IsCover = Fetch.getpost("IsCover").Equals("1");
                     if (FileUrl.Length > 0)
                     {
-                        string FileData = File.ReadFile(Management.RealDirectory(FileUrl));
+                        string FileData = Base.IO.File.ReadFile(Management.RealDirectory(FileUrl));
                         if (FileData.Length > 0)
                         {
                             Web.UI.Admin.System.Custom_Item.Import(groupid, FileUrl, IsCover);

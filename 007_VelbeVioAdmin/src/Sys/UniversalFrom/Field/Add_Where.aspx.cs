@@ -32,7 +32,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.Field
                     {
                         string tempStr = Model.GetModelAT(modelID);
                         Response.Write("<script type=\"text/javascript\">FormAtHtmlFun('" +
-                            tempStr.htmltojavascriptNoS() + "', '" + mdbID +
+                            JScript.htmltojavascriptNoS(tempStr) + "', '" + mdbID +
                             "','System/UniversalFrom/Field/Add_Where.aspx?action=save&ModelID=" + modelID + "');</script>");
                     }
                     else

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Web.UI;
 using Web.UI.Admin.Content;
-using DataAccess.DataProvider;
 using Web.UI.Admin.Manager;
 using Web.UI.Admin.Tem;
 using Web.UI.Admin;

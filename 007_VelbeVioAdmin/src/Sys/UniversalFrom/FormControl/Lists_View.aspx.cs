@@ -1,6 +1,5 @@
 using System;
 using Web.UI.Admin.Tem;
-using Web.Model.Admin.Mdb;
 using Web.UI;
 using Web.Model.Admin.Tem;
 using Web.UI.Admin;
@@ -8,7 +7,6 @@ using Base.Fun;
 
 using Web.Language;
 using Web.BLL.Admin.Content;
-using Web.Cache;
 using Web.UI.Admin.Content;
 using Web.Model.Admin.Content;
 using VelbeVio.Window;

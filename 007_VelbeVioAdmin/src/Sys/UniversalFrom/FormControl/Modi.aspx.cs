@@ -1,18 +1,14 @@
 using System;
 using Web.UI.Admin.Tem;
-using Web.Model.Admin.Mdb;
 using Web.UI;
 using Web.Model.Admin.Tem;
 using Web.UI.Admin;
 using Base.Fun;
 using Web.Language;
 using Web.BLL.Admin.Content;
-using Web.Cache;
 using Web.UI.Admin.Content;
 
 using Web.Model.Admin.Content;
-using Web.BLL.Arti;
-using Web.Model.Arti;
 using System.Web.UI;
 using VelbeVio.Window;
 using VelbeVio.Window.List.Grid;

@@ -6,10 +6,8 @@ using Web.UI.Admin.Manager;
 using Web.UI;
 using Web.UI.Admin.Content;
 using Web.Model;
-using Web.UI.Admin.Content.Resource;
 using Base;
 using Web.Language;
-using Base.ADO;
 using Web.Model.Admin.Manager;
 
 namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl {

@@ -2,15 +2,12 @@ using System;
 using Web.Model.Admin.Content;
 using Web.UI.Admin.Content;
 using Web.UI.Admin.Manager;
-using Web.UI.Admin.Model;
 using Web.UI;
 using Base.Fun;
 using Web.UI.Admin.System;
 using System.Data.SqlClient;
 using Web.Model.Admin.System;
 using Web.Model.Admin.Manager;
-using Web.Model.Admin.Template;
-using Web.Model.Admin.Content.Menu;
 using WebLogin.Model;
 
 namespace WebUser.Admin.User.Menu

@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using VelbeVio.Window;
 using Base.Fun;
 using Web.Model.Admin.Content;
-using Web.UI.Admin.Model;
 using Web.UI.Admin.Content;
 using Web.UI;
 

@@ -3,7 +3,6 @@ using Base.Fun;
 using VelbeVio.Window;
 using System.Web.UI;
 using Web.Model.Admin.Content;
-using Web.UI.Admin.Model;
 using Web.UI;
 
 namespace WebUser.Admin.User.Model

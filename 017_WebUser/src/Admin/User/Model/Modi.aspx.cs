@@ -6,12 +6,9 @@ using System.Web.UI.WebControls;
 using Base.Fun;
 using Web.Model.Admin.Content;
 using Web.UI.Admin.Content;
-using Web.UI.Admin.Model;
 using Web.UI.Admin.System;
 using Web.UI.Admin.Manager;
 using Web.Model.Admin.Manager;
-using Web.UI.Admin.Template;
-using Web.UI.Admin.Advertisement;
 using Web.UI;
 using VelbeVio.Window;
 

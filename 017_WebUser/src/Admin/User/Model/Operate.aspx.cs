@@ -4,12 +4,8 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using Base.Fun;
 using Web.UI.Admin.Content;
-using Web.UI.Admin.Collection;
 using Web.UI.Admin.System;
-using Web.UI.Admin.Model;
-using Web.UI.Admin.Template;
 using VelbeVio.Window;
-using Web.UI.Admin.Advertisement;
 using Web.UI;
 
 namespace WebUser.Admin.User.Model

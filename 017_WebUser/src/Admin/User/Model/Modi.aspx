@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.Admin.User.Model.Modi" %>
+<%=action%>
+<%=modelID%>
+<%=modelName%>
+<%=description%>
+<%=tableName%>
+<%=filename%>
+<form method="post">
+<input name="action" />
+<input name="ID" />
+<input name="modelName" />
+<input name="description" />
+<input name="filename" />
+<input type="submit" />
+</form>

@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.Admin.User.Modi" %>
+<%=UserName%>
+<%=UserEmail%>
+<%=ID%>
+<form method="post">
+<input name="ID" />
+<input name="action" />
+<input name="PassWord" />
+<input type="submit" />
+</form>

@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.User.Ajax.Load" %>
+<form method="post">
+<input name="action" />
+<input name="ModelID" />
+<input name="username" />
+<input name="password" />
+<input name="verifycode" />
+<input name="ViewDiv" />
+<input name="isurl" />
+<input name="UserID" />
+<input name="passcode" />
+<input name="userpass" />
+<input name="UserType" />
+<input name="UserName" />
+<input name="Name" />
+<input name="Password" />
+<input name="Email" />
+<input name="ValidateCode" />
+<input name="UserEmail" />
+<input name="tbOldPassword" />
+<input name="tbPassword" />
+<input name="tbDisplayName" />
+<input name="tbEmail" />
+<input name="ddlSex" />
+<input name="validateError" />
+<input name="validateId" />
+<input name="validateValue" />
+<input type="submit" />
+</form>

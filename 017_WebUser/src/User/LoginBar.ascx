@@ -1,0 +1,6 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="WebUser.User.LoginBar" %>
+<form method="post">
+<input name="isurl" />
+<input name="viewdiv" />
+<input type="submit" />
+</form>

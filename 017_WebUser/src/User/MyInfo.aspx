@@ -1,0 +1,3 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.User.MyInfo" %>
+<%=EmailStr%>
+<%=UserTypeString%>

@@ -1,0 +1,4 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.User.MyUserFaceUrl" %>
+<%=Large%>
+<%=Middle%>
+<%=Small%>

@@ -1,0 +1,4 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.User.Three.AddInfo" %>
+<%=IsActive%>
+<%=IsActiveReturn%>
+<%=UserTypeString%>

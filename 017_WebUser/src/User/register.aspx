@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.User.register" %>
+<%=IsActive%>
+<%=IsActiveReturn%>
+<%=UserTypeString%>
+<form method="post">
+<input name="UserID" />
+<input name="EmailCode" />
+<input type="submit" />
+</form>

@@ -1,0 +1,125 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Web;
+using Xunit;
+
+namespace Tests
+{
+    // Web.UI.Admin.CreateArti.Create builds a queued request ("action=class&Classid=...", a
+    // RunFile/*.txt written by the admin) to static HTML, the way CmsHtmlCmd runs it: the request
+    // is read and removed, a .run marker holds the job, and the site folder is the build root.
+    public class CreateArtiTests
+    {
+        static string Unique(string head)
+        {
+            return head + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+
+        [Fact]
+        public void QueuedCategoryRequestIsBuiltToAnHtmlFile()
+        {
+            string table = Unique("uicat_news_");
+            string n = Unique("N");
+            string dir = Unique("cat");
+            string site = Path.Combine(Path.GetTempPath(), Unique("createarti_")) + "/";
+            Base.Conn.Database db = new Base.Conn.Database();
+            string classId = "";
+            try
+            {
+                // The category's content table, registered as a model table with its fields.
+                db.RunSql("CREATE TABLE [" + table + "] ([ID] INT NOT NULL AUTO_INCREMENT PRIMARY KEY, [ClassID] INT NOT NULL, [Title] VARCHAR(200) NULL)");
+                Web.Model.Admin.Tem.Mdb mdb = new Web.Model.Admin.Tem.Mdb();
+                mdb.Title = n;
+                mdb.SqlLink = "";
+                mdb.Mdbname = table;
+                mdb.Shortname = n;
+                mdb.IsSetup = "1";
+                mdb.IsView = "1";
+                mdb = new Web.BLL.Admin.Tem.Mdb().Insert(mdb);
+                Assert.Matches("^[1-9][0-9]*$", mdb.Id);
+                foreach (string[] f in new[] { new[] { "ID", "1", "1" }, new[] { "ClassID", "1", "0" }, new[] { "Title", "2", "0" } })
+                {
+                    Web.Model.Admin.Tem.Word word = new Web.Model.Admin.Tem.Word();
+                    word.Title = f[0];
+                    word.Wordname = f[0];
+                    word.Type = f[1];
+                    word.Iscolstat = f[2];
+                    word.Mdbid = mdb.Id;
+                    word.IsProperty = "0";
+                    word.Show = "1";
+                    word.Search = "0";
+                    word.Sort = "0";
+                    word.Get = "0";
+                    word.IsFullSearch = "0";
+                    word.IsDefault = "0";
+                    Assert.Matches("^[1-9][0-9]*$", new Web.BLL.Admin.Tem.Word().Insert(word).Id);
+                }
+
+                // The category, whose page is built from list template temId to /dir/index.html.
+                string temId = new Random().Next(100000, 999999).ToString();
+                classId = db.GetNewID("INSERT INTO [Category] ([ClassName],[ClassUrl],[Index_Tem],[ListUrl],[List_Tem],[Type],[ParentID],[DoMainId],[OrderID]) VALUES (@Name,@Url,@Tem,'','',0,0,0,0)",
+                    db.CreateParameter("@Name", "News " + n, DbType.String),
+                    db.CreateParameter("@Url", "/" + dir + "/index.html", DbType.String),
+                    db.CreateParameter("@Tem", "List:" + temId + ";", DbType.String)).ToString();
+                Assert.Matches("^[1-9][0-9]*$", classId);
+                foreach (object[] r in new[] { new object[] { classId, "First & one" }, new object[] { "0", "Other class" }, new object[] { classId, "Second" } })
+                {
+                    db.RunSql("INSERT INTO [" + table + "] ([ClassID],[Title]) VALUES (@ClassID,@Title)",
+                        db.CreateParameter("@ClassID", r[0], DbType.Int32), db.CreateParameter("@Title", r[1], DbType.String));
+                }
+
+                Directory.CreateDirectory(site + "Template/Velbevio_List");
+                Directory.CreateDirectory(site + "Template/" + dir);
+                Directory.CreateDirectory(site + "RunFile");
+                File.WriteAllText(site + "Template/Velbevio_List/Path_" + temId + ".yq", dir);
+                File.WriteAllText(site + "Template/Velbevio_List/ParentPath_" + temId + ".yq", dir);
+                string item = "<li><velbevio type=\"Word\" name=\"" + n + ".Title\" /></li>";
+                File.WriteAllText(site + "Template/" + dir + "/Index.html", "<!DOCTYPE html>\r\n<html>\r\n<head><meta charset=\"utf-8\" /><title>News</title></head>\r\n<body>\r\n<ul class=\"news\">"
+                    + "<velbevio type=\"List\" name=\"" + n + "\" at=\"::" + n + ".ClassID:=:" + classId + ";\" order=\"" + n + ".ID:Asc;\">"
+                    + HttpUtility.UrlEncode(item).Replace("+", "%20") + "</velbevio></ul>\r\n</body>\r\n</html>");
+
+                // The admin queues the request in RunFile/; the queue list names the category.
+                string queued = site + "RunFile/[1]" + Unique("class_") + ".txt";
+                File.WriteAllText(queued, "action=class&Classid=" + classId);
+                Base.Cache.Cache.RemoveAllCache();
+                string type = "", names = "";
+                Web.UI.Admin.CreateArti.ActionName(File.ReadAllText(queued), ref type, ref names);
+                Assert.Equal("0", type);
+                Assert.Contains("[" + classId + "]News " + n, names);
+
+                // As CmsHtmlCmd: take the request, hold it as a .run job, build, drop the marker.
+                string request = Base.IO.File.ReadFile(queued);
+                Base.IO.File.DelFileNoDir(queued);
+                string run = queued.Replace(".txt", "_1.run");
+                Base.IO.File.createfile(request, run);
+                Web.UI.Admin.CreateArti.Create(request, run, site);
+                Base.IO.File.DelFileNoDir(run);
+
+                Assert.True(File.Exists(site + dir + "/index.html"), "page not built");
+                string page = File.ReadAllText(site + dir + "/index.html");
+                Assert.Contains("<ul class=\"news\"><li>First & one</li><li>Second</li></ul>", page);
+                Assert.DoesNotContain("Other class", page);
+                Assert.DoesNotContain("velbevio", page);
+                Assert.StartsWith("<!DOCTYPE html>", page);
+                Assert.Empty(Directory.GetFiles(site + "RunFile"));
+            }
+            finally
+            {
+                if (classId.Length > 0)
+                {
+                    db.RunSql("DELETE FROM [Category] WHERE [ClassID]=@id", db.CreateParameter("@id", classId, DbType.Int32));
+                }
+                db.RunSql("DELETE FROM [Tem_Mdb_Word] WHERE [MdbId] IN (SELECT [id] FROM [Tem_Mdb_List] WHERE [MdbName]=@t)", db.CreateParameter("@t", table, DbType.String));
+                db.RunSql("DELETE FROM [Tem_Mdb_List] WHERE [MdbName]=@t", db.CreateParameter("@t", table, DbType.String));
+                db.RunSql("DROP TABLE IF EXISTS [" + table + "]");
+                db.Dispose();
+                Base.Cache.Cache.RemoveAllCache();
+                if (Directory.Exists(site))
+                {
+                    Directory.Delete(site, true);
+                }
+            }
+        }
+    }
+}

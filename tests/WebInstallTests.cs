@@ -1,0 +1,38 @@
+using System;
+using Base.Fun;
+using Xunit;
+
+namespace Tests
+{
+    // The updater's version check (System/Update/Version.aspx): the installed version against the
+    // shipped "version" setting and against a release server's reply.
+    public class WebInstallTests
+    {
+        private static string Reply(string version)
+        {
+            return "<?xml version=\"1.0\" encoding=\"utf-8\"?><root><message>有新版本</message><isonline>1</isonline><url>http://127.0.0.1/VelbeVio.zip</url><version>" + version + "</version></root>";
+        }
+
+        [Fact]
+        public void InstalledVersionIsTheShippedOne()
+        {
+            string shipped = fun.getapp("version");
+            Assert.Equal("3.0", shipped);
+            // The first-start data records the shipped version, so no upgrade step is pending.
+            Assert.Equal(shipped, Web.Install.Update.GetVersion());
+        }
+
+        [Fact]
+        public void OnlyANewerReleaseIsOffered()
+        {
+            string installed = Web.Install.Update.GetVersion();
+            Assert.Equal("", Web.Install.Update.LiveContent(Reply(fun.getapp("version")), installed, false));
+            Assert.Equal("", Web.Install.Update.LiveContent(Reply("2.9"), installed, false));
+            string offer = Web.Install.Update.LiveContent(Reply("3.1"), installed, false);
+            Assert.StartsWith("有新版本<br/>版本：3.0-->3.1", offer);
+            Assert.Contains("href=\"http://127.0.0.1/VelbeVio.zip\"", offer);
+            // A reply that is not a version message offers nothing.
+            Assert.Equal("", Web.Install.Update.LiveContent("not found", installed, false));
+        }
+    }
+}
