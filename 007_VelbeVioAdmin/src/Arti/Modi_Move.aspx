@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Arti.Modi_Move" %>
+<%=Action%>
+<%=ClassId%>
+<%=ModelId%>
+<%=Move%>
+<%=cateType%>
+<form method="post">
+<input name="action" />
+<input name="ClassId" />
+<input name="ModelId" />
+<input name="Move" />
+<input name="Type" />
+<input name="Id" />
+<input name="AddSpecialid" />
+<input name="AddClassId" />
+<input type="submit" />
+</form>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.ArtiInfo.Lists" %>
+<%=Type%>
+<%=ClassID%>
+<%=FieldType%>
+<%=ClassName%>
+<%=action%>
+<%=ObjName%>
+<%=View%>
+<%=idName%>
+<%=page%>
+<form method="post">
+<input name="action" />
+<input name="FieldType" />
+<input name="Type" />
+<input name="ClassID" />
+<input name="idName" />
+<input name="ClassName" />
+<input name="ObjName" />
+<input name="View" />
+<input type="submit" />
+</form>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.ArtiList.Lists" %>
+<%=action%>
+<%=sortname%>
+<%=TabA%>
+<%=Type%>
+<%=PageSize%>
+<%=UploadUrl%>
+<form method="post">
+<input name="modelID" />
+<input name="Type" />
+<input name="page" />
+<input name="action" />
+<input name="sortname" />
+<input name="sortorder" />
+<input type="submit" />
+</form>

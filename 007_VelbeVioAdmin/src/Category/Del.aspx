@@ -1,0 +1,5 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Category.Del" %>
+<form method="post">
+<input name="Classid" />
+<input type="submit" />
+</form>

@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Category.Lists_Advanced" %>
+<%=TableName%>
+<%=Type%>
+<form method="post">
+<input name="ModelID" />
+<input name="Type" />
+<input type="submit" />
+</form>

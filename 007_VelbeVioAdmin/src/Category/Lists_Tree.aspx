@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Category.Lists_Tree" %>
+<%=ClassId%>
+<%=AllClassid%>
+<%=ModeiId%>
+<form method="post">
+<input name="ClassId" />
+<input name="Type" />
+<input name="AllClassid" />
+<input type="submit" />
+</form>

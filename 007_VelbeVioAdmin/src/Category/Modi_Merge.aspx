@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Category.Modi_Merge" %>
+<%=cateType%>
+<form method="post">
+<input name="cateType" />
+<input name="action" />
+<input name="YClassid" />
+<input name="MClassid" />
+<input type="submit" />
+</form>

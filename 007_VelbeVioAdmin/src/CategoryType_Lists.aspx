@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Admin_CategoryType_Lists" %>
+<%=action%>
+<%=pageIndex%>
+<form method="post">
+<input name="action" />
+<input name="pageIndex" />
+<input type="submit" />
+</form>

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model.Lists" %>
+<%=page%>
+<%=action%>
+<%=type%>
+<%=FieldIsView%>
+<%=SortIsView%>
+<%=LayoutIsView%>
+<%=modelID%>
+<form method="post">
+<input name="action" />
+<input name="type" />
+<input name="page" />
+<input name="modelID" />
+<input type="submit" />
+</form>

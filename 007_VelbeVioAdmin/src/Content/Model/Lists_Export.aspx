@@ -1,0 +1,5 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model.Lists_Export" %>
+<form method="post">
+<input name="modelID" />
+<input type="submit" />
+</form>

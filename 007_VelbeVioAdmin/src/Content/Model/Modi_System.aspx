@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model.Modi_System" %>
+<%=action%>
+<%=filename%>
+<%=modelID%>
+<form method="post">
+<input name="filename" />
+<input type="submit" />
+</form>

@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Field.Add" %>
+<%=action%>
+<%=regularuser%>
+<%=modelID%>
+<%=fieldName%>
+<%=description%>
+<%=tips%>
+<%=fieldType%>
+<%=position%>
+<%=parameters%>
+<%=longRange%>
+<%=regular%>
+<%=regularTips%>
+<%=isBaseInfo%>
+<%=isSearchCondition%>
+<%=LikeSearch1%>
+<%=LikeSearch2%>
+<%=novalue%>
+<%=PicFormat%>
+<%=VidelFieldList%>
+<%=CustomList%>
+<form method="post">
+<input name="modelID" />
+<input name="action" />
+<input name="longRange_2" />
+<input name="fieldName" />
+<input name="description" />
+<input name="position" />
+<input name="tips" />
+<input name="fieldType" />
+<input name="longRange_1" />
+<input name="regular" />
+<input name="regularTips" />
+<input type="submit" />
+</form>

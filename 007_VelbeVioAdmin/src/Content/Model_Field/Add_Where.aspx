@@ -1,0 +1,7 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Field.Add_Where" %>
+<form method="post">
+<input name="modelID" />
+<input name="action" />
+<input name="xml" />
+<input type="submit" />
+</form>

@@ -1,0 +1,7 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Field.Modi_Search" %>
+<form method="post">
+<input name="modelID" />
+<input name="action" />
+<input name="ObjSelect" />
+<input type="submit" />
+</form>

@@ -1,0 +1,5 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Admin_System_Task_Lists_LogView" %>
+<form method="post">
+<input name="id" />
+<input type="submit" />
+</form>

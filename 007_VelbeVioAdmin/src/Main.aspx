@@ -1,0 +1,6 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Main" %>
+<%=userName%>
+<%=groupName%>
+<%=LastLoginTime%>
+<%=LoginTimes%>
+<%=LoginIp%>

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Manager.Department.Lists_Per" %>
+<%=action%>
+<%=DepID%>
+<%=PageSize%>
+<%=Stime%>
+<%=Etime%>
+<%=TableName%>
+<form method="post">
+<input name="action" />
+<input name="ID" />
+<input name="Stime" />
+<input name="Etime" />
+<input name="TableName" />
+<input type="submit" />
+</form>

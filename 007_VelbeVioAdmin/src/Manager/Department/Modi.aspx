@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Manager.Department.Modi" %>
+<%=action%>
+<%=Title%>
+<%=id%>
+<%=Roles%>
+<form runat="server">
+<asp:Repeater ID="Repeater1" runat="server" />
+<asp:Repeater ID="Repeater2" runat="server" />
+</form>
+<form method="post">
+<input name="action" />
+<input name="id" />
+<input name="Title" />
+<input name="Roles" />
+<input type="submit" />
+</form>

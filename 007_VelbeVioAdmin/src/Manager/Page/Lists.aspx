@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Manager.Page.Lists" %>
+<%=page%>
+<%=action%>
+<form method="post">
+<input name="action" />
+<input name="page" />
+<input type="submit" />
+</form>

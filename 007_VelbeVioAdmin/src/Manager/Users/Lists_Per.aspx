@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Manager.Users.Lists_Per" %>
+<%=action%>
+<%=UserID%>
+<%=PageSize%>
+<%=Stime%>
+<%=Etime%>
+<%=TableName%>
+<form method="post">
+<input name="action" />
+<input name="ID" />
+<input name="Stime" />
+<input name="Etime" />
+<input name="TableName" />
+<input type="submit" />
+</form>

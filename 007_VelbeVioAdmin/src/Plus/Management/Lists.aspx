@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Plus.Management.Lists" %>
+<%=action%>
+<%=IsType%>
+<%=page%>
+<%=Title%>
+<form method="post">
+<input name="action" />
+<input name="IsType" />
+<input name="page" />
+<input name="Title" />
+<input type="submit" />
+</form>

@@ -1,0 +1,6 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Plus.Management.Lists_Help" %>
+<%=content%>
+<form method="post">
+<input name="ID" />
+<input type="submit" />
+</form>

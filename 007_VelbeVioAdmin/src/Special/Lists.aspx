@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Special.Lists" %>
+<%=page%>
+<%=action%>
+<%=parentid%>
+<%=ModelList%>
+<%=ArtiIsView%>
+<%=ArtiIsDel%>
+<%=FParentid%>
+<%=SpecialName%>
+<%=IsCreate%>
+<%=PageSize%>
+<form method="post">
+<input name="page" />
+<input name="parentid" />
+<input name="SpecialName" />
+<input name="action" />
+<input type="submit" />
+</form>

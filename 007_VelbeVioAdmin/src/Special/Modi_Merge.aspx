@@ -1,0 +1,7 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Special.Modi_Merge" %>
+<form method="post">
+<input name="action" />
+<input name="YClassid" />
+<input name="MClassid" />
+<input type="submit" />
+</form>

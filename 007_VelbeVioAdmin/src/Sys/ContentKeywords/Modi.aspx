@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.ContentKeywords.Modi" %>
+<%=Id%>
+<%=Title%>
+<%=ReplaceCount%>
+<%=Type%>
+<%=Url%>
+<%=Target%>
+<%=IsSys%>
+<form method="post">
+<input name="action" />
+<input name="id" />
+<input name="Title" />
+<input name="ReplaceCount" />
+<input name="Type" />
+<input name="Url" />
+<input name="Target" />
+<input type="submit" />
+</form>

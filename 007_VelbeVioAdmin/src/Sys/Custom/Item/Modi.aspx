@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.Custom.Item.Modi" %>
+<%=OrderID%>
+<%=Title%>
+<%=ParentName%>
+<form method="post">
+<input name="id" />
+<input name="action" />
+<input name="Title" />
+<input name="OrderID" />
+<input type="submit" />
+</form>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.Files.Lists" %>
+<%=page%>
+<%=action%>
+<%=UploadUrl%>
+<%=UploadWebUrl%>
+<%=picCutUrl%>
+<%=FileUrl%>
+<%=AutoTaskPlay%>
+<form method="post">
+<input name="action" />
+<input name="FileUrl" />
+<input name="page" />
+<input type="submit" />
+</form>

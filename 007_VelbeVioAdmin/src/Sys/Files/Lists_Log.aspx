@@ -1,0 +1,6 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.Files.Lists_Log" %>
+<%=id%>
+<form method="post">
+<input name="id" />
+<input type="submit" />
+</form>

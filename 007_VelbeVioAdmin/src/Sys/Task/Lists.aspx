@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.Task.Lists" %>
+<%=page%>
+<%=action%>
+<%=ClassName%>
+<%=isAutoTask%>
+<form method="post">
+<input name="action" />
+<input name="ClassName" />
+<input name="page" />
+<input type="submit" />
+</form>

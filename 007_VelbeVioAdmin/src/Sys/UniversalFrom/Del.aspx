@@ -1,0 +1,5 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.UniversalFrom.Del" %>
+<form method="post">
+<input name="id" />
+<input type="submit" />
+</form>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.Class.Lists" %>
+<%=page%>
+<%=action%>
+<%=MdbId%>
+<%=classid%>
+<%=ListIsView%>
+<form method="post">
+<input name="action" />
+<input name="page" />
+<input name="MdbId" />
+<input name="classid" />
+<input type="submit" />
+</form>

@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.Class.Lists_Css" %>
+<%=action%>
+<%=ClassID%>
+<%=TableName%>
+<form method="post">
+<input name="action" />
+<input name="ID" />
+<input type="submit" />
+</form>

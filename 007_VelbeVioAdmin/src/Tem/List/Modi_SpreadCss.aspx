@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.List.Modi_SpreadCss" %>
+<%=id%>
+<%=action%>
+<%=csscontent%>
+<form method="post">
+<input name="action" />
+<input name="id" />
+<input name="csscontent" />
+<input type="submit" />
+</form>

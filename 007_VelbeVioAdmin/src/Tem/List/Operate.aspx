@@ -1,0 +1,6 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.List.Operate" %>
+<form method="post">
+<input name="id" />
+<input name="action" />
+<input type="submit" />
+</form>

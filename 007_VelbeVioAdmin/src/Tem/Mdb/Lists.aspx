@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.Mdb.Lists" %>
+<%=page%>
+<%=action%>
+<%=IsSetup%>
+<form method="post">
+<input name="action" />
+<input name="page" />
+<input name="IsSetup" />
+<input type="submit" />
+</form>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.Spread.Modi" %>
+<%=action%>
+<%=id%>
+<%=CssName%>
+<%=CssContent%>
+<%=bid%>
+<%=listid%>
+<%=styleid%>
+<%=mdbid%>
+<form method="post">
+<input name="id" />
+<input name="action" />
+<input name="MoId" />
+<input name="CssName" />
+<input name="CssContent" />
+<input type="submit" />
+</form>

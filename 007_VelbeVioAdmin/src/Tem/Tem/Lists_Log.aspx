@@ -1,0 +1,6 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.Tem.Lists_Log" %>
+<%=id%>
+<form method="post">
+<input name="id" />
+<input type="submit" />
+</form>

@@ -1,0 +1,4 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.UserMess" %>
+<%=DisplayRun%>
+<%=groupName%>
+<%=userName%>

@@ -1,0 +1,5 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Plus.ContentKeywords.Default" %>
+<form method="post">
+<input name="id" />
+<input type="submit" />
+</form>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.WebIIS.Lists" %>
+<%=page%>
+<%=action%>
+<%=webname%>
+<%=domainname%>
+<%=path%>
+<form method="post">
+<input name="action" />
+<input name="webname" />
+<input name="domainname" />
+<input name="path" />
+<input name="page" />
+<input type="submit" />
+</form>

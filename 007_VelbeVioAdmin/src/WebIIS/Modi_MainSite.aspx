@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.WebIIS.Modi_MainSite" %>
+<%=WebName%>
+<%=DoMainName%>
+<%=WebPath%>
+<%=action%>
+<%=id%>
+<%=FtpIP%>
+<%=FtpUName%>
+<%=FtpUPass%>
+<%=FtpPort%>
+<%=FtpPassive%>
+<%=FtpPath%>
+<%=DelSourceFile%>
+<%=Type%>
+<%=OssName%>
+<form method="post">
+<input name="id" />
+<input name="action" />
+<input name="type" />
+<input name="FtpIP" />
+<input name="FtpUName" />
+<input name="FtpUPass" />
+<input name="FtpPort" />
+<input name="OssName" />
+<input name="FtpPassive" />
+<input name="FtpPath" />
+<input name="DelSourceFile" />
+<input type="submit" />
+</form>
