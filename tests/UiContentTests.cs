@@ -1,11 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.Specialized;
-using System.IO;
-using System.Reflection;
-using System.Text;
-using System.Web;
-using System.Web.SessionState;
 using Base.Fun;
 using Xunit;
 
@@ -13,33 +7,12 @@ namespace Tests
 {
     // An article of a content model through Web.UI.Admin.Arti: it is stored in the model's own table,
     // listed, put in the recycle bin and deleted, against the MariaDB test database.
-    public class UiContentTests : IDisposable
+    public class UiContentTests : WebTest
     {
-        private readonly object appVPath = AppDomain.CurrentDomain.GetData(".appVPath");
-
-        public UiContentTests()
-        {
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-        }
-
-        public void Dispose()
-        {
-            HttpContext.Current = null;
-            AppDomain.CurrentDomain.SetData(".appVPath", appVPath);
-        }
-
         // A request whose posted form holds the given values.
         static void Post(Dictionary<string, string> form)
         {
-            HttpRequest request = new HttpRequest("", "http://localhost/Arti/Add.aspx", "");
-            request.ContentEncoding = Encoding.UTF8;
-            NameValueCollection posted = request.Form;
-            typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(posted, false, null);
-            foreach (KeyValuePair<string, string> kv in form) posted[kv.Key] = kv.Value;
-            HttpContext context = new HttpContext(request, new HttpResponse(new StringWriter()));
-            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("uicontenttest", new SessionStateItemCollection(),
-                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-            HttpContext.Current = context;
+            NewContext("http://localhost/Arti/Add.aspx", "", "uicontenttest", form);
             Session.AddSession("ManagementDirectory", "/");
         }
 

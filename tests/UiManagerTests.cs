@@ -1,8 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
-using System.Web;
-using System.Web.SessionState;
 using Base.Fun;
 using Xunit;
 
@@ -10,23 +7,8 @@ namespace Tests
 {
     // Manager login through Web.UI.Admin.Manager.Users, and the page check of Web.UI.Permissions,
     // against the MariaDB test database.
-    public class UiManagerTests : IDisposable
+    public class UiManagerTests : WebTest
     {
-        private readonly object appVPath = AppDomain.CurrentDomain.GetData(".appVPath");
-
-        // Under Mono, System.Web reads its configuration for the request's path, which needs an
-        // application virtual path: "/" is set while a test runs and the old value put back after.
-        public UiManagerTests()
-        {
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-        }
-
-        public void Dispose()
-        {
-            HttpContext.Current = null;
-            AppDomain.CurrentDomain.SetData(".appVPath", appVPath);
-        }
-
         // An admin page the way the pages derive from Web.UI.Permissions.
         class ProbePage : Web.UI.Permissions
         {
@@ -42,14 +24,7 @@ namespace Tests
 
         static StringWriter NewContext(string url)
         {
-            StringWriter output = new StringWriter();
-            HttpRequest request = new HttpRequest("", url, "");
-            // Md5.MD5 reads Request.ContentEncoding, which Mono has only from a worker request unless it is set.
-            request.ContentEncoding = Encoding.UTF8;
-            HttpContext context = new HttpContext(request, new HttpResponse(output));
-            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("uimanagertest", new SessionStateItemCollection(),
-                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-            HttpContext.Current = context;
+            StringWriter output = WebTest.NewContext(url, sessionId: "uimanagertest");
             // The admin folder, as Management.SetDirectory keeps it; read by the language lookup and the page paths.
             Session.AddSession("ManagementDirectory", "/");
             return output;

@@ -1,44 +1,22 @@
 using System;
-using System.IO;
-using System.Text;
 using System.Web;
-using System.Web.SessionState;
 using Base.Fun;
 using Xunit;
 
 namespace Tests
 {
     // Member login through WebLogin the way the member login page (User/Ajax/Load.aspx, action=login) calls it.
-    public class WebLoginTests : IDisposable
+    public class WebLoginTests : WebTest
     {
-        private readonly object appVPath = AppDomain.CurrentDomain.GetData(".appVPath");
-
-        // Under Mono, System.Web reads its configuration (cookies, cache) for the current request's path,
-        // which needs an application virtual path; outside a hosted site there is none, so "/" is set
-        // while a test runs and the old value is put back after it.
         public WebLoginTests()
         {
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
             NewContext(null);
         }
 
         // A request with a fresh session, carrying the given cookie.
         private static void NewContext(HttpCookie cookie)
         {
-            HttpRequest request = new HttpRequest("", "http://127.0.0.1/User/Ajax/Load.aspx", "action=login");
-            // Md5.MD5 reads Request.ContentEncoding, which Mono has only from a worker request unless it is set.
-            request.ContentEncoding = Encoding.UTF8;
-            if (cookie != null) request.Cookies.Add(cookie);
-            HttpContext context = new HttpContext(request, new HttpResponse(new StringWriter()));
-            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("weblogintest", new SessionStateItemCollection(),
-                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
-            HttpContext.Current = context;
-        }
-
-        public void Dispose()
-        {
-            HttpContext.Current = null;
-            AppDomain.CurrentDomain.SetData(".appVPath", appVPath);
+            WebTest.NewContext("http://127.0.0.1/User/Ajax/Load.aspx", "action=login", "weblogintest", cookie: cookie);
         }
 
         // A member row as registration writes it: WebLogin.DAL.User.Add stores the password as Md5.MD5.

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text;
 using System.Web;
 using System.Web.SessionState;
 using Base.Fun;
@@ -10,34 +9,15 @@ namespace Tests
 {
     // A member registers and then logs in through the member pages' Ajax handler (User/Ajax/Load.aspx),
     // the way the register and login pages post to it.
-    public class WebUserTests : IDisposable
+    public class WebUserTests : WebTest
     {
-        private readonly object appVPath = AppDomain.CurrentDomain.GetData(".appVPath");
-
-        // As in WebLoginTests: Mono's System.Web needs an application virtual path outside a hosted site.
-        public WebUserTests()
-        {
-            AppDomain.CurrentDomain.SetData(".appVPath", "/");
-        }
-
-        public void Dispose()
-        {
-            HttpContext.Current = null;
-            AppDomain.CurrentDomain.SetData(".appVPath", appVPath);
-        }
-
         // Runs the page for one request with its own session, in which CheckCode.aspx left the code "K7Q2".
         private static string Post(string query, out HttpSessionState session)
         {
-            HttpRequest request = new HttpRequest("", "http://127.0.0.1/User/Ajax/Load.aspx", query);
-            request.ContentEncoding = Encoding.UTF8;
-            StringWriter output = new StringWriter();
-            HttpContext context = new HttpContext(request, new HttpResponse(output));
-            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer(Guid.NewGuid().ToString("N"), new SessionStateItemCollection(),
-                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            StringWriter output = NewContext("http://127.0.0.1/User/Ajax/Load.aspx", query);
+            HttpContext context = HttpContext.Current;
             session = context.Session;
             session["CmsUserGetCode"] = "K7Q2";
-            HttpContext.Current = context;
             ((IHttpHandler)new WebUser.User.Ajax.Load()).ProcessRequest(context);
             context.Response.Flush();
             return output.ToString();

@@ -17,15 +17,15 @@ namespace Base.Fun
     {
         #region 数字判断
         /// <summary>
-        /// 是否为非负整数（只含数字0-9）
+        /// 是否为正整数（只含数字0-9且不为0）："0"（IsZero 的缺省值）不算，调用处以此区分顶级栏目、未选择的模型等
         /// </summary>
         public static bool pnumeric(this string str)
         {
-            return !string.IsNullOrEmpty(str) && Regex.IsMatch(str, "^[0-9]+$");
+            return !string.IsNullOrEmpty(str) && Regex.IsMatch(str, "^[0-9]*[1-9][0-9]*$");
         }
 
         /// <summary>
-        /// 是否为逗号分隔的非负整数列表，如 1,2,3
+        /// 是否为逗号分隔的正整数列表，如 1,2,3
         /// </summary>
         public static bool pnumericArray(this string str)
         {

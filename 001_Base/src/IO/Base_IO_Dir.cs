@@ -81,6 +81,12 @@ namespace Base.IO
 
     {
 
+        // Without a drive letter (Linux), a path under the site's physical root is physical too.
+        private static bool UnderSiteRoot(string path)
+        {
+            return HttpContext.Current != null && path.Replace("\\", "/").StartsWith(HttpRuntime.AppDomainAppPath.Replace("\\", "/"));
+        }
+
         /// <summary>
         /// 合并地址
         /// </summary>
@@ -91,7 +97,7 @@ namespace Base.IO
         public static string Combine(string Path1, string Path2,params string[] OtherPath)
         {
             string ret_Path = "";
-            if (!Path2.Contains(":"))
+            if (!Path2.Contains(":") && !UnderSiteRoot(Path2))
             {
                 Path1 = Path1.Replace("\\", "/").Replace("//", "/");
                 Path2 = Path2.Replace("\\", "/").Replace("//", "/");
