@@ -19,7 +19,7 @@ stop() {
 if [ "${1:-}" = stop ]; then stop; exit 0; fi
 stop
 
-parts="005_HttpHandler/HttpHandler.csproj 007_VelbeVioAdmin/VelbeVioAdmin.csproj 012_WebInstall/WebInstall.csproj 017_WebUser/WebUser.csproj"
+parts="005_HttpHandler/HttpHandler.csproj 007_VelbeVioAdmin/VelbeVioAdmin.csproj 012_WebInstall/WebInstall.csproj 017_WebUser/WebUser.csproj 003_CmsHtmlCmd/CmsHtmlCmd.csproj 014_WebTask/WebTask.csproj 004_FileZip/FileZip.csproj"
 for p in $parts; do dotnet build "$p" -nologo -v q; done
 
 rm -rf "$site"
@@ -27,8 +27,19 @@ mkdir -p "$site/bin" "$site/Admin" "$site/tmp"
 out() { if [ -n "${VBOUT:-}" ]; then echo "$VBOUT/$(basename "$1" .csproj)/bin/net48"; else echo "$(dirname "$1")/bin/Debug/net48"; fi; }
 for p in $parts; do cp -f "$(out "$p")"/*.dll "$site/bin/"; done
 cp -f "$(out 001_Base/Base.csproj)"/SQLite.Interop.dll "$site/bin/" 2>/dev/null || true
+# The admin starts CmsHtmlCmd, Web.Task and FileZip from the site's bin/, each with its own config.
+for p in 003_CmsHtmlCmd/CmsHtmlCmd.csproj 014_WebTask/WebTask.csproj 004_FileZip/FileZip.csproj; do
+  for f in "$(out "$p")"/*.exe; do
+    cp -f "$f" "$site/bin/"
+    [ ! -f "$f.config" ] || sed "s|Database=velbevio;|Database=$db;|" "$f.config" > "$site/bin/$(basename "$f").config"
+  done
+done
 sed "s|<add key=\"WebAdminDir\" value=\"\" />|<add key=\"WebAdminDir\" value=\"$site/Admin/\" />|; s|Database=velbevio;|Database=$db;|" 007_VelbeVioAdmin/web.config > "$site/web.config"
 cp -r 013_WebLanguage/language "$site/language"
+# The folders that the install (VelbeVio/Install/Login.aspx) makes: templates, caches, logs, uploads.
+(cd "$site" && mkdir -p FileCache Template/LabelJs Template/VelbeVio_List Template/VelbeVio_Spread Template/VelbeVio_StyleModule \
+  Template/VelbeVio_Tem Template/SysTem/Arti_Info Template/SysTem/DataBase Template/SysTem/Model Log/Error Log/Operating DbBack \
+  Pic/Cache RunFile SystemWebZip FtpFile UpLoadFile/Temp)
 
 # Each page's markup goes to the URL that the code links to: the admin under Admin/ (its Sys folder
 # as System/, root pages named Admin_A_B_Page under Admin/A/B/), 007's VelbeVio/* at the site's

@@ -80,7 +80,8 @@ namespace picfun
                 EncoderParameter encoderParam = new EncoderParameter(encoder, long.Parse(Quality));
                 encoderParams.Param[0] = encoderParam;
                 //生成>>
-                bitmap.Save(Path + FileName, codecInfo, encoderParams);
+                // GDI+ opens the file itself: the path's "\" must be the system's separator.
+                bitmap.Save((Path + FileName).Replace('\\', System.IO.Path.DirectorySeparatorChar), codecInfo, encoderParams);
                 //释放缓冲
                 encoderParam.Dispose();
                 encoderParams.Dispose();

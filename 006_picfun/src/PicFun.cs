@@ -773,7 +773,8 @@ namespace picfun
         {
             int a = md.LastIndexOf("/");
             string b = md.Substring(0, a);
-            if (!b.Contains(":"))
+            // Without a drive letter (Linux), a path under the site's root is physical too.
+            if (!b.Contains(":") && !(HttpContext.Current != null && b.Replace("\\", "/").StartsWith(HttpRuntime.AppDomainAppPath.Replace("\\", "/"))))
             {
                 if (b.StartsWith("/") && !b.StartsWith(".") && !b.Contains(":/"))
                 {

@@ -8,14 +8,14 @@ INSERT INTO `Manager_Roles` (`ID`,`RoleName`,`RoleDescription`) VALUES (1,'è¶…çº
 INSERT INTO `Manager_Users` (`UserID`,`groupID`,`UserName`,`UserPass`,`RoleIDS`,`IsLock`,`LoginTimes`,`LoginErrorTimes`,`Email`,`DepartmentID`,`AdminDepartmentID`,`DirMessage`)
 VALUES (1,0,'admin','9d2cf9a6106bf9f23e027eca3c82dc9f','1',0,0,0,'',0,'','');
 
--- Site settings: one row; Version and Old_Version equal and at the last upgrade step (3.0), so no upgrade runs
+-- Site settings: one row (WaterMark_Pic as the save writes it: "file|position"); Version and Old_Version equal and at the last upgrade step (3.0), so no upgrade runs
 INSERT INTO `WebSiteInfo` (`ID`,`WebName`,`CacheName`,`WebUrl`,`IsCreateHtml`,`IsZipHtml`,`HtmlExt`,`WebTitle`,`WebKeywords`,`WebDescription`,`CopyRight`,`ICPRecordNumber`,
   `IsOpenSecondDomain`,`ModelDomainUrl`,`PicDomainUrl`,`JsDomainUrl`,`WebKey`,`AllowAdminIP`,`AdminLoginErrorTimes`,`BadWords`,`CutPicPath`,`UpFilePath`,`UpFileExt`,`UpFileSize`,
   `WaterMark`,`WaterMark_WH`,`WaterMark_Word`,`WaterMark_Pic`,`EmailSmtp`,`EmailFrom`,`EmailName`,`EmailCnName`,`EmailPass`,`Version`,`Old_Version`,
   `IsConsole`,`IsAutoCreate`,`DefaultPageType`,`IsOpenWord`,`PageSize`,`IsAutoDel`,`EditorStyle`)
 VALUES (1,'VelbeVio','VelbeVio','/',1,0,'.html','VelbeVio','','','','',
   0,'','','','','',5,'','','/UpLoadFile/','jpg|jpeg|gif|png|bmp|zip|rar|doc|docx|xls|xlsx|pdf|txt','2048',
-  0,0,'','','','','','','','3.0','3.0',
+  0,0,'','|','','','','','','3.0','3.0',
   0,0,0,0,15,0,'v2');
 
 -- Members: registration settings and the default rank

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.UserMess" %>
+<%=createCate%>
 <%=DisplayRun%>
 <%=groupName%>
 <%=userName%>

@@ -147,7 +147,7 @@ namespace Web.UI.Admin
         /// </summary>
         public static Dictionary<string, Web.Model.Admin.Content.Model_Layout_Size> WinSizeMess(string Type, string ClassID, string FieldID, string UserRoles)
         {
-            return Content.Model_Layout.LayoutSize(GetModelID(Type, ClassID, FieldID), Type, ClassID, UserRoles);
+            return Content.Model_Layout.LayoutSize(fun.IsZero(GetModelID(Type, ClassID, FieldID)), Type, ClassID, UserRoles);
         }
         #endregion
 

@@ -14,7 +14,7 @@ namespace Web.Model.Admin
         public string ClassName { get; set; } = "";
         public string ModelId { get; set; } = "";
         public string Property { get; set; } = "";
-        public string ChildNum { get; set; } = "";
+        public string ChildNum { get; set; } = "0";
         public string Depth { get; set; } = "";
         public string ParentId { get; set; } = "";
         public string ParentPath { get; set; } = "";

@@ -406,7 +406,7 @@ namespace Base.Fun
         /// </summary>
         public static string Get_Date(DateTime dt, string format)
         {
-            if (string.IsNullOrEmpty(format)) return dt.ToString("yyyy-MM-dd HH:mm:ss");
+            if (string.IsNullOrEmpty(format)) return "";
             CultureInfo en = CultureInfo.InvariantCulture;
             return Regex.Replace(format, @"\[[^\[\]]*\]|YY04|YY02|YY|MEJ|MEA|MM|DD|HH|MI|SS|WE", m =>
             {

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.AdminFun.HouTaiRun" %>
+<%=str%>
 <form method="post">
 <input name="action" />
 <input name="FileName" />

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Arti.Export" %>
+<%=listr%>
 <%=action%>
 <form method="post">
 <input name="action" />

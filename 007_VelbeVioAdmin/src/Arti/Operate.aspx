@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Arti.Operate" %>
+<%=str%>
 <%=id%>
 <%=classID%>
 <%=Type%>

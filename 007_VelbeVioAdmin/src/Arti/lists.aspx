@@ -1,4 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Arti.Lists" %>
+<%=MoreString%>
+<%=onrowchecked%>
 <%=action%>
 <%=page%>
 <%=SearchStr%>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.ArtiList.Lists" %>
+<%=MoreString%>
 <%=action%>
 <%=sortname%>
 <%=TabA%>

@@ -1,4 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Category.Lists_Advanced" %>
+<%=CateFieldStr%>
+<%=FieldStr%>
 <%=TableName%>
 <%=Type%>
 <form method="post">

@@ -90,6 +90,35 @@ namespace Web.UI.Admin.Manager
         }
 
         /// <summary>
+        /// 添加角色；成功时 RoleModel.Id 为新ID
+        /// </summary>
+        public bool Add(Web.Model.Admin.Manager.Roles RoleModel)
+        {
+            bool bo = fun.pnumeric(RoleBLL.Insert(RoleModel).Id);
+            if (bo)
+            {
+                Base.Log.Log.Add(Base.Log.LogType.Add, Web.BLL.TablePrefix.GetTableName("Manager_Roles"));
+            }
+            return bo;
+        }
+
+        /// <summary>
+        /// 是否已有同名角色
+        /// </summary>
+        public bool GetRID(string RoleName)
+        {
+            return fun.pnumeric(RoleBLL.GetRID(RoleName));
+        }
+
+        /// <summary>
+        /// 角色列表(Json)
+        /// </summary>
+        public string ViewList(string RoleName)
+        {
+            return RoleBLL.View(Web.UI.Admin.System.SiteInfo.GetPageSize(), RoleName);
+        }
+
+        /// <summary>
         /// 修改角色
         /// </summary>
         public bool Modi(Web.Model.Admin.Manager.Roles RoleModel)

@@ -494,6 +494,37 @@ namespace Web.UI.Admin.Manager
 
         #region 管理
         /// <summary>
+        /// 添加管理员，密码以 Md5.MD5 保存；成功时 model.UserID 为新ID
+        /// </summary>
+        public bool Add(Web.Model.Admin.Manager.Users model)
+        {
+            model.UserPass = Md5.MD5(model.UserPass);
+            bool bo = UsersBLL.Insert(model).UserID > 0;
+            if (bo)
+            {
+                Base.Log.Log.Add(Base.Log.LogType.Add, Web.BLL.TablePrefix.GetTableName("Manager_Users"));
+            }
+            return bo;
+        }
+
+        /// <summary>
+        /// 用户名是否已被使用
+        /// </summary>
+        public bool IsUserName(string UserName)
+        {
+            return UsersBLL.GetUserNameCount(UserName) > 0;
+        }
+
+        /// <summary>
+        /// 管理员列表(Json)：超级管理员看全部，其他管理员只看自己管理的部门中的其他管理员
+        /// </summary>
+        public string ViewList(string UserName)
+        {
+            string UserID = UserSuperAdmin() ? "" : GetUserInfo().UserID;
+            return UsersBLL.View(Web.UI.Admin.System.SiteInfo.GetPageSize(), UserName, UserID, UserID.Length > 0 ? GetAdminDepartmentID(UserID) : "");
+        }
+
+        /// <summary>
         /// 删除 UserIDs 后是否还有可用的超级管理员
         /// </summary>
         public bool IsAdmin(string UserIDs)

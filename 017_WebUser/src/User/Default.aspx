@@ -1,1 +1,3 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.User.Default" %>
+<%=oneMenu%>
+<%=twoMenu%>

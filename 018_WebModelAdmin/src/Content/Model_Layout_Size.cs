@@ -5,8 +5,8 @@ namespace Web.Model.Admin.Content
     /// </summary>
     public class Model_Layout_Size
     {
-        public string WinWidth { get; set; } = "";
-        public string WinHeight { get; set; } = "";
-        public string WinMove { get; set; } = "";
+        public string WinWidth { get; set; } = "0";
+        public string WinHeight { get; set; } = "0";
+        public string WinMove { get; set; } = "0";
     }
 }

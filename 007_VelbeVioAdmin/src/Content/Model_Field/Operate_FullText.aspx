@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Field.Operate_FullText" %>
+<%=str%>
 <form method="post">
 <input name="modelID" />
 <input name="action" />

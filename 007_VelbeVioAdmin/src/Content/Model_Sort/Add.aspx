@@ -1,4 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Sort.Add" %>
+<%=FieldList%>
+<%=FieldList2%>
 <%=action%>
 <%=modelID%>
 <form method="post">

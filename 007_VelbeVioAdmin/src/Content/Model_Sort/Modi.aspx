@@ -1,4 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Sort.Modi" %>
+<%=FieldList%>
+<%=FieldList2%>
 <%=ID%>
 <%=action%>
 <%=name%>

@@ -2,6 +2,7 @@
 <%=page%>
 <%=action%>
 <%=RoleName%>
+<%=new Web.UI.Admin.Manager.Roles().ViewList(RoleName)%>
 <form method="post">
 <input name="page" />
 <input name="action" />

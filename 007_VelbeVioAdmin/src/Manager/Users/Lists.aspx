@@ -2,6 +2,7 @@
 <%=page%>
 <%=action%>
 <%=UserName%>
+<%=new Web.UI.Admin.Manager.Users().ViewList(UserName)%>
 <form method="post">
 <input name="page" />
 <input name="action" />

@@ -69,7 +69,7 @@ namespace Web.UI
         /// <param name="Path">文件夹名</param>
         public static void CheckDir(string DoMainID, string WebPath, string Path)
         {
-            Base.IO.Dir.CheckDir(WebPath + Path);
+            Base.IO.Dir.CheckDir(Base.IO.Dir.Combine(WebPath, Path));
             //同步到服务器
             UploadDir(DoMainID, WebPath, Path);
         }

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.Admin.User.Add" %>
+<%=UserTypeStr%>
 <%=UserTypeString%>
 <form method="post">
 <input name="action" />

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.User.Three.AddInfo" %>
+<%=UserTypeStr%>
 <%=IsActive%>
 <%=IsActiveReturn%>
 <%=UserTypeString%>

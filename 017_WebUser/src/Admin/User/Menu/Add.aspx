@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.Admin.User.Menu.Add" %>
+<%=UserTypeStr%>
 <%=ParentID%>
 <%=strParent%>
 <%=action%>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.Admin.User.Menu.Modi" %>
+<%=UserTypeStr%>
 <%=ParentID%>
 <%=strParent%>
 <%=action%>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.UniversalFrom.FormControl.Export" %>
+<%=action%>
+<form method="post">
+<input name="action" />
+<input name="modelID" />
+<input name="classID" />
+<input name="type" />
+<input name="id" />
+<input name="ExportType" />
+<input name="FormField" />
+<input name="page" />
+<input name="num" />
+<input type="submit" />
+</form>
