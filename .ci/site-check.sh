@@ -2,7 +2,8 @@
 # Site check: starts the site with run-site.sh on a fresh database (velbevio_ci) and, through the
 # admin's own pages with curl, logs in with the first-start password (captcha read by tesseract),
 # checks that a wrong password is refused, then adds a content model, a category, an article,
-# a role and a manager and finds each in the pages' lists. Stops the site at the end.
+# a role and a manager and finds each in the pages' lists; a member registers and logs in through
+# the member pages. Stops the site at the end.
 set -uo pipefail
 cd "$(dirname "$0")/.."
 top=$PWD
@@ -82,6 +83,33 @@ post Manager/Users/Lists.aspx
 grep -q '"ci_editor"' "$work/out.txt" && pass "manager list shows ci_editor" || fail "manager list shows ci_editor" "$work/out.txt"
 r=$(login ci_editor ci-pass-1 "$work/editor.jar")
 [[ "$r" == 302*Default.aspx* ]] && pass "new manager logs in" || fail "new manager logs in ($r)" "$work/login.html"
+
+# 5. A member registers through the member pages (captcha of User/CheckCode.aspx), logs in, and
+# a wrong password is refused; a misread captcha is only a new try.
+member() {
+  local i code out
+  for i in $(seq 1 30); do
+    curl -s -c "$work/member.jar" -b "$work/member.jar" -o "$work/mcode.jpg" "http://127.0.0.1:$PORT/User/CheckCode.aspx"
+    code=$(convert "$work/mcode.jpg" -colorspace Gray -threshold 55% -resize 400% png:- \
+      | tesseract stdin - --psm 7 -c tessedit_char_whitelist=23456789ABCDEFGHJKMNPQRSTUVWXYZ 2>/dev/null | tr -d ' \n')
+    [ ${#code} -eq 4 ] || continue
+    out=$(curl -s -c "$work/member.jar" -b "$work/member.jar" -H "Referer: http://127.0.0.1:$PORT/User/Login.aspx" \
+      --data "$1" --data-urlencode "$2=$code" "http://127.0.0.1:$PORT/User/Ajax/Load.aspx")
+    { [ -z "$out" ] || [[ "$out" == *验证码错误* ]]; } && continue
+    echo "$out"; return 0
+  done
+  echo "captcha never read"
+}
+r=$(member "action=reg&UserName=cimember1&Password=ci-member-1&Email=member@example.org" ValidateCode)
+[[ "$r" == *'"start":"1"'* ]] && pass "member registers" || fail "member registers ($r)"
+r=$(member "action=login&username=cimember1&password=wrong-password" verifycode)
+[[ "$r" == *'"start":"2"'* ]] && pass "member wrong password refused" || fail "member wrong password refused ($r)"
+r=$(member "action=login&username=cimember1&password=ci-member-1" verifycode)
+[[ "$r" == *'"start":"1"'* ]] && pass "member logs in" || fail "member logs in ($r)"
+curl -s -b "$work/member.jar" -o "$work/out.txt" "http://127.0.0.1:$PORT/User/Default.aspx" -w '%{http_code}' | grep -q 200 \
+  && pass "member home page opens" || fail "member home page opens" "$work/out.txt"
+post User/Lists.aspx --data "username=cimember1"
+grep -q '"cimember1"' "$work/out.txt" && pass "member list shows cimember1" || fail "member list shows cimember1" "$work/out.txt"
 
 if [ $failed -ne 0 ]; then echo "site check failed"; exit 1; fi
 echo "site check passed"

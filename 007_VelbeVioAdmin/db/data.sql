@@ -95,3 +95,9 @@ INSERT INTO `Manager_MenuFiles` (`ID`,`MCID`,`FileName`,`Url`,`AllUrl`,`Key`,`Or
 (43,22,'等级','Rank/Lists.aspx?action=view','/User/Rank/Lists.aspx?action=view','',43,1,1),
 (44,22,'第三方登录','Three/Lists.aspx?action=view','/User/Three/Lists.aspx?action=view','',44,1,1),
 (45,22,'会员模型','Model/Lists.aspx?action=view','/User/Model/Lists.aspx?action=view','',45,1,1);
+
+-- Member menus: a new member's pages open only through the menus that the member's rank holds.
+INSERT INTO `All_UserMenu` (`ID`,`Title`,`Depth`,`ParentID`,`Url`,`UserType`,`IsFrame`) VALUES
+(1,'会员中心',0,0,'','',0),(2,'我的账户',1,1,'','',0),(3,'会员首页',2,2,'/User/main.aspx','',1),
+(4,'我的资料',2,2,'/User/MyInfo.aspx','',1),(5,'修改密码',2,2,'/User/MyPassWord.aspx','',1),(6,'我的头像',2,2,'/User/MyUserFaceUrl.aspx','',1);
+INSERT INTO `All_RankJurisdiction` (`UserRankID`,`MenuID`) VALUES (1,3),(1,4),(1,5),(1,6);

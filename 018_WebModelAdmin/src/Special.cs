@@ -9,11 +9,11 @@ namespace Web.Model.Admin
         public string SpecialName { get; set; } = "";
         public string ModelId { get; set; } = "";
         public string Property { get; set; } = "";
-        public string ChildNum { get; set; } = "";
+        public string ChildNum { get; set; } = "0";
         public string Depth { get; set; } = "";
         public string ParentId { get; set; } = "";
         public string ParentPath { get; set; } = "";
-        public string OrderId { get; set; } = "";
+        public string OrderId { get; set; } = "0";
         public string Type { get; set; } = "";
         public string SpecialUrl { get; set; } = "";
         public string ListUrl { get; set; } = "";

@@ -152,12 +152,12 @@ namespace Base.Fun
         }
 
         /// <summary>
-        /// 转换内容中的引号与尖括号为实体，可安全放入SQL字符串与脚本字符串
+        /// 转换内容中的单引号为实体，可安全放入SQL字符串与脚本字符串；标签原样保留(模板、样式经它保存后仍按标签检查与生成)
         /// </summary>
         public static string NoCon(this string str)
         {
             if (string.IsNullOrEmpty(str)) return "";
-            return str.Replace("'", "&#39;").Replace("\"", "&quot;").Replace("<", "&lt;").Replace(">", "&gt;");
+            return str.Replace("'", "&#39;");
         }
 
         /// <summary>

@@ -9,6 +9,7 @@
 <%=SpecialName%>
 <%=IsCreate%>
 <%=PageSize%>
+<%=spe.View(parentid, SpecialName)%>
 <form method="post">
 <input name="page" />
 <input name="parentid" />

@@ -4,6 +4,7 @@
 <%=MdbId%>
 <%=classid%>
 <%=ListIsView%>
+<%=new Web.UI.Admin.Tem.Class().ViewList(MdbId)%>
 <form method="post">
 <input name="action" />
 <input name="page" />

@@ -4,6 +4,7 @@
 <%=username%>
 <%=useremail%>
 <%=status%>
+<%=new WebLogin.DAL.User().View(15, username, useremail, status)%>
 <form method="post">
 <input name="action" />
 <input name="username" />

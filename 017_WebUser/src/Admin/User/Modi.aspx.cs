@@ -27,6 +27,7 @@ namespace WebUser.Admin.User
                     string password = Fetch.getpost("PassWord");
                     if (password.Length > 0)
                     {
+                        new WebLogin.DAL.User().SetUserPassWord(ID, password);
                         VelbeVio.Window.WindowsReturn.WindowsReturnAlert(true, "成功：用户密码修改成功。");
                         Response.Write(VelbeVio.Window.List.Grid.GridReload.flexReload("flex1", ID, true));
                     }

@@ -379,14 +379,14 @@ namespace WebUser.User.Ajax
                                         WebLogin.Model.Setup sModelRM = WebLogin.UI.Setup.Read();
                                         if (sModelRM.IsEmail.Equals("1"))
                                         {
-                                            UserBLL.SetEmailStatus(thisInfo, nickname, "0");
+                                            UserBLL.SetEmailStatus(thisInfo, email, "0");
                                             WebLogin.UI.User.EmailSend(thisInfo, sModelRM, "会员修改信箱激活");
                                             Response.Write("{\"start\":\"1\",\"message\":\"<font color='blue'>资料修改成功：激活邮件已经发送，为了不影响你的正常使用，请尽快激活。</font>\"}");
 
                                         }
                                         else
                                         {
-                                            UserBLL.SetEmailStatus(thisInfo, nickname, uModel.Status);
+                                            UserBLL.SetEmailStatus(thisInfo, email, uModel.Status);
                                             Response.Write("{\"start\":\"1\",\"message\":\"<font color='blue'>资料修改成功。</font>\"}");
                                         }
                                     }

@@ -5,6 +5,7 @@
 <%=modelID%>
 <%=FieldIsView%>
 <%=LayoutView%>
+<%=new Web.UI.Admin.Content.Model().ShowPageLists(Web.Model.Admin.Content.Model.TypeEnum.会员模型)%>
 <form method="post">
 <input name="action" />
 <input name="page" />

@@ -4,5 +4,8 @@
 <input name="action" />
 <input name="rankname" />
 <input name="rankpic" />
+<% foreach (WebLogin.Model.UserMenu m in new WebLogin.DAL.UserMenu().ReadList("2")) { %>
+<input type="checkbox" name="menuid" value="<%=m.id%>" />&nbsp;<%=m.title%>
+<% } %>
 <input type="submit" />
 </form>
