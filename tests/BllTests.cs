@@ -4,17 +4,13 @@ using System.Data;
 using System.Data.Common;
 using Base.DataBase;
 using Xunit;
+using static Tests.TestNames;
 
 namespace Tests
 {
     // Round trips through Web.BLL.* against the MariaDB test database, called the way the admin UI calls them.
     public class BllTests
     {
-        static string Unique(string head)
-        {
-            return head + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         [Fact]
         public void ManagerIsAddedReadModifiedAndDeleted()
         {

@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Reflection;
 using Xunit;
+using static Tests.TestNames;
 
 namespace Tests
 {
@@ -23,7 +24,7 @@ namespace Tests
         [Fact]
         public void QueuedClassRequestIsBuiltToItsTwoPages()
         {
-            string n = "cmd" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            string n = Unique("cmd");
             string site = Path.Combine(Path.GetTempPath(), n) + "/";
             Directory.CreateDirectory(site + "RunFile");
             Directory.CreateDirectory(site + "Template/Velbevio_List");

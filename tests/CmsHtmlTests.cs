@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Web;
 using Xunit;
+using static Tests.TestNames;
 
 namespace Tests
 {
@@ -10,14 +11,9 @@ namespace Tests
     // (through Category.CreateClass) drives it, over a content table registered in Tem_Mdb_List.
     public class CmsHtmlTests
     {
-        static string Unique(string head)
-        {
-            return head + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         // The data table of a content model, registered as a model table with its fields, as the
         // admin's Tem/Mdb pages do.
-        static string RegisterTable(Base.Conn.Database db, string table, string shortName)
+        internal static string RegisterTable(Base.Conn.Database db, string table, string shortName)
         {
             db.RunSql("CREATE TABLE [" + table + "] ([ID] INT NOT NULL AUTO_INCREMENT PRIMARY KEY, [ClassID] INT NOT NULL, [Title] VARCHAR(200) NULL)");
             Web.Model.Admin.Tem.Mdb mdb = new Web.Model.Admin.Tem.Mdb();

@@ -3,6 +3,7 @@ using System.Data;
 using System.IO;
 using System.Web;
 using Xunit;
+using static Tests.TestNames;
 
 namespace Tests
 {
@@ -11,11 +12,6 @@ namespace Tests
     // is read and removed, a .run marker holds the job, and the site folder is the build root.
     public class CreateArtiTests
     {
-        static string Unique(string head)
-        {
-            return head + Guid.NewGuid().ToString("N").Substring(0, 8);
-        }
-
         [Fact]
         public void QueuedCategoryRequestIsBuiltToAnHtmlFile()
         {
@@ -28,33 +24,7 @@ namespace Tests
             try
             {
                 // The category's content table, registered as a model table with its fields.
-                db.RunSql("CREATE TABLE [" + table + "] ([ID] INT NOT NULL AUTO_INCREMENT PRIMARY KEY, [ClassID] INT NOT NULL, [Title] VARCHAR(200) NULL)");
-                Web.Model.Admin.Tem.Mdb mdb = new Web.Model.Admin.Tem.Mdb();
-                mdb.Title = n;
-                mdb.SqlLink = "";
-                mdb.Mdbname = table;
-                mdb.Shortname = n;
-                mdb.IsSetup = "1";
-                mdb.IsView = "1";
-                mdb = new Web.BLL.Admin.Tem.Mdb().Insert(mdb);
-                Assert.Matches("^[1-9][0-9]*$", mdb.Id);
-                foreach (string[] f in new[] { new[] { "ID", "1", "1" }, new[] { "ClassID", "1", "0" }, new[] { "Title", "2", "0" } })
-                {
-                    Web.Model.Admin.Tem.Word word = new Web.Model.Admin.Tem.Word();
-                    word.Title = f[0];
-                    word.Wordname = f[0];
-                    word.Type = f[1];
-                    word.Iscolstat = f[2];
-                    word.Mdbid = mdb.Id;
-                    word.IsProperty = "0";
-                    word.Show = "1";
-                    word.Search = "0";
-                    word.Sort = "0";
-                    word.Get = "0";
-                    word.IsFullSearch = "0";
-                    word.IsDefault = "0";
-                    Assert.Matches("^[1-9][0-9]*$", new Web.BLL.Admin.Tem.Word().Insert(word).Id);
-                }
+                CmsHtmlTests.RegisterTable(db, table, n);
 
                 // The category, whose page is built from list template temId to /dir/index.html.
                 string temId = new Random().Next(100000, 999999).ToString();

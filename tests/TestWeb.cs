@@ -51,4 +51,13 @@ namespace Tests
             return output;
         }
     }
+
+    static class TestNames
+    {
+        // A name no earlier run has used, so tests need not clean up before they start.
+        internal static string Unique(string head)
+        {
+            return head + Guid.NewGuid().ToString("N").Substring(0, 8);
+        }
+    }
 }

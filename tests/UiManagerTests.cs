@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Base.Fun;
 using Xunit;
+using static Tests.TestNames;
 
 namespace Tests
 {
@@ -15,11 +16,6 @@ namespace Tests
             public void RunInit() { OnInit(EventArgs.Empty); }
             public string LoggedUserID { get { return UserID; } }
             public bool CanAdd { get { return IsAdd; } }
-        }
-
-        static string Unique(string head)
-        {
-            return head + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
 
         static StringWriter NewContext(string url)

@@ -774,7 +774,7 @@ namespace picfun
             int a = md.LastIndexOf("/");
             string b = md.Substring(0, a);
             // Without a drive letter (Linux), a path under the site's root is physical too.
-            if (!b.Contains(":") && !(HttpContext.Current != null && b.Replace("\\", "/").StartsWith(HttpRuntime.AppDomainAppPath.Replace("\\", "/"))))
+            if (!b.Contains(":") && !Base.IO.Dir.UnderSiteRoot(b))
             {
                 if (b.StartsWith("/") && !b.StartsWith(".") && !b.Contains(":/"))
                 {

@@ -82,7 +82,7 @@ namespace Base.IO
     {
 
         // Without a drive letter (Linux), a path under the site's physical root is physical too.
-        private static bool UnderSiteRoot(string path)
+        public static bool UnderSiteRoot(string path)
         {
             return HttpContext.Current != null && path.Replace("\\", "/").StartsWith(HttpRuntime.AppDomainAppPath.Replace("\\", "/"));
         }
@@ -151,7 +151,7 @@ namespace Base.IO
             path = path.TrimEnd('/') + "/";
             // A physical path (a drive letter, or under the site's root) stays as it is, and so does
             // any path outside a web request.
-            if (!path.Contains(":") && HttpContext.Current != null && !path.StartsWith(HttpRuntime.AppDomainAppPath.Replace("\\", "/")))
+            if (!path.Contains(":") && HttpContext.Current != null && !UnderSiteRoot(path))
             {
                 if (path.StartsWith("/") && !path.StartsWith("~"))
                 {

@@ -24,9 +24,8 @@ namespace Base.IO
             if (HttpContext.Current != null && (path.StartsWith("~") || path.StartsWith("/")) && !path.Contains(":"))
             {
                 string p = path.Replace("\\", "/");
-                string root = HttpRuntime.AppDomainAppPath.Replace("\\", "/");
                 // A path already under the site root, or whose first folder exists on disk, is physical.
-                if (path.StartsWith("~") || (!p.StartsWith(root) && !System.IO.Directory.Exists("/" + p.TrimStart('/').Split('/')[0])))
+                if (path.StartsWith("~") || (!Dir.UnderSiteRoot(p) && !System.IO.Directory.Exists("/" + p.TrimStart('/').Split('/')[0])))
                 {
                     return HttpContext.Current.Server.MapPath("~/" + p.TrimStart('~').TrimStart('/'));
                 }
