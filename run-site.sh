@@ -37,8 +37,8 @@ done
 sed "s|<add key=\"WebAdminDir\" value=\"\" />|<add key=\"WebAdminDir\" value=\"$site/Admin/\" />|; s|Database=velbevio;|Database=$db;|" 007_VelbeVioAdmin/web.config > "$site/web.config"
 cp -r 013_WebLanguage/language "$site/language"
 # The folders that the install (VelbeVio/Install/Login.aspx) makes: templates, caches, logs, uploads.
-(cd "$site" && mkdir -p FileCache Template/LabelJs Template/VelbeVio_List Template/VelbeVio_Spread Template/VelbeVio_StyleModule \
-  Template/VelbeVio_Tem Template/SysTem/Arti_Info Template/SysTem/DataBase Template/SysTem/Model Log/Error Log/Operating DbBack \
+(cd "$site" && mkdir -p FileCache Template/LabelJs Template/Velbevio_List Template/Velbevio_Spread Template/Velbevio_StyleModule \
+  Template/Velbevio_Tem Template/System/Arti_Info Template/System/DataBase Template/System/Model Log/Error Log/Operating DbBack \
   Pic/Cache RunFile SystemWebZip FtpFile UpLoadFile/Temp)
 
 # Each page's markup goes to the URL that the code links to: the admin under Admin/ (its Sys folder
@@ -62,17 +62,26 @@ done
 (cd 017_WebUser/src && find . \( -name '*.aspx' -o -name '*.ascx' \) | sed 's|^\./||') | while read -r rel; do
   place "017_WebUser/src/$rel" "$site/$rel"
 done
+# The updater's pages (012), under the admin's System/Update/.
+for f in 012_WebInstall/src/UpdatePage/*.aspx; do place "$f" "$site/Admin/System/Update/$(basename "$f")"; done
 
 # The database: created with its user, schema and first-start data when it does not exist yet.
+# INSTALL=1 leaves a new database empty and the site without the install lock, for the install
+# wizard (/Install/); otherwise the site is installed and locked as the wizard's finish locks it.
 if ! mariadb -e "select 1" >/dev/null 2>&1; then service mariadb start || service mysql start; fi
 if ! mariadb -e "use $db" 2>/dev/null; then
   mariadb -e "CREATE DATABASE $db CHARACTER SET utf8mb4;
     CREATE USER IF NOT EXISTS 'velbevio'@'127.0.0.1' IDENTIFIED BY 'velbevio';
     CREATE USER IF NOT EXISTS 'velbevio'@'localhost' IDENTIFIED BY 'velbevio';
     GRANT ALL ON $db.* TO 'velbevio'@'127.0.0.1'; GRANT ALL ON $db.* TO 'velbevio'@'localhost';"
-  mariadb "$db" < 007_VelbeVioAdmin/db/schema.sql
-  mariadb "$db" < 007_VelbeVioAdmin/db/data.sql
+  if [ "${INSTALL:-}" != 1 ]; then
+    mariadb "$db" < 007_VelbeVioAdmin/db/schema.sql
+    mariadb "$db" < 007_VelbeVioAdmin/db/data.sql
+  fi
 fi
+[ "${INSTALL:-}" = 1 ] || printf '<?xml version="1.0"?>\n<root>\n<createtime>%s</createtime>\n</root>' "$(date '+%Y/%m/%d %H:%M:%S')" > "$site/Install/lock.config"
+# The wizard's table definitions and first-start rows, made from schema.sql and data.sql.
+python3 007_VelbeVioAdmin/db/install_sql.py "$db" "$site/Install/SQL"
 
 cat > "$site/nginx.conf" <<CONF
 worker_processes 1;

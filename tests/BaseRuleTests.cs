@@ -57,6 +57,107 @@ namespace Tests
             }
         }
 
+        // A database of its own for the test, made and dropped by root through the mariadb client:
+        // a restore replaces every table of the database it is given.
+        static void InScratchDataBase(Action<string> test)
+        {
+            string name = TestNames.Unique("velbevio_scratch");
+            Root("CREATE DATABASE " + name + "; GRANT ALL ON " + name + ".* TO 'velbevio'@'127.0.0.1'; GRANT ALL ON " + name + ".* TO 'velbevio'@'localhost';");
+            try
+            {
+                test("Data Source=127.0.0.1;Port=3306;Database=" + name + ";User Id=velbevio;Password=velbevio;SslMode=None;CharSet=utf8mb4");
+            }
+            finally
+            {
+                Root("DROP DATABASE " + name + "; REVOKE ALL ON " + name + ".* FROM 'velbevio'@'127.0.0.1'; REVOKE ALL ON " + name + ".* FROM 'velbevio'@'localhost';");
+            }
+        }
+
+        static void Root(string sql)
+        {
+            System.Diagnostics.Process p = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mariadb", "-e \"" + sql + "\"") { UseShellExecute = false });
+            p.WaitForExit();
+            Assert.Equal(0, p.ExitCode);
+        }
+
+        [Fact]
+        public void MySqlBackupIsRestoredOverAChange()
+        {
+            InScratchDataBase(link =>
+            {
+                string file = Path.Combine(Path.GetTempPath(), TestNames.Unique("vbbak") + ".bak"), message = "";
+                using (Database da = new Database(link))
+                using (Base.DataBase.DataBase bll = new Base.DataBase.DataBase(link))
+                {
+                    da.RunSql("CREATE TABLE [arti] ([id] int auto_increment primary key, [title] varchar(50), [d] datetime, [twice] int as ([id]*2) virtual)");
+                    da.RunSql("INSERT INTO [arti]([title],[d]) VALUES(@t,@d)", da.CreateParameter("@t", "it's a\\b; c", DbType.String), da.CreateParameter("@d", new DateTime(2026, 1, 2, 3, 4, 5), DbType.DateTime));
+                    da.RunSql("INSERT INTO [arti]([title]) VALUES('two')");
+                    Assert.True(bll.BackupDatabase(bll.ReadName(), file));
+                    da.RunSql("DELETE FROM [arti] WHERE [id]=1");
+                    da.RunSql("INSERT INTO [arti]([title]) VALUES('three')");
+
+                    Assert.True(bll.RestoreDataBase(bll.ReadName(), file, ref message), message);
+                    DataTable dt = da.GetData("SELECT [title],[d],[twice] FROM [arti] ORDER BY [id]");
+                    Assert.Equal(2, dt.Rows.Count);
+                    Assert.Equal("it's a\\b; c", dt.Rows[0]["title"]);
+                    Assert.Equal(new DateTime(2026, 1, 2, 3, 4, 5), dt.Rows[0]["d"]);
+                    Assert.Equal("4", dt.Rows[1]["twice"].ToString());
+
+                    Assert.False(bll.RestoreDataBase(bll.ReadName(), file + ".none", ref message));
+                    Assert.NotEmpty(message);
+                }
+                File.Delete(file);
+            });
+        }
+
+        [Fact]
+        public void MySqlTablesAreOptimised()
+        {
+            InScratchDataBase(link =>
+            {
+                using (Database da = new Database(link))
+                using (Base.DataBase.DataBase bll = new Base.DataBase.DataBase(link))
+                {
+                    da.RunSql("CREATE TABLE [arti] ([id] int)");
+                    Assert.True(bll.Compression());
+                }
+            });
+        }
+
+        [Fact]
+        public void CopiedRowsKeepTheirDatesAndSkipGeneratedColumns()
+        {
+            string table = TestNames.Unique("vb_copy");
+            using (Database da = new Database())
+            using (Base.DataBase.DataBase bll = new Base.DataBase.DataBase())
+            {
+                da.RunSql("CREATE TABLE [" + table + "] ([id] int, [d] datetime, [twice] int as ([id]*2) virtual)");
+                DataTable dt = new DataTable();
+                dt.Columns.Add("id", typeof(int));
+                dt.Columns.Add("d", typeof(DateTime));
+                dt.Columns.Add("twice", typeof(int));
+                dt.Rows.Add(3, new DateTime(2026, 12, 13, 14, 5, 6), 6);
+                bll.CopyDataTable(table, dt);
+                Assert.Equal(new DateTime(2026, 12, 13, 14, 5, 6), Convert.ToDateTime(da.GetValue("SELECT [d] FROM [" + table + "] WHERE [twice]=6")));
+                da.RunSql("DROP TABLE [" + table + "]");
+            }
+        }
+
+        // The install's first rows keep their IDs: an insert with a parameter named @ID still runs
+        // on MySql, whose new-id query no longer holds @@IDENTITY for that name to rewrite.
+        [Fact]
+        public void InsertWithAnIdParameterIsMade()
+        {
+            string table = TestNames.Unique("vb_newid");
+            using (Database da = new Database())
+            {
+                da.RunSql("CREATE TABLE [" + table + "] ([ID] int auto_increment primary key, [Name] varchar(20))");
+                Assert.NotNull(da.GetNewID("INSERT INTO [" + table + "]([ID],[Name]) VALUES(@ID,@Name)", da.CreateParameter("@ID", 7, DbType.Int32), da.CreateParameter("@Name", "x", DbType.String)));
+                Assert.Equal("x", da.GetValue("SELECT [Name] FROM [" + table + "] WHERE [ID]=7").ToString());
+                da.RunSql("DROP TABLE [" + table + "]");
+            }
+        }
+
         [Fact]
         public void DirListsFilesRecursivelyAndCountsOneFolder()
         {
@@ -69,6 +170,53 @@ namespace Tests
 
             Assert.Equal(new[] { "a.txt", "sub/b.txt" }, Base.IO.Dir.ReadDirFile(dir, "*.txt").ToArray());
             Assert.Equal(1, Base.IO.Dir.ReadDirFileCount(dir, "*.run"));
+        }
+
+        // The forgot-password mail goes to the site's EmailSmtp "host:port"; Mono refuses default credentials.
+        [Fact]
+        public void MailIsSentToTheSmtpServerGivenAsHostAndPort()
+        {
+            System.Net.Sockets.TcpListener listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            System.Text.StringBuilder received = new System.Text.StringBuilder();
+            System.Threading.Thread smtp = new System.Threading.Thread(() =>
+            {
+                using (System.Net.Sockets.TcpClient client = listener.AcceptTcpClient())
+                {
+                    StreamReader reader = new StreamReader(client.GetStream());
+                    StreamWriter writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+                    writer.WriteLine("220 test");
+                    bool data = false;
+                    for (string line = reader.ReadLine(); line != null && !line.StartsWith("QUIT"); line = reader.ReadLine())
+                    {
+                        if (data && line != ".") { received.AppendLine(line); continue; }
+                        writer.WriteLine(line.StartsWith("DATA") ? "354 go" : "250 ok");
+                        data = line.StartsWith("DATA");
+                    }
+                    writer.WriteLine("221 bye");
+                }
+            }) { IsBackground = true };
+            smtp.Start();
+
+            string result = Base.Mail.SendMail.sendemail("member@example.org", "Reset", "link", "site@example.org", "Site", "", "", "127.0.0.1:" + ((System.Net.IPEndPoint)listener.LocalEndpoint).Port, true);
+            smtp.Join(10000);
+            listener.Stop();
+
+            Assert.Equal("", result);
+            Assert.Contains("Subject: Reset", received.ToString());
+        }
+
+        // The template CSS pages save Main.Css and look for *.css: the pattern ignores case as on Windows.
+        [Fact]
+        public void DirPatternIgnoresCase()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "vbdir" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "Main.Css"), "");
+            File.WriteAllText(Path.Combine(dir, "Main.Css.bak"), "");
+
+            Assert.Equal(new[] { "Main.Css" }, Base.IO.Dir.ReadDirFile(dir, "", false, "*.css").ToArray());
+            Assert.Equal(1, Base.IO.Dir.ReadDirFileCount(dir, "*.css"));
         }
     }
 }

@@ -157,5 +157,86 @@ namespace Tests
             db.Dispose();
             Assert.True(rows.Columns.Contains("Score"));
         }
+
+        // The column's default as MariaDB shows it: NULL as the word NULL, text quoted.
+        static string ColumnDefault(string table, string column)
+        {
+            using (Base.Conn.Database db = new Base.Conn.Database())
+            {
+                return db.GetValue("SELECT [column_default] FROM information_schema.COLUMNS WHERE [table_schema]=DATABASE() AND [table_name]=@t AND [column_name]=@c",
+                    db.CreateParameter("@t", table, DbType.String), db.CreateParameter("@c", column, DbType.String)).ToString();
+            }
+        }
+
+        [Fact]
+        public void TextFieldDefaultIsQuotedOnceAndKeptOnRename()
+        {
+            string table = Unique("vb_field");
+            Web.BLL.Admin.FieldMessage fm = new Web.BLL.Admin.FieldMessage();
+            new Web.BLL.Admin.Content.Model().CreateTable(table);
+            // Model_Field hands a text default over already quoted.
+            Assert.True(fm.CreateMdbField(table, "Color", "varchar(50)", "'none'"));
+            fm.AddDataDescription(table, "Color", "colour");
+            fm.ModiFieldName(table, "Shade", "Color");
+            Assert.Equal("'none'", ColumnDefault(table, "Shade"));
+        }
+
+        [Fact]
+        public void NullDefaultStaysNullThroughCommentAndRename()
+        {
+            string table = Unique("vb_field");
+            Web.BLL.Admin.FieldMessage fm = new Web.BLL.Admin.FieldMessage();
+            new Web.BLL.Admin.Content.Model().CreateTable(table);
+            Assert.True(fm.CreateMdbField(table, "Note", "varchar(50)", ""));
+            fm.AddDataDescription(table, "Note", "note");
+            fm.ModiFieldName(table, "Remark", "Note");
+            Assert.Equal("NULL", ColumnDefault(table, "Remark"));
+        }
+
+        [Fact]
+        public void ModelSortsAreReadWithTheirModel()
+        {
+            Web.BLL.Admin.Content.Model_Sort bll = new Web.BLL.Admin.Content.Model_Sort();
+            string modelID = new Random().Next(900000, 999999).ToString();
+            bll.Insert(new Web.Model.Admin.Content.Model_Sort { ModelID = modelID, Name = "bykind", Column1 = "3 asc", Column2 = "2" });
+            List<Web.Model.Admin.Content.Model_Sort> sorts = bll.ReadData(modelID);
+            Assert.Single(sorts);
+            Assert.Equal(modelID, sorts[0].ModelID);
+            bll.DeleteModel(modelID);
+        }
+
+        [Fact]
+        public void ExpiredTemporaryFileIsListed()
+        {
+            Web.BLL.Admin.Arti_Related_File bll = new Web.BLL.Admin.Arti_Related_File();
+            string url = "/UpLoad/" + Unique("tmp_") + ".jpg";
+            bll.Insert(url, 1, DateTime.Now.AddMinutes(-5));
+            Assert.Contains(bll.ReadListOnTemporaryFile(), f => f.FileUrl == url);
+        }
+
+        [Fact]
+        public void CrawledAddressWaitsToBeFetchedThenToBeImported()
+        {
+            // The crawl stores each address found with only AcqID and SourceUrl set.
+            Web.BLL.Admin.System.Acquisition_Content bll = new Web.BLL.Admin.System.Acquisition_Content();
+            string acqID = new Random().Next(900000, 999999).ToString();
+            Web.Model.Admin.System.Acquisition_Content page = bll.Insert(new Web.Model.Admin.System.Acquisition_Content { AcqID = acqID, SourceUrl = "http://127.0.0.1/a.html" });
+            Assert.Single(bll.ReadNoDown(acqID));
+            bll.SetIsDown(page.ID);
+            Assert.Single(bll.ReadNoExport(acqID));
+            bll.DeleteOnAcqID(acqID);
+        }
+
+        [Fact]
+        public void DomainAddedLikeTheAddPageIsModified()
+        {
+            Web.BLL.Admin.WebIIS.DoMain bll = new Web.BLL.Admin.WebIIS.DoMain();
+            string id = bll.Insert(new Web.Model.Admin.WebIIS.DoMain { WebName = Unique("site"), DoMainName = "a.example.org", Path = "/" + Unique("d") + "/", FtpPort = "21", FtpPassive = "0", FtpPath = "/", DelSourceFile = "0" }).ID;
+            Web.Model.Admin.WebIIS.DoMain read = bll.Read(id);
+            read.DoMainName = "b.example.org";
+            Assert.Equal(1, bll.Update(read));
+            Assert.Equal("b.example.org", bll.Read(id).DoMainName);
+            bll.Delete(id);
+        }
     }
 }

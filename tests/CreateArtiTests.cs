@@ -91,5 +91,50 @@ namespace Tests
                 }
             }
         }
+
+        // The admin's build page with IsConsole on: Arti.CreateConSole queues the request under the
+        // site path as Management.RealDirectory gives it (backslashed) and starts bin/CmsHtmlCmd.exe,
+        // which builds the category page and empties the queue.
+        [Fact]
+        public void ConsoleBuildIsQueuedAndRunByCmsHtmlCmdFromTheSiteBin()
+        {
+            string n = Unique("con");
+            string site = Path.Combine(Path.GetTempPath(), n) + "/";
+            string temId = new Random().Next(100000, 999999).ToString();
+            Base.Conn.Database db = new Base.Conn.Database();
+            try
+            {
+                // The site's bin/: the program, its assemblies and a config naming the test database.
+                Directory.CreateDirectory(site + "bin");
+                foreach (string f in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.dll")) File.Copy(f, site + "bin/" + Path.GetFileName(f));
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "CmsHtmlCmd.exe"), site + "bin/CmsHtmlCmd.exe");
+                File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, site + "bin/CmsHtmlCmd.exe.config");
+                Directory.CreateDirectory(site + "Template/Velbevio_List");
+                Directory.CreateDirectory(site + "Template/" + n);
+                File.WriteAllText(site + "Template/Velbevio_List/Path_" + temId + ".yq", n);
+                File.WriteAllText(site + "Template/Velbevio_List/ParentPath_" + temId + ".yq", n);
+                File.WriteAllText(site + "Template/" + n + "/Index.html", "<!DOCTYPE html>\r\n<html><body><h1>Built " + n + "</h1></body></html>");
+                string classId = db.GetNewID("INSERT INTO [Category] ([ClassName],[CateType],[ParentID],[Type],[ClassUrl],[ListUrl],[Index_Tem],[List_Tem],[DoMainId]) VALUES (@Name,0,0,0,@Url,'',@Tem,'',0)",
+                    db.CreateParameter("@Name", n, DbType.String),
+                    db.CreateParameter("@Url", "/" + n + "/index.html", DbType.String),
+                    db.CreateParameter("@Tem", "List:" + temId + ";", DbType.String)).ToString();
+
+                string name = Web.UI.Admin.Arti.CreateConSole("1", "action=class&classid=" + classId, site.Replace('/', '\\'));
+                Assert.StartsWith("[1]", name);
+                for (int i = 0; i < 600 && !File.Exists(site + n + "/index.html"); i++) System.Threading.Thread.Sleep(100);
+                Assert.Contains("<h1>Built " + n + "</h1>", File.ReadAllText(site + n + "/index.html"));
+                for (int i = 0; i < 100 && Directory.GetFiles(site + "RunFile").Length > 0; i++) System.Threading.Thread.Sleep(100);
+                Assert.Empty(Directory.GetFiles(site + "RunFile"));
+            }
+            finally
+            {
+                db.RunSql("DELETE FROM [Category] WHERE [ClassName]=@Name", db.CreateParameter("@Name", n, DbType.String));
+                db.Dispose();
+                if (Directory.Exists(site))
+                {
+                    Directory.Delete(site, true);
+                }
+            }
+        }
     }
 }

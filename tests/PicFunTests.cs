@@ -68,6 +68,18 @@ namespace Tests
             }
         }
 
+        // The admin hands picfun paths joined with "\" (Management.RealDirectory), as the crop page does.
+        [Fact]
+        public void CutReadsAPathJoinedWithBackslashes()
+        {
+            string dir = DrawSource(NewDir());
+            string name = new picfun.picfun().HtmlPic(dir.Replace('/', '\\'), "src.png", 100, 100, "Cut", false);
+            using (Bitmap t = new Bitmap(dir + name))
+            {
+                Assert.Equal(new Size(100, 100), t.Size);
+            }
+        }
+
         [Fact]
         public void GifEncoderWritesAnAnimationThatReadsBack()
         {

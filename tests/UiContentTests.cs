@@ -19,21 +19,11 @@ namespace Tests
         [Fact]
         public void ArticleAddListRecycleDelete()
         {
-            Post(new Dictionary<string, string>());
-            string table = "VelbeVio_UiContent" + Guid.NewGuid().ToString("N").Substring(0, 6), modelID, classID;
+            string table = "VelbeVio_UiContent" + Guid.NewGuid().ToString("N").Substring(0, 6), modelID = NewModel(table), classID;
             using (Base.Conn.Database db = new Base.Conn.Database())
             {
-                // The model, its table and its fields as the model pages leave them.
-                modelID = db.GetNewID("INSERT INTO [Content_Model]([ModelName],[Description],[TableName],[Type],[FileName],[IsOpen]) VALUES('文章','','" + table + "',0,'',0)").ToString();
-                db.ExeSql("CREATE TABLE " + table + " (ID int not null auto_increment primary key, Title varchar(500), ClassID bigint default 0, Url varchar(400), IsDel int default 0, IsAudit int default 0)");
-                foreach (string[] f in new string[][] { new[] { "ID", "id", "0|0" }, new[] { "Title", "title", "1|250" }, new[] { "ClassID", "catid", "0|10" }, new[] { "Url", "url", "0|200" }, new[] { "IsDel", "isdel", "0|0" }, new[] { "IsAudit", "isaudit", "0|0" } })
-                {
-                    db.ExeSql("INSERT INTO [Content_Model_Field]([ModelID],[Position],[FieldName],[Description],[Tips],[FieldType],[Parameters],[LongRange],[Regular],[RegularTips],[IsBaseInfo],[IsSearchCondition],[OrderID],[IsSys],[IsAuto],[IsList],[IsDisable],[ParentID],[LikeSearch]) VALUES("
-                        + modelID + ",0,'" + f[0] + "','" + f[0] + "','','" + f[1] + "','0|','" + f[2] + "','','',0,0,0,1,0,1,0,0,'')");
-                }
                 classID = db.GetNewID("INSERT INTO [Category]([ClassName],[ModelId],[Type],[Content_Url],[Content_Tem],[ParentID],[Depth],[ChildNum]) VALUES('新闻'," + modelID + ",0,'/news/[SystemCreateID].html','',0,0,0)").ToString();
             }
-            Web.UI.Admin.Content.Model.ClearCache();
             new Web.UI.Admin.Category().Dispose(classID);
 
             Post(new Dictionary<string, string> { { "Title_" + modelID, "第一篇" }, { "Url_" + modelID, "/news/[SystemCreateID].html" }, { "IsAudit_" + modelID, "1" } });
@@ -56,6 +46,139 @@ namespace Tests
             Assert.Contains("第一篇", Web.UI.Admin.Arti.ShowPageLists(classID, true, "0", "", "", "ID", "desc", ref page, ref tableName));
             Assert.True(Web.UI.Admin.Arti.Del(classID, id, "0", "", false, out script));
             Assert.Equal("", Web.UI.Admin.Arti.ArtiNum(classID, "0"));
+        }
+
+        // A content model as the model pages leave it: the model, its table and its fields.
+        static string NewModel(string table)
+        {
+            Post(new Dictionary<string, string>());
+            using (Base.Conn.Database db = new Base.Conn.Database())
+            {
+                string modelID = db.GetNewID("INSERT INTO [Content_Model]([ModelName],[Description],[TableName],[Type],[FileName],[IsOpen]) VALUES('文章','','" + table + "',0,'',0)").ToString();
+                db.ExeSql("CREATE TABLE " + table + " (ID int not null auto_increment primary key, Title varchar(500), ClassID bigint default 0, Url varchar(400), IsDel int default 0, IsAudit int default 0)");
+                foreach (string[] f in new string[][] { new[] { "ID", "id", "0|0" }, new[] { "Title", "title", "1|250" }, new[] { "ClassID", "catid", "0|10" }, new[] { "Url", "url", "0|200" }, new[] { "IsDel", "isdel", "0|0" }, new[] { "IsAudit", "isaudit", "0|0" } })
+                {
+                    db.ExeSql("INSERT INTO [Content_Model_Field]([ModelID],[Position],[FieldName],[Description],[Tips],[FieldType],[Parameters],[LongRange],[Regular],[RegularTips],[IsBaseInfo],[IsSearchCondition],[OrderID],[IsSys],[IsAuto],[IsList],[IsDisable],[ParentID],[LikeSearch]) VALUES("
+                        + modelID + ",0,'" + f[0] + "','" + f[0] + "','','" + f[1] + "','0|','" + f[2] + "','','',0,0,0,1,0,1,0,0,'')");
+                }
+                Web.UI.Admin.Content.Model.ClearCache();
+                return modelID;
+            }
+        }
+
+        // A content category as Category/Add_Two saves it.
+        static string NewCategory(string parentID, string modelID)
+        {
+            Post(new Dictionary<string, string>());
+            Web.Model.Admin.Category c = new Web.Model.Admin.Category { ParentId = parentID, ModelId = modelID, Type = "0", ClassName = TestNames.Unique("栏目"), IsNavi = "0", DoMainId = "0" };
+            Assert.True(new Web.UI.Admin.Category().Add(ref c, true));
+            return c.ClassId;
+        }
+
+        static string NewArticle(string modelID, string classID)
+        {
+            Post(new Dictionary<string, string> { { "Title_" + modelID, "文章" } });
+            string error;
+            Web.Model.Admin.Arti info;
+            string id = Web.UI.Admin.Arti.Add(classID, "0", "0", out error, "", "", out info);
+            Assert.True(fun.pnumeric(id), error);
+            return id;
+        }
+
+        // ArtiList lists the contents of a model whatever their category.
+        [Fact]
+        public void ModelListShowsTheArticlesOfEveryCategory()
+        {
+            string modelID = NewModel(TestNames.Unique("VelbeVio_uimodel"));
+            string a = NewArticle(modelID, NewCategory("0", modelID)), b = NewArticle(modelID, NewCategory("0", modelID)), page = "1";
+            string list = Web.UI.Admin.Arti.ShowModelLists(modelID, false, "0", "ID", "desc", ref page);
+            Assert.Contains("\"id\":\"" + a + "\"", list);
+            Assert.Contains("\"id\":\"" + b + "\"", list);
+        }
+
+        static string Value(string sql)
+        {
+            using (Base.Conn.Database db = new Base.Conn.Database()) return db.GetValue(sql).ToString();
+        }
+
+        [Fact]
+        public void CategoryMovedUnderParentWithOneChildComesAfterIt()
+        {
+            string modelID = NewModel(TestNames.Unique("VelbeVio_uimodel")), parent = NewCategory("0", modelID);
+            NewCategory(parent, modelID);
+            string moved = NewCategory("0", modelID);
+            Assert.NotEqual("", new Web.UI.Admin.Category().Move(moved, parent, true, true, true, true, true, true));
+            Assert.Equal("1", new Web.BLL.Admin.Category().Read(moved).InsideOrderId);
+        }
+
+        [Fact]
+        public void ArticleMovedThenCategoryMergedBack()
+        {
+            string modelID = NewModel(TestNames.Unique("VelbeVio_uimodel")), parent = NewCategory("0", modelID), from = NewCategory(parent, modelID), to = NewCategory(parent, modelID);
+            string id = NewArticle(modelID, from), table = Web.UI.Admin.Content.Model.GetModelTableName(modelID), message;
+            Assert.True(Web.UI.Admin.Manager.Users.Login("admin", "velbevio", out message), message);
+            Assert.NotEqual("", new Web.UI.Admin.Arti().ArtiMove("0", from, modelID, id, to, "0"));
+            Assert.Equal(to, Value("Select [ClassID] From [" + table + "] Where [ID]=" + id));
+            Assert.Contains("栏目合并成功", new Web.UI.Admin.Category().Merge(to, from, true, true, true, true, true, true));
+            Assert.Equal(from, Value("Select [ClassID] From [" + table + "] Where [ID]=" + id));
+            Assert.Null(new Web.BLL.Admin.Category().Read(to));
+        }
+
+        [Fact]
+        public void ArticlePictureIsLoggedAgainstTheArticle()
+        {
+            string modelID = NewModel(TestNames.Unique("VelbeVio_uimodel")), classID = NewCategory("0", modelID), id = NewArticle(modelID, classID), url = "/UpLoadFile/" + TestNames.Unique("p") + ".jpg";
+            Web.UI.Admin.Arti_Pic.UpdatePic("uitable", classID, id, new List<string> { url }, 0);
+            string fileID = new Web.BLL.Admin.Arti_Related_File().ReadFileID(url);
+            Assert.Equal("0", Value("Select [IsOper] From [Arti_Related_File_Log] Where [TableName]='uitable' and [ArtiID]=" + id + " and [FileID]=" + fileID));
+        }
+
+        [Fact]
+        public void ModelOpenedThenClosed()
+        {
+            string modelID = NewModel(TestNames.Unique("VelbeVio_uimodel"));
+            Assert.Equal("1", Web.UI.Admin.Content.Model.SetIsOpen(modelID));
+            Assert.Equal("0", Web.UI.Admin.Content.Model.SetIsOpen(modelID));
+        }
+
+        [Fact]
+        public void ChildUrlsTakeTheBoundDomainOnce()
+        {
+            Post(new Dictionary<string, string>());
+            string classID, specialID;
+            using (Base.Conn.Database db = new Base.Conn.Database())
+            {
+                classID = db.GetNewID("INSERT INTO [Category]([ClassName],[Type],[ParentID],[Index_Tem],[ClassUrl]) VALUES('子栏目',0,987654,'Class:1;List:1;','/c/index.html')").ToString();
+                specialID = db.GetNewID("INSERT INTO [Special]([SpecialName],[Type],[ParentID],[Index_Tem],[SpecialUrl]) VALUES('子专题',0,987654,'Class:1;List:1;','/s/index.html')").ToString();
+            }
+            new Web.BLL.Admin.Category().Update_Url(" ClassID=" + classID, "http://news.example.org");
+            new Web.BLL.Admin.Special().Update_Url(" SpecialID=" + specialID, "http://news.example.org");
+            Assert.Equal("http://news.example.org/c/index.html", Value("Select [ClassUrl] From [Category] Where [ClassID]=" + classID));
+            Assert.Equal("http://news.example.org/s/index.html", Value("Select [SpecialUrl] From [Special] Where [SpecialID]=" + specialID));
+            new Web.BLL.Admin.Special().Update_UrlReplace(" SpecialID=" + specialID, "http://news.example.org");
+            Assert.Equal("/s/index.html", Value("Select [SpecialUrl] From [Special] Where [SpecialID]=" + specialID));
+        }
+
+        [Fact]
+        public void TypeSavedWithoutMenuMakesNone()
+        {
+            Post(new Dictionary<string, string>());
+            Web.UI.Admin.CategoryType.modiMenu("987654", "无菜单", "0");
+            Assert.Equal("", Web.UI.Admin.Manager.MenuClass.GetKeyID("cateType_987654"));
+        }
+
+        [Fact]
+        public void EmptySpecialNameIsNamedInTheRefusal()
+        {
+            Assert.Equal("栏目名称", new Web.UI.Admin.Config().ViewName(null, "-1", "栏目名称"));
+        }
+
+        [Fact]
+        public void BlockWithUnclosedLabelIsRefused()
+        {
+            Post(new Dictionary<string, string>());
+            Web.Model.Admin.Tem.Tem tem = new Web.Model.Admin.Tem.Tem { Html = "<div>x</div><velbevio type=\"varvalue\" name=\"a\">" };
+            Assert.Contains("不合法", new Web.UI.Admin.Tem.Tem().IsLegal(ref tem));
         }
     }
 }

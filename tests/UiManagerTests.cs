@@ -175,5 +175,120 @@ namespace Tests
             probe.RunInit();
             Assert.Equal("['-1']", output.ToString());
         }
+
+        [Fact]
+        public void LeftMenuShowsOnlyTheFilesOfTheRole()
+        {
+            NewContext("http://127.0.0.1/Default.aspx");
+            Web.Model.Admin.Manager.Roles role = new Web.BLL.Admin.Manager.Roles().Insert(new Web.Model.Admin.Manager.Roles("", Unique("role_"), ""));
+            // A top menu with one group of two list pages, as the menu pages add them.
+            Web.Model.Admin.Manager.MenuClass top = new Web.Model.Admin.Manager.MenuClass();
+            top.Pid = "0";
+            top.Name = Unique("Top");
+            top.Ishow = "1";
+            Assert.True(new Web.UI.Admin.Manager.MenuClass().Add(ref top));
+            Web.Model.Admin.Manager.MenuClass group = new Web.Model.Admin.Manager.MenuClass();
+            group.Pid = top.Id;
+            group.Name = Unique("Group");
+            group.DirectoryName = group.Name;
+            group.Ishow = "1";
+            Assert.True(new Web.UI.Admin.Manager.MenuClass().Add(ref group));
+            string[] ids = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                Web.Model.Admin.Manager.MenuFiles file = new Web.Model.Admin.Manager.MenuFiles();
+                file.Mcid = group.Id;
+                file.FileName = group.Name + "_" + i;
+                file.Url = "P" + i + "/Lists.aspx";
+                file.Ishow = "1";
+                Assert.True(new Web.UI.Admin.Manager.MenuFiles().Add(ref file));
+                ids[i] = file.Id;
+            }
+            // The role may see the first page only, as Roles/Operate.aspx saves it.
+            Web.UI.Admin.Manager.Manager_FilePermissions.Update(role.Id, ids[0] + "_" + (int)Web.Model.AdminFileType.View);
+            Web.Model.Admin.Manager.Users user = AddManager("secret123", role.Id, 0);
+            string message;
+            Assert.True(Web.UI.Admin.Manager.Users.Login(user.UserName, "secret123", out message), message);
+
+            Assert.Contains("value=\"" + top.Id + "\"", Web.UI.Admin.Manager.MenuClass.ReadTopBanner(""));
+            string left = Web.UI.Admin.Manager.MenuClass.ReadLeft(top.Id);
+            Assert.Contains(group.Name, left);
+            Assert.Contains("<a href=\"" + group.Name + "/P0/Lists.aspx\" target=\"main\">", left);
+            Assert.DoesNotContain("P1/Lists.aspx", left);
+        }
+
+        // The menu page lists every menu group with its files, hidden ones too.
+        [Fact]
+        public void MenuListShowsGroupsAndTheirFiles()
+        {
+            NewContext("http://127.0.0.1/Default.aspx");
+            Web.Model.Admin.Manager.MenuClass group = new Web.Model.Admin.Manager.MenuClass();
+            group.Pid = "0";
+            group.Name = Unique("Group");
+            group.Ishow = "1";
+            Assert.True(new Web.UI.Admin.Manager.MenuClass().Add(ref group));
+            Web.Model.Admin.Manager.MenuFiles file = new Web.Model.Admin.Manager.MenuFiles();
+            file.Mcid = group.Id;
+            file.FileName = group.Name + "_file";
+            file.Url = "P/Lists.aspx";
+            file.Ishow = "0";
+            Assert.True(new Web.UI.Admin.Manager.MenuFiles().Add(ref file));
+
+            string list = Web.UI.Admin.Manager.MenuClass.ViewList();
+            Assert.Contains("<b>" + group.Name + "</b>", list);
+            Assert.Contains(group.Name + "_file", list);
+        }
+
+        [Fact]
+        public void ModiChangesRolesDepartmentAndEmail()
+        {
+            NewContext("http://127.0.0.1/Default.aspx");
+            Web.Model.Admin.Manager.Users user = AddManager("secret123", "1", 0);
+            Web.Model.Admin.Manager.Users other = AddManager("secret123", "1", 0);
+            Web.UI.Admin.Manager.Users us = new Web.UI.Admin.Manager.Users();
+            // Users/Modi.aspx refuses a name that another manager has, not the manager's own.
+            Assert.True(us.IsUserName(other.UserName, user.UserID.ToString()));
+            Assert.False(us.IsUserName(user.UserName, user.UserID.ToString()));
+
+            Web.Model.Admin.Manager.Users model = new Web.Model.Admin.Manager.Users();
+            model.UserID = user.UserID;
+            model.UserName = user.UserName;
+            model.RoleIDS = "1,2";
+            model.DepartmentID = "3";
+            model.AdminDepartmentID = "3";
+            model.Email = "changed@example.org";
+            Assert.True(us.Modi(model));
+            Web.Model.Admin.Manager.Users saved = Read(user);
+            Assert.Equal("1,2", saved.RoleIDS);
+            Assert.Equal("3", saved.DepartmentID);
+            Assert.Equal("changed@example.org", saved.Email);
+            Assert.Equal(user.UserPass, saved.UserPass);
+        }
+
+        [Fact]
+        public void DepartmentListShowsAnAddedDepartment()
+        {
+            NewContext("http://127.0.0.1/Default.aspx");
+            Web.Model.Admin.Manager.Department department = new Web.Model.Admin.Manager.Department();
+            department.Title = Unique("dep_");
+            department.Roles = "";
+            Assert.True(new Web.UI.Admin.Manager.Department().Add(department));
+            Assert.Contains("\"" + department.Title + "\"", new Web.UI.Admin.Manager.Department().ViewList(department.Title));
+        }
+
+        [Fact]
+        public void LogListShowsTheLogin()
+        {
+            NewContext("http://127.0.0.1/Login.aspx");
+            Web.Model.Admin.Manager.Users user = AddManager("secret123", "1", 0);
+            string message;
+            Assert.True(Web.UI.Admin.Manager.Users.Login(user.UserName, "secret123", out message), message);
+            // Manager/Log/Lists.aspx, searching by the manager's name.
+            Base.Log.Log log = new Base.Log.Log();
+            log.Name = user.UserName;
+            string list = log.ShowPageLists(15, "", "0", "", "0");
+            Assert.Contains("\"" + user.UserName + "\"", list);
+            Assert.Contains("\"登录\"", list);
+        }
     }
 }

@@ -32,5 +32,76 @@ namespace Tests
             string html = CmsHtml.Html.Replace("<p title=\"kw\">kw kw</p><a href=\"x\">kw</a> kw", "kw", "/k?ID=1", true, "", 1, true);
             Assert.Equal("<p title=\"kw\"><a href=\"/k?ID=1\" target=\"_blank\">kw</a> kw</p><a href=\"x\">kw</a> kw", html);
         }
+
+        [Fact]
+        public void MySqlBakBackupIsWrittenUnderDbBack()
+        {
+            string webPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), TestNames.Unique("vbsite")) + "/";
+            Assert.StartsWith("['1'", Web.UI.Admin.System.DataBase.BackUp("0", "VelbeVio", webPath));
+            Assert.Single(System.IO.Directory.GetFiles(webPath + "DbBack", "VelbeVio_velbevio_test_*.bak"));
+            System.IO.Directory.Delete(webPath, true);
+        }
+
+        // Management.RealDirectory joins the site root with "\": a domain's folder is still found inside it.
+        [Fact]
+        public void DomainFolderIsCheckedAgainstABackslashSiteRoot()
+        {
+            System.Reflection.MethodInfo inWebRoot = typeof(Web.UI.Admin.WebIIS.DoMain).GetMethod("InWebRoot", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            string root = System.IO.Path.GetTempPath().Replace('/', '\\');
+            Assert.True((bool)inWebRoot.Invoke(null, new object[] { root, "/news/" }));
+            Assert.False((bool)inWebRoot.Invoke(null, new object[] { root, "/../news/" }));
+        }
+
+        // Without IIS auto-creation a domain is deleted without the Windows logon.
+        [Fact]
+        public void DomainIsDeletedWithoutIisCreation()
+        {
+            Web.Model.Admin.WebIIS.DoMain model = new Web.BLL.Admin.WebIIS.DoMain().Insert(new Web.Model.Admin.WebIIS.DoMain { WebName = TestNames.Unique("site"), DoMainName = TestNames.Unique("d") + ".example.org", Path = "/" + TestNames.Unique("p") + "/", FtpPort = "21", FtpPassive = "0", DelSourceFile = "0" });
+            Assert.True(new Web.UI.Admin.WebIIS.DoMain().Del(model.ID));
+            Assert.Null(new Web.UI.Admin.WebIIS.DoMain().view(model.ID));
+        }
+
+        // The site backup runs the site's bin/FileZip.exe (under Mono through mono) on the "\"-joined site root.
+        [Fact]
+        public void SiteBackupZipsThroughFileZipInTheSiteBin()
+        {
+            string site = System.IO.Path.Combine(System.IO.Path.GetTempPath(), TestNames.Unique("vbsite")) + "/";
+            System.IO.Directory.CreateDirectory(site + "bin");
+            System.IO.Directory.CreateDirectory(site + "SystemWebZip");
+            foreach (string dll in new[] { typeof(Base.IO.ZipClass).Assembly.Location, System.Reflection.Assembly.Load("FileZip").Location })
+            {
+                System.IO.File.Copy(dll, site + "bin/" + System.IO.Path.GetFileName(dll));
+            }
+            System.IO.File.WriteAllText(site + "a.txt", "a");
+
+            Assert.True(WebFile.WebBak("a.txt", site.Replace('/', '\\'), true));
+            Assert.Single(System.IO.Directory.GetFiles(site + "SystemWebZip", "VelbeVio_*.zip"));
+            System.IO.Directory.Delete(site, true);
+        }
+
+        [Fact]
+        public void DeletedKeywordNoLongerReplaces()
+        {
+            string word = TestNames.Unique("kw");
+            Web.Model.Admin.System.Acquisition_KeyWord kw = new Web.BLL.Admin.System.Acquisition_KeyWord().Insert(new Web.Model.Admin.System.Acquisition_KeyWord { OldTitle = word, NewTitle = "new", OrderID = "0" });
+            Web.UI.Admin.System.Acquisition_KeyWord.ClearCache();
+            Assert.Equal("new", Web.UI.Admin.System.Acquisition_KeyWord.ReplaceKeyWords(word));
+            Assert.True(Web.UI.Admin.System.Acquisition_KeyWord.Del(kw.ID));
+            Assert.Equal(word, Web.UI.Admin.System.Acquisition_KeyWord.ReplaceKeyWords(word));
+        }
+
+        [Fact]
+        public void AcquisitionPlanGetsItsNextRunAndIsDroppedWithoutError()
+        {
+            // As Acquisition/Add_Plan saves a plan and Acquisition/Del drops it: Run, and on the drop AutoTime, are left unset.
+            string id = new System.Random().Next(900000, 999999).ToString();
+            string time = System.Web.HttpUtility.UrlEncode(System.Web.HttpUtility.UrlEncode("<velbevio name=\"day\" daycontent=\"1\" minute=\"time\" minutecontent=\"03:00\"></velbevio>"));
+            Web.UI.Admin.System.AutoTask ui = new Web.UI.Admin.System.AutoTask();
+            ui.Update(new Web.Model.Admin.System.AutoTask("", "10", id, "<export>0</export>", "<timecontent>" + time + "</timecontent>"));
+            Web.Model.Admin.System.AutoTask saved = ui.Read(new Web.Model.Admin.System.AutoTask("", "10", id, "", ""));
+            Assert.Equal(System.DateTime.Today.AddDays(1).AddHours(3), System.DateTime.Parse(saved.RunTime));
+            ui.Update(new Web.Model.Admin.System.AutoTask { Type = "10", ClassID = id });
+            new Web.BLL.Admin.System.AutoTask().Delete(saved.ID);
+        }
     }
 }

@@ -1,13 +1,30 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
 using Base.Fun;
 using Xunit;
 
 namespace Tests
 {
-    // The updater's version check (System/Update/Version.aspx): the installed version against the
-    // shipped "version" setting and against a release server's reply.
-    public class WebInstallTests
+    // The install wizard's administrator step (Install/Setup4.aspx), and the updater's version check
+    // (System/Update/Version.aspx): the installed version against the shipped "version" setting and
+    // against a release server's reply.
+    public class WebInstallTests : WebTest
     {
+        [Fact]
+        public void Setup4AddsTheAdministratorInRoleOne()
+        {
+            string name = TestNames.Unique("inst_");
+            StringWriter output = NewContext("http://127.0.0.1/Install/Setup4.aspx", form: new Dictionary<string, string> {
+                { "set", "1" }, { "UserName", name }, { "UserPass", "chief-pass" }, { "UserPass2", "chief-pass" }, { "Email", name + "@example.org" } });
+            new VelbeVio.Install.Setup4().ProcessRequest(System.Web.HttpContext.Current);
+            Assert.Contains("Setup_End.aspx?error=false", output.ToString());
+            // The new manager logs in with the password given, in role 1 (the super administrator).
+            string message;
+            Assert.True(Web.UI.Admin.Manager.Users.Login(name, "chief-pass", out message), message);
+            Assert.Equal("1", Web.UI.Admin.Manager.Users.GetUserInfo().RoleIDS);
+        }
+
         private static string Reply(string version)
         {
             return "<?xml version=\"1.0\" encoding=\"utf-8\"?><root><message>有新版本</message><isonline>1</isonline><url>http://127.0.0.1/VelbeVio.zip</url><version>" + version + "</version></root>";

@@ -62,5 +62,33 @@ namespace Tests
             Assert.Null(Session.GetObjSession("UserInfo"));
             Assert.False(WebLogin.Login.LoginJudge());
         }
+
+        [Fact]
+        public void MailLinkActivatesMemberWhoThenLogsIn()
+        {
+            WebLogin.Model.User member = AddMember("secret123");
+            // The activation mail (WebLogin.UI.User.EmailSend) sets Status 0 and stores the link's code.
+            new WebLogin.DAL.User().UserEmailReg(member.UserID, "code1");
+            Assert.Equal(3, WebLogin.UI.User.LoginIn(member.UserName, Md5.MD5("secret123")));
+            Assert.False(WebLogin.UI.User.EmailReg(member.UserID, "wrong"));
+            Assert.True(WebLogin.UI.User.EmailReg(member.UserID, "code1"));
+            Assert.Equal(1, WebLogin.UI.User.LoginIn(member.UserName, Md5.MD5("secret123")));
+        }
+
+        [Fact]
+        public void QqAndSinaSignInSettingsAreThere()
+        {
+            System.Collections.Generic.List<WebLogin.Model.ThreeLogin> list = new WebLogin.DAL.ThreeLogin().ReadList(0);
+            Assert.Contains(list, t => t.Code == "QQ" && t.IsOpen == "0");
+            Assert.Contains(list, t => t.Code == "Sina" && t.IsOpen == "0");
+        }
+
+        [Fact]
+        public void QQAuthorizeGoesToTheSetAddress()
+        {
+            // ThreeLogin.Login sends the visitor on so; the address is the ThreeLogin_QQUrl setting of App.config.
+            WebLogin.Three.QQ.oauth2_authorize("101", "http://127.0.0.1/User/Three/QQ.aspx", "abc", "get_user_info", "", "");
+            Assert.StartsWith("http://127.0.0.1:8111/oauth2.0/authorize?response_type=code&client_id=101&redirect_uri=http%3a%2f%2f127.0.0.1%2fUser%2fThree%2fQQ.aspx&state=abc", HttpContext.Current.Response.RedirectLocation);
+        }
     }
 }

@@ -252,7 +252,7 @@ namespace picfun
             string outUrl = NativeFileName(SavePath, Url, Watermark.GifOpen, "Spe", whstr, Path);
             if (System.IO.File.Exists(inPath) && whstr != null)
             {
-                Image image = Image.FromFile(inPath);
+                Image image = Image.FromFile(inPath.Replace('\\', System.IO.Path.DirectorySeparatorChar));
                 Image originalImage = new Bitmap(image);
                 image.Dispose();
                 try
@@ -291,7 +291,7 @@ namespace picfun
             }
             if (System.IO.File.Exists(inPath))
             {
-                Image image = Image.FromFile(inPath);
+                Image image = Image.FromFile(inPath.Replace('\\', System.IO.Path.DirectorySeparatorChar));
                 Image originalImage = new Bitmap(image);
                 image.Dispose();
                 try
@@ -379,7 +379,7 @@ namespace picfun
             }
             else if (Watermark.Watermark == "2" && isexist(Watermark.Watermark_Pic))
             {
-                System.Drawing.Image image = System.Drawing.Image.FromFile(Watermark.Watermark_Pic);
+                System.Drawing.Image image = System.Drawing.Image.FromFile(Watermark.Watermark_Pic.Replace('\\', System.IO.Path.DirectorySeparatorChar));
                 Image copyImage = new Bitmap(image);
                 image.Dispose();
                 int[] bitmapWH = new int[2] { whstr.NewWidth, whstr.NewHeight };
@@ -859,7 +859,8 @@ namespace picfun
             {
                 if (isexist(sfile))
                 {
-                    Image b = System.Drawing.Image.FromFile(sfile);
+                    // GDI+ opens the file itself: the path's "\" must be the system's separator.
+                    Image b = System.Drawing.Image.FromFile(sfile.Replace('\\', System.IO.Path.DirectorySeparatorChar));
                     Image im = new Bitmap(b);
                     b.Dispose();
                     return im;

@@ -2,7 +2,8 @@
 <%=timecontent%>
 <form method="post">
 <input name="action" />
-<input name="rwList" />
+<% foreach (string dll in dllList) { %><input type="radio" name="rwList" value="<%=dll%>" /><%=dll%>
+<% } %>
 <input name="AutoTime" />
 <input type="submit" />
 </form>

@@ -23,14 +23,14 @@ public partial class Admin_System_Task_Audit : Permissions
                     returnstr = Language.getKeyValue("停止");
                     atBll.SetRun(atModel.ID, 2);
                     //---通知一条信息
-                    WebTask.sendMessage(new TaskMessage(TaskMessageType.run, atModel.ID));
+                    WebTask.sendMessage(new TaskMessage(TaskMessageType.stop, atModel.ID));
                 }
                 else
                 {
                     returnstr = Language.getKeyValue("等待");
                     atBll.SetRun(atModel.ID, 0);
                     //---通知一条信息
-                    WebTask.sendMessage(new TaskMessage(TaskMessageType.stop, atModel.ID));
+                    WebTask.sendMessage(new TaskMessage(TaskMessageType.run, atModel.ID));
                 }
                 Response.Write(returnstr);
             }

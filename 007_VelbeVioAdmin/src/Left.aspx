@@ -1,6 +1,2 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Left" %>
-<%=id%>
-<form method="post">
-<input name="id" />
-<input type="submit" />
-</form>
+<%=Web.UI.Admin.Manager.MenuClass.ReadLeft(id)%>

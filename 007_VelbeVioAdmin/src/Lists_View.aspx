@@ -2,6 +2,7 @@
 <%=page%>
 <%=action%>
 <%=AtId%>
+<%=Web.UI.Admin.System.AutoTak_Log.View(int.Parse(page), AtId)%>
 <form method="post">
 <input name="action" />
 <input name="Id" />

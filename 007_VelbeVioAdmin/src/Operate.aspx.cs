@@ -44,7 +44,11 @@ public partial class Admin_System_Task_Operate : System.Web.UI.Page
             //定时任务
             ProcessFun task = new ProcessFun();
             task.eventHandler += new ProcessFun.ReturnEventHandler(fun_eventHandler);
-            task.RunExe(dirReal + "Bin/Web.Task.exe", dirReal);
+            string exe = dirReal + "bin/Web.Task.exe";
+            // Mono 下由 mono 运行 .exe；参数中的 "\" 会被当作转义，路径改用 "/"。输出不重定向：
+            // 本请求改写 web.config 后网站重启，再没有读取者，Web.Task 一输出就会出错退出
+            if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", ("\"" + exe + "\" \"" + dirReal + "\"").Replace('\\', '/')) { UseShellExecute = false });
+            else task.RunExe(exe, dirReal);
 
             //系统文件启动检查操作
             config.modifyElement("AutoTimePlay", "1");

@@ -224,7 +224,7 @@ namespace Web.DAL.Admin
             Base.Conn.Database DB = new Database();
             // A row counts as a temporary upload only while Type is 1 and Num is exactly 1. Once
             // the file is linked again and Num reaches 2, it drops out of this list.
-            DataTable dt = DB.GetData("SELECT [FileID],[FileUrl],[Num],[Type],[ExpirationTime] FROM [" + TablePrefix.GetTableName("Arti_Related_File") + "] Where [Type]=1 and [num]=1 and" + Difference.Time_GetDatediff("", Difference.Time_DateDiffParameter.minute, "[ExpirationTime]", Difference.Time_GetTimeFormat("", true)) + ">0");
+            DataTable dt = DB.GetData("SELECT [FileID],[FileUrl],[Num],[Type],[ExpirationTime] FROM [" + TablePrefix.GetTableName("Arti_Related_File") + "] Where [Type]=1 and [num]=1 and " + Difference.Time_GetDatediff("", Difference.Time_DateDiffParameter.minute, "[ExpirationTime]", Difference.Time_GetTimeFormat("", true)) + ">0");
             DB.Dispose();
             DataRow dr;
 

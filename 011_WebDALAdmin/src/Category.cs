@@ -195,36 +195,36 @@ namespace Web.DAL.Admin
         {
             Database db = new Database();
             db.ExeSql("Update [" + tableName + "] set [ClassUrl]=" 
-                + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "replace([ClassUrl],'http://" + OldWebDomain + "','')") 
-                + " Where " + TjSql + " and [ClassUrl]<>'' and [ClassUrl] Like 'http://" + OldWebDomain + "%'");
+                + Difference.SplitJointString("", "'" + NewWebDomain + "'", "replace([ClassUrl],'" + OldWebDomain + "','')") 
+                + " Where " + TjSql + " and [ClassUrl]<>'' and [ClassUrl] Like '" + OldWebDomain + "%'");
             db.ExeSql("Update [" + tableName + "] set [ListUrl]="
-                + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "replace([ListUrl],'http://" + OldWebDomain + "','')") 
-                + " Where " + TjSql + " and [ListUrl]<>'' and [ListUrl] Like 'http://" + OldWebDomain + "%'");
+                + Difference.SplitJointString("", "'" + NewWebDomain + "'", "replace([ListUrl],'" + OldWebDomain + "','')") 
+                + " Where " + TjSql + " and [ListUrl]<>'' and [ListUrl] Like '" + OldWebDomain + "%'");
             db.ExeSql("Update [" + tableName + "] set [Content_Url]="
-                + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "replace([Content_Url],'http://" + OldWebDomain + "','')") 
-                + " Where " + TjSql + " and [Content_Url]<>'' and [Content_Url] Like 'http://" + OldWebDomain + "%'");
+                + Difference.SplitJointString("", "'" + NewWebDomain + "'", "replace([Content_Url],'" + OldWebDomain + "','')") 
+                + " Where " + TjSql + " and [Content_Url]<>'' and [Content_Url] Like '" + OldWebDomain + "%'");
             db.Dispose();
         }
         public void Update_Url(string TjSql, string NewWebDomain)
         {
             Database db = new Database();
             db.ExeSql("Update [" + tableName + "] set [ClassUrl]=" 
-                + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "[ClassUrl]")+ " Where " + TjSql + "and [Index_Tem]<>'' and [ClassUrl]<>''");
+                + Difference.SplitJointString("", "'" + NewWebDomain + "'", "[ClassUrl]")+ " Where " + TjSql + " and [Index_Tem]<>'' and [ClassUrl]<>''");
             db.ExeSql("Update [" + tableName + "] set [ListUrl]="
-                + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "[ListUrl]") + " Where " + TjSql + " and [List_Tem]<>'' and [ListUrl]<>''");
+                + Difference.SplitJointString("", "'" + NewWebDomain + "'", "[ListUrl]") + " Where " + TjSql + " and [List_Tem]<>'' and [ListUrl]<>''");
             db.ExeSql("Update [" + tableName + "] set [Content_Url]="
-                + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "[Content_Url]") + " Where " + TjSql + " and [Content_Tem]<>'' and [Content_Url]<>''");
+                + Difference.SplitJointString("", "'" + NewWebDomain + "'", "[Content_Url]") + " Where " + TjSql + " and [Content_Tem]<>'' and [Content_Url]<>''");
             db.Dispose();
         }
         public void Update_UrlReplace(string TjSql,string OldWebDomain)
         {
             Database db = new Database();
-            db.ExeSql("Update [" + tableName + "] set [ClassUrl]=replace([ClassUrl],'http://" + OldWebDomain + "','') Where "
-                + TjSql + " and [ClassUrl]<>'' and [ClassUrl] Like 'http://" + OldWebDomain + "%'");
-            db.ExeSql("Update [" + tableName + "] set [ListUrl]=replace([ListUrl],'http://" + OldWebDomain + "','') Where "
-                + TjSql + " and [ListUrl]<>'' and [ListUrl] Like 'http://" + OldWebDomain + "%'");
-            db.ExeSql("Update [" + tableName + "] set [Content_Url]=replace([Content_Url],'http://" + OldWebDomain + "','') Where "
-                + TjSql + " and [Content_Url]<>'' and [Content_Url] Like 'http://" + OldWebDomain + "%'");
+            db.ExeSql("Update [" + tableName + "] set [ClassUrl]=replace([ClassUrl],'" + OldWebDomain + "','') Where "
+                + TjSql + " and [ClassUrl]<>'' and [ClassUrl] Like '" + OldWebDomain + "%'");
+            db.ExeSql("Update [" + tableName + "] set [ListUrl]=replace([ListUrl],'" + OldWebDomain + "','') Where "
+                + TjSql + " and [ListUrl]<>'' and [ListUrl] Like '" + OldWebDomain + "%'");
+            db.ExeSql("Update [" + tableName + "] set [Content_Url]=replace([Content_Url],'" + OldWebDomain + "','') Where "
+                + TjSql + " and [Content_Url]<>'' and [Content_Url] Like '" + OldWebDomain + "%'");
             db.Dispose();
         }
         public void Update_DoMainIDOnClassID(string ClassID, string DoMainID)

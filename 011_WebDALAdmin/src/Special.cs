@@ -418,9 +418,9 @@ namespace Web.DAL.Admin
         public void Update_Url(string TjSql, string NewWebDomain, string OldWebDomain)
         {
             Database db = new Database();
-            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [SpecialUrl]=" + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "replace([SpecialUrl],'http://" + OldWebDomain + "','')") + " Where " + TjSql + " and [SpecialUrl] Like 'http://" + OldWebDomain + "%'");
-            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [ListUrl]=" + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "replace([ListUrl],'http://" + OldWebDomain + "','')") + " Where " + TjSql + " and [ListUrl] Like 'http://" + OldWebDomain + "%'");
-            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [Content_Url]=" + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "replace([Content_Url],'http://" + OldWebDomain + "','')") + " Where " + TjSql + " and [Content_Url] Like 'http://" + OldWebDomain + "%'");
+            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [SpecialUrl]=" + Difference.SplitJointString("", "'" + NewWebDomain + "'", "replace([SpecialUrl],'" + OldWebDomain + "','')") + " Where " + TjSql + " and [SpecialUrl] Like '" + OldWebDomain + "%'");
+            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [ListUrl]=" + Difference.SplitJointString("", "'" + NewWebDomain + "'", "replace([ListUrl],'" + OldWebDomain + "','')") + " Where " + TjSql + " and [ListUrl] Like '" + OldWebDomain + "%'");
+            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [Content_Url]=" + Difference.SplitJointString("", "'" + NewWebDomain + "'", "replace([Content_Url],'" + OldWebDomain + "','')") + " Where " + TjSql + " and [Content_Url] Like '" + OldWebDomain + "%'");
             db.Dispose();
         }
         /// <summary>
@@ -431,9 +431,9 @@ namespace Web.DAL.Admin
         public void Update_Url(string TjSql, string NewWebDomain)
         {
             Database db = new Database();
-            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [ClassUrl]=" + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "[SpecialUrl]") + " Where " + TjSql + " and [Index_Tem]<>'' and [SpecialUrl]<>''");
-            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [ListUrl]=" + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "[ListUrl]") + " Where " + TjSql + " and [List_Tem]<>'' and [ListUrl]<>''");
-            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [Content_Url]=" + Difference.SplitJointString("", "'http://" + NewWebDomain + "'", "[Content_Url]") + " Where " + TjSql + " and [Content_Tem]<>'' and [Content_Url]<>''");
+            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [SpecialUrl]=" + Difference.SplitJointString("", "'" + NewWebDomain + "'", "[SpecialUrl]") + " Where " + TjSql + " and [Index_Tem]<>'' and [SpecialUrl]<>''");
+            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [ListUrl]=" + Difference.SplitJointString("", "'" + NewWebDomain + "'", "[ListUrl]") + " Where " + TjSql + " and [List_Tem]<>'' and [ListUrl]<>''");
+            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [Content_Url]=" + Difference.SplitJointString("", "'" + NewWebDomain + "'", "[Content_Url]") + " Where " + TjSql + " and [Content_Tem]<>'' and [Content_Url]<>''");
             db.Dispose();
         }
         /// <summary>
@@ -444,9 +444,9 @@ namespace Web.DAL.Admin
         public void Update_UrlReplace(string TjSql, string OldWebDomain)
         {
             Database db = new Database();
-            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [ClassUrl]=replace([SpecialUrl],'http://" + OldWebDomain + "','') Where " + TjSql + " and [SpecialUrl] Like 'http://" + OldWebDomain + "%'");
-            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [ListUrl]=replace([ListUrl],'http://" + OldWebDomain + "','') Where " + TjSql + " and [ListUrl] Like 'http://" + OldWebDomain + "%'");
-            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [Content_Url]=replace([Content_Url],'http://" + OldWebDomain + "','') Where " + TjSql + " and [Content_Url] Like 'http://" + OldWebDomain + "%'");
+            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [SpecialUrl]=replace([SpecialUrl],'" + OldWebDomain + "','') Where " + TjSql + " and [SpecialUrl] Like '" + OldWebDomain + "%'");
+            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [ListUrl]=replace([ListUrl],'" + OldWebDomain + "','') Where " + TjSql + " and [ListUrl] Like '" + OldWebDomain + "%'");
+            db.ExeSql("Update [" + TablePrefix.GetTableName("Special") + "] set [Content_Url]=replace([Content_Url],'" + OldWebDomain + "','') Where " + TjSql + " and [Content_Url] Like '" + OldWebDomain + "%'");
             db.Dispose();
         }
         /// <summary>

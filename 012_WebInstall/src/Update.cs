@@ -219,7 +219,7 @@ namespace Web.Install
         {
             bool isout = false;
             ZipClass zip = new ZipClass();
-            string SavePath = Management.RealDirectory("Template/SysTem/");
+            string SavePath = Management.RealDirectory("Template/System/");
             SavePath = SavePath + Products + "_" + fun.GetGuidRandom(5,"1") + "/";
             Dir.CheckDir(SavePath);
             if (zip.UnZipFile(FilePath, SavePath,"",true))
@@ -486,7 +486,7 @@ namespace Web.Install
             string RootPath = Management.RealDirectory();
             if (Management.GetDirectory().Equals("/"))
             {
-                Base.IO.Dir.CopyDir(SavePath + "/Bin", System.Web.HttpContext.Current.Server.MapPath("~/Bin"));
+                Base.IO.Dir.CopyDir(SavePath + "/Bin", System.Web.HttpContext.Current.Server.MapPath("~/bin"));
             }
             //更新Bin目录
             List<Web.Model.Admin.WebIIS.DoMain> domainlists = Web.UI.Admin.WebIIS.DoMain.ViewDataTable();
@@ -525,6 +525,9 @@ namespace Web.Install
                 //更新Admin目录
                 Base.IO.Dir.CopyDir(SavePath + "/Admin/", AdminPath);
                 Base.IO.Dir.DelDir(SavePath + "/Admin/");
+                //更新Bin目录：包内的 Bin 复制到网站的 bin
+                Base.IO.Dir.CopyDir(SavePath + "/Bin/", RootPath + "bin/");
+                Base.IO.Dir.DelDir(SavePath + "/Bin/");
                 //更新跟目录
                 Base.IO.Dir.CopyDir(SavePath, RootPath);
             }

@@ -23,8 +23,10 @@ namespace Web.Task {
                     np._resultCallBackEvent += new NamedPipe.ResultCallBackPoint(np__resultCallBackEvent); 
                     np.Receive();
                     // Blocks the main thread so the process stays alive while the pipe delivers
-                    // commands.
-                    Console.ReadKey();
+                    // commands. Started by the site its input is not a console (ReadKey would
+                    // return at once), so it then waits for good.
+                    if (Console.IsInputRedirected) System.Threading.Thread.Sleep(System.Threading.Timeout.Infinite);
+                    else Console.ReadKey();
                 }
             }
         }

@@ -285,7 +285,7 @@ namespace Web.UI.Admin
                 }
             }
             Log.Add(LogType.Move, from);
-            return js.ToString() + CategorySpecial_AssociateCreate.CreateClass(to, ToType, ids);
+            return js.ToString() + CategorySpecial_AssociateCreate.CreateClass(to, ToType, ids) + ";";
         }
 
         /// <summary>

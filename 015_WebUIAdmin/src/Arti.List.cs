@@ -239,7 +239,20 @@ namespace Web.UI.Admin
         /// </summary>
         public static string ShowPageLists(string ClassID, bool Recycle, string Type, string FieldID, string ArtiID, string SortName, string SortOrder, ref string Page, ref string TableName)
         {
-            string modelID = GetModelID(Type, ClassID, FieldID);
+            return ShowPageLists(GetModelID(Type, ClassID, FieldID), ClassID, Recycle, Type, FieldID, ArtiID, SortName, SortOrder, ref Page, ref TableName);
+        }
+
+        /// <summary>
+        /// 模型中的全部信息列表（不分栏目），Recycle 为真时列出回收站
+        /// </summary>
+        public static string ShowModelLists(string ModelID, bool Recycle, string Type, string SortName, string SortOrder, ref string Page)
+        {
+            string TableName = "";
+            return ShowPageLists(ModelID, "", Recycle, Type, "", "", SortName, SortOrder, ref Page, ref TableName);
+        }
+
+        static string ShowPageLists(string modelID, string ClassID, bool Recycle, string Type, string FieldID, string ArtiID, string SortName, string SortOrder, ref string Page, ref string TableName)
+        {
             string table = Arti.TableName(modelID, Type);
             TableName = table;
             if (table.Length == 0) return "{\"page\":1,\"total\":0}";
@@ -253,7 +266,7 @@ namespace Web.UI.Admin
                 if (fc.Length > 0) where.Add("[" + fc + "]=" + long.Parse(FieldID));
                 if (ac.Length > 0) where.Add("[" + ac + "]=" + (fun.pnumeric(ArtiID) ? long.Parse(ArtiID) : 0));
             }
-            else if (cat.Length > 0) where.Add("[" + cat + "]=" + long.Parse(ClassID));
+            else if (cat.Length > 0 && fun.pnumeric(ClassID)) where.Add("[" + cat + "]=" + long.Parse(ClassID));
             if (del.Length > 0) where.Add(Recycle ? "[" + del + "]=1" : "([" + del + "]=0 or [" + del + "] is null)");
             string filter = SearchSql(string.Join(" and ", where.ToArray()), modelID, "");
             if (!Regex.IsMatch(SortName ?? "", @"^\w+$") || (!SortName.Equals("ID", StringComparison.OrdinalIgnoreCase) && all.Find(f => f.FieldName.Equals(SortName, StringComparison.OrdinalIgnoreCase)) == null)) SortName = "ID";

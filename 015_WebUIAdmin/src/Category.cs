@@ -1352,7 +1352,7 @@ namespace Web.UI.Admin
                         string OldOrderId = CategoryBLL.Read_MaxOrderID(MoveId, CategoryModel.CateType);
                         //移动到父ID下的最大同级排序ID
                         string NewMaxOrderId = CategoryBLL.Read_MaxInsideOrderId(MoveId, CategoryModel.CateType);
-                        if (Base.Fun.fun.pnumeric(NewMaxOrderId))
+                        if (NewMaxOrderId.Length > 0)
                         {
                             NewMaxOrderId = (int.Parse(NewMaxOrderId) + 1).ToString();
                         }
@@ -1548,9 +1548,7 @@ namespace Web.UI.Admin
                                         {
                                             //添加操作会写入文件档中
                                             Base.Log.Log.Add(Base.Log.LogType.Merge, "Category");
-                                            // The source was just deleted, so this re-read is
-                                            // expected to find nothing.
-                                            ViewOne(ref CategoryModel, Yid);
+                                            ViewOne(ref CategoryModel, Mid);
                                             //树状父ID更新
                                             ReturnStr += "<script type=\"text/javascript\">";
                                             bool isAdmin = Web.UI.Admin.Manager.Roles.GetRolePer();

@@ -162,7 +162,10 @@ namespace Web.UI.Admin
             else
             {
                 BLL.PathDel("VelbeVio_cateType_" + Id);
-                CreateMenuSys(memuid, Id, title);
+                if (fun.pnumeric(memuid))
+                {
+                    CreateMenuSys(memuid, Id, title);
+                }
             }
         }
         #endregion

@@ -309,7 +309,7 @@ namespace Web.UI.Admin
                     Model = bll.view(OldDoMainID);
                     if (Model != null)
                     {
-                        OldWebDomain = Model.DoMainName;
+                        OldWebDomain = WebIIS.DoMain.getDoMainWebPath(OldDoMainID);
                         OldPath = Model.Path;
                     }
                 }
@@ -318,7 +318,7 @@ namespace Web.UI.Admin
                     Model = bll.view(DoMainID);
                     if (Model != null)
                     {
-                        NewWebDomain = Model.DoMainName;
+                        NewWebDomain = WebIIS.DoMain.getDoMainWebPath(DoMainID);
                         NewPath = Model.Path;
                     }
                 }

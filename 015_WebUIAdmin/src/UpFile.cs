@@ -35,7 +35,8 @@ namespace Web.UI.Admin
             up.UpThumbImage = upThumbImage;
             up.UpImageExt = upImageExt;
             up.UpThumbImageExt = upThumbImageExt;
-            up.UploadFile(file, Management.RealDirectory(upFilePath), string.IsNullOrEmpty(oldFile) ? "" : Management.RealDirectory(oldFile));
+            // FolderName puts the site root before the folder itself: the folder stays the site's path.
+            up.UploadFile(file, upFilePath, string.IsNullOrEmpty(oldFile) ? "" : Management.RealDirectory(oldFile));
             if (!up.ExceptionID.Equals(0))
             {
                 error = up.Message;

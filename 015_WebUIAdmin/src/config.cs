@@ -468,6 +468,7 @@ namespace Web.UI.Admin
         /// </summary>
         public string ViewName(Web.Model.Admin.Config ConfigModel,string fielID,string defaultName)
         {
+            ConfigModel = ConfigModel ?? new Web.Model.Admin.Config();
             ConfigModel.Title = defaultName;
             ConfigModel.FieldID = fielID;
             if (Base.Fun.fun.pnumeric(ConfigModel.ClassID) && Base.Fun.fun.IsNumeric(ConfigModel.FieldID))

@@ -21,6 +21,6 @@ namespace Web.Model.Admin
         public string ClassID { get; set; } = "";
         public string ArtiID { get; set; } = "";
         public string FileID { get; set; } = "";
-        public string IsOper { get; set; } = "";
+        public string IsOper { get; set; } = "0";
     }
 }

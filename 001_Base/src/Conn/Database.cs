@@ -1068,7 +1068,8 @@ namespace Base.Conn
             {
                 // With no returnId, the insert is followed by a query for the new identity in the
                 // same batch: SCOPE_IDENTITY for SQL Server, last_insert_rowid for SQLite,
-                // @@IDENTITY for MySQL. All three rely on the batch running on one connection.
+                // LAST_INSERT_ID for MySQL (@@IDENTITY there would be rewritten by a parameter named
+                // @ID, as @ID becomes ?ID). All three rely on the batch running on one connection.
                 // With a returnId, the caller's value is returned only if at least one row was
                 // inserted.
                 switch (dbHelper.ProviderName)
@@ -1110,7 +1111,7 @@ namespace Base.Conn
                     case SqlDataBaseType.MySql:
                         if (string.IsNullOrEmpty(returnId))
                         {
-                            sql += ";select @@IDENTITY;";
+                            sql += ";select LAST_INSERT_ID();";
                             cmd = CreateSql(ref sql, ps);
                             obj = dbHelper.ExecuteScalar(cmd);
                         }

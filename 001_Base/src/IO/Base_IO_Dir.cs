@@ -547,7 +547,7 @@ namespace Base.IO
 
             try
             {
-                foreach (FileInfo s in objDir.GetFiles(fileext))//"*.*"
+                foreach (FileInfo s in GetFiles(objDir, fileext))//"*.*"
                 {
                     myList.Add(NameDir + s.Name);
                 }
@@ -567,13 +567,22 @@ namespace Base.IO
 
 
         /// <summary>
+        /// 按 fileext 模式（如 *.css）取文件，与 Windows 一样不分大小写：Mono 下 GetFiles 的模式区分大小写
+        /// </summary>
+        static FileInfo[] GetFiles(DirectoryInfo objDir, string fileext)
+        {
+            string pattern = "^" + System.Text.RegularExpressions.Regex.Escape(fileext).Replace(@"\*", ".*").Replace(@"\?", ".") + "$";
+            return Array.FindAll(objDir.GetFiles(), f => fileext == "*.*" || System.Text.RegularExpressions.Regex.IsMatch(f.Name, pattern, System.Text.RegularExpressions.RegexOptions.IgnoreCase));
+        }
+
+        /// <summary>
         /// Counts files in this folder only. Unlike the list methods, a missing folder throws here.
         /// </summary>
         public static int ReadDirFileCount(string dir, string fileext)
         {
             dir = Plain(dir);
             DirectoryInfo objDir = new DirectoryInfo(dir);
-            int MaxPendingRequests = objDir.GetFiles(fileext).Length;
+            int MaxPendingRequests = GetFiles(objDir, fileext).Length;
             objDir = null;
             return MaxPendingRequests;
         }
@@ -600,7 +609,7 @@ namespace Base.IO
 
             try
             {
-                foreach (FileInfo s in objDir.GetFiles(fileext))//"*.*"
+                foreach (FileInfo s in GetFiles(objDir, fileext))//"*.*"
                 {
                     myList.Add(new FileMessage(s.Name,s.CreationTime.ToString("u"),s.LastWriteTime.ToString("u"), Base.Fun.fun.ByteSize(s.Length.ToString())));
                 }

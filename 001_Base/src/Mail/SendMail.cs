@@ -217,7 +217,8 @@ namespace Base.Mail
             // ServicePointManager connection in the application, not only this message.
             System.Net.ServicePointManager.ServerCertificateValidationCallback = new System.Net.Security.RemoteCertificateValidationCallback(ValidateServerCertificate);
             System.Net.Mail.SmtpClient smtpClient = new System.Net.Mail.SmtpClient();
-            smtpClient.UseDefaultCredentials = true;
+            // The credentials are set below before each send; Mono refuses default credentials.
+            smtpClient.UseDefaultCredentials = false;
             smtpClient.Host = server;
             // Timeout is in milliseconds, so each SmtpClient attempt waits at most three seconds.
             smtpClient.Timeout = 3000;

@@ -1,12 +1,13 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Arti.Recycle" %>
 <%=action%>
 <%=page%>
-<%=SearchStr%>
 <%=Type%>
 <%=ArtiID%>
 <%=ModelID%>
 <%=tableName%>
+<%=Web.UI.Admin.Arti.ShowPageLists(classID, true, Type, "", ArtiID, sortname, sortorder, ref page, ref tableName)%>
 <form method="post">
+<%=SearchStr%>
 <input name="classID" />
 <input name="ArtiID" />
 <input name="NoTreeList" />

@@ -3,7 +3,6 @@
 <%=onrowchecked%>
 <%=action%>
 <%=page%>
-<%=SearchStr%>
 <%=sortname%>
 <%=sortorder%>
 <%=SearchStrAll%>
@@ -29,6 +28,7 @@
 <%=TableName%>
 <%=IsNoReturnTree%>
 <form method="post">
+<%=SearchStr%>
 <input name="NoTreeList" />
 <input name="classID" />
 <input name="FieldID" />

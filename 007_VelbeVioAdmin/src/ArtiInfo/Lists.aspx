@@ -8,6 +8,7 @@
 <%=View%>
 <%=idName%>
 <%=page%>
+<%=Web.UI.Admin.ArtiFun.Info.View(FieldType, Type, ClassID)%>
 <form method="post">
 <input name="action" />
 <input name="FieldType" />
@@ -17,5 +18,7 @@
 <input name="ClassName" />
 <input name="ObjName" />
 <input name="View" />
+<input name="Title" />
+<input name="page" />
 <input type="submit" />
 </form>

@@ -6,7 +6,9 @@
 <%=Type%>
 <%=PageSize%>
 <%=UploadUrl%>
+<%=Web.UI.Admin.Arti.ShowModelLists(modelID, false, Type, sortname, sortorder, ref page)%>
 <form method="post">
+<%=SearchStr%>
 <input name="modelID" />
 <input name="Type" />
 <input name="page" />

@@ -1,7 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.ArtiList.Recycle" %>
 <%=action%>
 <%=page%>
-<%=SearchStr%>
 <%=sortname%>
 <%=sortorder%>
 <%=TabA%>
@@ -10,7 +9,9 @@
 <%=PageSize%>
 <%=UploadUrl%>
 <%=UploadWebUrl%>
+<%=Web.UI.Admin.Arti.ShowModelLists(modelID, true, Type, sortname, sortorder, ref page)%>
 <form method="post">
+<%=SearchStr%>
 <input name="modelID" />
 <input name="Type" />
 <input name="page" />

@@ -2,6 +2,7 @@
 <%=ClassId%>
 <%=AllClassid%>
 <%=ModeiId%>
+<table><%=new Web.UI.Admin.Category().PassCheckBoxView(0, AllClassid, ModeiId, true)%></table>
 <form method="post">
 <input name="ClassId" />
 <input name="Type" />

@@ -1,9 +1,8 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Category.Operate_Create" %>
-<%=Type%>
-<%=cateType%>
-<form method="post">
-<input name="Type" />
-<input name="ClassID" />
-<input name="cateType" />
+<form method="post" action="../AdminFun/CreateHtml.aspx">
+<input name="action" value="<%:Type%>" />
+<input name="classid" value="<%:ClassID%>" />
+<input name="specialid" value="<%:ClassID%>" />
+<input name="ClassType" value="<%=cateType%>" />
 <input type="submit" />
 </form>

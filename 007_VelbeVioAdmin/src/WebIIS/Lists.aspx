@@ -4,6 +4,7 @@
 <%=webname%>
 <%=domainname%>
 <%=path%>
+<%=new Web.UI.Admin.WebIIS.DoMain().ViewList(webname, domainname, path)%>
 <form method="post">
 <input name="action" />
 <input name="webname" />

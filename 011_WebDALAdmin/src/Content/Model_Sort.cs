@@ -135,7 +135,7 @@ namespace Web.DAL.Admin.Content
 			{
 				// On a failed query dt stays as the empty table created above, so callers that
 				// loop over Rows still work.
-				dt = db.GetData("SELECT [ID],[Name],[Column1],[Column2] FROM [" + TablePrefix.GetTableName("Content_Model_Sort") + "] Where [ModelID]=" + SafeIdList(ModelID));
+				dt = db.GetData("SELECT [ID],[Name],[Column1],[Column2],[ModelID] FROM [" + TablePrefix.GetTableName("Content_Model_Sort") + "] Where [ModelID]=" + SafeIdList(ModelID));
 			}
 			catch (Exception ex)
 			{
@@ -148,10 +148,6 @@ namespace Web.DAL.Admin.Content
 			return dt;
 		}
 
-        /// <summary>
-        /// ReadDataTable does not select ModelID, so DataRowToModel throws here for any model that
-        /// has rows; it only works when the table comes back empty.
-        /// </summary>
         public List<Web.Model.Admin.Content.Model_Sort> ReadData(string ModelID)
 		{
             List<Web.Model.Admin.Content.Model_Sort> sortModel = new List<Web.Model.Admin.Content.Model_Sort>();

@@ -139,6 +139,7 @@ namespace Web.DAL.Admin.System
                     SIModel.PicDomainUrl = dt.Rows[0]["PicDomainUrl"].ToString();
                     SIModel.JsDomainUrl = dt.Rows[0]["JsDomainUrl"].ToString();
                     SIModel.VerSion = dt.Rows[0]["VerSion"].ToString();
+                    SIModel.OldVerSion = dt.Rows[0]["Old_Version"].ToString();
                     SIModel.IsConsole = dt.Rows[0]["IsConsole"].ToString();
                     SIModel.IsAutoCreate = dt.Rows[0]["IsAutoCreate"].ToString();
                     SIModel.DefaultPageType = dt.Rows[0]["DefaultPageType"].ToString();

@@ -431,7 +431,7 @@ namespace Web.Install.UpdatePage
                                 //提取模板中的varvalue标签
                                 DataTable TemTable = new DataTable();
                                 // This reads every template and copies the varvalue labels from
-                                // its Index.Html into VarValue.yq in the same folder.
+                                // its Index.html into VarValue.yq in the same folder.
                                 TemTable = sqlhelper.GetData("select Id From [Tem_Tem_List]");
                                 Web.UI.Admin.Tem.List TemList = new Web.UI.Admin.Tem.List();
                                 string VarValue = "";
@@ -439,7 +439,7 @@ namespace Web.Install.UpdatePage
                                 foreach (DataRow TemRow in TemTable.Rows)
                                 {
                                     string path = TemList.ReadPath(TemRow["ID"].ToString());
-                                    VarValue = Base.IO.File.ReadFile(sitePath + "Template/" + path + "/Index.Html");
+                                    VarValue = Base.IO.File.ReadFile(sitePath + "Template/" + path + "/Index.html");
                                     // The extraction does not alter the source HTML. The matched
                                     // labels are only joined together.
                                     List<CmsHtml.HtmlLabel> HtmlList = Html.GetHtmlArrayNoReplace(VarValue, "varvalue", 1);
@@ -1963,14 +1963,14 @@ SqlTable = @"<?xml version=""1.0"" encoding=""utf-8"" ?>
                     //更新模板的模块关系
                     DataTable RelTable = new DataTable();
                     // Template-to-module relationships are rebuilt from every template's
-                    // Index.Html on each upgrade, whatever the version.
+                    // Index.html on each upgrade, whatever the version.
                     RelTable = sqlhelper.GetData("select [Id] From [Tem_Tem_List]");
                     Web.UI.Admin.Tem.List RelList = new Web.UI.Admin.Tem.List();
                     Web.UI.Admin.Tem.Relationship RS = new Web.UI.Admin.Tem.Relationship();
 
                     foreach (DataRow RelRow in RelTable.Rows)
                     {
-                        RS.Update(Base.IO.File.ReadFile(sitePath + "Template/" + RelList.ReadPath(RelRow["ID"].ToString()) + "/Index.Html"), RelRow["ID"].ToString());
+                        RS.Update(Base.IO.File.ReadFile(sitePath + "Template/" + RelList.ReadPath(RelRow["ID"].ToString()) + "/Index.html"), RelRow["ID"].ToString());
                     }
 
                     RelTable.Dispose();

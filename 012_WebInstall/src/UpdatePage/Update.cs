@@ -42,7 +42,7 @@ namespace Web.Install.UpdatePage
                 {
                     // Deleting the setup page marks the cleanup as done, so Version no longer
                     // starts it.
-                    string sPath = Base.Fun.Management.RealManagementDirectory() + "SysTem/Update/Install.aspx";
+                    string sPath = Base.Fun.Management.RealManagementDirectory() + "System/Update/Install.aspx";
                     Base.IO.File.DelFile(sPath);
                     VelbeVio.Window.WindowsReturn.WindowsReturnAlert(true, "升级整理工作已经完成，你可以使用后台功能了", true, true);
                 }

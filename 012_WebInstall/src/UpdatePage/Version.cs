@@ -45,7 +45,7 @@ namespace Web.Install.UpdatePage
                 else
                 {
                     // The setup page exists only between an upgrade and its cleanup.
-                    string isUpload = Base.Fun.Management.RealManagementDirectory() + "SysTem/Update/Install.aspx";
+                    string isUpload = Base.Fun.Management.RealManagementDirectory() + "System/Update/Install.aspx";
                     //如果存在升级后的整理文件
                     if (Base.IO.File.isexist(isUpload))
                     {

@@ -194,6 +194,7 @@ namespace Web.UI.Admin.Content
             if (Textsmodel.IsOpen.Equals("0")) IsOpen = "1";
             Web.BLL.Admin.Content.Model Texts = new Web.BLL.Admin.Content.Model();
             Texts.SetIsOpen(ModelID, IsOpen);
+            Web.UI.Admin.Content.Model.ClearCache();
             return IsOpen;
         }
         #endregion

@@ -637,7 +637,7 @@ namespace Web.UI.Admin.Content
                         MFList.Add(new Web.Model.Admin.Content.Model_Field("9", modelID, "0", "IsAudit", Web.Language.Language.getKeyValue("审核"), "", "isaudit", "0|",  "0|0", "", "", 0, 0, 0, 1, 0, 1, 0, ""));
                         // AuditTime uses "posttime", which creates a DateTime column with no
                         // default.
-                        MFList.Add(new Web.Model.Admin.Content.Model_Field("10", modelID, "0", "AuditTime", Web.Language.Language.getKeyValue("审核时间"), "", "posttime", "0|", "0|0", "", "", 0, 0, 0, 1, 0, 1, 11, ""));
+                        MFList.Add(new Web.Model.Admin.Content.Model_Field("10", modelID, "0", "AuditTime", Web.Language.Language.getKeyValue("审核时间"), "", "posttime", "0|", "0|0", "", "", 0, 0, 0, 1, 0, 1, 9, ""));
                         MFList.Add(new Web.Model.Admin.Content.Model_Field("11", modelID, "0", "AddUser", Web.Language.Language.getKeyValue("录入人"), "", "adduser", "20|", "0|100", "", "", 0, 0, 0, 1, 0, 1, 0, ""));
                         MFList.Add(new Web.Model.Admin.Content.Model_Field("12", modelID, "0", "ModiUser", Web.Language.Language.getKeyValue("修改人"), "", "modiuser", "20|", "0|100", "", "", 0, 0, 0, 1, 0, 1, 0, ""));
                         MFList.Add(new Web.Model.Admin.Content.Model_Field("13", modelID, "0", "AddTime", Web.Language.Language.getKeyValue("添加时间"), "", "addtime", "1|", "0|0", "", "", 0, 1, 0, 1, 0, 1, 0, ""));

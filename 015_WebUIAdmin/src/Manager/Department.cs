@@ -247,6 +247,22 @@ namespace Web.UI.Admin.Manager
             return true;
         }
         /// <summary>
+        /// 部门下管理员的ID列表(逗号分隔，以"0"开头，不会为空)
+        /// </summary>
+        /// <param name="ID">部门ID</param>
+        public static string GetUserIDs(string ID)
+        {
+            List<string> IDs = new List<string> { "0" };
+            Base.Conn.Database Conn = new Base.Conn.Database();
+            global::System.Data.DataTable dt = Conn.GetData("Select [UserID] From [" + Web.BLL.TablePrefix.GetTableName("Manager_Users") + "] Where [DepartmentID]=@ID", Conn.CreateParameter("@ID", Base.Fun.fun.IsZero(ID), global::System.Data.DbType.Int32));
+            Conn.Dispose();
+            foreach (global::System.Data.DataRow dr in dt.Rows)
+            {
+                IDs.Add(dr["UserID"].ToString());
+            }
+            return string.Join(",", IDs.ToArray());
+        }
+        /// <summary>
         /// 列表页面样式
         /// </summary>
         /// <param name="Title">查询关键字默认为空</param>

@@ -189,7 +189,7 @@ namespace Web.UI.Admin.Manager
         }
 
         /// <summary>
-        /// 顶部菜单，单击后在左侧(.l_nav)载入其菜单；id 为选中的菜单
+        /// 顶部菜单，单击后在左侧框架(left)载入其菜单；id 为选中的菜单
         /// </summary>
         public static string ReadTopBanner(string id)
         {
@@ -201,11 +201,75 @@ namespace Web.UI.Admin.Manager
                 sb.Append("<ul>");
                 foreach (Web.Model.Admin.Manager.MenuClass m in list)
                 {
-                    sb.Append("<li id=\"BannerMenu_" + m.Id + "\"" + (m.Id == id ? " class=\"on\"" : "") + "><a href=\"#\" onclick=\"AjaxFun('Left.aspx', 'id=" + m.Id + "', '', '.l_nav');return false;\">" + HttpUtility.HtmlEncode(m.Name) + "</a></li>");
+                    sb.Append("<li id=\"BannerMenu_" + m.Id + "\"" + (m.Id == id ? " class=\"on\"" : "") + "><form method=\"post\" action=\"Left.aspx\" target=\"left\"><input type=\"hidden\" name=\"id\" value=\"" + m.Id + "\" /><input type=\"submit\" value=\"" + HttpUtility.HtmlAttributeEncode(m.Name) + "\" /></form></li>");
                 }
                 sb.Append("</ul>");
             }
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// 左侧菜单：顶部菜单 id 下当前管理员可见的菜单组及其显示的菜单文件，文件在主框架(main)打开
+        /// </summary>
+        public static string ReadLeft(string id)
+        {
+            StringBuilder sb = new StringBuilder();
+            Web.Model.Admin.Manager.UserLogin info = Users.GetUserInfo();
+            if (!fun.pnumeric(info.UserID) || !fun.pnumeric(id))
+            {
+                return "";
+            }
+            int roleid = Roles.GetSuperRole(info.RoleIDS) ? 1 : 0;
+            string MenuIDS = "", FileIDS = "";
+            if (roleid == 0)
+            {
+                Web.BLL.Admin.Manager.Manager_FilePermissions FPBLL = new Web.BLL.Admin.Manager.Manager_FilePermissions();
+                MenuIDS = FPBLL.ReadPid(info.RoleIDS);
+                List<string> IDs = new List<string>();
+                foreach (Web.Model.Admin.Manager.Manager_FilePermissions fp in FPBLL.ReadRoleFileID(info.UserID, info.RoleIDS, 0))
+                {
+                    IDs.Add(fp.FileID);
+                }
+                FileIDS = string.Join(",", IDs.ToArray());
+            }
+            Web.BLL.Admin.Manager.MenuClass bll = new Web.BLL.Admin.Manager.MenuClass();
+            Web.BLL.Admin.Manager.MenuFiles MFBLL = new Web.BLL.Admin.Manager.MenuFiles();
+            foreach (Web.Model.Admin.Manager.MenuClass m in bll.ReadList(roleid, id, MenuIDS))
+            {
+                sb.Append("<h3>" + HttpUtility.HtmlEncode(m.Name) + "</h3><ul>");
+                foreach (Web.Model.Admin.Manager.MenuFiles f in MFBLL.ReadList(m.Id, roleid, FileIDS))
+                {
+                    sb.Append("<li><a href=\"" + HttpUtility.HtmlAttributeEncode((f.AllUrl ?? "").TrimStart('/')) + "\" target=\"main\">" + HttpUtility.HtmlEncode(f.FileName) + "</a></li>");
+                }
+                sb.Append("</ul>");
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// 菜单管理列表：菜单组逐级列出，各组下是其菜单文件(编号、名称、目录或地址、排序号、显示)
+        /// </summary>
+        public static string ViewList()
+        {
+            StringBuilder sb = new StringBuilder("<table class=\"table\">");
+            ViewList(sb, "0", 0);
+            sb.Append("</table>");
+            return sb.ToString();
+        }
+
+        static void ViewList(StringBuilder sb, string pid, int depth)
+        {
+            Web.BLL.Admin.Manager.MenuClass bll = new Web.BLL.Admin.Manager.MenuClass();
+            Web.BLL.Admin.Manager.MenuFiles MFBLL = new Web.BLL.Admin.Manager.MenuFiles();
+            foreach (Web.Model.Admin.Manager.MenuClass m in bll.ReadClassPIDTwo(pid, "asc"))
+            {
+                sb.Append("<tr><td>" + m.Id + "</td><td>" + new string('　', depth) + "<b>" + HttpUtility.HtmlEncode(m.Name) + "</b></td><td>" + HttpUtility.HtmlEncode(m.DirectoryName) + "</td><td>" + m.OrderId + "</td><td>" + m.Ishow + "</td></tr>");
+                foreach (Web.Model.Admin.Manager.MenuFiles f in MFBLL.ReadList(m.Id))
+                {
+                    sb.Append("<tr><td>" + f.Id + "</td><td>" + new string('　', depth + 1) + HttpUtility.HtmlEncode(f.FileName) + "</td><td>" + HttpUtility.HtmlEncode(f.AllUrl) + "</td><td>" + f.OrderId + "</td><td>" + f.Ishow + "</td></tr>");
+                }
+                ViewList(sb, m.Id, depth + 1);
+            }
         }
 
         /// <summary>

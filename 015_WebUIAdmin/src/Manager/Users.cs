@@ -516,6 +516,28 @@ namespace Web.UI.Admin.Manager
         }
 
         /// <summary>
+        /// 用户名是否已被管理员 UserID 以外的管理员使用
+        /// </summary>
+        public bool IsUserName(string UserName, string UserID)
+        {
+            return UsersBLL.GetUserNameCount(UserName, UserID) > 0;
+        }
+
+        /// <summary>
+        /// 修改管理员的名称、角色、部门、管理的部门和邮箱，密码和锁定状态不变
+        /// </summary>
+        public bool Modi(Web.Model.Admin.Manager.Users model)
+        {
+            model.UserPass = "";
+            bool bo = UsersBLL.Update(model, false) > 0;
+            if (bo)
+            {
+                Base.Log.Log.Add(Base.Log.LogType.Modi, Web.BLL.TablePrefix.GetTableName("Manager_Users"));
+            }
+            return bo;
+        }
+
+        /// <summary>
         /// 管理员列表(Json)：超级管理员看全部，其他管理员只看自己管理的部门中的其他管理员
         /// </summary>
         public string ViewList(string UserName)

@@ -59,7 +59,7 @@ namespace Web.UI.Admin.NoTable
                 string newDirList = String.Join(" ", ArrDir);
                 ProcessFun process = new ProcessFun();
                 string ZipFileName = WebFileDir + "VelbeVio_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".zip";
-                process.RunExe(WebPath + "Bin/FileZip.exe", WebPath + " " + ZipFileName + " " + newDirList, true);
+                RunFileZip(process, WebPath, WebPath + " " + ZipFileName + " " + newDirList);
                 if (yb)
                 {
                     if (!string.IsNullOrEmpty(process.Message))
@@ -110,6 +110,15 @@ namespace Web.UI.Admin.NoTable
                 }
             }
             return stu;
+        }
+        /// <summary>
+        /// 运行网站 bin/ 下的 FileZip.exe 并等待其结束；Mono 下由 mono 运行，参数中的 "\" 会被当作转义，路径改用 "/"
+        /// </summary>
+        private static void RunFileZip(ProcessFun process, string WebPath, string Arguments)
+        {
+            string exe = WebPath + "bin/FileZip.exe";
+            if (Environment.OSVersion.Platform == PlatformID.Unix) process.RunExe("mono", ("\"" + exe + "\" " + Arguments).Replace('\\', '/'), true);
+            else process.RunExe(exe, Arguments, true);
         }
         /// <summary>
         /// 是否为网站根目录下的单个目录或文件名
@@ -289,7 +298,7 @@ namespace Web.UI.Admin.NoTable
             if (SiteInfoModel.IsConsole.Equals("1"))
             {
                 ProcessFun process = new ProcessFun();
-                process.RunExe(WebPath + "Bin/FileZip.exe", ReductionWebPath + " " + WebPath + FileName, true);
+                RunFileZip(process, WebPath, ReductionWebPath + " " + WebPath + FileName);
                 //外部解压失败时使用内置解压
                 if (!string.IsNullOrEmpty(process.Message))
                 {
@@ -390,7 +399,7 @@ namespace Web.UI.Admin.NoTable
             {
                 //还原数据库
                 state = DataBase.Restore(DbString, "",
-                    Base.DataBase.DataBaseType.SqlDataBaseType.MsSql,
+                    Base.DataBase.DataBaseType.GetDataBaseType(DbString),
                     FileName,
                     RealDir,
                     "Manager_Users");

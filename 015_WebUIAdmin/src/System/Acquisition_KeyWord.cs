@@ -149,11 +149,10 @@ namespace Web.UI.Admin.System
         /// <returns></returns>
         public static bool Del(string ids)
         {
-            // The cache is reloaded before the delete, so the deleted rows stay in the cache until
-            // the next ClearCache.
-            ClearCache();
             Web.BLL.Admin.System.Acquisition_KeyWord bll = new Web.BLL.Admin.System.Acquisition_KeyWord();
-            return bll.Delete(ids) > 0;
+            bool flag = bll.Delete(ids) > 0;
+            ClearCache();
+            return flag;
         }
 
     }

@@ -842,7 +842,7 @@ namespace Web.UI.Admin.System
                     bll_db.Dispose();
                     if (model_db != null)
                     {
-                        IsNotStudy = Base.IO.File.isexist(model_db.FileName);
+                        IsNotStudy = model_db.FileName.Length == 0 || Base.IO.File.isexist(model_db.FileName);
                         if (!IsNotStudy)
                         {
                             FilePath = model_db.FileName.Replace("\\", "/");
@@ -928,8 +928,8 @@ namespace Web.UI.Admin.System
                         if (dt.Rows.Count > 0)
                         {
                             dt.TableName = row.Name;
-                            dt.WriteXmlSchema(dir + row.Name + "_Schema.Xml");
-                            dt.WriteXml(dir + row.Name + ".Xml");
+                            dt.WriteXmlSchema(dir + row.Name + "_Schema.xml");
+                            dt.WriteXml(dir + row.Name + ".xml");
                         }
                         dt.Clear(); dt.Dispose();
                     }
@@ -1064,8 +1064,7 @@ namespace Web.UI.Admin.System
         /// <param name="LinkName">连接名称</param>
         /// <param name="LinkType"> [0] => Access
         /// [1] => Access_2007
-        /// [2] => Mssql
-        /// [3] => Mssql_2000</param>
+        /// [2] => MySql</param>
         /// <param name="LikeContent">连接字符串</param>
         public static bool AddWebConfigDataBase(string LinkName, string LinkType, string LikeContent)
         {
@@ -1077,7 +1076,7 @@ namespace Web.UI.Admin.System
                     sqlDataBaseType = DataBaseType.SqlDataBaseType.Access_2007;
                     break;
                 case "2":
-                    sqlDataBaseType = DataBaseType.SqlDataBaseType.Mssql_2000;
+                    sqlDataBaseType = DataBaseType.SqlDataBaseType.MySql;
                     break;
                 default:
                     sqlDataBaseType = DataBaseType.SqlDataBaseType.Mssql;
@@ -1085,10 +1084,11 @@ namespace Web.UI.Admin.System
             }
 
             Base.Conn.Database sqlhelper = new Base.Conn.Database(LikeContent, sqlDataBaseType, false);
-            if (sqlhelper.Open())
+            try
             {
-                IsSuccess = true;
+                IsSuccess = sqlhelper.Open();
             }
+            catch (Exception) { }
             sqlhelper.Close();
             if (IsSuccess)
             {

@@ -79,7 +79,7 @@ namespace Web.UI.Admin.Tem
                 {
                     Dir.CheckDir("/Template/" + CModel.Path + "/");
                     Dir.CheckDir("/Template/" + CModel.Path + "/images/");
-                    Dir.CheckDir("/Template/" + CModel.Path + "/style/");
+                    Dir.CheckDir("/Template/" + CModel.Path + "/Style/");
                 }
                 Base.Log.Log.Add(Base.Log.LogType.Add, "Tem_Tem_Class");
             }
@@ -403,7 +403,7 @@ namespace Web.UI.Admin.Tem
         /// <param name="path">模块路径</param>
         public static void CreateClassCss(string csscontent, string path)
         {
-            string MPath = "/Template/" + path + "/Style/all.Css";
+            string MPath = "/Template/" + path + "/Style/All.css";
             //生成复合的样式表文件
             csscreate.csscreate createcss = new csscreate.csscreate();
             csscontent = csscontent.Replace("{$Path$}", "..").Replace("[$Path$]", "..")

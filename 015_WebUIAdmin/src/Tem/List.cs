@@ -233,11 +233,11 @@ namespace Web.UI.Admin.Tem
       }
 
       //删除相关文件
-      private void DelFile(string Path, string id)
+      private void DelFile(string Path, string id, string ListPath)
       {
           File.DelFile("/Template/Velbevio_List/ParentPath_" + id + ".yq");
           File.DelFile("/Template/Velbevio_List/Path_" + id + ".yq");
-          Dir.DelDir("/Template/" + Path + "/" + id + "/");
+          Dir.DelDir("/Template/" + Path + "/" + ListPath + "/");
           File.DelFile("/Template/" + Path + "/Style/" + id + ".Css");                     //删除CSS代码文件
           File.DelFile("/Template/Velbevio_List/NoClassCss_" + id + ".yq");
       }
@@ -290,7 +290,7 @@ namespace Web.UI.Admin.Tem
                               //删除设置目录
                               Admin.System.User_CreateDir.UserDeleteLikeRootDir("~/Template/" + m.Path + "/" + a.Path + "/");
                               //删除相关文件
-                              DelFile(m.Path, a.Path);
+                              DelFile(m.Path, a.Id, a.Path);
                           }
                           //删除标签关系
                           Relationship bllRelationship = new Relationship();
@@ -353,7 +353,7 @@ namespace Web.UI.Admin.Tem
                       if (m != null)
                       {
                           //删除相关文件
-                          DelFile(m.Path, a.Path);
+                          DelFile(m.Path, a.Id, a.Path);
                       }
                       else
                       {
@@ -925,9 +925,9 @@ namespace Web.UI.Admin.Tem
           CssContent = Base.IO.File.CreateFileContent(CssContent);
 
           string path = bllList.ReadPath(ID);
-          string listcontent = Base.IO.File.ReadFile(Base.Fun.Management.RealDirectory("Template/" + path + "/Style/all.Css"));
+          string listcontent = Base.IO.File.ReadFile(Base.Fun.Management.RealDirectory("Template/" + path + "/Style/All.css"));
 
-          // The modify time is stamped only when the new content differs from the stored all.Css,
+          // The modify time is stamped only when the new content differs from the stored All.css,
           // so saving unchanged CSS does not trigger regeneration.
           if (!listcontent.Equals(CssContent))
           {

@@ -99,13 +99,22 @@ namespace Web.UI.Admin.Tem
                         if (oldTem != null) listid = oldTem.Listid;
                     }
                     string TemContentPath = listBLL.ReadParentPath(listid);
-                    ht = new CmsHtml.Html()
+                    // A label left unclosed makes CreateHtml throw; the block is refused with the
+                    // parser's message, as an html mismatch is below.
+                    try
                     {
-                        TemContentPath = TemContentPath,
-                        TemContent = TemModel.Html,
-                        WriteDemo = 1,
-                        IsDemo = 1
-                    }.CreateHtml().Trim().ToLower();
+                        ht = new CmsHtml.Html()
+                        {
+                            TemContentPath = TemContentPath,
+                            TemContent = TemModel.Html,
+                            WriteDemo = 1,
+                            IsDemo = 1
+                        }.CreateHtml().Trim().ToLower();
+                    }
+                    catch (global::System.Xml.XmlException err)
+                    {
+                        return "['0','" + Web.Language.Language.getKeyValue("区块【调用标签显示结果】中存在html不匹配或单标签不合法。") + "<br /><b>" + Web.Language.Language.getKeyValue("详细信息如下") + "：</b><br />" + fun.NoSql(err.Message) + "','',0]";
+                    }
                 }
                 else
                 {
@@ -171,7 +180,14 @@ namespace Web.UI.Admin.Tem
                             html.TemContent = TemModel.Html;
                             html.WriteDemo = 1;
                             html.IsDemo = 1;
-                            ht = html.CreateHtml().Trim().ToLower();
+                            try
+                            {
+                                ht = html.CreateHtml().Trim().ToLower();
+                            }
+                            catch (global::System.Xml.XmlException err)
+                            {
+                                return "['0','" + Web.Language.Language.getKeyValue("区块【调用标签显示结果】中存在html不匹配或单标签不合法。") + "<br /><b>" + Web.Language.Language.getKeyValue("详细信息如下") + "：</b><br />" + fun.NoSql(err.Message) + "','',0]";
+                            }
                             // Tags can still remain after rendering. GetHtmlArray handles the var
                             // and pagelist ones in place.
                             if (ht.Contains(" type=") && ht.Contains("velbevio"))

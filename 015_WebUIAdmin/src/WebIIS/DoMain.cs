@@ -234,8 +234,10 @@ namespace Web.UI.Admin.WebIIS
         {
             try
             {
-                string root = global::System.IO.Path.GetFullPath(string.IsNullOrEmpty(webpath) ? "." : webpath).TrimEnd('\\', '/') + "\\";
-                string full = global::System.IO.Path.GetFullPath(root + (path ?? "").Replace("/", "\\").TrimStart('\\')).TrimEnd('\\') + "\\";
+                // 路径按本机的分隔符比较（Mono 下 GetFullPath 返回 "/" 分隔的路径）
+                char s = global::System.IO.Path.DirectorySeparatorChar;
+                string root = global::System.IO.Path.GetFullPath((string.IsNullOrEmpty(webpath) ? "." : webpath).Replace('\\', s)).TrimEnd('\\', '/') + s;
+                string full = global::System.IO.Path.GetFullPath(root + (path ?? "").Replace('/', s).Replace('\\', s).TrimStart(s)).TrimEnd(s) + s;
                 return full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
             }
             catch (Exception)
@@ -285,7 +287,9 @@ namespace Web.UI.Admin.WebIIS
                     Setup setuplogic = new Setup();
                     Web.Model.Admin.WebIIS.Setup setup = setuplogic.view();
 
-                    //分配权限
+                    //分配权限（只在自动创建IIS网站时）
+                    if (setup.IsCreate.Equals("1"))
+                    {
                     Base.IIS.imp iim = new Base.IIS.imp(setup.UserName, setup.UserPassWord, setup.DoMain);
                     if (iim.beginIMP())
                     {
@@ -318,6 +322,7 @@ namespace Web.UI.Admin.WebIIS
                     }
                     //建立权限文件
                     iim.endIMP();
+                    }
                 }
                 else
                 {

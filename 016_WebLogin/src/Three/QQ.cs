@@ -11,9 +11,17 @@ namespace WebLogin.Three
     /// </summary>
     public class QQ
     {
+        /// <summary>
+        /// QQ接口地址，取web.config的ThreeLogin_QQUrl，为空时为https://graph.qq.com
+        /// </summary>
+        private static string Url
+        {
+            get { return string.IsNullOrEmpty(fun.getapp("ThreeLogin_QQUrl")) ? "https://graph.qq.com" : fun.getapp("ThreeLogin_QQUrl"); }
+        }
+
         public static void oauth2_authorize(string client_id, string redirect_uri, string state, string scope, string display, string g_ut)
         {
-            HttpContext.Current.Response.Redirect("https://graph.qq.com/oauth2.0/authorize?response_type=code" + "&client_id=" + HttpUtility.UrlEncode(client_id) + "&redirect_uri=" + HttpUtility.UrlEncode(redirect_uri) + "&state=" + HttpUtility.UrlEncode(state) + "&scope=" + HttpUtility.UrlEncode(scope) + "&display=" + HttpUtility.UrlEncode(display) + "&g_ut=" + HttpUtility.UrlEncode(g_ut));
+            HttpContext.Current.Response.Redirect(Url + "/oauth2.0/authorize?response_type=code" + "&client_id=" + HttpUtility.UrlEncode(client_id) + "&redirect_uri=" + HttpUtility.UrlEncode(redirect_uri) + "&state=" + HttpUtility.UrlEncode(state) + "&scope=" + HttpUtility.UrlEncode(scope) + "&display=" + HttpUtility.UrlEncode(display) + "&g_ut=" + HttpUtility.UrlEncode(g_ut));
         }
 
         /// <summary>
@@ -31,7 +39,7 @@ namespace WebLogin.Three
         /// <returns></returns>
         public static oauth2_token oauth2_token(string client_id, string client_secret, string code, string redirect_uri)
         {
-            string result = WebContent.Read("https://graph.qq.com/oauth2.0/token?grant_type=authorization_code" + "&client_id=" + HttpUtility.UrlEncode(client_id) + "&client_secret=" + HttpUtility.UrlEncode(client_secret) + "&code=" + HttpUtility.UrlEncode(code) + "&redirect_uri=" + HttpUtility.UrlEncode(redirect_uri));
+            string result = WebContent.Read(Url + "/oauth2.0/token?grant_type=authorization_code" + "&client_id=" + HttpUtility.UrlEncode(client_id) + "&client_secret=" + HttpUtility.UrlEncode(client_secret) + "&code=" + HttpUtility.UrlEncode(code) + "&redirect_uri=" + HttpUtility.UrlEncode(redirect_uri));
             oauth2_token result2 = new oauth2_token
             {
                 access_token = fun.GetRequest("access_token", result),
@@ -57,7 +65,7 @@ namespace WebLogin.Three
         /// <returns></returns>
         public static oauth2_token oauth2_token(string client_id, string client_secret, string refresh_token)
         {
-            string result = WebContent.Read("https://graph.qq.com/oauth2.0/token?grant_type=refresh_token" + "&client_id=" + HttpUtility.UrlEncode(client_id) + "&client_secret=" + HttpUtility.UrlEncode(client_secret) + "&refresh_token=" + HttpUtility.UrlEncode(refresh_token));
+            string result = WebContent.Read(Url + "/oauth2.0/token?grant_type=refresh_token" + "&client_id=" + HttpUtility.UrlEncode(client_id) + "&client_secret=" + HttpUtility.UrlEncode(client_secret) + "&refresh_token=" + HttpUtility.UrlEncode(refresh_token));
             oauth2_token result2 = new oauth2_token
             {
                 access_token = fun.GetRequest("access_token", result),
@@ -75,7 +83,7 @@ namespace WebLogin.Three
         /// <returns></returns>
         public static string oauth2_me(string access_token)
         {
-            string result = WebContent.Read("https://graph.qq.com/oauth2.0/me?access_token=" + HttpUtility.UrlEncode(access_token));
+            string result = WebContent.Read(Url + "/oauth2.0/me?access_token=" + HttpUtility.UrlEncode(access_token));
             return Regxp.RegExpValue(result, "openid", "\":\"", "\"");
         }
 
@@ -91,7 +99,7 @@ namespace WebLogin.Three
         /// <returns></returns>
         public static user_info oauth2_scope(string scope, string access_token, string oauth_consumer_key, string openid)
         {
-            string result = WebContent.Read("https://graph.qq.com/user/" + scope + "?access_token=" + HttpUtility.UrlEncode(access_token) + "&oauth_consumer_key=" + HttpUtility.UrlEncode(oauth_consumer_key) + "&openid=" + HttpUtility.UrlEncode(openid));
+            string result = WebContent.Read(Url + "/user/" + scope + "?access_token=" + HttpUtility.UrlEncode(access_token) + "&oauth_consumer_key=" + HttpUtility.UrlEncode(oauth_consumer_key) + "&openid=" + HttpUtility.UrlEncode(openid));
             result = result.Replace("callback(", "").Replace(");", "");
             return JsonHelper.ParseFormJson<user_info>(result);
         }

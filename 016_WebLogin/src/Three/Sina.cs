@@ -12,9 +12,17 @@ namespace WebLogin.Three
     /// </summary>
     public class Sina
     {
+        /// <summary>
+        /// 新浪接口地址，取web.config的ThreeLogin_SinaUrl，为空时为https://api.weibo.com
+        /// </summary>
+        private static string Url
+        {
+            get { return string.IsNullOrEmpty(fun.getapp("ThreeLogin_SinaUrl")) ? "https://api.weibo.com" : fun.getapp("ThreeLogin_SinaUrl"); }
+        }
+
         public static void oauth2_authorize(string AppKey, string UserWebPath, string scope, string state, string display, bool forcelogin, string language)
         {
-            HttpContext.Current.Response.Redirect("https://api.weibo.com/oauth2/authorize?client_id=" + HttpUtility.UrlEncode(AppKey) + "&state=" + HttpUtility.UrlEncode(state) + "&redirect_uri=" + HttpUtility.UrlEncode(UserWebPath) + "&display=" + HttpUtility.UrlEncode(display) + "&forcelogin=" + HttpUtility.UrlEncode(forcelogin.ToString()) + "&language=" + HttpUtility.UrlEncode(language) + "&scope=" + HttpUtility.UrlEncode(scope));
+            HttpContext.Current.Response.Redirect(Url + "/oauth2/authorize?client_id=" + HttpUtility.UrlEncode(AppKey) + "&state=" + HttpUtility.UrlEncode(state) + "&redirect_uri=" + HttpUtility.UrlEncode(UserWebPath) + "&display=" + HttpUtility.UrlEncode(display) + "&forcelogin=" + HttpUtility.UrlEncode(forcelogin.ToString()) + "&language=" + HttpUtility.UrlEncode(language) + "&scope=" + HttpUtility.UrlEncode(scope));
         }
 
         /// <summary>
@@ -33,7 +41,7 @@ namespace WebLogin.Three
         public static oauth2_token oauth2_access_token(string AppKey, string AppSecret, string code, string UserWebPath)
         {
             string requestString = "client_id=" + HttpUtility.UrlEncode(AppKey) + "&client_secret=" + HttpUtility.UrlEncode(AppSecret) + "&grant_type=authorization_code&code=" + HttpUtility.UrlEncode(code) + "&redirect_uri=" + UserWebPath;
-            string page = WebContent.getPage("https://api.weibo.com/oauth2/access_token", requestString);
+            string page = WebContent.getPage(Url + "/oauth2/access_token", requestString);
             oauth2_token result = new oauth2_token();
             if (page.Contains("access_token") && page.Contains("expires_in"))
             {
@@ -50,7 +58,7 @@ namespace WebLogin.Three
         /// /// <returns></returns>
         public static string oauth2_get_token_info(string access_token)
         {
-            return Regxp.RegExpValue(WebContent.getPage("https://api.weibo.com/oauth2/get_token_info", "access_token=" + HttpUtility.UrlEncode(access_token)), "\"uid\"", ":", ",").Trim();
+            return Regxp.RegExpValue(WebContent.getPage(Url + "/oauth2/get_token_info", "access_token=" + HttpUtility.UrlEncode(access_token)), "\"uid\"", ":", ",").Trim();
         }
 
         /// <summary>
@@ -61,7 +69,7 @@ namespace WebLogin.Three
         /// <returns></returns>
         public static user_info users_show_json(string access_token, string uid)
         {
-            string strURL = WebContent.Read("https://api.weibo.com/2/users/show.json?access_token=" + access_token + "&uid=" + uid);
+            string strURL = WebContent.Read(Url + "/2/users/show.json?access_token=" + access_token + "&uid=" + uid);
             user_info result = new user_info();
             if (strURL.Contains("id") && strURL.Contains("idstr"))
             {

@@ -138,6 +138,7 @@ namespace WebLogin.UI
             flag = User.IsEmailReg(UserID, EmailCode);
             if (flag)
             {
+                User.SetEmailStatus(UserID, User.View(UserID).UserEmail, "1");
                 //登录信息
                 LoginInfo(User.View(UserID));
             }

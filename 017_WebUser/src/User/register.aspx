@@ -1,5 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.User.register" %>
-<%=UserTypeStr%>
 <%=IsActive%>
 <%=IsActiveReturn%>
 <%=UserTypeString%>
@@ -14,6 +13,7 @@
 <input name="Name" />
 <input type="password" name="Password" />
 <input name="Email" />
+<%=UserTypeStr%>
 <input name="ValidateCode" /><img src="CheckCode.aspx" alt="" />
 <input type="submit" />
 </form>

@@ -10,7 +10,7 @@ namespace Web.Model.Admin.Plus
         public string ID { get; set; }
         public string PlusID { get; set; }
         public string Title { get; set; }
-        public string Path { get; set; }
+        public string Path { get; set; } = "";
         public string Version { get; set; }
         public string Content { get; set; }
         public string FieldCall { get; set; }

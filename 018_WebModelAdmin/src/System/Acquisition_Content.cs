@@ -11,8 +11,8 @@ namespace Web.Model.Admin.System
         public string ID { get; set; }
         public string AcqID { get; set; }
         public string AddTime { get; set; }
-        public string IsDown { get; set; }
-        public string IsExport { get; set; }
+        public string IsDown { get; set; } = "0";
+        public string IsExport { get; set; } = "0";
         public string SourceUrl { get; set; }
     }
 }

@@ -24,8 +24,8 @@ namespace Web.Model.Admin.System
         public string Type { get; set; }
         public string ClassID { get; set; }
         public string Content { get; set; }
-        public string AutoTime { get; set; }
-        public string Run { get; set; }
+        public string AutoTime { get; set; } = "";
+        public string Run { get; set; } = "0";
         public string RunTime { get; set; }
     }
 }

@@ -8,7 +8,7 @@ namespace Web.Model.Admin.System
     /// </summary>
     public class Custom
     {
-        public string id { get; set; }
+        public string id { get; set; } = "";
         public string title { get; set; }
         public string isclose { get; set; }
         public string userroleid { get; set; }

@@ -13,7 +13,7 @@ namespace Web.Model.Admin.WebIIS
         public string Path { get; set; }
         public string Status { get; set; }
         public int IsHttps { get; set; }
-        public string IsDoMain { get; set; }
+        public string IsDoMain { get; set; } = "0";
         public int Type { get; set; }
         public string FtpIP { get; set; }
         public string FtpUName { get; set; }

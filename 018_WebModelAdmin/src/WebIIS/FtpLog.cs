@@ -12,7 +12,7 @@ namespace Web.Model.Admin.WebIIS
         public string IsCreate { get; set; }
         public string Name { get; set; }
         public string ErrorMess { get; set; }
-        public string FtpContent { get; set; }
+        public string FtpContent { get; set; } = "";
         public string addTime { get; set; }
     }
 }

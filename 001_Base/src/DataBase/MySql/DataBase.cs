@@ -115,8 +115,26 @@ namespace Base.DataBase.MySql
         /// </returns>
         public bool RestoreDataBase(string databasename, string databasefile, ref string errormessage, bool forceRestore)
         {
-            bool res = true;
-
+            bool res = false;
+            if (!System.IO.File.Exists(databasefile))
+            {
+                errormessage = "备份文件不存在。";
+                return res;
+            }
+            try
+            {
+                using (global::MySql.Data.MySqlClient.MySqlConnection conn = new global::MySql.Data.MySqlClient.MySqlConnection(db.ViewSQLConnectionString()))
+                {
+                    conn.Open();
+                    conn.ChangeDatabase(databasename);
+                    new global::MySql.Data.MySqlClient.MySqlScript(conn, System.IO.File.ReadAllText(databasefile)).Execute();
+                }
+                res = true;
+            }
+            catch (Exception ex)
+            {
+                errormessage = ex.Message;
+            }
             return res;
         }
         #endregion
@@ -129,6 +147,11 @@ namespace Base.DataBase.MySql
         /// <param name="dt">需要拷贝的数据</param>
         public void CopyDataTable(string TableName, DataTable dt)
         {
+            //生成列不能写入
+            foreach (DataRow DR in db.GetData("SELECT column_name FROM information_schema.COLUMNS WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@TableName AND EXTRA LIKE '%GENERATED%'", db.CreateParameter("@TableName", TableName, DbType.String)).Rows)
+            {
+                if (dt.Columns.Contains(DR[0].ToString())) dt.Columns.Remove(DR[0].ToString());
+            }
             string strTabS = "";
             string strTabE = "";
 
@@ -162,7 +185,7 @@ namespace Base.DataBase.MySql
                     if (DataType.Contains("boolean"))
                         inserttext1 = inserttext1.Replace("@v" + colloop.ToString() + "@", (dt.Rows[rowloop][colloop].ToString().ToLower().Equals("false") ? "0" : "1"));
                     else if (DataType.Contains("datetime"))
-                        inserttext1 = inserttext1.Replace("@v" + colloop.ToString() + "@", (Fun.fun.IsDate(dt.Rows[rowloop][colloop].ToString()) ? "'" + dt.Rows[rowloop][colloop].ToString() + "'" : "null"));
+                        inserttext1 = inserttext1.Replace("@v" + colloop.ToString() + "@", (Fun.fun.IsDate(dt.Rows[rowloop][colloop].ToString()) ? "'" + Convert.ToDateTime(dt.Rows[rowloop][colloop]).ToString("yyyy-MM-dd HH:mm:ss") + "'" : "null"));
                     else if (DataType.Contains("decimal") || DataType.Contains("double") || DataType.Contains("numeric") || DataType.Contains("int"))
                         inserttext1 = inserttext1.Replace("@v" + colloop.ToString() + "@", (Fun.fun.IsNumeric(dt.Rows[rowloop][colloop].ToString()) ? dt.Rows[rowloop][colloop].ToString() : "null"));
                     else
@@ -233,7 +256,7 @@ namespace Base.DataBase.MySql
         public void CreateWordDefault(string tableName, string fieldName, string DefaultValue)
         {
             
-                db.ExeSql(" alter table [" + tableName + "] alter column [" + fieldName + "] drop default; alter table [" + tableName + "] alter column [" + fieldName + "] set default '" + DefaultValue + "';", new DbParameter[0]);
+                db.ExeSql(" alter table [" + tableName + "] alter column [" + fieldName + "] drop default; alter table [" + tableName + "] alter column [" + fieldName + "] set default " + DefaultValue + ";", new DbParameter[0]);
          
            
         }
@@ -264,9 +287,58 @@ namespace Base.DataBase.MySql
         #region 备份数据库
         public bool BackupDatabase(string TableName, string filename)
         {
-            bool res = true;
+            bool res = false;
+            try
+            {
+                using (System.IO.StreamWriter sw = new System.IO.StreamWriter(filename, false, new UTF8Encoding(false)))
+                {
+                    sw.WriteLine("SET FOREIGN_KEY_CHECKS=0;");
+                    foreach (Table t in ReadDataBase())
+                    {
+                        sw.WriteLine("DROP TABLE IF EXISTS `" + t.Name + "`;");
+                        sw.WriteLine(db.GetData("SHOW CREATE TABLE `" + t.Name + "`").Rows[0][1].ToString() + ";");
+                        //生成列不能写入
+                        List<string> ListWord = new List<string>();
+                        foreach (DataRow DR in db.GetData("SELECT column_name FROM information_schema.COLUMNS WHERE TABLE_SCHEMA=DATABASE() AND TABLE_NAME=@TableName AND EXTRA NOT LIKE '%GENERATED%' ORDER BY ORDINAL_POSITION", db.CreateParameter("@TableName", t.Name, DbType.String)).Rows)
+                        {
+                            ListWord.Add("`" + DR[0].ToString() + "`");
+                        }
+                        string Cname = string.Join(",", ListWord.ToArray());
+                        DataTable dt = db.GetData("SELECT " + Cname + " FROM `" + t.Name + "`");
+                        foreach (DataRow DR in dt.Rows)
+                        {
+                            string[] Vall = new string[dt.Columns.Count];
+                            for (int i = 0; i < Vall.Length; i++)
+                            {
+                                Vall[i] = SqlValue(DR[i]);
+                            }
+                            sw.WriteLine("INSERT INTO `" + t.Name + "`(" + Cname + ") VALUES(" + string.Join(",", Vall) + ");");
+                        }
+                        dt.Dispose();
+                    }
+                    sw.WriteLine("SET FOREIGN_KEY_CHECKS=1;");
+                }
+                res = true;
+            }
+            catch (Exception ex)
+            {
+                Error.Error.WriteError(ex);
+            }
             return res;
+        }
 
+        /// <summary>
+        /// 值转为SQL脚本中的写法
+        /// </summary>
+        string SqlValue(object v)
+        {
+            if (v == null || v == DBNull.Value) return "NULL";
+            if (v is bool) return (bool)v ? "1" : "0";
+            if (v is DateTime) return "'" + ((DateTime)v).ToString("yyyy-MM-dd HH:mm:ss") + "'";
+            if (v is byte[]) return "X'" + BitConverter.ToString((byte[])v).Replace("-", "") + "'";
+            if (v is sbyte || v is byte || v is short || v is ushort || v is int || v is uint || v is long || v is ulong || v is decimal || v is double || v is float)
+                return Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture);
+            return "'" + global::MySql.Data.MySqlClient.MySqlHelper.EscapeString(Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture)) + "'";
         }
         #endregion
 
@@ -280,10 +352,7 @@ namespace Base.DataBase.MySql
         public bool CreateWord(string mname, string wid, string dataType, string Default)
         {
             string strSql = "";
-            if (dataType.Contains("int") || dataType.Contains("decimal") || dataType.Contains("datetime") || dataType.Contains("bit"))
-                strSql = " create procedure add_col_homework() BEGIN IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='" + ReadName() + "' AND table_name='" + mname + "' AND COLUMN_NAME='" + wid + "') THEN  ALTER TABLE [" + mname + "]  DROP COLUMN [" + wid + "]; END IF;  ALTER TABLE [" + mname + "] ADD COLUMN [" + wid + "] " + dataType + (Default.Length > 0 ? " DEFAULT " + Default : "") + ";END;call add_col_homework();drop procedure if exists add_col_homework;";
-             else
-                strSql = " create procedure add_col_homework() BEGIN IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='" + ReadName() + "' AND table_name='" + mname + "' AND COLUMN_NAME='" + wid + "') THEN  ALTER TABLE [" + mname + "]  DROP COLUMN [" + wid + "]; END IF;  ALTER TABLE [" + mname + "] ADD COLUMN [" + wid + "] " + dataType + (Default.Length > 0 ? " DEFAULT '" + Default + "'" : "") + ";END;call add_col_homework();drop procedure if exists add_col_homework;";
+            strSql = " create procedure add_col_homework() BEGIN IF EXISTS (SELECT 1 FROM information_schema.COLUMNS WHERE TABLE_SCHEMA='" + ReadName() + "' AND table_name='" + mname + "' AND COLUMN_NAME='" + wid + "') THEN  ALTER TABLE [" + mname + "]  DROP COLUMN [" + wid + "]; END IF;  ALTER TABLE [" + mname + "] ADD COLUMN [" + wid + "] " + dataType + (Default.Length > 0 ? " DEFAULT " + Default : "") + ";END;call add_col_homework();drop procedure if exists add_col_homework;";
             return db.ExeSql(strSql, new DbParameter[0]);
         }
         #endregion
@@ -547,9 +616,9 @@ namespace Base.DataBase.MySql
                 string strIsAuto = "";
                 foreach (DataRow DR in dt.Rows)
                 {
-                    if (!string.IsNullOrEmpty(DR["column_default"].ToString()))
+                    if (!string.IsNullOrEmpty(DR["column_default"].ToString()) && !DR["column_default"].ToString().Equals("NULL"))
                     {
-                        wordDefault = DR["column_default"].ToString();
+                        wordDefault = DR["column_default"].ToString().Trim('\'');
                     }
                     wordType = DR["column_TYPE"].ToString();
                 }
@@ -625,9 +694,9 @@ namespace Base.DataBase.MySql
                     string strIsAuto = "";
                     foreach (DataRow DR in dt.Rows)
                     {
-                        if (!string.IsNullOrEmpty(DR["column_default"].ToString()))
+                        if (!string.IsNullOrEmpty(DR["column_default"].ToString()) && !DR["column_default"].ToString().Equals("NULL"))
                         {
-                            wordDefault = DR["column_default"].ToString();
+                            wordDefault = DR["column_default"].ToString().Trim('\'');
                         }
                         wordType = DR["column_TYPE"].ToString();
                     }
@@ -693,9 +762,9 @@ namespace Base.DataBase.MySql
                     string strIsAuto = "";
                     foreach (DataRow DR in dt.Rows)
                     {
-                        if (!string.IsNullOrEmpty(DR["column_default"].ToString()))
+                        if (!string.IsNullOrEmpty(DR["column_default"].ToString()) && !DR["column_default"].ToString().Equals("NULL"))
                         {
-                            wordDefault = DR["column_default"].ToString();
+                            wordDefault = DR["column_default"].ToString().Trim('\'');
                         }
                         wordType = DR["column_TYPE"].ToString();
                     }
@@ -870,7 +939,12 @@ namespace Base.DataBase.MySql
         #region 压缩
         public bool Compression()
         {
-            return false;
+            List<string> ListName = new List<string>();
+            foreach (Table t in ReadDataBase())
+            {
+                ListName.Add("`" + t.Name + "`");
+            }
+            return ListName.Count == 0 || db.ExeSql("OPTIMIZE TABLE " + string.Join(",", ListName.ToArray()) + ";", new DbParameter[0]);
         }
         #endregion
 
@@ -1256,9 +1330,9 @@ namespace Base.DataBase.MySql
             StringBuilder strSql = new StringBuilder();
             foreach (DataRow DR in dt.Rows)
             {
-                if (!string.IsNullOrEmpty(DR["column_default"].ToString()))
+                if (!string.IsNullOrEmpty(DR["column_default"].ToString()) && !DR["column_default"].ToString().Equals("NULL"))
                 {
-                    wordDefault = DR["column_default"].ToString();
+                    wordDefault = DR["column_default"].ToString().Trim('\'');
                 }
                 if (!string.IsNullOrEmpty(DR["column_comment"].ToString()))
                 {

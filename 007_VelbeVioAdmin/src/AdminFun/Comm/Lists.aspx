@@ -3,6 +3,7 @@
 <%=action%>
 <%=OrderID%>
 <%=Sql%>
+<%=new Web.UI.Admin.Manager.FastBar().ShowPageLists()%>
 <form method="post">
 <input name="OrderID" />
 <input name="page" />

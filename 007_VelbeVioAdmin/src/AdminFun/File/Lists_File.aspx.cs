@@ -240,7 +240,7 @@ namespace VelbeVio.Admin.AdminFun.File
                     Web.UI.File.WebFilePath(UploadPath.Replace("~", ""), ref ResourceUploadpath, ref ResourceDomain);
                     foreach (FileInfo fi in af)
                     {
-                        str = fi.ToString();
+                        str = fi.Name;
                         if (!FileNameCutType(str))
                         {
                             string total = "";
@@ -333,8 +333,8 @@ namespace VelbeVio.Admin.AdminFun.File
                 sb.Append("<ul class=\"jqueryFileTree\"" + (IsVisible ? "" : " style=\"display: none;\"") + ">");
                 foreach (DirectoryInfo dif in af)
                 {
-                    Web.Model.Admin.System.User_CreateDir ud = list_ud.Find(m=>m.DirPath==UploadPath+dif.ToString());
-                    DirNameString = dif.ToString();
+                    Web.Model.Admin.System.User_CreateDir ud = list_ud.Find(m=>m.DirPath==UploadPath+dif.Name);
+                    DirNameString = dif.Name;
                     if (string.IsNullOrEmpty(Dir) || Dir.Equals("/"))
                     {
                         if (ud == null && ListModelList != null && ListModelList.Count > 0)
@@ -347,10 +347,10 @@ namespace VelbeVio.Admin.AdminFun.File
                             }
                         }
                     }
-                    sb.Append("<li class=\"directory collapsed\">" + (ud != null? "<span style=\"float:right;\" relname=\"" + dif.ToString() + "\" class=\"deldir\" rel=\"" + Path + "\"><img src=\"images/icon/delete.png\"/ title=\"删除\"></span>":"") + "<a href=\"#\" rel=\"" + Path + dif.ToString() + "/\" relname=\"" + dif.ToString() + "\" cTime=\"" + dif.CreationTime.ToString("u") + "\" wTime=\"" + dif.LastWriteTime.ToString("u") + "\">" + DirNameString + "</a>");
-                    if (ConDirPath.Length > 0 && ConDirPath.StartsWith(dif.ToString() + "/"))
+                    sb.Append("<li class=\"directory collapsed\">" + (ud != null? "<span style=\"float:right;\" relname=\"" + dif.Name + "\" class=\"deldir\" rel=\"" + Path + "\"><img src=\"images/icon/delete.png\"/ title=\"删除\"></span>":"") + "<a href=\"#\" rel=\"" + Path + dif.Name + "/\" relname=\"" + dif.Name + "\" cTime=\"" + dif.CreationTime.ToString("u") + "\" wTime=\"" + dif.LastWriteTime.ToString("u") + "\">" + DirNameString + "</a>");
+                    if (ConDirPath.Length > 0 && ConDirPath.StartsWith(dif.Name + "/"))
                     {
-                        sb.Append(WriteDirHtml(Path + dif.ToString() + "/", UploadPath + "/" + dif.ToString(), true, ConDirPath.Replace(dif.ToString() + "/", ""),ListModelList));
+                        sb.Append(WriteDirHtml(Path + dif.Name + "/", UploadPath + "/" + dif.Name, true, ConDirPath.Replace(dif.Name + "/", ""),ListModelList));
                     }
                     sb.Append("</li>");
                 }

@@ -6,6 +6,7 @@
 <%=SortIsView%>
 <%=LayoutIsView%>
 <%=modelID%>
+<%=new Web.UI.Admin.Content.Model().ShowPageLists((Web.Model.Admin.Content.Model.TypeEnum)int.Parse(type))%>
 <form method="post">
 <input name="action" />
 <input name="type" />

@@ -7,6 +7,7 @@
 <%=Sql%>
 <%=IsOpen%>
 <%=SortIsView%>
+<%=new Web.UI.Admin.Content.Model_Field().ShowPageLists(modelID)%>
 <form method="post">
 <input name="modelID" />
 <input name="action" />

@@ -5,6 +5,7 @@
 <%=action%>
 <%=catetype%>
 <%=classid%>
+<%=Web.UI.Admin.Content.Model_Layout.View(modelID, catetype, classid)%>
 <form method="post">
 <input name="modelID" />
 <input name="type" />

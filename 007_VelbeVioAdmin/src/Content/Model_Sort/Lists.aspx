@@ -2,6 +2,7 @@
 <%=action%>
 <%=modelID%>
 <%=modelName%>
+<%=new Web.UI.Admin.Content.Model_Sort().View(modelID)%>
 <form method="post">
 <input name="modelID" />
 <input name="action" />

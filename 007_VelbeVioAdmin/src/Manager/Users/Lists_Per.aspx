@@ -5,6 +5,7 @@
 <%=Stime%>
 <%=Etime%>
 <%=TableName%>
+<%=new Base.Log.Log { TableName = TableName }.UserTotalShowPageLists(PageSize, UserID, Stime, Etime)%>
 <form method="post">
 <input name="action" />
 <input name="ID" />

@@ -3,6 +3,7 @@
 <%=IsType%>
 <%=page%>
 <%=Title%>
+<%=new Web.UI.Admin.Plus.Management().View(Title, IsType)%>
 <form method="post">
 <input name="action" />
 <input name="IsType" />

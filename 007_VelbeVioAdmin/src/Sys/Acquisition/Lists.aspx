@@ -2,6 +2,7 @@
 <%=action%>
 <%=page%>
 <%=acqID%>
+<%=new Web.UI.Admin.System.Acquisition().View()%>
 <form method="post">
 <input name="action" />
 <input name="page" />

@@ -12,7 +12,6 @@ namespace VelbeVio.Admin.Sys.ContentKeywords
         {
             ContentKeyword contentKeyword = new ContentKeyword();
             Response.Write(contentKeyword.View(IsAdd,IsModi,IsOperate,IsDel));
-            Response.End();
         }
 
         #endregion

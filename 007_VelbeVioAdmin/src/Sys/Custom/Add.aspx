@@ -3,6 +3,6 @@
 <form method="post">
 <input name="action" />
 <input name="Title" />
-<input name="UserRoleID" />
+<select name="UserRoleID"><option value="0"></option><%=Rolestr%></select>
 <input type="submit" />
 </form>

@@ -6,6 +6,6 @@
 <input name="id" />
 <input name="action" />
 <input name="Title" />
-<input name="UserRoleID" />
+<select name="UserRoleID"><option value="0"></option><%=Rolestr%></select>
 <input type="submit" />
 </form>

@@ -2,6 +2,7 @@
 <%=page%>
 <%=action%>
 <%=AutoTaskPlay%>
+<table><%=Web.UI.Admin.System.DataBase.DataList(IsAdd, IsModi, IsDel)%></table>
 <form method="post">
 <input name="page" />
 <input name="action" />

@@ -2,6 +2,7 @@
 <%=page%>
 <%=action%>
 <%=MdbName%>
+<table><%=Web.UI.Admin.System.DataBase.DataBakList(MdbName, IsAdd, IsModi, IsDel, IsOperate)%></table>
 <form method="post">
 <input name="MdbName" />
 <input name="page" />

@@ -1,12 +1,11 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.DataBase.Modi_AutoTask" %>
 <%=action%>
-<%=MdbLink%>
 <%=del%>
 <%=timecontent%>
 <%=baktype%>
 <form method="post">
 <input name="action" />
-<input name="MdbLink" />
+<%=MdbLink%>
 <input name="AutoTime" />
 <input name="delday" />
 <input name="baktype" />

@@ -24,7 +24,7 @@ namespace VelbeVio.Admin.Sys.DataBase
             }
             if (action.Equals("save"))
             {
-                LikeType = Fetch.getpost("LinkType");
+                LikeType = Fetch.getpost("LikeType");
                 LikeContent = Fetch.getpost("LikeContent");
                 if (string.IsNullOrEmpty(LikeContent))
                 {
@@ -50,7 +50,7 @@ namespace VelbeVio.Admin.Sys.DataBase
                     case "System.Data.OrlaceClient":
                         LikeType = LikeType + "<input type=\"hidden\" name=\"LikeType\" value=\"1\">";
                         break;
-                    case "System.Data.MySqlClient":
+                    case "MySql.Data.MySqlClient":
                         LikeType = LikeType + "<input type=\"hidden\" name=\"LikeType\" value=\"2\">";
                         break;
                     default:

@@ -54,7 +54,7 @@ namespace VelbeVio.Admin.Sys.DataBase
                         else
                         {
                             Web.Model.Admin.System.SiteInfo sinfo = new Web.UI.Admin.System.SiteInfo().GetInfo();
-                            bo = Web.UI.Admin.System.DataBase.Restore(mdbname, "", DataBaseType.SqlDataBaseType.Sybase, FileName, dvpath, "Manager_MenuClass,Manager_MenuFiles");
+                            bo = Web.UI.Admin.System.DataBase.Restore(mdbname, "", DataBaseType.GetDataBaseType(mdbname), FileName, dvpath, "Manager_MenuClass,Manager_MenuFiles");
                             Web.UI.Admin.System.SiteInfo.UpdateVersion(sinfo.VerSion, sinfo.VerSion);
                             if (!FileName.StartsWith("/DbBack/"))
                             {

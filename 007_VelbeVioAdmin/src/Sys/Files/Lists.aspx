@@ -6,6 +6,7 @@
 <%=picCutUrl%>
 <%=FileUrl%>
 <%=AutoTaskPlay%>
+<%=Web.UI.Admin.Arti_Pic.View(FileUrl)%>
 <form method="post">
 <input name="action" />
 <input name="FileUrl" />

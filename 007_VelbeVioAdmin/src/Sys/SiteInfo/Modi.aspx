@@ -42,7 +42,6 @@
 <%=IsAutoCreate%>
 <%=DefaultPageType%>
 <%=DhtmlCacheTime%>
-<%=EditorStyle%>
 <%=PageSize%>
 <%=editorfont%>
 <%=ImgProtectHadler%>
@@ -107,7 +106,7 @@
 <input name="Watermark_websiteurl" />
 <input name="PageSize" />
 <input name="AppErrorLog" />
-<input name="EditorStyle" />
+<%=EditorStyle%>
 <input name="GifOpen" />
 <input name="UploadFileType" />
 <input name="isAutoTask" />

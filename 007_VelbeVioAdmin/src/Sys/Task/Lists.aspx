@@ -3,6 +3,7 @@
 <%=action%>
 <%=ClassName%>
 <%=isAutoTask%>
+<%=Web.UI.Admin.System.AutoTask.View(int.Parse(page))%>
 <form method="post">
 <input name="action" />
 <input name="ClassName" />

@@ -26,10 +26,10 @@ namespace VelbeVio.Admin.Sys.UniversalFrom
                 {
                     if (string.IsNullOrEmpty(TableName) == false)
                     {
-                        string DirPath = Base.IO.Dir.Combine(Management.RealManagementDirectory(), "/Plus/", new string[] { "VelbeVio_From_" + ID });
+                        string DirPath = Base.IO.Dir.Combine(Management.RealManagementDirectory(), "/Plus/", new string[] { "VelbeVio_Form_" + ID });
                         Base.IO.Dir.DelDir(DirPath);
 
-                        DirPath = Base.IO.Dir.Combine(Management.RealDirectory("/Plus/"), "VelbeVio_From_" + ID);
+                        DirPath = Base.IO.Dir.Combine(Management.RealDirectory("/Plus/"), "VelbeVio_Form_" + ID);
                         Base.IO.Dir.DelDir(DirPath);
 
                         Web.UI.Admin.Manager.MenuClass mcBLL = new Web.UI.Admin.Manager.MenuClass();

@@ -3,6 +3,7 @@
 <%=action%>
 <%=type%>
 <%=modelID%>
+<%=new Web.UI.Admin.Content.Model().ShowPageLists(Web.Model.Admin.Content.Model.TypeEnum.Form)%>
 <form method="post">
 <input name="action" />
 <input name="page" />

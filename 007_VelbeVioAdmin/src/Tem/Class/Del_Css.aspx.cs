@@ -47,7 +47,7 @@ namespace VelbeVio.Admin.Tem.Class
                             else
                             {
                                 Base.IO.File.DelFileNoDir(realpath+"default.yq");
-                                Base.IO.File.DelFileNoDir(realpath+"Style/all.Css");
+                                Base.IO.File.DelFileNoDir(realpath+"Style/All.css");
                                 Web.UI.Admin.Tem.Class.ModiCssTime(ClassID);
                                 Web.UI.Admin.Tem.List.CreateCss("4", ClassID);
                             }

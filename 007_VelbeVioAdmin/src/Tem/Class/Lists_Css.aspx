@@ -2,6 +2,7 @@
 <%=action%>
 <%=ClassID%>
 <%=TableName%>
+<%=new Web.UI.Admin.Tem.Class().ViewCssList(ClassID)%>
 <form method="post">
 <input name="action" />
 <input name="ID" />

@@ -87,7 +87,7 @@ namespace VelbeVio.Admin.Tem.List
                             {
                                 WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("添加成功！"));
                                 /*菜单选中加载页面*/
-                                 Response.Write("<scrypt type=\"text/javascript\">AllHtmlWinFun('" + model.Id + "',null,'" + fun.NoCon(model.Title) + "');</script>");
+                                 Response.Write("<script type=\"text/javascript\">AllHtmlWinFun('" + model.Id + "',null,'" + fun.NoCon(model.Title) + "');</script>");
                                 Response.Write(
                                     VelbeVio.Window.List.Grid.GridReload.flexReload("flex1", model.Id,
                                                                                  SiteInfo.MaxPage, true));

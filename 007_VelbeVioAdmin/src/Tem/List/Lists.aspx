@@ -11,6 +11,7 @@
 <%=TemIsView%>
 <%=TableName%>
 <%=IsUser%>
+<%=new Web.UI.Admin.Tem.List().ViewList(classid)%>
 <form method="post">
 <input name="id" />
 <input name="page" />

@@ -129,7 +129,7 @@ namespace VelbeVio.Admin.Tem.List
                     {
                         IsUser = true;
                     }
-                    if (!File.isexist(Management.RealDirectory("Template/" + modelclass.Path + "/Style/all.Css")))
+                    if (!File.isexist(Management.RealDirectory("Template/" + modelclass.Path + "/Style/All.css")))
                     {
                         //不存在css文件
                         IsClassCss = false;

@@ -55,11 +55,11 @@ namespace VelbeVio.Admin.Tem.List
 
                         rhnp.TemContent = Content;
 
-                        Css = File.ReadFile(FileRealPath + "Template/" + path + "/Style/all.Css");
+                        Css = File.ReadFile(FileRealPath + "Template/" + path + "/Style/All.css");
                     }
                     else if (types.Equals("1"))
                     {
-                        rhnp.TemContent = File.ReadFile(FileRealPath + "Template/" + path + "/Index.Html");
+                        rhnp.TemContent = File.ReadFile(FileRealPath + "Template/" + path + "/Index.html");
                         Css = Fetch.getpost("CssContent");
                     }
                     else

@@ -106,7 +106,7 @@ namespace VelbeVio.Admin.Tem.List
                             string parentid = models.Classid;
 
                             Web.Model.Admin.Tem.List model = new
-                                Web.Model.Admin.Tem.List(id, "", Title, "", "", isCreateContent,
+                                Web.Model.Admin.Tem.List(id, parentid, Title, "", "", isCreateContent,
                                                            FileName);
 
                             if (!dlist.AddTrue(model))

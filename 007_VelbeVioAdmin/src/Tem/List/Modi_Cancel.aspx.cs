@@ -29,7 +29,7 @@ namespace VelbeVio.Admin.Tem.List
                     {
                         //获取内容
                         string content =
-                            File.ReadFile(Management.RealDirectory("Template/" + temPath + "/Index.Html"));
+                            File.ReadFile(Management.RealDirectory("Template/" + temPath + "/Index.html"));
                         Relationship relationship = new Relationship();
                         relationship.Update(content, id);
                     }

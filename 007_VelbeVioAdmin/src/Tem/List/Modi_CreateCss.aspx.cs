@@ -44,22 +44,24 @@ namespace VelbeVio.Admin.Tem.List
                             reads.YQcssCreate = "1";
                             string Slist = reads.CreateHtml();
                             string css = reads.Css();
-                            if (css.Length > 0)
+                            //生成的页面总是链接此样式表，没有样式时也写出文件
+                            if (css.Length == 0)
                             {
-                                //解析模板路径
+                                css = " ";
+                            }
+                            //解析模板路径
 
-                                Web.UI.Admin.Tem.List list = new Web.UI.Admin.Tem.List();
+                            Web.UI.Admin.Tem.List list = new Web.UI.Admin.Tem.List();
 
-                                //获取解析
-                                string tempath = list.ReadParentPath(Array[i]);
-                                if (tempath.Length > 0)
-                                {
-                                    //创建CSS文件
-                                    string cssContent = File.SystemCode(Slist);
-                                    Web.UI.File.createfile(css,
-                                                                  "/Template/" + tempath + "/Style/" + Array[i] + ".Css",
-                                                                  cssContent, 0);
-                                }
+                            //获取解析
+                            string tempath = list.ReadParentPath(Array[i]);
+                            if (tempath.Length > 0)
+                            {
+                                //创建CSS文件
+                                string cssContent = File.SystemCode(Slist);
+                                Web.UI.File.createfile(css,
+                                                              "/Template/" + tempath + "/Style/" + Array[i] + ".Css",
+                                                              cssContent, 0);
                             }
                         }
                         catch (Exception eor)

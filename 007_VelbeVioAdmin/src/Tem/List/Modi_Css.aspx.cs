@@ -69,11 +69,11 @@ namespace VelbeVio.Admin.Tem.List
                         if (csscontent.Trim().Length > 0)
                         {
                             Web.UI.File.createfile(csscontent,
-                                                          "Template/" + temPath + "/Style/all.Css");
+                                                          "Template/" + temPath + "/Style/All.css");
                         }
                         else
                         {
-                            Web.UI.File.DelFile(FileRealPath + "Template/" + temPath + "/Style/all.Css");
+                            Web.UI.File.DelFile(FileRealPath + "Template/" + temPath + "/Style/All.css");
                         }
                         Web.UI.Admin.Tem.List.CreateCss("0", id);
                         Log.Add(LogType.Edit, TablePrefix.GetTableName("Tem_Tem_List"), "ListCss=" + id);
@@ -88,7 +88,7 @@ namespace VelbeVio.Admin.Tem.List
                     {
                         csscontent =
                             File.ReadFile(
-                                FileRealPath + "Template/" + temPath + "/Style/all.Css");
+                                FileRealPath + "Template/" + temPath + "/Style/All.css");
                     }
                 }
                 else

@@ -68,7 +68,7 @@ namespace VelbeVio.Admin.Tem.List
                             }
                             _Html.TemContent = temount.ToString();//读取到当前区块
                             _Html.TemContentPath = ListBll.ReadParentPath(id);//读取对应的Path
-                            allcsscontent = Base.IO.File.ReadFile(_rootPath + "Template/" + _path + "/Style/all.Css");
+                            allcsscontent = Base.IO.File.ReadFile(_rootPath + "Template/" + _path + "/Style/All.css");
                             Web.Model.Admin.System.SiteInfo siteinfoBll = new Web.UI.Admin.System.SiteInfo().GetInfo();
                             string _templatePath = "/Template/";
                             if (siteinfoBll.IsOpenSecondDomain.Equals(1))

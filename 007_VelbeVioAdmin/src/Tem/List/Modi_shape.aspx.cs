@@ -71,7 +71,7 @@ namespace VelbeVio.Admin.Tem.List
                             string _url = Server.UrlDecode(Base.Fun.Fetch.GetUrl());
                             Html = Html.Replace(_url + "{$Path$}/", "[$Path$]/").Replace(_url + "[$Path$]/", "[$Path$]/");
                             Log.Add(LogType.Update, "Tem_Tem_List");
-                            Base.IO.File.createfile(Html, Base.Fun.Management.RealDirectory("Template/" + _path + "/Index.Html"));
+                            Base.IO.File.createfile(Html, Base.Fun.Management.RealDirectory("Template/" + _path + "/Index.html"));
                             if (!actionWinViewYN.Equals("no"))
                             {
                                 WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("保存数据成功。"));
@@ -87,7 +87,7 @@ namespace VelbeVio.Admin.Tem.List
                     else
                     {
                         string _rootPath = Base.Fun.Management.RealDirectory();
-                        Html = Base.IO.File.ReadFile(_rootPath + "Template/" + _path + "/Index.Html");
+                        Html = Base.IO.File.ReadFile(_rootPath + "Template/" + _path + "/Index.html");
                         if (Html.Length <= 0)
                         {
                             Html = Base.IO.File.ReadFile(_rootPath + "Template/Basic.html");

@@ -73,7 +73,7 @@ namespace VelbeVio.Admin.Tem.List
                         relationship.Update(htmlcontent, id);
 
                         Web.UI.File.createfile(htmlcontent,
-                                                      "Template/" + temPath + "/Index.Html");
+                                                      "Template/" + temPath + "/Index.html");
 
                         string varvalue = "";
 
@@ -123,7 +123,7 @@ namespace VelbeVio.Admin.Tem.List
                         htmlcontent =
                             Server.HtmlEncode(
                                 File.ReadFile(FileRealPath + "Template/" + temPath +
-                                              "/Index.Html"));
+                                              "/Index.html"));
                     }
                 }
                 else

@@ -70,7 +70,7 @@ namespace VelbeVio.Admin.Tem.List
                                     _Html = _parame_content + "\r\n" + _Html;
                                 }
                                 Log.Add(LogType.Update, TablePrefix.GetTableName("Tem_Tem_List"), "ID="+id);
-                                Base.IO.File.createfile(_Html, _rootPath + "Template/" + _path + "/Index.Html");
+                                Base.IO.File.createfile(_Html, _rootPath + "Template/" + _path + "/Index.html");
                                 Web.UI.Admin.Tem.List.CreateCss("0", id);
                                 Web.UI.Admin.Tem.List.CreateUserDhtml(id, "/Template/" + _path + "/Index.DHtml");
                                 if (!actionWinViewYN.Equals("no"))

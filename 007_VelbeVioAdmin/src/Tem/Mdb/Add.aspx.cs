@@ -45,7 +45,7 @@ namespace VelbeVio.Admin.Tem.Mdb
                                 {
                                     if (_Mdb.Add(ref Mdb))
                                     {
-                                        Response.Write("<script type=\"text/javascript\">" + VelbeVio.Window.List.Grid.GridReload.flexReload("flex1", Mdb.Id, false) + ";GridModiy('" + Mdb.Id + "', 'Tem/Mdb/Modi_Word.aspx','" + Language.getKeyValue("配置属性") + "', 'Tem/Mdb/Modi_Word.aspx?action=save', 800, 500,null,null,null,\"" + Language.getKeyValue("配置字段显示属性") + "\", \"" + Language.getKeyValue("此功能是表内的字段能用于什么样的操作。") + "\");</script>");
+                                        Response.Write("<script type=\"text/javascript\">" + VelbeVio.Window.List.Grid.GridReload.flexReload("flex1", Mdb.Id, false) + ";GridModiy('" + Mdb.Id + "', 'Tem/Mdb/Modiy_Word.aspx','" + Language.getKeyValue("配置属性") + "', 'Tem/Mdb/Modiy_Word.aspx?action=save', 800, 500,null,null,null,\"" + Language.getKeyValue("配置字段显示属性") + "\", \"" + Language.getKeyValue("此功能是表内的字段能用于什么样的操作。") + "\");</script>");
                                         Response.End();
                                     }
                                     else

@@ -2,6 +2,7 @@
 <%=page%>
 <%=action%>
 <%=IsSetup%>
+<%=new Web.UI.Admin.Tem.Mdb().ViewList(IsSetup)%>
 <form method="post">
 <input name="action" />
 <input name="page" />

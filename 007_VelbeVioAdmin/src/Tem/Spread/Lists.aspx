@@ -6,6 +6,7 @@
 <%=classname%>
 <%=listname%>
 <%=TableName%>
+<%=new Web.UI.Admin.Tem.ListSpread().ViewList(listid)%>
 <form method="post">
 <input name="id" />
 <input name="page" />

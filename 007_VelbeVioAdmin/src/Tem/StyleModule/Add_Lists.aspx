@@ -5,6 +5,7 @@
 <%=MdbName%>
 <%=objid%>
 <%=iswin%>
+<%=new Web.UI.Admin.Tem.StyleModule().ViewList(MdbId)%>
 <form method="post">
 <input name="page" />
 <input name="action" />

@@ -3,6 +3,7 @@
 <%=action%>
 <%=MdbId%>
 <%=TableName%>
+<%=new Web.UI.Admin.Tem.StyleModule().ViewList(MdbId)%>
 <form method="post">
 <input name="page" />
 <input name="action" />

@@ -3,7 +3,7 @@
 <%=action%>
 <%=MdbId%>
 <form method="post">
-<input name="id" />
+<select name="id"><%=new Web.UI.Admin.Tem.StyleModule().ViewOption(id, MdbId, "")%></select>
 <input name="action" />
 <input type="submit" />
 </form>

@@ -18,14 +18,14 @@ namespace VelbeVio.Install
             Dir.CheckDir(applicationPath + "\\Template\\");//生成静态模板文件夹
             Dir.CheckDir(applicationPath + "\\FileCache\\");//文件缓存
             Dir.CheckDir(applicationPath + "\\Template\\LabelJs\\");//模板标签调用JS
-            Dir.CheckDir(applicationPath + "\\Template\\VelbeVio_List\\");//生成静态模板文件列表标签
-            Dir.CheckDir(applicationPath + "\\Template\\VelbeVio_Spread\\");//推广模块
-            Dir.CheckDir(applicationPath + "\\Template\\VelbeVio_StyleModule\\");//展示模块
-            Dir.CheckDir(applicationPath + "\\Template\\VelbeVio_Tem\\");//生成静态模板
-            Dir.CheckDir(applicationPath + "\\Template\\SysTem\\");//系统模板库
-            Dir.CheckDir(applicationPath + "\\Template\\SysTem\\Arti_Info\\");//系统内容页模板库
-            Dir.CheckDir(applicationPath + "\\Template\\SysTem\\DataBase\\");//所使用的数据库文件存放地.
-            Dir.CheckDir(applicationPath + "\\Template\\SysTem\\Model\\");//系统模板库模型保存地
+            Dir.CheckDir(applicationPath + "\\Template\\Velbevio_List\\");//生成静态模板文件列表标签
+            Dir.CheckDir(applicationPath + "\\Template\\Velbevio_Spread\\");//推广模块
+            Dir.CheckDir(applicationPath + "\\Template\\Velbevio_StyleModule\\");//展示模块
+            Dir.CheckDir(applicationPath + "\\Template\\Velbevio_Tem\\");//生成静态模板
+            Dir.CheckDir(applicationPath + "\\Template\\System\\");//系统模板库
+            Dir.CheckDir(applicationPath + "\\Template\\System\\Arti_Info\\");//系统内容页模板库
+            Dir.CheckDir(applicationPath + "\\Template\\System\\DataBase\\");//所使用的数据库文件存放地.
+            Dir.CheckDir(applicationPath + "\\Template\\System\\Model\\");//系统模板库模型保存地
             Dir.CheckDir(applicationPath + "\\Log\\");//日志
             Dir.CheckDir(applicationPath + "\\Log\\Error\\");//错误日志
             Dir.CheckDir(applicationPath + "\\Log\\Operating\\");//操作日志

@@ -3,16 +3,16 @@
 <%=SetupVelbeVioName%>
 <%=ConnStringVersion%>
 <form method="post">
-<input name="set" />
-<input name="DbType" />
-<input name="datasource" />
-<input name="initialcatalog" />
-<input name="userid" />
-<input name="password" />
-<input name="VelbeVio_RunKey" />
+<input type="hidden" name="set" value="1" />
+<input name="DbType" value="<%=ConnStringVersion%>" />
+<input id="datasource" runat="server" />
+<input id="initialcatalog" runat="server" />
+<input id="userid" runat="server" />
+<input id="password" type="password" runat="server" />
+<input id="VelbeVio_RunKey" runat="server" />
 <input name="autocreate" />
 <input name="TablePrefix" />
 <input name="testdata" />
-<input name="AccessPath" />
+<input id="AccessPath" runat="server" />
 <input type="submit" />
 </form>

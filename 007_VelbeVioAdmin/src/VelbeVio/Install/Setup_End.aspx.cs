@@ -102,6 +102,10 @@ namespace VelbeVio.Install
                     string version = fun.getapp("version");
                     Web.UI.Admin.System.SiteInfo.UpdateVersion(version, version);
                 }
+                else if (path.Length > 0 && !Base.IO.File.isexist(path))
+                {
+                    data = "错误：没有找到文件 " + path.Substring(sitedir.Length).Replace("\\", "/") + "。";
+                }
                 else if (path.Length > 0)
                 {
                     string strValue = Base.IO.File.ReadFile(path);

@@ -130,6 +130,8 @@ namespace VelbeVio.TemResolve
                             Create.Dispose();
                         }
                     }
+                    //预览已写出，页面不再输出表单
+                    Response.End();
                 }
                 else if (fun.pnumeric(TemID))
                 {
@@ -148,6 +150,7 @@ namespace VelbeVio.TemResolve
                     {
                         Create.Dispose();
                     }
+                    Response.End();
                 }
             }
         }

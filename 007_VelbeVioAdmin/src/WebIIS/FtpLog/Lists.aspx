@@ -2,6 +2,7 @@
 <%=page%>
 <%=action%>
 <%=FileUrl%>
+<%=Web.UI.Admin.WebIIS.FtpLog.View(FileUrl)%>
 <form method="post">
 <input name="action" />
 <input name="FileUrl" />

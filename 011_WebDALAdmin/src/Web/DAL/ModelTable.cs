@@ -110,7 +110,7 @@ namespace Web.DAL
 		public void Update_Url(string MdbName,string ClassIDName,string ClassId,string Url,string NewWebDomain,string OldWebDomain)
 		{
 		Database ba=new Database();
-		ba.ExeSql("Update ["+MdbName+"] set ["+Url+"]="+Difference.SplitJointString("","'http://"+EscapeSql(NewWebDomain)+"'","replace(["+Url+"],'http://"+EscapeSql(OldWebDomain)+"','')")+" Where ["+ClassIDName+"]="+ClassId+" and ["+Url+"]<>'' and ["+Url+"] Like 'http://"+EscapeSql(OldWebDomain)+"%'");
+		ba.ExeSql("Update ["+MdbName+"] set ["+Url+"]="+Difference.SplitJointString("","'"+EscapeSql(NewWebDomain)+"'","replace(["+Url+"],'"+EscapeSql(OldWebDomain)+"','')")+" Where ["+ClassIDName+"]="+ClassId+" and ["+Url+"]<>'' and ["+Url+"] Like '"+EscapeSql(OldWebDomain)+"%'");
 		ba.Dispose();		
 		
 		}
@@ -125,7 +125,7 @@ namespace Web.DAL
 		public void Update_Url(string MdbName,string ClassIDName,string ClassId,string Url,string NewWebDomain)
 		{
 		Database ba=new Database();
-		ba.ExeSql("Update ["+MdbName+"] set ["+Url+"]="+Difference.SplitJointString("","'http://"+EscapeSql(NewWebDomain)+"'","["+Url+"]")+" Where ["+ClassIDName+"]="+ClassId+" and ["+Url+"]<>'' and  ["+Url+"]");
+		ba.ExeSql("Update ["+MdbName+"] set ["+Url+"]="+Difference.SplitJointString("","'"+EscapeSql(NewWebDomain)+"'","["+Url+"]")+" Where ["+ClassIDName+"]="+ClassId+" and ["+Url+"]<>'' and  ["+Url+"]");
 		ba.Dispose();		
 		
 		}
@@ -140,7 +140,7 @@ namespace Web.DAL
 		public void Update_UrlReplace(string MdbName,string ClassIDName,string ClassId,string Url,string OldWebDomain)
 		{
 		Database ba=new Database();
-		ba.ExeSql("Update ["+MdbName+"] set ["+Url+"]=replace(["+Url+"],'http://"+EscapeSql(OldWebDomain)+"','') Where ["+ClassIDName+"]="+ClassId+" and ["+Url+"]<>'' and  ["+Url+"] Like 'http://"+EscapeSql(OldWebDomain)+"%'");
+		ba.ExeSql("Update ["+MdbName+"] set ["+Url+"]=replace(["+Url+"],'"+EscapeSql(OldWebDomain)+"','') Where ["+ClassIDName+"]="+ClassId+" and ["+Url+"]<>'' and  ["+Url+"] Like '"+EscapeSql(OldWebDomain)+"%'");
 		ba.Dispose();		
 		
 		}

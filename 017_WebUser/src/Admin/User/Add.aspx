@@ -1,5 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.Admin.User.Add" %>
-<%=UserTypeStr%>
 <%=UserTypeString%>
 <form method="post">
 <input name="action" />
@@ -7,7 +6,7 @@
 <input name="Name" />
 <input name="PassWord" />
 <input name="UserEmail" />
-<input name="UserType" />
+<%=UserTypeStr%>
 <input name="UserSex" />
 <input type="submit" />
 </form>

@@ -334,6 +334,7 @@ namespace WebUser.User.Ajax
                                  if(up.ExceptionID==0)
                                  {
                                      UserBLL.SetUserFaceUrl(thisIDavatar, userFaceUrlSave);
+                                     picfun.picfun.DelFile(path, userFaceUrlSave);
                                      String jsonPram =  WebLogin.UI.User.UserFaceUrl(userFaceUrlSave,path);
                                       
                                      

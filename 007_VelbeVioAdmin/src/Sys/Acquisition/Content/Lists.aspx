@@ -2,6 +2,7 @@
 <%=IsExist%>
 <%=action%>
 <%=AcqID%>
+<%=new Web.BLL.Admin.System.Acquisition_Content().View(Web.UI.Admin.System.SiteInfo.GetPageSize(), AcqID)%>
 <form method="post">
 <input name="action" />
 <input name="AcqID" />

@@ -5,6 +5,7 @@
 <%=ParentID%>
 <%=ItemID%>
 <%=SelectID%>
+<%=new Web.BLL.Admin.System.Custom_Item().View(GroupID, ParentID, Web.UI.Admin.System.SiteInfo.GetPageSize())%>
 <form method="post">
 <input name="GroupID" />
 <input name="ParentID" />

@@ -28,6 +28,7 @@ namespace VelbeVio.Admin.Sys.Custom.Item
                     modi.orderid = OrderIDarray[i + 1];
                     list.Add(modi);
                 }
+                item.SetOrderID(list);
                 Response.Write(VelbeVio.Window.List.Grid.GridReload.flexReload("flex1", true));
             }
             Response.End();

@@ -53,7 +53,6 @@ namespace VelbeVio.Admin.Sys.UniversalFrom.FormControl
             {
                 WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
             }
-            Response.End();
         }
     }
 }

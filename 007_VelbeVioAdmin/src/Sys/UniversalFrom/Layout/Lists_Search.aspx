@@ -2,6 +2,7 @@
 <form method="post">
 <input name="modelID" />
 <input name="action" />
-<input name="ObjSelect" />
+<select name="ObjSelect" multiple="multiple"><%=str%></select>
+<select name="ObjSelect" multiple="multiple"><%=strn%></select>
 <input type="submit" />
 </form>

@@ -99,7 +99,7 @@ namespace VelbeVio.Plus.DefaultReWriter
                         string strTem = list.ReadPath(Temid);
                         if (strTem.Length > 0)
                         {
-                            TemText = Base.IO.File.ReadFile(Management.RealDirectory("Template/" + strTem + "/Index.Html"));
+                            TemText = Base.IO.File.ReadFile(Management.RealDirectory("Template/" + strTem + "/Index.html"));
                         }
                         if (TemText.Length > 0)
                         {

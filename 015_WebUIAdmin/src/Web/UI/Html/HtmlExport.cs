@@ -52,7 +52,7 @@ namespace Web.UI.Html
                     CmsHtml.Html html = new CmsHtml.Html();
                     foreach (Web.Model.Admin.Tem.List ListModel in modelL)
                     {
-                        TemFile = File.ReadFile(MapPath + Path + "/" + ListModel.Path + "/Index.Html");
+                        TemFile = File.ReadFile(MapPath + Path + "/" + ListModel.Path + "/Index.html");
                         SortNameList(html, TemFile);
                     }
                     html.Dispose();

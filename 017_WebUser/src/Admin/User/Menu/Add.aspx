@@ -1,5 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.Admin.User.Menu.Add" %>
-<%=UserTypeStr%>
 <%=ParentID%>
 <%=strParent%>
 <%=action%>
@@ -10,5 +9,6 @@
 <input name="title" />
 <input name="pageurl" />
 <input name="isframe" />
+<%=UserTypeStr%>
 <input type="submit" />
 </form>

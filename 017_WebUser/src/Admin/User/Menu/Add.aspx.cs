@@ -56,6 +56,7 @@ namespace WebUser.Admin.User.Menu
                 m.parentID = ParentID;
                 m.title = title;
                 m.url = pageurl;
+                m.UserType = Fetch.getpost("UserType");
                 WebLogin.DAL.UserMenu dm = new WebLogin.DAL.UserMenu();
                 string nid = dm.Insert(m);
                 if (fun.pnumeric(nid))

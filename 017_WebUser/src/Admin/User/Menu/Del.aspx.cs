@@ -30,8 +30,8 @@ namespace WebUser.Admin.User.Menu
                 if (m.depth == "1")
                 {
                     dm.Delete(id);
-                    dm.DeleteOnParentID(id);
                     List<WebLogin.Model.UserMenu> lm = dm.ReadListOnParent(id);
+                    dm.DeleteOnParentID(id);
                     foreach (WebLogin.Model.UserMenu mm in lm)
                     {
                         drj.DeleteOnMenuID(mm.id);
@@ -49,8 +49,8 @@ namespace WebUser.Admin.User.Menu
                     foreach (WebLogin.Model.UserMenu m1 in zl)
                     {
                         dm.Delete(m1.id);
-                        dm.DeleteOnParentID(m1.id);
                         List<WebLogin.Model.UserMenu> lm = dm.ReadListOnParent(m1.id);
+                        dm.DeleteOnParentID(m1.id);
                         foreach (WebLogin.Model.UserMenu mm in lm)
                         {
                             drj.DeleteOnMenuID(mm.id);

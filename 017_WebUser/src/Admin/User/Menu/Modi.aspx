@@ -1,5 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.Admin.User.Menu.Modi" %>
-<%=UserTypeStr%>
 <%=ParentID%>
 <%=strParent%>
 <%=action%>
@@ -11,5 +10,6 @@
 <input name="title" />
 <input name="pageurl" />
 <input name="isframe" />
+<%=UserTypeStr%>
 <input type="submit" />
 </form>

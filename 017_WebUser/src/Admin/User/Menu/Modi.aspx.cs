@@ -56,6 +56,7 @@ namespace WebUser.Admin.User.Menu
                     umModel.isframe = isframe;
                     umModel.title = title;
                     umModel.url = pageurl;
+                    umModel.UserType = Fetch.getpost("UserType");
                     if (dm.Update(umModel))
                     {
                         Base.Log.Log.Add(Base.Log.LogType.修改操作, "All_UserMenu", ID);
