@@ -6,7 +6,7 @@
 <input name="classid" />
 <input name="id" />
 <input name="ViewFieldID" />
-<input name="Type" />
+<input name="Type" value="<%: Type %>" />
 <input name="action" />
 <input name="FieldID" />
 <input name="ImgListInput" />

@@ -4,7 +4,7 @@
 <input name="action" />
 <input name="Type" />
 <input name="ClassID" />
-<input name="ID" />
+<input name="ID" value="<%: ID %>" />
 <input name="AddUserId" />
 <input type="submit" />
 </form>

@@ -8,14 +8,14 @@
 <%=Url%>
 <form method="post">
 <input name="action" />
-<input name="FieldType" />
+<input name="FieldType" value="<%: FieldType %>" />
 <input name="View" />
-<input name="Type" />
-<input name="ClassID" />
-<input name="id" />
+<input name="Type" value="<%: Type %>" />
+<input name="ClassID" value="<%: ClassID %>" />
+<input name="id" value="<%: id %>" />
 <input name="MType" />
 <input name="MClassID" />
-<input name="Title" />
-<input name="Url" />
+<input name="Title" value="<%: Title %>" />
+<input name="Url" value="<%: Url %>" />
 <input type="submit" />
 </form>

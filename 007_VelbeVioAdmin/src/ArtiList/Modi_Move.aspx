@@ -6,9 +6,9 @@
 <%=cateType%>
 <form method="post">
 <input name="action" />
-<input name="ClassId" />
-<input name="ModelId" />
-<input name="Move" />
+<input name="ClassId" value="<%: ClassId %>" />
+<input name="ModelId" value="<%: ModelId %>" />
+<input name="Move" value="<%: Move %>" />
 <input name="Type" />
 <input name="Id" />
 <input name="AddSpecialid" />

@@ -43,14 +43,14 @@
 <%=WinMove%>
 <%=CreateFileExt%>
 <form method="post">
-<input name="ClassId" />
+<input name="ClassId" value="<%: ClassId %>" />
 <input name="action" />
-<input name="Type" />
-<input name="domainid" />
+<input name="Type" value="<%: Type %>" />
+<input name="domainid" value="<%: domainid %>" />
 <input name="ClassName" />
 <input name="Property_Color" />
 <input name="Property_Bold" />
-<input name="WorkFlowID" />
+<input name="WorkFlowID" value="<%: WorkFlowID %>" />
 <input name="ClassUrl" />
 <input name="ListUrl" />
 <input name="Content" />
@@ -62,7 +62,7 @@
 <input name="Index_Tem_Classid" />
 <input name="Index_Tem_Listid" />
 <input name="ClassCompetence" />
-<input name="IsPrivileges" />
+<input name="IsPrivileges" value="<%: IsPrivileges %>" />
 <input name="List_Tem_Classid" />
 <input name="List_Tem_Listid" />
 <input name="Content_Tem_Classid" />
@@ -73,9 +73,9 @@
 <input name="ModiChildModel" />
 <input name="PicUrl" />
 <input name="ClassPic" />
-<input name="WinWidth" />
-<input name="WinHeight" />
-<input name="WinMove" />
+<input name="WinWidth" value="<%: WinWidth %>" />
+<input name="WinHeight" value="<%: WinHeight %>" />
+<input name="WinMove" value="<%: WinMove %>" />
 <input name="ImgListInput" />
 <input type="submit" />
 </form>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Category.Modi_Merge" %>
 <%=cateType%>
 <form method="post">
-<input name="cateType" />
+<input name="cateType" value="<%: cateType %>" />
 <input name="action" />
 <input name="YClassid" />
 <input name="MClassid" />

@@ -4,9 +4,9 @@
 <%=Type%>
 <%=ModelID%>
 <form method="post">
-<input name="ClassID" />
+<input name="ClassID" value="<%: ClassID %>" />
 <input name="action" />
-<input name="Type" />
-<input name="ModelID" />
+<input name="Type" value="<%: Type %>" />
+<input name="ModelID" value="<%: ModelID %>" />
 <input type="submit" />
 </form>

@@ -43,10 +43,10 @@
 <%=WinMove%>
 <%=CreateFileExt%>
 <form method="post">
-<input name="SpecialId" />
+<input name="SpecialId" value="<%: SpecialId %>" />
 <input name="action" />
-<input name="Type" />
-<input name="domainid" />
+<input name="Type" value="<%: Type %>" />
+<input name="domainid" value="<%: domainid %>" />
 <input name="ClassName" />
 <input name="Property_Color" />
 <input name="Property_Bold" />
@@ -67,15 +67,15 @@
 <input name="Content_Tem_Listid" />
 <input name="Content_Url" />
 <input name="FieldID" />
-<input name="IsPrivileges" />
-<input name="WorkFlowID" />
+<input name="IsPrivileges" value="<%: IsPrivileges %>" />
+<input name="WorkFlowID" value="<%: WorkFlowID %>" />
 <input name="ModiContentModel" />
 <input name="ModiChildModel" />
 <input name="PicUrl" />
 <input name="SpecialPic" />
-<input name="WinWidth" />
-<input name="WinHeight" />
-<input name="WinMove" />
+<input name="WinWidth" value="<%: WinWidth %>" />
+<input name="WinHeight" value="<%: WinHeight %>" />
+<input name="WinMove" value="<%: WinMove %>" />
 <input name="ImgListInput" />
 <input type="submit" />
 </form>

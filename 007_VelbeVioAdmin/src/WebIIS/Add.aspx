@@ -9,7 +9,7 @@
 <input name="FtpUName" />
 <input name="FtpUPass" />
 <input name="FtpPort" />
-<input name="FtpPassive" />
+<input name="FtpPassive" value="0" />
 <input name="FtpPath" />
 <input name="DelSourceFile" />
 <input type="submit" />

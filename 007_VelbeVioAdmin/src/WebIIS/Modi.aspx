@@ -11,16 +11,16 @@
 <%=FtpPath%>
 <%=DelSourceFile%>
 <form method="post">
-<input name="id" />
+<input name="id" value="<%: id %>" />
 <input name="action" />
 <input name="webname" />
-<input name="FtpIP" />
-<input name="FtpUName" />
-<input name="FtpUPass" />
-<input name="FtpPort" />
-<input name="FtpPassive" />
-<input name="FtpPath" />
-<input name="DelSourceFile" />
+<input name="FtpIP" value="<%: FtpIP %>" />
+<input name="FtpUName" value="<%: FtpUName %>" />
+<input name="FtpUPass" value="<%: FtpUPass %>" />
+<input name="FtpPort" value="<%: FtpPort %>" />
+<input name="FtpPassive" value="<%: FtpPassive %>" />
+<input name="FtpPath" value="<%: FtpPath %>" />
+<input name="DelSourceFile" value="<%: DelSourceFile %>" />
 <input name="domainname" />
 <input type="submit" />
 </form>

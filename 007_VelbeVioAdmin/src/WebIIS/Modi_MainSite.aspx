@@ -14,16 +14,16 @@
 <%=Type%>
 <%=OssName%>
 <form method="post">
-<input name="id" />
+<input name="id" value="<%: id %>" />
 <input name="action" />
 <input name="type" />
-<input name="FtpIP" />
-<input name="FtpUName" />
-<input name="FtpUPass" />
-<input name="FtpPort" />
-<input name="OssName" />
-<input name="FtpPassive" />
-<input name="FtpPath" />
-<input name="DelSourceFile" />
+<input name="FtpIP" value="<%: FtpIP %>" />
+<input name="FtpUName" value="<%: FtpUName %>" />
+<input name="FtpUPass" value="<%: FtpUPass %>" />
+<input name="FtpPort" value="<%: FtpPort %>" />
+<input name="OssName" value="<%: OssName %>" />
+<input name="FtpPassive" value="<%: FtpPassive %>" />
+<input name="FtpPath" value="<%: FtpPath %>" />
+<input name="DelSourceFile" value="<%: DelSourceFile %>" />
 <input type="submit" />
 </form>

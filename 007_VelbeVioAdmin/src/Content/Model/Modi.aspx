@@ -8,11 +8,12 @@
 <%=tableNameOld%>
 <%=Type%>
 <form method="post">
-<input name="modelName" />
-<input name="description" />
-<input name="Type" />
-<input name="tableName" />
-<input name="tableNameOld" />
-<input name="filename" />
+<input name="action" />
+<input name="modelName" value="<%: modelName %>" />
+<input name="description" value="<%: description %>" />
+<input name="Type" value="<%: Type %>" />
+<input name="tableName" value="<%: tableName %>" />
+<input name="tableNameOld" value="<%: tableNameOld %>" />
+<input name="filename" value="<%: filename %>" />
 <input type="submit" />
 </form>

@@ -3,6 +3,7 @@
 <%=filename%>
 <%=modelID%>
 <form method="post">
-<input name="filename" />
+<input name="action" />
+<input name="filename" value="<%: filename %>" />
 <input type="submit" />
 </form>

@@ -27,20 +27,20 @@
 <%=CustomList%>
 <form method="post">
 <input name="ID" />
-<input name="modelID" />
+<input name="modelID" value="<%: modelID %>" />
 <input name="action" />
 <input name="longRange_2" />
-<input name="fieldName" />
-<input name="IsSys" />
-<input name="position" />
-<input name="fieldName_old" />
-<input name="description" />
-<input name="tips" />
-<input name="fieldType" />
-<input name="parameters" />
+<input name="fieldName" value="<%: fieldName %>" />
+<input name="IsSys" value="<%: IsSys %>" />
+<input name="position" value="<%: position %>" />
+<input name="fieldName_old" value="<%: fieldName_old %>" />
+<input name="description" value="<%: description %>" />
+<input name="tips" value="<%: tips %>" />
+<input name="fieldType" value="<%: fieldType %>" />
+<input name="parameters" value="<%: parameters %>" />
 <input name="longRange_1" />
-<input name="regular" />
-<input name="regularTips" />
+<input name="regular" value="<%: regular %>" />
+<input name="regularTips" value="<%: regularTips %>" />
 <input name="fieldType_Old" />
 <input type="submit" />
 </form>

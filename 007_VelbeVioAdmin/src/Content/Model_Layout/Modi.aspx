@@ -3,7 +3,7 @@
 <%=layoutid%>
 <form method="post">
 <input name="action" />
-<input name="layoutid" />
+<input name="layoutid" value="<%: layoutid %>" />
 <input name="view" />
 <input type="submit" />
 </form>

@@ -9,8 +9,8 @@
 </form>
 <form method="post">
 <input name="action" />
-<input name="id" />
-<input name="Title" />
-<input name="Roles" />
+<input name="id" value="<%: id %>" />
+<input name="Title" value="<%: Title %>" />
+<input name="Roles" value="<%: Roles %>" />
 <input type="submit" />
 </form>

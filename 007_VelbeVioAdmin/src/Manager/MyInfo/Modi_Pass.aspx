@@ -3,6 +3,6 @@
 <%=newPass%>
 <form method="post">
 <input name="action" />
-<input name="newPass" />
+<input name="newPass" value="<%: newPass %>" />
 <input type="submit" />
 </form>

@@ -68,70 +68,70 @@
 <%=TemPath%>
 <form method="post">
 <input name="action" />
-<input name="id" />
-<input name="title" />
-<input name="PinfoPage" />
-<input name="PinfoPageWz" />
-<input name="Ppage" />
+<input name="id" value="<%: id %>" />
+<input name="title" value="<%: title %>" />
+<input name="PinfoPage" value="<%: PinfoPage %>" />
+<input name="PinfoPageWz" value="<%: PinfoPageWz %>" />
+<input name="Ppage" value="<%: Ppage %>" />
 <input name="Ppage_0" />
 <input name="Ppage_1" />
 <input name="Ppage_0Name" />
 <input name="Ppage_1Name" />
-<input name="Pcurrent" />
+<input name="Pcurrent" value="<%: Pcurrent %>" />
 <input name="Pcurrent_0" />
 <input name="Pcurrent_1" />
 <input name="Pcurrent_0Name" />
 <input name="Pcurrent_1Name" />
-<input name="PTotal" />
+<input name="PTotal" value="<%: PTotal %>" />
 <input name="PTotal_0" />
 <input name="PTotal_1" />
 <input name="PTotal_0Name" />
 <input name="PTotal_1Name" />
-<input name="PinfoRecord" />
-<input name="PinfoRecordWz" />
-<input name="Precord" />
+<input name="PinfoRecord" value="<%: PinfoRecord %>" />
+<input name="PinfoRecordWz" value="<%: PinfoRecordWz %>" />
+<input name="Precord" value="<%: Precord %>" />
 <input name="Precord_0" />
 <input name="Precord_1" />
 <input name="Precord_2" />
 <input name="Precord_0Name" />
 <input name="Precord_1Name" />
 <input name="Precord_2Name" />
-<input name="PIndex" />
-<input name="PIndex_View" />
-<input name="PIndexEnd" />
-<input name="PIndexEndName" />
-<input name="PIndexType" />
-<input name="PIndexWz" />
+<input name="PIndex" value="<%: PIndex %>" />
+<input name="PIndex_View" value="<%: PIndex_View %>" />
+<input name="PIndexEnd" value="<%: PIndexEnd %>" />
+<input name="PIndexEndName" value="<%: PIndexEndName %>" />
+<input name="PIndexType" value="<%: PIndexType %>" />
+<input name="PIndexWz" value="<%: PIndexWz %>" />
 <input name="PIndex_0" />
 <input name="PIndex_1" />
 <input name="PIndex_0Name" />
 <input name="PIndex_1Name" />
-<input name="PEnd" />
-<input name="PEnd_View" />
-<input name="PEndType" />
-<input name="PEndWz" />
+<input name="PEnd" value="<%: PEnd %>" />
+<input name="PEnd_View" value="<%: PEnd_View %>" />
+<input name="PEndType" value="<%: PEndType %>" />
+<input name="PEndWz" value="<%: PEndWz %>" />
 <input name="PEnd_0" />
 <input name="PEnd_1" />
 <input name="PEnd_0Name" />
 <input name="PEnd_1Name" />
-<input name="Ppagelist" />
-<input name="PpagelistType" />
-<input name="PpagelistWz" />
-<input name="AllPage" />
+<input name="Ppagelist" value="<%: Ppagelist %>" />
+<input name="PpagelistType" value="<%: PpagelistType %>" />
+<input name="PpagelistWz" value="<%: PpagelistWz %>" />
+<input name="AllPage" value="<%: AllPage %>" />
 <input name="Pstate_0" />
 <input name="Pstate_1" />
 <input name="Pstate_0Name" />
 <input name="Pstate_1Name" />
-<input name="Pform" />
-<input name="PformWz" />
-<input name="Pgo" />
-<input name="PgoMess" />
+<input name="Pform" value="<%: Pform %>" />
+<input name="PformWz" value="<%: PformWz %>" />
+<input name="Pgo" value="<%: Pgo %>" />
+<input name="PgoMess" value="<%: PgoMess %>" />
 <input name="Pform_0" />
 <input name="Pform_1" />
 <input name="Pform_2" />
 <input name="Pform_0Name" />
 <input name="Pform_1Name" />
-<input name="pagecss" />
+<input name="pagecss" value="<%: pagecss %>" />
 <input name="oldpagecss" />
 <input type="submit" />
 </form>

@@ -5,8 +5,8 @@
 <%=roleDescription%>
 <form method="post">
 <input name="action" />
-<input name="id" />
-<input name="roleName" />
-<input name="roleDescription" />
+<input name="id" value="<%: id %>" />
+<input name="roleName" value="<%: roleName %>" />
+<input name="roleDescription" value="<%: roleDescription %>" />
 <input type="submit" />
 </form>

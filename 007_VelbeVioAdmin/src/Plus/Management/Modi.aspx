@@ -3,9 +3,9 @@
 <%=Path%>
 <%=Dir%>
 <form method="post">
-<input name="Path" />
-<input name="Dir" />
+<input name="Path" value="<%: Path %>" />
+<input name="Dir" value="<%: Dir %>" />
 <input name="action" />
-<input name="FileContent" />
+<input name="FileContent" value="<%: FileContent %>" />
 <input type="submit" />
 </form>

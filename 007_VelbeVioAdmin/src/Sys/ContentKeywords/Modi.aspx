@@ -9,10 +9,10 @@
 <form method="post">
 <input name="action" />
 <input name="id" />
-<input name="Title" />
-<input name="ReplaceCount" />
-<input name="Type" />
-<input name="Url" />
-<input name="Target" />
+<input name="Title" value="<%: Title %>" />
+<input name="ReplaceCount" value="<%: ReplaceCount %>" />
+<input name="Type" value="<%: Type %>" />
+<input name="Url" value="<%: Url %>" />
+<input name="Target" value="<%: Target %>" />
 <input type="submit" />
 </form>

@@ -5,7 +5,7 @@
 <form method="post">
 <input name="id" />
 <input name="action" />
-<input name="Title" />
+<input name="Title" value="<%: Title %>" />
 <select name="UserRoleID"><option value="0"></option><%=Rolestr%></select>
 <input type="submit" />
 </form>

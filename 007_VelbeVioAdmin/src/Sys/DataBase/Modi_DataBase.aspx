@@ -3,8 +3,8 @@
 <%=LikeContent%>
 <form method="post">
 <input name="action" />
-<input name="mdbname" />
+<input name="mdbname" value="<%: mdbname %>" />
 <%=LikeType%>
-<input name="LikeContent" />
+<input name="LikeContent" value="<%: LikeContent %>" />
 <input type="submit" />
 </form>

@@ -3,7 +3,7 @@
 <%=mdbname%>
 <form method="post">
 <input name="action" />
-<input name="mdbname" />
+<input name="mdbname" value="<%: mdbname %>" />
 <input name="FileName" />
 <input name="type" />
 <input type="submit" />

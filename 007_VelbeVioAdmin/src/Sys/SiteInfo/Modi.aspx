@@ -65,68 +65,68 @@
 <%=IsMediaToFlv%>
 <form method="post">
 <input name="action" />
-<input name="webName" />
-<input name="cacheName" />
-<input name="webUrl" />
-<input name="isCreateHtml" />
-<input name="IsZipHtml" />
-<input name="htmlExt" />
-<input name="webTitle" />
-<input name="webKeywords" />
-<input name="webDescription" />
+<input name="webName" value="<%: webName %>" />
+<input name="cacheName" value="<%: cacheName %>" />
+<input name="webUrl" value="<%: webUrl %>" />
+<input name="isCreateHtml" value="<%: isCreateHtml %>" />
+<input name="IsZipHtml" value="<%: IsZipHtml %>" />
+<input name="htmlExt" value="<%: htmlExt %>" />
+<input name="webTitle" value="<%: webTitle %>" />
+<input name="webKeywords" value="<%: webKeywords %>" />
+<input name="webDescription" value="<%: webDescription %>" />
 <input name="copyRight" />
-<input name="icpRecordNumber" />
-<input name="allowAdminIP" />
-<input name="adminLoginErrorTimes" />
-<input name="badWords" />
-<input name="cutPicPath" />
-<input name="upFilePath" />
-<input name="upFileCreatePath" />
-<input name="upFileCreateFileName" />
-<input name="upFileExt" />
-<input name="upFileSize" />
-<input name="waterMark" />
-<input name="waterMark_WH" />
-<input name="waterMark_Word" />
-<input name="emailSmtp" />
-<input name="emailFrom" />
-<input name="emailName" />
-<input name="emailCnName" />
-<input name="emailPass" />
-<input name="isOpenSecondDomain" />
-<input name="modelDomainUrl" />
-<input name="picDomainUrl" />
-<input name="jsDomainUrl" />
-<input name="IsConsole" />
-<input name="IsAutoCreate" />
-<input name="DefaultPageType" />
-<input name="DhtmlCacheTime" />
-<input name="IsOpenWord" />
-<input name="Watermark_Quality" />
-<input name="Watermark_websiteurl" />
-<input name="PageSize" />
-<input name="AppErrorLog" />
+<input name="icpRecordNumber" value="<%: icpRecordNumber %>" />
+<input name="allowAdminIP" value="<%: allowAdminIP %>" />
+<input name="adminLoginErrorTimes" value="<%: adminLoginErrorTimes %>" />
+<input name="badWords" value="<%: badWords %>" />
+<input name="cutPicPath" value="<%: cutPicPath %>" />
+<input name="upFilePath" value="<%: upFilePath %>" />
+<input name="upFileCreatePath" value="<%: upFileCreatePath %>" />
+<input name="upFileCreateFileName" value="<%: upFileCreateFileName %>" />
+<input name="upFileExt" value="<%: upFileExt %>" />
+<input name="upFileSize" value="<%: upFileSize %>" />
+<input name="waterMark" value="<%: waterMark %>" />
+<input name="waterMark_WH" value="<%: waterMark_WH %>" />
+<input name="waterMark_Word" value="<%: waterMark_Word %>" />
+<input name="emailSmtp" value="<%: emailSmtp %>" />
+<input name="emailFrom" value="<%: emailFrom %>" />
+<input name="emailName" value="<%: emailName %>" />
+<input name="emailCnName" value="<%: emailCnName %>" />
+<input name="emailPass" value="<%: emailPass %>" />
+<input name="isOpenSecondDomain" value="<%: isOpenSecondDomain %>" />
+<input name="modelDomainUrl" value="<%: modelDomainUrl %>" />
+<input name="picDomainUrl" value="<%: picDomainUrl %>" />
+<input name="jsDomainUrl" value="<%: jsDomainUrl %>" />
+<input name="IsConsole" value="<%: IsConsole %>" />
+<input name="IsAutoCreate" value="<%: IsAutoCreate %>" />
+<input name="DefaultPageType" value="<%: DefaultPageType %>" />
+<input name="DhtmlCacheTime" value="<%: DhtmlCacheTime %>" />
+<input name="IsOpenWord" value="<%: IsOpenWord %>" />
+<input name="Watermark_Quality" value="<%: Watermark_Quality %>" />
+<input name="Watermark_websiteurl" value="<%: Watermark_websiteurl %>" />
+<input name="PageSize" value="<%: PageSize %>" />
+<input name="AppErrorLog" value="<%: AppErrorLog %>" />
 <%=EditorStyle%>
-<input name="GifOpen" />
-<input name="UploadFileType" />
-<input name="isAutoTask" />
-<input name="waterMark_Pic" />
+<input name="GifOpen" value="<%: GifOpen %>" />
+<input name="UploadFileType" value="<%: UploadFileType %>" />
+<input name="isAutoTask" value="<%: isAutoTask %>" />
+<input name="waterMark_Pic" value="<%: waterMark_Pic %>" />
 <input name="waterMark_Pic_1" />
-<input name="editorfont" />
+<input name="editorfont" value="<%: editorfont %>" />
 <input name="Old_UploadFileType" />
-<input name="DhtmlNoFileUrl" />
-<input name="DhtmlErrorFileUrl" />
-<input name="ImgProtectHadler" />
+<input name="DhtmlNoFileUrl" value="<%: DhtmlNoFileUrl %>" />
+<input name="DhtmlErrorFileUrl" value="<%: DhtmlErrorFileUrl %>" />
+<input name="ImgProtectHadler" value="<%: ImgProtectHadler %>" />
 <input name="OldImgProtectHadler" />
-<input name="VelbeVioRunCount" />
+<input name="VelbeVioRunCount" value="<%: VelbeVioRunCount %>" />
 <input name="OldVelbeVioRunCount" />
-<input name="MediaToFlv" />
-<input name="FlvNum" />
-<input name="widthSize" />
-<input name="heightSize" />
-<input name="FlvTime" />
-<input name="CatchFlvImgSize" />
-<input name="LogoUrl" />
-<input name="DeleSourceFile" />
+<input name="MediaToFlv" value="<%: MediaToFlv %>" />
+<input name="FlvNum" value="<%: FlvNum %>" />
+<input name="widthSize" value="<%: widthSize %>" />
+<input name="heightSize" value="<%: heightSize %>" />
+<input name="FlvTime" value="<%: FlvTime %>" />
+<input name="CatchFlvImgSize" value="<%: CatchFlvImgSize %>" />
+<input name="LogoUrl" value="<%: LogoUrl %>" />
+<input name="DeleSourceFile" value="<%: DeleSourceFile %>" />
 <input type="submit" />
 </form>

@@ -18,21 +18,22 @@
 <%=Ip_Error%>
 <%=Code_Error%>
 <form method="post">
-<input name="modelName" />
-<input name="description" />
-<input name="CheckCode" />
-<input name="ip" />
-<input name="Mess" />
-<input name="filename" />
-<input name="email" />
-<input name="Mess_OK" />
-<input name="Mess_Can" />
-<input name="Mess_OKIng" />
-<input name="Code_Title" />
-<input name="Code_ReLoad" />
-<input name="Code_Error" />
-<input name="Ip_Error" />
-<input name="OkUrl" />
+<input name="action" />
+<input name="modelName" value="<%: modelName %>" />
+<input name="description" value="<%: description %>" />
+<input name="CheckCode" value="<%: CheckCode %>" />
+<input name="ip" value="<%: ip %>" />
+<input name="Mess" value="<%: Mess %>" />
+<input name="filename" value="<%: filename %>" />
+<input name="email" value="<%: email %>" />
+<input name="Mess_OK" value="<%: Mess_OK %>" />
+<input name="Mess_Can" value="<%: Mess_Can %>" />
+<input name="Mess_OKIng" value="<%: Mess_OKIng %>" />
+<input name="Code_Title" value="<%: Code_Title %>" />
+<input name="Code_ReLoad" value="<%: Code_ReLoad %>" />
+<input name="Code_Error" value="<%: Code_Error %>" />
+<input name="Ip_Error" value="<%: Ip_Error %>" />
+<input name="OkUrl" value="<%: OkUrl %>" />
 <input name="memuid" />
 <input type="submit" />
 </form>

@@ -6,13 +6,13 @@
 <%=AuditType%>
 <%=IsOpen%>
 <form method="post">
-<input name="id" />
+<input name="id" value="<%: id %>" />
 <input name="action" />
-<input name="Title" />
-<input name="Content" />
-<input name="AuditLevel" />
-<input name="AuditType" />
-<input name="IsOpen" />
+<input name="Title" value="<%: Title %>" />
+<input name="Content" value="<%: Content %>" />
+<input name="AuditLevel" value="<%: AuditLevel %>" />
+<input name="AuditType" value="<%: AuditType %>" />
+<input name="IsOpen" value="<%: IsOpen %>" />
 <input name="RoleID_0_" />
 <input name="UsersID_0_" />
 <input name="RoleID_1" />

@@ -5,8 +5,8 @@
 <%=mdbid%>
 <form method="post">
 <input name="action" />
-<input name="id" />
-<input name="mdbid" />
-<input name="Title" />
+<input name="id" value="<%: id %>" />
+<input name="mdbid" value="<%: mdbid %>" />
+<input name="Title" value="<%: Title %>" />
 <input type="submit" />
 </form>

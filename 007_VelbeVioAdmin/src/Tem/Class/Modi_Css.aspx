@@ -6,9 +6,9 @@
 <%=Title%>
 <form method="post">
 <input name="action" />
-<input name="ClassID" />
-<input name="FileName" />
-<input name="csscontent" />
-<input name="Title" />
+<input name="ClassID" value="<%: ClassID %>" />
+<input name="FileName" value="<%: FileName %>" />
+<input name="csscontent" value="<%: csscontent %>" />
+<input name="Title" value="<%: Title %>" />
 <input type="submit" />
 </form>

@@ -9,8 +9,8 @@
 <%=mdbid%>
 <form method="post">
 <input name="action" />
-<input name="id" />
-<input name="Title" />
+<input name="id" value="<%: id %>" />
+<input name="Title" value="<%: Title %>" />
 <input name="ListID" />
 <input name="FileName" />
 <input type="submit" />

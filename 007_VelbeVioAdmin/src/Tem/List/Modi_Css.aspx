@@ -5,7 +5,7 @@
 <form method="post">
 <input name="action" />
 <input name="winview" />
-<input name="id" />
-<input name="csscontent" />
+<input name="id" value="<%: id %>" />
+<input name="csscontent" value="<%: csscontent %>" />
 <input type="submit" />
 </form>

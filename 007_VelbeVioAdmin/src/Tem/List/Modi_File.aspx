@@ -4,6 +4,6 @@
 <input name="FileName" />
 <input name="action" />
 <input name="ListID" />
-<input name="FileContent" />
+<input name="FileContent" value="<%: FileContent %>" />
 <input type="submit" />
 </form>

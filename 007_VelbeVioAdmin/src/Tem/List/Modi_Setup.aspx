@@ -8,9 +8,9 @@
 <%=otherform%>
 <form method="post">
 <input name="action" />
-<input name="id" />
-<input name="classid" />
-<input name="artiid" />
-<input name="otherform" />
+<input name="id" value="<%: id %>" />
+<input name="classid" value="<%: classid %>" />
+<input name="artiid" value="<%: artiid %>" />
+<input name="otherform" value="<%: otherform %>" />
 <input type="submit" />
 </form>

@@ -4,7 +4,7 @@
 <%=csscontent%>
 <form method="post">
 <input name="action" />
-<input name="id" />
-<input name="csscontent" />
+<input name="id" value="<%: id %>" />
+<input name="csscontent" value="<%: csscontent %>" />
 <input type="submit" />
 </form>

@@ -3,7 +3,7 @@
 <%=Html%>
 <%=action%>
 <form method="post">
-<input name="id" />
+<input name="id" value="<%: id %>" />
 <input name="action" />
 <input name="winview" />
 <input name="html" />

@@ -4,7 +4,7 @@
 <%=id%>
 <form method="post">
 <input name="action" />
-<input name="id" />
-<input name="htmlcontent" />
+<input name="id" value="<%: id %>" />
+<input name="htmlcontent" value="<%: htmlcontent %>" />
 <input type="submit" />
 </form>

@@ -5,8 +5,8 @@
 <%=issetup%>
 <form method="post">
 <input name="action" />
-<input name="id" />
-<input name="Title" />
-<input name="issetup" />
+<input name="id" value="<%: id %>" />
+<input name="Title" value="<%: Title %>" />
+<input name="issetup" value="<%: issetup %>" />
 <input type="submit" />
 </form>

@@ -4,7 +4,7 @@
 <%=id%>
 <form method="post">
 <input name="action" />
-<input name="id" />
+<input name="id" value="<%: id %>" />
 <input name="RowsCount" />
 <input name="Title_" />
 <input name="Wordname_" />

@@ -8,10 +8,10 @@
 <%=styleid%>
 <%=mdbid%>
 <form method="post">
-<input name="id" />
+<input name="id" value="<%: id %>" />
 <input name="action" />
 <input name="MoId" />
-<input name="CssName" />
-<input name="CssContent" />
+<input name="CssName" value="<%: CssName %>" />
+<input name="CssContent" value="<%: CssContent %>" />
 <input type="submit" />
 </form>

@@ -3,7 +3,7 @@
 <%=UserEmail%>
 <%=ID%>
 <form method="post">
-<input name="ID" />
+<input name="ID" value="<%: ID %>" />
 <input name="action" />
 <input name="PassWord" />
 <input type="submit" />

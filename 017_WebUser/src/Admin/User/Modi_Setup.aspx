@@ -13,15 +13,15 @@
 <%=IsUserType%>
 <form method="post">
 <input name="action" />
-<input name="IsReg" />
-<input name="IsOpenLoginCode" />
-<input name="StopReg" />
-<input name="RegMessage" />
-<input name="IsEmail" />
-<input name="EmailTime" />
-<input name="EmailContent" />
-<input name="PassContent" />
-<input name="IpTime" />
-<input name="IsUserType" />
+<input name="IsReg" value="<%: IsReg %>" />
+<input name="IsOpenLoginCode" value="<%: IsOpenLoginCode %>" />
+<input name="StopReg" value="<%: StopReg %>" />
+<input name="RegMessage" value="<%: RegMessage %>" />
+<input name="IsEmail" value="<%: IsEmail %>" />
+<input name="EmailTime" value="<%: EmailTime %>" />
+<input name="EmailContent" value="<%: EmailContent %>" />
+<input name="PassContent" value="<%: PassContent %>" />
+<input name="IpTime" value="<%: IpTime %>" />
+<input name="IsUserType" value="<%: IsUserType %>" />
 <input type="submit" />
 </form>

@@ -5,8 +5,8 @@
 <form method="post">
 <input name="action" />
 <input name="ID" />
-<input name="OldTitle" />
-<input name="NewTitle" />
-<input name="OrderID" />
+<input name="OldTitle" value="<%: OldTitle %>" />
+<input name="NewTitle" value="<%: NewTitle %>" />
+<input name="OrderID" value="<%: OrderID %>" />
 <input type="submit" />
 </form>

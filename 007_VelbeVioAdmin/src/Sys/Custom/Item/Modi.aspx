@@ -5,7 +5,7 @@
 <form method="post">
 <input name="id" />
 <input name="action" />
-<input name="Title" />
-<input name="OrderID" />
+<input name="Title" value="<%: Title %>" />
+<input name="OrderID" value="<%: OrderID %>" />
 <input type="submit" />
 </form>

@@ -3,7 +3,7 @@
 <%=ID%>
 <%=modelID%>
 <form method="post">
-<input name="modelID" />
+<input name="modelID" value="<%: modelID %>" />
 <input name="id" />
 <input name="action" />
 <input type="submit" />

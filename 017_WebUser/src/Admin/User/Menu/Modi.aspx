@@ -5,7 +5,7 @@
 <%=ID%>
 <%=IsFile%>
 <form method="post">
-<input name="ID" />
+<input name="ID" value="<%: ID %>" />
 <input name="action" />
 <input name="title" />
 <input name="pageurl" />

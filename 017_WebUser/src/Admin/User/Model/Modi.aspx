@@ -8,8 +8,8 @@
 <form method="post">
 <input name="action" />
 <input name="ID" />
-<input name="modelName" />
-<input name="description" />
-<input name="filename" />
+<input name="modelName" value="<%: modelName %>" />
+<input name="description" value="<%: description %>" />
+<input name="filename" value="<%: filename %>" />
 <input type="submit" />
 </form>
