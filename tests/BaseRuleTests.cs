@@ -218,5 +218,19 @@ namespace Tests
             Assert.Equal(new[] { "Main.Css" }, Base.IO.Dir.ReadDirFile(dir, "", false, "*.css").ToArray());
             Assert.Equal(1, Base.IO.Dir.ReadDirFileCount(dir, "*.css"));
         }
+
+        // The article export of one field writes into the upload folder, which deleting its last file removes.
+        [Fact]
+        public void ExcelExportOfOneFieldMakesAMissingFolder()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "vbxls" + Guid.NewGuid().ToString("N"), "Form_1_0.xls");
+            DataTable dt = new DataTable();
+            dt.Columns.Add("Title");
+            dt.Rows.Add("First news");
+
+            Base.Office.ExcelHelper.Export(dt, "News", file);
+
+            Assert.True(File.Exists(file));
+        }
     }
 }

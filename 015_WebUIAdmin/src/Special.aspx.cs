@@ -538,9 +538,9 @@ namespace Web.UI.Admin
                 {
                     PicList.Add(SpecialModel.PicUrl);
                 }
-                if (SpecialModel.SpecialUrl.Length > 0)
+                if (SpecialModel.SpecialPic.Length > 0)
                 {
-                    PicList.Add(SpecialModel.SpecialUrl);
+                    PicList.Add(SpecialModel.SpecialPic);
                 }
                 Arti_Pic.ValueFile(SpecialModel.Content, ref PicList);
                 Arti_Pic.ValueFile(SpecialModel.Summary, ref PicList);
@@ -548,7 +548,7 @@ namespace Web.UI.Admin
 
                 if (PicList.Count > 0)
                 {
-                    Arti_Pic.UpdatePic("Category", "0", SpecialModel.SpecialId, PicList, 0);
+                    Arti_Pic.UpdatePic("Special", "0", SpecialModel.SpecialId, PicList, 0);
                 }
                 if (VideoList.Count > 0)
                 {

@@ -31,6 +31,7 @@ namespace Base.Office
         {
             using (MemoryStream ms = Export(dtSource, strHeaderText, IsDataTableCreateSheet))
             {
+                Directory.CreateDirectory(Path.GetDirectoryName(strFileName));
                 using (FileStream fs = new FileStream(strFileName, FileMode.Create, FileAccess.Write))
                 {
                     byte[] data = ms.ToArray();
@@ -197,8 +198,12 @@ namespace Base.Office
                         font2.Boldweight = 700;
                         headStyle2.SetFont(font2);
                         headerRow2.GetCell(0).CellStyle = headStyle2;
-                        // The title cell is merged across every column of the table.
-                        sheet.AddMergedRegion(new CellRangeAddress(0, 0,0, dtSource.Columns.Count-1));
+                        // The title cell is merged across every column of the table (NPOI refuses a
+                        // region of one cell).
+                        if (dtSource.Columns.Count > 1)
+                        {
+                            sheet.AddMergedRegion(new CellRangeAddress(0, 0,0, dtSource.Columns.Count-1));
+                        }
                         headerRow2 = null;
                     }
                     //Row3

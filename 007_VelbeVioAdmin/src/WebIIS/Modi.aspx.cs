@@ -178,10 +178,12 @@ namespace VelbeVio.Admin.WebIIS
                                 {
                                     //更新所有栏目的生成绑定域名...//更新所有相关信息的生成域名.
                                     Server.ScriptTimeout = 9000000;
+                                    // Bound URLs hold the domain with its scheme, as NoTable.Domain.GetDomain gives it.
+                                    string OldWebDomain = Web.UI.Admin.WebIIS.DoMain.getDoMainWebPath(id), NewWebDomain = (dmm.IsHttps.Equals(1) ? "" : "http://") + DoMainName;
                                     //更新栏目
-                                    Web.UI.Admin.Category.ModiyDoMain(" DoMainID=" + id, dmm.ID, dmm.DoMainName, dmm.Path, dmm.ID, DoMainName, dmm.Path);
+                                    Web.UI.Admin.Category.ModiyDoMain(" DoMainID=" + id, dmm.ID, OldWebDomain, dmm.Path, dmm.ID, NewWebDomain, dmm.Path);
                                     //更新专题
-                                    Web.UI.Admin.Special.ModiyDoMain(" DoMainID=" + id, dmm.ID, dmm.DoMainName, dmm.Path, dmm.ID, DoMainName, dmm.Path);
+                                    Web.UI.Admin.Special.ModiyDoMain(" DoMainID=" + id, dmm.ID, OldWebDomain, dmm.Path, dmm.ID, NewWebDomain, dmm.Path);
                                 }
                                 // The alert is written before the record is saved. The save below
                                 // runs in both branches.

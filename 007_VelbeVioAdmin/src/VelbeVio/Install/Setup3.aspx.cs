@@ -335,6 +335,8 @@ namespace VelbeVio.Install
                     if (create)
                     {
                         Database db = new Database(ConnectionString, SqlLinkStr, false);
+                        //MySql 表名区分大小写：会员 DAL 也写作 All_users，同 db/schema.sql 建视图
+                        if (SqlLinkStr == SqlDataBaseType.MySql) db.ExeSql("CREATE OR REPLACE VIEW [All_users] AS SELECT * FROM [All_Users]");
                         bool isAdmin = db.ExeSql("INSERT INTO [Manager_Roles]([RoleName],[RoleDescription])VALUES (@RoleName,@RoleDescription)"
                                                 , db.CreateParameter("@RoleName", "超级管理员",DbType.String)
                                                 , db.CreateParameter("@RoleDescription", "超级管理员具有所有权限",DbType.String));//创建超级管理员
