@@ -227,9 +227,7 @@ namespace Web.UI.Admin
             string exe = Path + "bin/CmsHtmlCmd.exe";
             if (waits.Count == 0 || !Base.IO.File.isexist(exe)) return;
             string args = "\"" + Path + "\" \"" + Path + "RunFile/" + waits[0] + "\"";
-            // Mono 下由 mono 运行 .exe；参数中 "\" 后的引号会被当作转义，路径改用 "/"
-            if (Environment.OSVersion.Platform == PlatformID.Unix) new Base.Process.ProcessFun().RunExe("mono", ("\"" + exe + "\" " + args).Replace('\\', '/'));
-            else new Base.Process.ProcessFun().RunExe(exe, args);
+            new Base.Process.ProcessFun().RunExe(exe, args);
         }
 
         /// <summary>

@@ -141,6 +141,12 @@ namespace Base.Process
         /// <param name="distance">等待程序运行后在执行代码</param>
         public string RunExe(string FilePath, string FileAction,bool distance)
         {
+            // Mono 下由 mono 运行 .exe；参数中 "\" 后的引号会被当作转义，路径改用 "/"
+            if (Environment.OSVersion.Platform == PlatformID.Unix && FilePath.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
+            {
+                FileAction = ("\"" + FilePath + "\" " + FileAction).Replace('\\', '/');
+                FilePath = "mono";
+            }
             proc = new System.Diagnostics.Process(); 
            
             if (distance)

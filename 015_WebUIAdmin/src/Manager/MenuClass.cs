@@ -223,10 +223,9 @@ namespace Web.UI.Admin.Manager
             string MenuIDS = "", FileIDS = "";
             if (roleid == 0)
             {
-                Web.BLL.Admin.Manager.Manager_FilePermissions FPBLL = new Web.BLL.Admin.Manager.Manager_FilePermissions();
-                MenuIDS = FPBLL.ReadPid(info.RoleIDS);
+                MenuIDS = new Web.BLL.Admin.Manager.Manager_FilePermissions().ReadPid(info.RoleIDS);
                 List<string> IDs = new List<string>();
-                foreach (Web.Model.Admin.Manager.Manager_FilePermissions fp in FPBLL.ReadRoleFileID(info.UserID, info.RoleIDS, 0))
+                foreach (Web.Model.Admin.Manager.Manager_FilePermissions fp in Users.RoleFiles(info))
                 {
                     IDs.Add(fp.FileID);
                 }

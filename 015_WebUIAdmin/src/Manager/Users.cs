@@ -326,7 +326,7 @@ namespace Web.UI.Admin.Manager
         }
 
         //当前管理员各角色的文件权限(每次请求读取一次)
-        private static List<Web.Model.Admin.Manager.Manager_FilePermissions> RoleFiles(UserLogin info)
+        internal static List<Web.Model.Admin.Manager.Manager_FilePermissions> RoleFiles(UserLogin info)
         {
             HttpContext context = HttpContext.Current;
             List<Web.Model.Admin.Manager.Manager_FilePermissions> list = context == null ? null : context.Items[ItemRoleFiles] as List<Web.Model.Admin.Manager.Manager_FilePermissions>;

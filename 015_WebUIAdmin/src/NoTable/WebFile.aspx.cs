@@ -59,7 +59,7 @@ namespace Web.UI.Admin.NoTable
                 string newDirList = String.Join(" ", ArrDir);
                 ProcessFun process = new ProcessFun();
                 string ZipFileName = WebFileDir + "VelbeVio_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".zip";
-                RunFileZip(process, WebPath, WebPath + " " + ZipFileName + " " + newDirList);
+                process.RunExe(WebPath + "bin/FileZip.exe", WebPath + " " + ZipFileName + " " + newDirList, true);
                 if (yb)
                 {
                     if (!string.IsNullOrEmpty(process.Message))
@@ -110,15 +110,6 @@ namespace Web.UI.Admin.NoTable
                 }
             }
             return stu;
-        }
-        /// <summary>
-        /// 运行网站 bin/ 下的 FileZip.exe 并等待其结束；Mono 下由 mono 运行，参数中的 "\" 会被当作转义，路径改用 "/"
-        /// </summary>
-        private static void RunFileZip(ProcessFun process, string WebPath, string Arguments)
-        {
-            string exe = WebPath + "bin/FileZip.exe";
-            if (Environment.OSVersion.Platform == PlatformID.Unix) process.RunExe("mono", ("\"" + exe + "\" " + Arguments).Replace('\\', '/'), true);
-            else process.RunExe(exe, Arguments, true);
         }
         /// <summary>
         /// 是否为网站根目录下的单个目录或文件名
@@ -298,7 +289,7 @@ namespace Web.UI.Admin.NoTable
             if (SiteInfoModel.IsConsole.Equals("1"))
             {
                 ProcessFun process = new ProcessFun();
-                RunFileZip(process, WebPath, ReductionWebPath + " " + WebPath + FileName);
+                process.RunExe(WebPath + "bin/FileZip.exe", ReductionWebPath + " " + WebPath + FileName, true);
                 //外部解压失败时使用内置解压
                 if (!string.IsNullOrEmpty(process.Message))
                 {

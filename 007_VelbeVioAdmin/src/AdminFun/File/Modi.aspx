@@ -3,6 +3,6 @@
 <form method="post">
 <input name="FileName" />
 <input name="action" />
-<input name="FileContent" value="<%: FileContent %>" />
+<input name="FileContent" />
 <input type="submit" />
 </form>

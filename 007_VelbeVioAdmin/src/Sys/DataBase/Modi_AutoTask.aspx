@@ -8,6 +8,6 @@
 <%=MdbLink%>
 <input name="AutoTime" />
 <input name="delday" />
-<input name="baktype" value="<%: baktype %>" />
+<input name="baktype" />
 <input type="submit" />
 </form>

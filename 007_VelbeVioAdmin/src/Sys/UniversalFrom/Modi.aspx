@@ -20,7 +20,7 @@
 <form method="post">
 <input name="action" />
 <input name="modelName" value="<%: modelName %>" />
-<input name="description" value="<%: description %>" />
+<input name="description" />
 <input name="CheckCode" value="<%: CheckCode %>" />
 <input name="ip" value="<%: ip %>" />
 <input name="Mess" value="<%: Mess %>" />

@@ -5,6 +5,6 @@
 <form method="post">
 <input name="action" />
 <input name="id" value="<%: id %>" />
-<input name="htmlcontent" value="<%: htmlcontent %>" />
+<input name="htmlcontent" />
 <input type="submit" />
 </form>
