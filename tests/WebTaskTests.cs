@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -95,6 +97,88 @@ namespace Tests
                 }
                 db.RunSql("DELETE FROM [Manager_Log] WHERE [Name]=@Name", db.CreateParameter("@Name", "webtask test", DbType.String));
                 db.Dispose();
+                Directory.Delete(site, true);
+            }
+        }
+
+        // Under Mono "mono Web.Task.exe" is named after mono: the copy is found by its command line
+        // under the folder given (and not under another), and a second copy refuses to start.
+        [Fact]
+        public void MonoCopyIsCountedAndASecondCopyRefused()
+        {
+            string here = AppDomain.CurrentDomain.BaseDirectory, bin = Path.Combine(Path.GetTempPath(), "webtask_" + Guid.NewGuid().ToString("N").Substring(0, 8)) + "/";
+            Directory.CreateDirectory(bin);
+            File.Copy(Path.Combine(here, "Web.Task.exe"), bin + "Web.Task.exe");
+            File.Copy(AppDomain.CurrentDomain.SetupInformation.ConfigurationFile, bin + "Web.Task.exe.config");
+            Func<Process> start = () =>
+            {
+                ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + bin + "Web.Task.exe\" \"" + bin + "\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = bin };
+                psi.EnvironmentVariables["MONO_PATH"] = here;
+                return Process.Start(psi);
+            };
+            Process first = start();
+            try
+            {
+                List<string> pid = new List<string>();
+                for (DateTime end = DateTime.Now.AddSeconds(30); Base.Process.ProcessFun.getRuningProcess("Web.Task", bin, ref pid) == 0 && DateTime.Now < end; Thread.Sleep(500)) ;
+                Assert.Equal(new List<string> { first.Id.ToString() }, pid);
+                Assert.Equal(0, Base.Process.ProcessFun.getRuningProcess("Web.Task", here));
+
+                Process second = start();
+                Assert.True(second.WaitForExit(30000));
+                Assert.Equal(0, second.ExitCode);
+                Assert.False(first.HasExited);
+            }
+            finally
+            {
+                first.Kill();
+                first.WaitForExit();
+                Directory.Delete(bin, true);
+            }
+        }
+
+        // Task 99 run by Web.Task deletes the expired temporary uploads under the site it was given,
+        // not under the program's own folder, and keeps the fresh ones.
+        [Fact]
+        public void TemporaryUploadCleanupDeletesUnderTheSite()
+        {
+            string site = Path.Combine(Path.GetTempPath(), "webtask_" + Guid.NewGuid().ToString("N").Substring(0, 8)) + "/";
+            string old = "/UpLoadFile/" + TestNames.Unique("old_") + ".jpg", fresh = "/UpLoadFile/" + TestNames.Unique("new_") + ".jpg";
+            Directory.CreateDirectory(site + "UpLoadFile");
+            File.WriteAllText(site + old, "old");
+            File.WriteAllText(site + fresh, "new");
+            Web.BLL.Admin.Arti_Related_File files = new Web.BLL.Admin.Arti_Related_File();
+            string oldID = files.Insert(old, 1, DateTime.Now.AddMinutes(-10)), freshID = files.Insert(fresh, 1, DateTime.Now.AddHours(1));
+            Web.BLL.Admin.System.AutoTask bll = new Web.BLL.Admin.System.AutoTask();
+            Web.Model.Admin.System.AutoTask at = new Web.Model.Admin.System.AutoTask();
+            at.Type = "99";
+            at.ClassID = "0";
+            at.Content = "";
+            at.AutoTime = HttpUtility.UrlEncode("<velbevio name=\"week\" daycontent=\"1234567\" minute=\"time\" minutecontent=\"03:00\" />");
+            string taskId = bll.Insert(at);
+            VelbeVio.Task.Task task = new VelbeVio.Task.Task();
+            Base.Conn.Database db = new Base.Conn.Database();
+            try
+            {
+                // Without a run time the task runs as soon as it is loaded.
+                task.TaskLoad(site);
+                DataTable logs = null;
+                for (DateTime end = DateTime.Now.AddSeconds(60); DateTime.Now < end; Thread.Sleep(500))
+                {
+                    logs = db.GetData("SELECT [Type] FROM [System_AutoTak_Log] WHERE [AtId]=@Id", db.CreateParameter("@Id", taskId, DbType.Int32));
+                    if (logs.Rows.Count > 0 && logs.Rows[0]["Type"].ToString() != "0") break;
+                }
+                Assert.Equal("1", logs.Rows[0]["Type"].ToString());
+                Assert.False(File.Exists(site + old));
+                Assert.True(File.Exists(site + fresh));
+            }
+            finally
+            {
+                task.delete(taskId);
+                bll.Delete(taskId);
+                db.RunSql("DELETE FROM [System_AutoTak_Log] WHERE [AtId]=@Id", db.CreateParameter("@Id", taskId, DbType.Int32));
+                db.Dispose();
+                files.Del(oldID + "," + freshID);
                 Directory.Delete(site, true);
             }
         }

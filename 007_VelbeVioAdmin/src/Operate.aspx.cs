@@ -22,7 +22,7 @@ public partial class Admin_System_Task_Operate : System.Web.UI.Page
     {
         List<string> runList = new List<string>();
         string dirReal = Base.Fun.Management.RealDirectory();
-        ProcessFun.getRuningProcess("Web.Task", "", ref runList);
+        ProcessFun.getRuningProcess("Web.Task", dirReal, ref runList);
        
         Base.Xml.Config config = new Base.Xml.Config(dirReal + "web.config");
         string returntxt = Language.getKeyValue("启动定时任务");
@@ -45,9 +45,9 @@ public partial class Admin_System_Task_Operate : System.Web.UI.Page
             ProcessFun task = new ProcessFun();
             task.eventHandler += new ProcessFun.ReturnEventHandler(fun_eventHandler);
             string exe = dirReal + "bin/Web.Task.exe";
-            // Mono 下由 mono 运行 .exe；参数中的 "\" 会被当作转义，路径改用 "/"。输出不重定向：
+            // Mono 下由 mono 在 bin/ 中运行 .exe（插件按相对名加载）；参数中的 "\" 会被当作转义，路径改用 "/"。输出不重定向：
             // 本请求改写 web.config 后网站重启，再没有读取者，Web.Task 一输出就会出错退出
-            if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", ("\"" + exe + "\" \"" + dirReal + "\"").Replace('\\', '/')) { UseShellExecute = false });
+            if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono", ("\"" + exe + "\" \"" + dirReal + "\"").Replace('\\', '/')) { UseShellExecute = false, WorkingDirectory = (dirReal + "bin").Replace('\\', '/') });
             else task.RunExe(exe, dirReal);
 
             //系统文件启动检查操作

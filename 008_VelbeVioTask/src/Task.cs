@@ -342,7 +342,7 @@ namespace VelbeVio.Task
                                     Web.UI.Admin.System.Acquisition.AutoTaskBak(taskdi.at.Content, taskdi.at.ClassID, path);
                                     break;
                                 case "99":
-                                    Web.UI.Admin.Arti_Pic.DeleteOnTemporaryFile();
+                                    Web.UI.Admin.Arti_Pic.DeleteOnTemporaryFile(path);
                                     break;
                                 case "100":
                                     ///反射加载插件

@@ -441,11 +441,11 @@ namespace Web.UI.Admin
         /// <summary>
         /// 删除超时的临时文件
         /// </summary>
-        public static void DeleteOnTemporaryFile()
+        /// <param name="RealDirectory">站点物理路径</param>
+        public static void DeleteOnTemporaryFile(string RealDirectory)
         {
             Web.BLL.Admin.Arti_Related_File bllRelated = new Web.BLL.Admin.Arti_Related_File();
             List<Web.Model.Admin.Arti_Related_File> fileList = bllRelated.ReadListOnTemporaryFile();//读取超时临时文件
-            string RealDirectory = Base.Fun.Management.RealDirectory();
             foreach (Web.Model.Admin.Arti_Related_File file in fileList)
             {
                 bllRelated.SetNumAero(file.FileID);//设置总使用数为0

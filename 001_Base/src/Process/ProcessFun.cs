@@ -88,6 +88,26 @@ namespace Base.Process
                     key++;
                 }
             }
+            // Mono 下 "mono ProcessName.exe" 的进程名为 mono-sgen：按 /proc/PID/cmdline 再找运行 ProcessName.exe 的 mono 进程（路径中重复的分隔符不计）
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+            {
+                foreach (System.Diagnostics.Process myProcess in System.Diagnostics.Process.GetProcesses())
+                {
+                    try
+                    {
+                        string[] cmd = System.IO.File.ReadAllText("/proc/" + myProcess.Id + "/cmdline").Split('\0');
+                        string exe = Array.Find(cmd, s => s.Length > 0 && !s.StartsWith("-") && s != cmd[0]) ?? "";
+                        if (!myProcess.ProcessName.Equals(ProcessName) && System.IO.Path.GetFileName(cmd[0]).StartsWith("mono") && System.IO.Path.GetFileName(exe).Equals(ProcessName + ".exe") && exe.Replace("/", "\\").Replace("\\\\", "\\").IndexOf(WorkPath.Replace("\\\\", "\\"), StringComparison.CurrentCultureIgnoreCase) != -1)
+                        {
+                            PID.Add(myProcess.Id.ToString());
+                            key++;
+                        }
+                    }
+                    catch
+                    {
+                    }
+                }
+            }
             myProcesses = null;
             return key;
         }

@@ -32,7 +32,7 @@ namespace VelbeVio.Admin.Sys.Task
             if (action.Equals("view"))
             {
                 string webdir = Base.Fun.Management.RealDirectory();
-                if (Base.Process.ProcessFun.getRuningProcess("Web.Task", "") > 0)
+                if (Base.Process.ProcessFun.getRuningProcess("Web.Task", webdir) > 0)
                 {
                     isAutoTask = true;
                 }
