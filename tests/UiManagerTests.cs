@@ -277,6 +277,23 @@ namespace Tests
         }
 
         [Fact]
+        public void CategoryModiReadsTheTextItSaves()
+        {
+            NewContext("http://127.0.0.1/Default.aspx");
+            string classID;
+            using (Base.Conn.Database db = new Base.Conn.Database())
+            {
+                classID = db.GetNewID("INSERT INTO [Category]([ClassName],[Type],[ParentID],[Property],[Content],[Summary],[PicUrl],[ClassPic],[PageTitle],[PageKeyWord],[PageDescription]) VALUES('"
+                    + Unique("cat_") + "',0,0,'Color:red;','intro','sum','/p.jpg','/b.jpg','title','key','desc')").ToString();
+            }
+            // Category/Modi.aspx shows these and saves back what it showed.
+            Web.Model.Admin.Category ca = new Web.Model.Admin.Category();
+            Assert.True(new Web.UI.Admin.Category().ViewOne(ref ca, classID));
+            Assert.Equal(new[] { "Color:red;", "intro", "sum", "/p.jpg", "/b.jpg", "title", "key", "desc" },
+                new[] { ca.Property, ca.Content, ca.Summary, ca.PicUrl, ca.ClassPic, ca.PageTitle, ca.PageKeyWord, ca.PageDescription });
+        }
+
+        [Fact]
         public void LogListShowsTheLogin()
         {
             NewContext("http://127.0.0.1/Login.aspx");

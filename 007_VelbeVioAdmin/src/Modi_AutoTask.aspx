@@ -2,7 +2,7 @@
 <%=action%>
 <%=timecontent%>
 <form method="post">
-<input name="action" />
-<input name="AutoTime" />
+<input type="hidden" name="action" value="save" />
+<input name="AutoTime" value="<%: timecontent %>" />
 <input type="submit" />
 </form>

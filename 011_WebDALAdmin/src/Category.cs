@@ -391,11 +391,20 @@ namespace Web.DAL.Admin
             Web.Model.Admin.Category model = null;
             Database db = new Database();
             DataTable dt = new DataTable();
-            dt = db.GetData("SELECT " + DataRowToModelSqlField + " FROM [" + tableName + "] Where [Classid]=" + ClassID + "");
+            dt = db.GetData("SELECT " + DataRowToModelSqlField + ",[Property],[Content],[Summary],[PicUrl],[ClassPic],[PageTitle],[PageKeyWord],[PageDescription] FROM [" + tableName + "] Where [Classid]=" + ClassID + "");
             db.Dispose();
             if (dt.Rows.Count > 0)
             {
                 model = DataRowToModel(dt.Rows[0]);
+                //修改页显示的其余字段
+                model.Property = dt.Rows[0]["Property"].ToString();
+                model.Content = dt.Rows[0]["Content"].ToString();
+                model.Summary = dt.Rows[0]["Summary"].ToString();
+                model.PicUrl = dt.Rows[0]["PicUrl"].ToString();
+                model.ClassPic = dt.Rows[0]["ClassPic"].ToString();
+                model.PageTitle = dt.Rows[0]["PageTitle"].ToString();
+                model.PageKeyWord = dt.Rows[0]["PageKeyWord"].ToString();
+                model.PageDescription = dt.Rows[0]["PageDescription"].ToString();
             }
             dt.Dispose();
             return model;

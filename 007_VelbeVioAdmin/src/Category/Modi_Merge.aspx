@@ -1,8 +1,8 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Category.Modi_Merge" %>
 <%=cateType%>
 <form method="post">
-<input name="cateType" value="<%: cateType %>" />
-<input name="action" />
+<input type="hidden" name="cateType" value="<%: cateType %>" />
+<input type="hidden" name="action" value="save" />
 <input name="YClassid" />
 <input name="MClassid" />
 <input type="submit" />

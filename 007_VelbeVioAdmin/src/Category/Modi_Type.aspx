@@ -4,8 +4,8 @@
 <%=Type%>
 <%=ModelID%>
 <form method="post">
-<input name="ClassID" value="<%: ClassID %>" />
-<input name="action" />
+<input type="hidden" name="ClassID" value="<%: ClassID %>" />
+<input type="hidden" name="action" value="save" />
 <input name="Type" value="<%: Type %>" />
 <input name="ModelID" value="<%: ModelID %>" />
 <input type="submit" />

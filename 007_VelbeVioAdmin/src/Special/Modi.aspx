@@ -43,36 +43,36 @@
 <%=WinMove%>
 <%=CreateFileExt%>
 <form method="post">
-<input name="SpecialId" value="<%: SpecialId %>" />
-<input name="action" />
+<input type="hidden" name="SpecialId" value="<%: SpecialId %>" />
+<input type="hidden" name="action" value="save" />
 <input name="Type" value="<%: Type %>" />
-<input name="domainid" value="<%: domainid %>" />
-<input name="ClassName" />
-<input name="Property_Color" />
-<input name="Property_Bold" />
-<input name="ClassUrl" />
-<input name="ListUrl" />
-<input name="Content" />
-<input name="Summary" />
-<input name="IsNavi" />
-<input name="PageTitle" />
-<input name="PageKeyWord" />
-<input name="PageDescription" />
-<input name="Index_Tem_Classid" />
-<input name="Index_Tem_Listid" />
+<input<%=domainstring%> value="<%: domainid %>" />
+<input name="ClassName" value="<%=classname%>" />
+<input name="Property_Color" value="<%: property_color %>" />
+<input name="Property_Bold" value="<%: property_bold %>" />
+<input name="ClassUrl" value="<%: classurl %>" />
+<input name="ListUrl" value="<%: listurl %>" />
+<input name="Content<%: Type %>" value="<%: Server.UrlEncode(content) %>" />
+<input name="Summary<%: Type %>" value="<%: Server.UrlEncode(summary) %>" />
+<input name="IsNavi" value="<%: isnavi %>" />
+<input name="PageTitle" value="<%=pagetitle%>" />
+<input name="PageKeyWord" value="<%=pagekeyword%>" />
+<input name="PageDescription" value="<%=pagedescription%>" />
+<input name="Index_Tem_Classid" value="<%: index_tem_class %>" />
+<input name="Index_Tem_Listid" value="<%: index_tem_list %>" />
 <input name="ClassCompetence" />
-<input name="List_Tem_Classid" />
-<input name="List_Tem_Listid" />
-<input name="Content_Tem_Classid" />
-<input name="Content_Tem_Listid" />
-<input name="Content_Url" />
-<input name="FieldID" />
+<input name="List_Tem_Classid" value="<%: list_tem_class %>" />
+<input name="List_Tem_Listid" value="<%: list_tem_list %>" />
+<input name="Content_Tem_Classid" value="<%: content_tem_class %>" />
+<input name="Content_Tem_Listid" value="<%: content_tem_list %>" />
+<input name="Content_Url" value="<%: content_url %>" />
+<input name="FieldID" value="<%: class_model %>" />
 <input name="IsPrivileges" value="<%: IsPrivileges %>" />
 <input name="WorkFlowID" value="<%: WorkFlowID %>" />
 <input name="ModiContentModel" />
 <input name="ModiChildModel" />
-<input name="PicUrl" />
-<input name="SpecialPic" />
+<input name="PicUrl" value="<%: picurl %>" />
+<input name="SpecialPic" value="<%: classpic %>" />
 <input name="WinWidth" value="<%: WinWidth %>" />
 <input name="WinHeight" value="<%: WinHeight %>" />
 <input name="WinMove" value="<%: WinMove %>" />

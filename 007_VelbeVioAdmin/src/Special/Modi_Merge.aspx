@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Special.Modi_Merge" %>
 <form method="post">
-<input name="action" />
+<input type="hidden" name="action" value="save" />
 <input name="YClassid" />
 <input name="MClassid" />
 <input type="submit" />

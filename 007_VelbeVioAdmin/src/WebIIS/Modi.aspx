@@ -11,9 +11,9 @@
 <%=FtpPath%>
 <%=DelSourceFile%>
 <form method="post">
-<input name="id" value="<%: id %>" />
-<input name="action" />
-<input name="webname" />
+<input type="hidden" name="id" value="<%: id %>" />
+<input type="hidden" name="action" value="save" />
+<input name="webname" value="<%: WebName %>" />
 <input name="FtpIP" value="<%: FtpIP %>" />
 <input name="FtpUName" value="<%: FtpUName %>" />
 <input name="FtpUPass" value="<%: FtpUPass %>" />
@@ -21,6 +21,6 @@
 <input name="FtpPassive" value="<%: FtpPassive %>" />
 <input name="FtpPath" value="<%: FtpPath %>" />
 <input name="DelSourceFile" value="<%: DelSourceFile %>" />
-<input name="domainname" />
+<input name="domainname" value="<%: DoMainName %>" />
 <input type="submit" />
 </form>

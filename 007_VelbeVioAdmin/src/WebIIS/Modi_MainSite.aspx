@@ -14,15 +14,15 @@
 <%=Type%>
 <%=OssName%>
 <form method="post">
-<input name="id" value="<%: id %>" />
-<input name="action" />
-<input name="type" />
-<input name="FtpIP" value="<%: FtpIP %>" />
-<input name="FtpUName" value="<%: FtpUName %>" />
-<input name="FtpUPass" value="<%: FtpUPass %>" />
-<input name="FtpPort" value="<%: FtpPort %>" />
-<input name="OssName" value="<%: OssName %>" />
-<input name="FtpPassive" value="<%: FtpPassive %>" />
+<input type="hidden" name="id" value="<%: id %>" />
+<input type="hidden" name="action" value="save" />
+<input name="type" value="<%: Type %>" />
+<input name="FtpIP<%: Type %>" value="<%: FtpIP %>" />
+<input name="FtpUName<%: Type %>" value="<%: FtpUName %>" />
+<input name="FtpUPass<%: Type %>" value="<%: FtpUPass %>" />
+<input name="FtpPort<%: Type %>" value="<%: FtpPort %>" />
+<input name="OssName<%: Type %>" value="<%: OssName %>" />
+<input name="FtpPassive<%: Type %>" value="<%: FtpPassive %>" />
 <input name="FtpPath" value="<%: FtpPath %>" />
 <input name="DelSourceFile" value="<%: DelSourceFile %>" />
 <input type="submit" />

@@ -8,12 +8,13 @@
 <%=tableNameOld%>
 <%=Type%>
 <form method="post">
-<input name="action" />
+<input type="hidden" name="ID" value="<%: modelID %>" />
+<input type="hidden" name="action" value="save" />
 <input name="modelName" value="<%: modelName %>" />
 <input name="description" value="<%: description %>" />
 <input name="Type" value="<%: Type %>" />
 <input name="tableName" value="<%: tableName %>" />
-<input name="tableNameOld" value="<%: tableNameOld %>" />
+<input type="hidden" name="tableNameOld" value="<%: tableName %>" />
 <input name="filename" value="<%: filename %>" />
 <input type="submit" />
 </form>

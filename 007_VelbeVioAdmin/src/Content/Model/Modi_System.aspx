@@ -3,7 +3,8 @@
 <%=filename%>
 <%=modelID%>
 <form method="post">
-<input name="action" />
+<input type="hidden" name="ID" value="<%: modelID %>" />
+<input type="hidden" name="action" value="save" />
 <input name="filename" value="<%: filename %>" />
 <input type="submit" />
 </form>

@@ -39,6 +39,7 @@ namespace VelbeVio.Admin.Content.Model
                     if (Base.IO.File.isexist(ManFile + filename) == false)
                     {
                         WindowsReturn.WindowsReturnAlert(Language.getKeyValue("未找到数据执行文件。"));
+                        Response.End();
                     }
 
                 }

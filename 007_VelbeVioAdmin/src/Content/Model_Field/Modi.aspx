@@ -26,21 +26,23 @@
 <%=novalue%>
 <%=CustomList%>
 <form method="post">
-<input name="ID" />
-<input name="modelID" value="<%: modelID %>" />
-<input name="action" />
-<input name="longRange_2" />
+<input type="hidden" name="ID" value="<%: fieldID %>" />
+<input type="hidden" name="modelID" value="<%: modelID %>" />
+<input type="hidden" name="action" value="save" />
+<input name="longRange_2" value="<%: (longRange + "|").Split('|')[1] %>" />
 <input name="fieldName" value="<%: fieldName %>" />
 <input name="IsSys" value="<%: IsSys %>" />
 <input name="position" value="<%: position %>" />
-<input name="fieldName_old" value="<%: fieldName_old %>" />
+<input type="hidden" name="fieldName_old" value="<%: fieldName %>" />
 <input name="description" value="<%: description %>" />
 <input name="tips" value="<%: tips %>" />
 <input name="fieldType" value="<%: fieldType %>" />
-<input name="parameters" value="<%: parameters %>" />
-<input name="longRange_1" />
-<input name="regular" value="<%: regular %>" />
+<input type="hidden" name="parameters" value="<%: parameters %>" />
+<% string[] obj = (parameters ?? "").Split('|'); for (int i = 0; i < obj.Length - ((parameters ?? "").EndsWith("|") ? 1 : 0); i++) { %><input name="obj<%= i + 1 %>" value="<%: HttpUtility.UrlEncode(obj[i]) %>" />
+<% } %>
+<input name="longRange_1" value="<%: (longRange + "|").Split('|')[0] %>" />
+<input name="regular" value="<%: regularuser == null ? regular : "regex," + regularuser %>" />
 <input name="regularTips" value="<%: regularTips %>" />
-<input name="fieldType_Old" />
+<input type="hidden" name="fieldType_Old" value="<%: fieldType %>" />
 <input type="submit" />
 </form>

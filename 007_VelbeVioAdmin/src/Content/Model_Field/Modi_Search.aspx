@@ -1,9 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Field.Modi_Search" %>
-<%=str%>
-<%=strn%>
 <form method="post">
-<input name="modelID" />
-<input name="action" />
-<input name="ObjSelect" />
+<input type="hidden" name="modelID" value="<%: Base.Fun.Fetch.getpost("modelID") %>" />
+<input type="hidden" name="action" value="save" />
+<select name="ObjSelect" multiple="multiple"><%=str.Replace("<option ", "<option selected=\"selected\" ")%><%=strn%></select>
 <input type="submit" />
 </form>

@@ -8,8 +8,8 @@
 <asp:Repeater ID="Repeater2" runat="server" />
 </form>
 <form method="post">
-<input name="action" />
-<input name="id" value="<%: id %>" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="id" value="<%: id %>" />
 <input name="Title" value="<%: Title %>" />
 <input name="Roles" value="<%: Roles %>" />
 <input type="submit" />

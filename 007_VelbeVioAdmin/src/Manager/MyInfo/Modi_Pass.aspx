@@ -2,7 +2,7 @@
 <%=action%>
 <%=newPass%>
 <form method="post">
-<input name="action" />
+<input type="hidden" name="action" value="save" />
 <input name="newPass" value="<%: newPass %>" />
 <input type="submit" />
 </form>

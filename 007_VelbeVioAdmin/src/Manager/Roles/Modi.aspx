@@ -4,8 +4,8 @@
 <%=id%>
 <%=roleDescription%>
 <form method="post">
-<input name="action" />
-<input name="id" value="<%: id %>" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="id" value="<%: id %>" />
 <input name="roleName" value="<%: roleName %>" />
 <input name="roleDescription" value="<%: roleDescription %>" />
 <input type="submit" />

@@ -3,9 +3,9 @@
 <%=Path%>
 <%=Dir%>
 <form method="post">
-<input name="Path" value="<%: Path %>" />
-<input name="Dir" value="<%: Dir %>" />
-<input name="action" />
-<input name="FileContent" value="<%: FileContent %>" />
+<input type="hidden" name="Path" value="<%: Path %>" />
+<input type="hidden" name="Dir" value="<%: Dir %>" />
+<input type="hidden" name="action" value="save" />
+<textarea name="FileContent"><%: FileContent %></textarea>
 <input type="submit" />
 </form>
