@@ -53,12 +53,12 @@
 <input name="WorkFlowID" value="<%: WorkFlowID %>" />
 <input name="ClassUrl" value="<%: classurl %>" />
 <input name="ListUrl" value="<%: listurl %>" />
-<input name="Content<%: Type %>" value="<%: Server.UrlEncode(content) %>" />
-<input name="Summary<%: Type %>" value="<%: Server.UrlEncode(summary) %>" />
+<input name="Content<%: Type %>" />
+<input name="Summary<%: Type %>" />
 <input name="IsNavi" value="<%: isnavi %>" />
-<input name="PageTitle" value="<%: Server.UrlEncode(Server.HtmlDecode(pagetitle)) %>" />
-<input name="PageKeyWord" value="<%: Server.UrlEncode(Server.HtmlDecode(pagekeyword)) %>" />
-<input name="PageDescription" value="<%: Server.UrlEncode(Server.HtmlDecode(pagedescription)) %>" />
+<input name="PageTitle" />
+<input name="PageKeyWord" />
+<input name="PageDescription" />
 <input name="Index_Tem_Classid" value="<%: index_tem_class %>" />
 <input name="Index_Tem_Listid" value="<%: index_tem_list %>" />
 <input name="ClassCompetence" />

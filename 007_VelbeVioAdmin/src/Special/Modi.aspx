@@ -52,8 +52,8 @@
 <input name="Property_Bold" value="<%: property_bold %>" />
 <input name="ClassUrl" value="<%: classurl %>" />
 <input name="ListUrl" value="<%: listurl %>" />
-<input name="Content<%: Type %>" value="<%: Server.UrlEncode(content) %>" />
-<input name="Summary<%: Type %>" value="<%: Server.UrlEncode(summary) %>" />
+<input name="Content<%: Type %>" />
+<input name="Summary<%: Type %>" />
 <input name="IsNavi" value="<%: isnavi %>" />
 <input name="PageTitle" value="<%=pagetitle%>" />
 <input name="PageKeyWord" value="<%=pagekeyword%>" />

@@ -38,8 +38,6 @@
 <input name="tips" value="<%: tips %>" />
 <input name="fieldType" value="<%: fieldType %>" />
 <input type="hidden" name="parameters" value="<%: parameters %>" />
-<% string[] obj = (parameters ?? "").Split('|'); for (int i = 0; i < obj.Length - ((parameters ?? "").EndsWith("|") ? 1 : 0); i++) { %><input name="obj<%= i + 1 %>" value="<%: HttpUtility.UrlEncode(obj[i]) %>" />
-<% } %>
 <input name="longRange_1" value="<%: (longRange + "|").Split('|')[0] %>" />
 <input name="regular" value="<%: regularuser == null ? regular : "regex," + regularuser %>" />
 <input name="regularTips" value="<%: regularTips %>" />
