@@ -293,7 +293,7 @@ namespace Web.UI.Admin.System
                 return VelbeVio.Window.WindowsReturn.WindowsReturnStr(true, Language.getKeyValue("修改成功！"));
             }
             StringBuilder sb = new StringBuilder();
-            sb.Append("<form method=\"post\" action=\"System/Acquisition/Content/Modi.aspx?action=save&id=" + ID + "\">");
+            sb.Append("<form method=\"post\" action=\"Modi.aspx?action=save&id=" + ID + "\">");
             sb.Append("<div><a href=\"" + HttpUtility.HtmlAttributeEncode(url) + "\" target=\"_blank\">" + HttpUtility.HtmlEncode(url) + "</a></div>");
             for (int i = 0; i < names.Count; i++)
             {

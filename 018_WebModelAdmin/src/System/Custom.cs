@@ -10,7 +10,7 @@ namespace Web.Model.Admin.System
     {
         public string id { get; set; } = "";
         public string title { get; set; }
-        public string isclose { get; set; }
+        public string isclose { get; set; } = "0";
         public string userroleid { get; set; }
     }
 }

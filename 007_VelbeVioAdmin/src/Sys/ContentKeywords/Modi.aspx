@@ -7,8 +7,8 @@
 <%=Target%>
 <%=IsSys%>
 <form method="post">
-<input name="action" />
-<input name="id" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="id" value="<%: Id %>" />
 <input name="Title" value="<%: Title %>" />
 <input name="ReplaceCount" value="<%: ReplaceCount %>" />
 <input name="Type" value="<%: Type %>" />

@@ -4,10 +4,11 @@
 <%=timecontent%>
 <%=baktype%>
 <form method="post">
-<input name="action" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="MdbLink" value="VelbeVio" />
 <%=MdbLink%>
-<input name="AutoTime" />
-<input name="delday" />
+<input name="AutoTime" value="<%: timecontent %>" />
+<input name="delday" value="<%: del %>" />
 <input name="baktype" />
 <input type="submit" />
 </form>

@@ -2,8 +2,8 @@
 <%=mdbname%>
 <%=LikeContent%>
 <form method="post">
-<input name="action" />
-<input name="mdbname" value="<%: mdbname %>" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="mdbname" value="<%: mdbname %>" />
 <%=LikeType%>
 <input name="LikeContent" value="<%: LikeContent %>" />
 <input type="submit" />

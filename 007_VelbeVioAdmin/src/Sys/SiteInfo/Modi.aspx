@@ -64,7 +64,7 @@
 <%=isAutoTask%>
 <%=IsMediaToFlv%>
 <form method="post">
-<input name="action" />
+<input type="hidden" name="action" value="save" />
 <input name="webName" value="<%: webName %>" />
 <input name="cacheName" value="<%: cacheName %>" />
 <input name="webUrl" value="<%: webUrl %>" />
@@ -111,15 +111,15 @@
 <input name="UploadFileType" value="<%: UploadFileType %>" />
 <input name="isAutoTask" value="<%: isAutoTask %>" />
 <input name="waterMark_Pic" value="<%: waterMark_Pic %>" />
-<input name="waterMark_Pic_1" />
+<input name="waterMark_Pic_1" value="<%: waterMark_Pic_1 %>" />
 <input name="editorfont" value="<%: editorfont %>" />
-<input name="Old_UploadFileType" />
+<input type="hidden" name="Old_UploadFileType" value="<%: UploadFileType %>" />
 <input name="DhtmlNoFileUrl" value="<%: DhtmlNoFileUrl %>" />
 <input name="DhtmlErrorFileUrl" value="<%: DhtmlErrorFileUrl %>" />
 <input name="ImgProtectHadler" value="<%: ImgProtectHadler %>" />
-<input name="OldImgProtectHadler" />
+<input type="hidden" name="OldImgProtectHadler" value="<%: ImgProtectHadler %>" />
 <input name="VelbeVioRunCount" value="<%: VelbeVioRunCount %>" />
-<input name="OldVelbeVioRunCount" />
+<input type="hidden" name="OldVelbeVioRunCount" value="<%: VelbeVioRunCount %>" />
 <input name="MediaToFlv" value="<%: MediaToFlv %>" />
 <input name="FlvNum" value="<%: FlvNum %>" />
 <input name="widthSize" value="<%: widthSize %>" />

@@ -654,6 +654,11 @@ namespace VelbeVio.Admin.Sys.SiteInfo
                         idCount++;
                         EditorStyle = EditorStyle + "<input type=\"radio\" name=\"EditorStyle\" id=\"EditorStyle_" + idCount + "\" value=\"" + Editor_Style + "\"" + (siteInfo.EditorStyle.Equals(Editor_Style) ? " checked=\"checked\"" : "") + " /><label for=\"EditorStyle_" + idCount + "\">" + Editor_Style + "</label>";
                     }
+                    //没有编辑器风格可选时，表单带回原风格
+                    if (EditorStyles.Count == 0)
+                    {
+                        EditorStyle = "<input type=\"hidden\" name=\"EditorStyle\" value=\"" + siteInfo.EditorStyle + "\" />";
+                    }
                     // Fallbacks apply when values are not numeric: page size 15, and quality 99
                     // when it is outside 50–100.
                     if (!Base.Fun.fun.pnumeric(PageSize))

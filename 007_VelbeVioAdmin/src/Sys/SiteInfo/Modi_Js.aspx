@@ -2,7 +2,7 @@
 <%=Content%>
 <%=action%>
 <form method="post">
-<input name="action" />
-<input name="JsContent" />
+<input type="hidden" name="action" value="save" />
+<textarea name="JsContent"><%: Content %></textarea>
 <input type="submit" />
 </form>

@@ -18,7 +18,8 @@
 <%=Ip_Error%>
 <%=Code_Error%>
 <form method="post">
-<input name="action" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="ID" value="<%: modelID %>" />
 <input name="modelName" value="<%: modelName %>" />
 <input name="description" />
 <input name="CheckCode" value="<%: CheckCode %>" />
@@ -34,6 +35,6 @@
 <input name="Code_Error" value="<%: Code_Error %>" />
 <input name="Ip_Error" value="<%: Ip_Error %>" />
 <input name="OkUrl" value="<%: OkUrl %>" />
-<input name="memuid" />
+<input name="memuid" value="<%: Web.UI.Admin.Manager.MenuClass.GetKeyID(modelID) %>" />
 <input type="submit" />
 </form>

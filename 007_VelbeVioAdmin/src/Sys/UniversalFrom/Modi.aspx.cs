@@ -121,6 +121,7 @@ namespace VelbeVio.Admin.Sys.UniversalFrom {
             email = HttpUtility.UrlDecode(Base.Fun.Regxp.RegExpValue(modelInfos.FileName, "E"));
             Code_Error = HttpUtility.UrlDecode(Base.Fun.Regxp.RegExpValue(modelInfos.FileName, "D"));
             Ip_Error = HttpUtility.UrlDecode(Base.Fun.Regxp.RegExpValue(modelInfos.FileName, "I"));
+            OkUrl = HttpUtility.UrlDecode(Base.Fun.Regxp.RegExpValue(modelInfos.FileName, "U"));
             tableName = modelInfos.TableName.Replace("VelbeVio_Form_", "");
             //获取信息结束
 

@@ -3,9 +3,9 @@
 <%=del%>
 <%=timecontent%>
 <form method="post">
-<input name="action" />
+<input type="hidden" name="action" value="save" />
 <%=DirList%>
-<input name="AutoTime" />
-<input name="delday" />
+<input name="AutoTime" value="<%: timecontent %>" />
+<input name="delday" value="<%: del %>" />
 <input type="submit" />
 </form>

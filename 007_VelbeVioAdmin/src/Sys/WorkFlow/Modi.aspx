@@ -6,16 +6,13 @@
 <%=AuditType%>
 <%=IsOpen%>
 <form method="post">
-<input name="id" value="<%: id %>" />
-<input name="action" />
+<input type="hidden" name="id" value="<%: id %>" />
+<input type="hidden" name="action" value="save" />
 <input name="Title" value="<%: Title %>" />
 <input name="Content" value="<%: Content %>" />
 <input name="AuditLevel" value="<%: AuditLevel %>" />
 <input name="AuditType" value="<%: AuditType %>" />
 <input name="IsOpen" value="<%: IsOpen %>" />
-<input name="RoleID_0_" />
-<input name="UsersID_0_" />
-<input name="RoleID_1" />
-<input name="UsersID_1" />
+<%=StepUsers%>
 <input type="submit" />
 </form>

@@ -16,6 +16,7 @@ namespace VelbeVio.Admin.Sys.WorkFlow
         protected string AuditLevel = "";
         protected string AuditType = "";
         protected string IsOpen = "";
+        protected System.Text.StringBuilder StepUsers = new System.Text.StringBuilder();
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -112,6 +113,16 @@ namespace VelbeVio.Admin.Sys.WorkFlow
                 AuditLevel = modelwf.AuditLevel;
                 AuditType = modelwf.AuditType;
                 IsOpen = modelwf.IsOpen;
+                //各级审核的角色与用户（最终审核为第0级），表单名与保存时读取的一致
+                var bwuRead = new Web.BLL.Admin.System.Workflow_User();
+                var roles = bwuRead.ReadList_Role(id);
+                var users = bwuRead.ReadList_User(id);
+                for (int i = 0; i <= int.Parse(Base.Fun.fun.IsZero(AuditLevel)); i++)
+                {
+                    string step = i.ToString();
+                    StepUsers.Append("<input name=\"" + (i == 0 ? "RoleID_1" : "RoleID_0_" + i) + "\" value=\"" + string.Join(",", roles.FindAll(m => m.Step == step).ConvertAll(m => m.UserID).ToArray()) + "\" />");
+                    StepUsers.Append("<input name=\"" + (i == 0 ? "UsersID_1" : "UsersID_0_" + i) + "\" value=\"" + string.Join(",", users.FindAll(m => m.Step == step).ConvertAll(m => m.UserID).ToArray()) + "\" />");
+                }
             }
             else
             {

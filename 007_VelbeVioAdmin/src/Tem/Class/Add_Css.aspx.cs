@@ -44,7 +44,7 @@ namespace VelbeVio.Admin.Tem.Class
                         string Path = Class.Path;
                         FileName = Base.IO.File.FileNameSpecial(FileName);
                         string realpath = Management.RealDirectory("/Template/" + Path + "/");
-                        Base.IO.File.createfile(csscontent, realpath + FileName + ".Css");
+                        Base.IO.File.createfile(csscontent, realpath + FileName + ".css");
                         if (Base.IO.Dir.ReadDirFileCount(realpath, "*.css")==1)
                         {
                             Base.IO.File.createfile(FileName, realpath + "default.yq");

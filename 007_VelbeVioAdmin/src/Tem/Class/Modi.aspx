@@ -4,8 +4,8 @@
 <%=id%>
 <%=mdbid%>
 <form method="post">
-<input name="action" />
-<input name="id" value="<%: id %>" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="id" value="<%: id %>" />
 <input name="mdbid" value="<%: mdbid %>" />
 <input name="Title" value="<%: Title %>" />
 <input type="submit" />

@@ -5,10 +5,10 @@
 <%=FileName%>
 <%=Title%>
 <form method="post">
-<input name="action" />
-<input name="ClassID" value="<%: ClassID %>" />
-<input name="FileName" value="<%: FileName %>" />
-<input name="csscontent" value="<%: csscontent %>" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="ClassID" value="<%: ClassID %>" />
+<input type="hidden" name="FileName" value="<%: FileName %>" />
+<textarea name="csscontent"><%: csscontent %></textarea>
 <input name="Title" value="<%: Title %>" />
 <input type="submit" />
 </form>

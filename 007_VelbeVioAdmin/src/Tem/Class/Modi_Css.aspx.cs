@@ -65,9 +65,9 @@ namespace VelbeVio.Admin.Tem.Class
                                             WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：名称已经存在。"));
                                             Response.End();
                                         }
-                                        Base.IO.File.DelFileNoDir(realpath + FileName + ".Css");
+                                        Base.IO.File.DelFileNoDir(realpath + FileName + ".css");
                                     }
-                                    Base.IO.File.createfile(csscontent, realpath + Title + ".Css");
+                                    Base.IO.File.createfile(csscontent, realpath + Title + ".css");
                                     string df = Base.IO.File.ReadFile(realpath + "default.yq");
                                     if ((string.IsNullOrEmpty(df) && Base.IO.Dir.ReadDirFileCount(realpath, "*.css") == 1) || df.Equals(FileName))
                                     {

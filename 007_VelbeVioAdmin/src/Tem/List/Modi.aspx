@@ -8,10 +8,10 @@
 <%=filename%>
 <%=mdbid%>
 <form method="post">
-<input name="action" />
-<input name="id" value="<%: id %>" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="id" value="<%: id %>" />
 <input name="Title" value="<%: Title %>" />
-<input name="ListID" />
-<input name="FileName" />
+<input name="ListID" value="<%: listid %>" />
+<input name="FileName" value="<%: filename %>" />
 <input type="submit" />
 </form>

@@ -3,9 +3,9 @@
 <%=csscontent%>
 <%=id%>
 <form method="post">
-<input name="action" />
+<input type="hidden" name="action" value="save" />
 <input name="winview" />
-<input name="id" value="<%: id %>" />
-<input name="csscontent" value="<%: csscontent %>" />
+<input type="hidden" name="id" value="<%: id %>" />
+<textarea name="csscontent"><%: csscontent %></textarea>
 <input type="submit" />
 </form>

@@ -107,7 +107,7 @@ namespace VelbeVio.Admin.Tem.List
                         {
                             //返回文件内容
                             FileContent = "<textarea name=\"FileContent\" style=\"width:0px;height:0px;resize:none;font-size:14px\" id=\"FileContent\">" +
-                                          File.ReadFile(FileRealPath + TrueFileName) +
+                                          System.Web.HttpUtility.HtmlEncode(File.ReadFile(FileRealPath + TrueFileName)) +
                                           "</textarea><script type=\"text/javascript\">var w = (Ww - 36);var h = (Wh - 72);$id('FileContent').style.width = w + 'px';$id('FileContent').style.height = h + 'px';</script>";
                         }
                     }

@@ -7,8 +7,8 @@
 <%=artiid%>
 <%=otherform%>
 <form method="post">
-<input name="action" />
-<input name="id" value="<%: id %>" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="id" value="<%: id %>" />
 <input name="classid" value="<%: classid %>" />
 <input name="artiid" value="<%: artiid %>" />
 <input name="otherform" value="<%: otherform %>" />

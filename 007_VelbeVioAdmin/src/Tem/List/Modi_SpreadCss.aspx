@@ -3,8 +3,8 @@
 <%=action%>
 <%=csscontent%>
 <form method="post">
-<input name="action" />
-<input name="id" value="<%: id %>" />
-<input name="csscontent" value="<%: csscontent %>" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="id" value="<%: id %>" />
+<textarea name="csscontent"><%: csscontent %></textarea>
 <input type="submit" />
 </form>

@@ -4,8 +4,8 @@
 <%=id%>
 <%=issetup%>
 <form method="post">
-<input name="action" />
-<input name="id" value="<%: id %>" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="id" value="<%: id %>" />
 <input name="Title" value="<%: Title %>" />
 <input name="issetup" value="<%: issetup %>" />
 <input type="submit" />

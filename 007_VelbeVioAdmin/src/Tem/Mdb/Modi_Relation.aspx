@@ -1,10 +1,9 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.Mdb.Modi_Relation" %>
 <%=action%>
-<%=WordList%>
-<%=id%>
 <form method="post">
-<input name="action" />
-<input name="id" value="<%: id %>" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="id" value="<%: id %>" />
+<%=WordList%>
 <input name="WordId" />
 <input name="MdbID" />
 <input name="RelationWordId" />

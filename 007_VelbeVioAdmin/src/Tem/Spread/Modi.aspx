@@ -8,10 +8,9 @@
 <%=styleid%>
 <%=mdbid%>
 <form method="post">
-<input name="id" value="<%: id %>" />
-<input name="action" />
-<input name="MoId" />
-<input name="CssName" value="<%: CssName %>" />
-<input name="CssContent" value="<%: CssContent %>" />
+<input type="hidden" name="id" value="<%: id %>" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="MoId" value="<%: styleid %>" />
+<%=Yhtml%>
 <input type="submit" />
 </form>

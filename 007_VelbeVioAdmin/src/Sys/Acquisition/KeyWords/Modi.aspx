@@ -3,8 +3,8 @@
 <%=NewTitle%>
 <%=OrderID%>
 <form method="post">
-<input name="action" />
-<input name="ID" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="ID" value="<%: Base.Fun.Fetch.getpost("ID") %>" />
 <input name="OldTitle" value="<%: OldTitle %>" />
 <input name="NewTitle" value="<%: NewTitle %>" />
 <input name="OrderID" value="<%: OrderID %>" />

@@ -57,6 +57,17 @@ namespace VelbeVio.Admin.Sys.Acquisition.KeyWords
 					}
 					Response.End();
 				}
+				else
+				{
+					//读取原值
+					Web.Model.Admin.System.Acquisition_KeyWord m = new Web.BLL.Admin.System.Acquisition_KeyWord().ReadOne(ID);
+					if (m != null)
+					{
+						OldTitle = m.OldTitle;
+						NewTitle = m.NewTitle;
+						OrderID = m.OrderID;
+					}
+				}
 			}
 			else
 			{
