@@ -174,6 +174,13 @@ namespace Tests
         }
 
         [Fact]
+        public void NewCustomGroupIsOpen()
+        {
+            string id = new Web.BLL.Admin.System.Custom().Insert(new Web.Model.Admin.System.Custom { title = TestNames.Unique("组"), userroleid = "0" });
+            Assert.Equal("0", Value("Select [IsClose] From [Sys_Custom] Where [ID]=" + id));
+        }
+
+        [Fact]
         public void BlockWithUnclosedLabelIsRefused()
         {
             Post(new Dictionary<string, string>());
