@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Threading;
 using System.Web;
+using System.Web.Hosting;
 using System.Web.SessionState;
 using Base.Fun;
 using Xunit;
@@ -48,6 +53,89 @@ namespace Tests
             logged = session["UserInfo"] as WebLogin.Model.Login;
             Assert.NotNull(logged);
             Assert.Equal(stored.UserID, logged.UserID);
+        }
+
+        // A form posted to the member pages' Ajax handler in a site folder (dir), as the browser sends it.
+        class SiteRequest : SimpleWorkerRequest
+        {
+            readonly string type;
+            readonly byte[] body;
+            public SiteRequest(string dir, string type, byte[] body) : base("/", dir, "User/Ajax/Load.aspx", "", new StringWriter())
+            {
+                this.type = type;
+                this.body = body;
+            }
+            public override string MapPath(string path) { return Path.Combine(GetAppPathTranslated(), path.TrimStart('~', '/')); }
+            public override string GetHttpVerbName() { return "POST"; }
+            public override string GetKnownRequestHeader(int index)
+            {
+                return index == HeaderContentType ? type : index == HeaderContentLength ? body.Length.ToString() : base.GetKnownRequestHeader(index);
+            }
+            public override byte[] GetPreloadedEntityBody() { return body; }
+            public override bool IsEntireEntityBodyIsPreloaded() { return true; }
+        }
+
+        [Fact]
+        public void UploadedAvatarIsInTheLoginAtOnce()
+        {
+            string name = "av" + Guid.NewGuid().ToString("N").Substring(0, 12), dir = Path.Combine(Path.GetTempPath(), name);
+            HttpSessionState session;
+            Post("action=reg&UserName=" + name + "&Password=secret123&Email=" + name + "%40example.com&ValidateCode=K7Q2", out session);
+            HttpCookie cookie = HttpContext.Current.Response.Cookies[HttpContext.Current.Response.Cookies.AllKeys[0]];
+            // The face page's form (User/MyUserFaceUrl.aspx), with a picture, the login cookie and the member's session.
+            MemoryStream body = new MemoryStream();
+            byte[] head = System.Text.Encoding.ASCII.GetBytes("--b1\r\nContent-Disposition: form-data; name=\"action\"\r\n\r\nupload_avatar\r\n"
+                + "--b1\r\nContent-Disposition: form-data; name=\"Filedata\"; filename=\"face.jpg\"\r\nContent-Type: image/jpeg\r\n\r\n");
+            body.Write(head, 0, head.Length);
+            using (Bitmap bmp = new Bitmap(200, 200)) bmp.Save(body, ImageFormat.Jpeg);
+            body.Write(System.Text.Encoding.ASCII.GetBytes("\r\n--b1--\r\n"), 0, 10);
+            HttpContext context = new HttpContext(new SiteRequest(dir, "multipart/form-data; boundary=b1", body.ToArray()));
+            context.Request.Cookies.Add(cookie);
+            SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer(name, new SessionStateItemCollection(),
+                new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
+            HttpContext.Current = context;
+            // Base.IO.Dir takes the site folder from HttpRuntime.AppDomainAppPath.
+            AppDomain.CurrentDomain.SetData(".appPath", dir);
+            try { ((IHttpHandler)new WebUser.User.Ajax.Load()).ProcessRequest(context); }
+            catch (ThreadAbortException) { Thread.ResetAbort(); }
+            finally { AppDomain.CurrentDomain.SetData(".appPath", null); }
+            string stored = WebLogin.UI.User.readOnUserId(((WebLogin.Model.Login)context.Session["UserInfo"]).UserID).UserFaceUrl;
+            Assert.True(File.Exists(dir + stored), stored);
+            Directory.Delete(dir, true);
+            // MyUserFaceUrl.aspx shows the face of the login kept in the session.
+            Assert.Equal(stored, WebLogin.Login.UserLogin().UserFaceUrl);
+        }
+
+        [Fact]
+        public void ThreeSignInStoresTheChosenTypeAndLogsIn()
+        {
+            // A member model (Type 4) with one field, as Admin/User/Model/Add and Content/Model_Field/Add leave it.
+            string modelID, table = TestNames.Unique("VelbeVio_User_co");
+            using (Base.Conn.Database db = new Base.Conn.Database())
+            {
+                modelID = db.GetNewID("INSERT INTO [Content_Model]([ModelName],[Description],[TableName],[Type],[FileName],[IsOpen]) VALUES('Company','','" + table + "',4,'',1)").ToString();
+                db.ExeSql("CREATE TABLE " + table + " (ID int not null auto_increment primary key, UserID int default 0, Company varchar(200))");
+                foreach (string[] f in new string[][] { new[] { "ID", "id", "1" }, new[] { "UserID", "userid", "1" }, new[] { "Company", "text", "0" } })
+                {
+                    db.ExeSql("INSERT INTO [Content_Model_Field]([ModelID],[Position],[FieldName],[Description],[Tips],[FieldType],[Parameters],[LongRange],[Regular],[RegularTips],[IsBaseInfo],[IsSearchCondition],[OrderID],[IsSys],[IsAuto],[IsList],[IsDisable],[ParentID],[LikeSearch]) VALUES("
+                        + modelID + ",0,'" + f[0] + "','" + f[0] + "','','" + f[1] + "','50|','0|100','','',1,0,0," + f[2] + ",0,0,0,0,'')");
+                }
+            }
+            Web.UI.Admin.Content.Model.ClearCache();
+            // A new QQ member whom QQ.aspx left in the session and sent to Three/AddInfo, whose form posts here.
+            WebLogin.Model.User member = new WebLogin.Model.User { UserName = TestNames.Unique("QQ_"), UserPassword = "x", Status = "1", ThreeLogin = "QQ",
+                RegisterIP = "127.0.0.1", RegisterTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };
+            member = new WebLogin.DAL.User().Add(member);
+            StringWriter output = NewContext("http://127.0.0.1/User/Ajax/Load.aspx", "", null,
+                new Dictionary<string, string> { { "action", "threereg" }, { "UserType", modelID }, { "Company_" + modelID, "Acme" } });
+            Session.AddSession("UserID", member.UserID);
+            Session.AddSession("ManagementDirectory", "/");
+            ((IHttpHandler)new WebUser.User.Ajax.Load()).ProcessRequest(HttpContext.Current);
+            HttpContext.Current.Response.Flush();
+            Assert.Equal("http://127.0.0.1/User/", output.ToString());
+            Assert.Equal(modelID, WebLogin.UI.User.readOnUserId(member.UserID).UserType);
+            Assert.Equal(member.UserID, ((WebLogin.Model.Login)Session.GetObjSession("UserInfo")).UserID);
+            Assert.Contains("Acme", Web.UI.Admin.Arti.GetAddStrModel(modelID, Web.Model.Admin.Content.Model_Layout.TypeLayout.修改页, member.UserID, true, "0"));
         }
     }
 }

@@ -79,6 +79,23 @@ namespace WebLogin.DAL
             database.Dispose();
         }
         #endregion
+        #region 设置会员类型
+        /// <summary>
+        /// 设置会员类型
+        /// </summary>
+        /// <param name="UserID">用户ID</param>
+        /// <param name="UserType">会员模型ID</param>
+        public void SetUserType(string UserID, string UserType)
+        {
+            Database database = new Database();
+            DbParameter[] dpar = new DbParameter[]{
+				database.CreateParameter("@UserType", UserType,DbType.Int32)
+				,database.CreateParameter("@UserID", UserID,DbType.Int32)
+			};
+            database.ExeSql("Update [All_Users] Set [UserType]=@UserType Where [UserID]=@UserID", dpar);
+            database.Dispose();
+        }
+        #endregion
 
         #region 设置会员等级
         /// <summary>

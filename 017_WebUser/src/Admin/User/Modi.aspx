@@ -4,7 +4,7 @@
 <%=ID%>
 <form method="post">
 <input name="ID" value="<%: ID %>" />
-<input name="action" />
+<input type="hidden" name="action" value="save" />
 <input name="PassWord" />
 <input type="submit" />
 </form>

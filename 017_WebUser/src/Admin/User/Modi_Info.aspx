@@ -1,12 +1,12 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.Admin.User.Modi_Info" %>
-<%=UserTypeString%>
 <form method="post">
-<input name="ID" />
-<input name="action" />
-<input name="UserName" />
-<input name="Name" />
+<input name="ID" value="<%: uModel.UserID %>" />
+<input type="hidden" name="action" value="save" />
+<input name="UserName" value="<%: uModel.UserName %>" />
+<input name="Name" value="<%: uModel.Name %>" />
 <input name="PassWord" />
-<input name="UserEmail" />
-<input name="UserSex" />
+<input name="UserEmail" value="<%: uModel.UserEmail %>" />
+<input name="UserSex" value="<%: uModel.UserSex %>" />
+<%=System.Text.RegularExpressions.Regex.Replace(UserTypeString, "</?form[^>]*>|<input type=\"hidden\" name=\"(action|modelID|id)\"[^>]*>", "")%>
 <input type="submit" />
 </form>

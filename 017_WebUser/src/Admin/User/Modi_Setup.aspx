@@ -12,7 +12,7 @@
 <%=IpTime%>
 <%=IsUserType%>
 <form method="post">
-<input name="action" />
+<input type="hidden" name="action" value="save" />
 <input name="IsReg" value="<%: IsReg %>" />
 <input name="IsOpenLoginCode" value="<%: IsOpenLoginCode %>" />
 <input name="StopReg" value="<%: StopReg %>" />

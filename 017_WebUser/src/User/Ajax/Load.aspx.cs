@@ -188,7 +188,9 @@ namespace WebUser.User.Ajax
                                 String addID = Arti.Add(uType,  uID, ref strReMessage);
                                 if(fun.pnumeric(addID))
                                 {
-
+                                    WebLogin.DAL.User threeBLL = new WebLogin.DAL.User();
+                                    threeBLL.SetUserType(uID, uType);
+                                    WebLogin.UI.User.LoginInfo(threeBLL.View(uID));
                                     String threeUrl = Base.Fun.Session.GetSession("ThreeUrl");
                                     if (threeUrl.Length > 0)
                                     {
@@ -334,6 +336,8 @@ namespace WebUser.User.Ajax
                                  if(up.ExceptionID==0)
                                  {
                                      UserBLL.SetUserFaceUrl(thisIDavatar, userFaceUrlSave);
+                                     UserModel.UserFaceUrl = userFaceUrlSave;
+                                     WebLogin.UI.User.LoginInfo(UserModel);
                                      picfun.picfun.DelFile(path, userFaceUrlSave);
                                      String jsonPram =  WebLogin.UI.User.UserFaceUrl(userFaceUrlSave,path);
                                       

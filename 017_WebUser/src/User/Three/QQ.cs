@@ -37,7 +37,7 @@ namespace WebUser.User.Three
                     if (LoginModel.UserType.Equals("-1"))
                     {
                         Base.Fun.Session.AddSession("UserID", LoginModel.UserID);
-                        Returnurl = fun.Replace(url, "/Three/QQ.aspx", "/") + "AddInfo.aspx";
+                        Returnurl = fun.Replace(url, "/QQ.aspx", "/") + "AddInfo.aspx";
 
                     }
                     JScript.JavaScriptLocationHref(Returnurl);

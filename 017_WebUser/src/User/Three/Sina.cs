@@ -32,7 +32,7 @@ namespace WebUser.User.Three
                     if (LoginModel.UserType.Equals("-1"))
                     {
                         Base.Fun.Session.AddSession("UserID", LoginModel.UserID);
-                        Returnurl = fun.Replace(url, "/Three/Sina.aspx", "/") + "AddInfo.aspx";
+                        Returnurl = fun.Replace(url, "/Sina.aspx", "/") + "AddInfo.aspx";
 
                     }
                     JScript.JavaScriptLocationHref(Returnurl);

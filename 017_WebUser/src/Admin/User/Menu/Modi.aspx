@@ -6,10 +6,10 @@
 <%=IsFile%>
 <form method="post">
 <input name="ID" value="<%: ID %>" />
-<input name="action" />
-<input name="title" />
-<input name="pageurl" />
-<input name="isframe" />
+<input type="hidden" name="action" value="save" />
+<input name="title" value="<%: umModel.title %>" />
+<input name="pageurl" value="<%: umModel.url %>" />
+<input name="isframe" value="<%: umModel.isframe %>" />
 <%=UserTypeStr%>
 <input type="submit" />
 </form>

@@ -6,8 +6,8 @@
 <%=tableName%>
 <%=filename%>
 <form method="post">
-<input name="action" />
-<input name="ID" />
+<input type="hidden" name="action" value="save" />
+<input name="ID" value="<%: modelID %>" />
 <input name="modelName" value="<%: modelName %>" />
 <input name="description" value="<%: description %>" />
 <input name="filename" value="<%: filename %>" />
