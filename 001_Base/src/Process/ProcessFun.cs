@@ -161,7 +161,8 @@ namespace Base.Process
         /// <param name="distance">等待程序运行后在执行代码</param>
         public string RunExe(string FilePath, string FileAction,bool distance)
         {
-            // Mono 下由 mono 运行 .exe；参数中 "\" 后的引号会被当作转义，路径改用 "/"
+            // Mono 下由 mono 运行 .exe（仍在程序所在目录中运行）；参数中 "\" 后的引号会被当作转义，路径改用 "/"
+            string WorkingDirectory = System.IO.Path.GetDirectoryName(Dir.ReMoveFileName(FilePath));
             if (Environment.OSVersion.Platform == PlatformID.Unix && FilePath.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
             {
                 FileAction = ("\"" + FilePath + "\" " + FileAction).Replace('\\', '/');
@@ -175,7 +176,7 @@ namespace Base.Process
                 {
                    
                     System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
-                    psi.WorkingDirectory = System.IO.Path.GetDirectoryName(Dir.ReMoveFileName(FilePath));
+                    psi.WorkingDirectory = WorkingDirectory;
                     psi.FileName = FilePath;
                     psi.ErrorDialog = true;
                     psi.Arguments = FileAction;
@@ -225,7 +226,7 @@ namespace Base.Process
                 try
                 {
                     System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo();
-                    psi.WorkingDirectory = System.IO.Path.GetDirectoryName(Dir.ReMoveFileName(FilePath));
+                    psi.WorkingDirectory = WorkingDirectory;
                     psi.FileName = FilePath;
                     psi.ErrorDialog = true;
                     psi.Arguments =FileAction;
