@@ -213,20 +213,20 @@ namespace Web.UI.Admin
             Base.IO.Dir.CheckDir(Path + "RunFile/");
             string name = "[" + fun.IsZero(UserID) + "]" + DateTime.Now.ToString("yyyyMMddHHmmssfff") + fun.GetGuidRandom(4, "1") + ".txt";
             Base.IO.File.createfile(QueryString, Path + "RunFile/" + name);
-            RunNewConSole(Path);
+            RunNewConSole(Path, name);
             return name;
         }
 
         /// <summary>
-        /// 有等待的生成请求时启动生成程序 bin/CmsHtmlCmd.exe 处理下一个请求
+        /// 有等待的生成请求时启动生成程序 bin/CmsHtmlCmd.exe 处理请求 FileName（为空时处理最早的等待请求）
         /// </summary>
-        public static void RunNewConSole(string Path)
+        public static void RunNewConSole(string Path, string FileName = null)
         {
             if (string.IsNullOrEmpty(Path)) Path = Management.RealDirectory();
             List<string> waits = Base.IO.Dir.ReadDirFile(Path + "RunFile/", "*.txt");
             string exe = Path + "bin/CmsHtmlCmd.exe";
             if (waits.Count == 0 || !Base.IO.File.isexist(exe)) return;
-            string args = "\"" + Path + "\" \"" + Path + "RunFile/" + waits[0] + "\"";
+            string args = "\"" + Path + "\" \"" + Path + "RunFile/" + (FileName ?? waits[0]) + "\"";
             new Base.Process.ProcessFun().RunExe(exe, args);
         }
 

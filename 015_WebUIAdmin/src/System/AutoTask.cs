@@ -231,7 +231,8 @@ namespace Web.UI.Admin.System
                 }
                 else
                 {
-                    ATBLL.Delete(int.Parse(ATModel.Type), ATModel.ClassID);
+                    // Delete(Type, ClassID) 删除的是 Type+2 的行（栏目、专题的偏移），这里传 Type-2 删除本类型
+                    ATBLL.Delete(int.Parse(ATModel.Type) - 2, ATModel.ClassID);
                 }
             }
         }
