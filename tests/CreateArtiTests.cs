@@ -93,8 +93,8 @@ namespace Tests
         }
 
         // The admin's build page with IsConsole on: Arti.CreateConSole queues the request under the
-        // site path as Management.RealDirectory gives it (backslashed) and starts bin/CmsHtmlCmd.exe,
-        // which builds the category page and empties the queue.
+        // site path as Management.RealDirectory gives it (backslashed) and starts bin/CmsHtmlCmd.exe on
+        // that request, not on another waiting one, which builds the category page and empties the queue.
         [Fact]
         public void ConsoleBuildIsQueuedAndRunByCmsHtmlCmdFromTheSiteBin()
         {
@@ -119,8 +119,17 @@ namespace Tests
                     db.CreateParameter("@Url", "/" + n + "/index.html", DbType.String),
                     db.CreateParameter("@Tem", "List:" + temId + ";", DbType.String)).ToString();
 
+                Directory.CreateDirectory(site + "RunFile");
+                for (int i = 0; i < 20; i++) File.WriteAllText(site + "RunFile/[1]" + i + ".txt", "");
                 string name = Web.UI.Admin.Arti.CreateConSole("1", "action=class&classid=" + classId, site.Replace('/', '\\'));
                 Assert.StartsWith("[1]", name);
+                string started = "";
+                foreach (string proc in Directory.GetDirectories("/proc"))
+                {
+                    try { string cmd = File.ReadAllText(proc + "/cmdline"); if (cmd.Contains(site + "RunFile/")) started = cmd; }
+                    catch (Exception) { }
+                }
+                Assert.EndsWith(site + "RunFile/" + name + "\0", started);
                 for (int i = 0; i < 600 && !File.Exists(site + n + "/index.html"); i++) System.Threading.Thread.Sleep(100);
                 Assert.Contains("<h1>Built " + n + "</h1>", File.ReadAllText(site + n + "/index.html"));
                 for (int i = 0; i < 100 && Directory.GetFiles(site + "RunFile").Length > 0; i++) System.Threading.Thread.Sleep(100);

@@ -94,14 +94,19 @@ namespace Tests
         public void AcquisitionPlanGetsItsNextRunAndIsDroppedWithoutError()
         {
             // As Acquisition/Add_Plan saves a plan and Acquisition/Del drops it: Run, and on the drop AutoTime, are left unset.
+            // The drop deletes the rule's own row (type 10), not a type 12 row of the same ClassID.
             string id = new System.Random().Next(900000, 999999).ToString();
             string time = System.Web.HttpUtility.UrlEncode(System.Web.HttpUtility.UrlEncode("<velbevio name=\"day\" daycontent=\"1\" minute=\"time\" minutecontent=\"03:00\"></velbevio>"));
             Web.UI.Admin.System.AutoTask ui = new Web.UI.Admin.System.AutoTask();
             ui.Update(new Web.Model.Admin.System.AutoTask("", "10", id, "<export>0</export>", "<timecontent>" + time + "</timecontent>"));
+            ui.Update(new Web.Model.Admin.System.AutoTask("", "12", id, "", "<timecontent>" + time + "</timecontent>"));
             Web.Model.Admin.System.AutoTask saved = ui.Read(new Web.Model.Admin.System.AutoTask("", "10", id, "", ""));
             Assert.Equal(System.DateTime.Today.AddDays(1).AddHours(3), System.DateTime.Parse(saved.RunTime));
             ui.Update(new Web.Model.Admin.System.AutoTask { Type = "10", ClassID = id });
-            new Web.BLL.Admin.System.AutoTask().Delete(saved.ID);
+            Assert.Equal("", ui.Read(new Web.Model.Admin.System.AutoTask("", "10", id, "", "")).ID);
+            Web.Model.Admin.System.AutoTask other = ui.Read(new Web.Model.Admin.System.AutoTask("", "12", id, "", ""));
+            Assert.NotNull(other.ID);
+            new Web.BLL.Admin.System.AutoTask().Delete(other.ID);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Threading;
 using System.Web;
 using System.Web.Configuration;
@@ -8,12 +9,17 @@ namespace HttpHandler
     /// <summary>
     /// 网站重启前等待正在执行的请求结束（最长 httpRuntime 的 shutdownTimeout）。Mono 在 web.config
     /// 被修改后立即卸载程序域并中止其中的请求，写 web.config 的请求因此没有回应；IIS 会等请求结束。
+    /// Mono 在触发 DomainUnload 之前先结束进程内会话，与请求释放会话同时进行时释放失败（500）：
+    /// web.config 改写后，请求在释放会话（本模块在 web.config 中排在 Session 之前）前等到 DomainUnload。
     /// </summary>
     public class RestartWait : IHttpModule
     {
         private static int Running = 0;
         private static bool IsInit = false;
         private static readonly object InitLock = new object();
+        private static readonly ManualResetEvent Unloading = new ManualResetEvent(false);
+        private static DateTime ConfigTime;
+        private static TimeSpan Timeout;
 
         public void Init(HttpApplication context)
         {
@@ -22,11 +28,13 @@ namespace HttpHandler
                 if (!IsInit)
                 {
                     IsInit = true;
-                    TimeSpan timeout = ((HttpRuntimeSection)WebConfigurationManager.GetSection("system.web/httpRuntime")).ShutdownTimeout;
+                    Timeout = ((HttpRuntimeSection)WebConfigurationManager.GetSection("system.web/httpRuntime")).ShutdownTimeout;
+                    ConfigTime = File.GetLastWriteTimeUtc(HttpRuntime.AppDomainAppPath + "web.config");
                     // 卸载程序域时先触发 DomainUnload，之后才中止程序域中的线程
                     AppDomain.CurrentDomain.DomainUnload += delegate
                     {
-                        DateTime end = DateTime.Now + timeout;
+                        Unloading.Set();
+                        DateTime end = DateTime.Now + Timeout;
                         while (Thread.VolatileRead(ref Running) > 0 && DateTime.Now < end)
                         {
                             Thread.Sleep(50);
@@ -36,6 +44,10 @@ namespace HttpHandler
             }
             context.BeginRequest += delegate { Interlocked.Increment(ref Running); };
             context.EndRequest += delegate { Interlocked.Decrement(ref Running); };
+            context.ReleaseRequestState += delegate
+            {
+                if (Type.GetType("Mono.Runtime") != null && File.GetLastWriteTimeUtc(HttpRuntime.AppDomainAppPath + "web.config") != ConfigTime) Unloading.WaitOne(Timeout);
+            };
         }
 
         public void Dispose()
