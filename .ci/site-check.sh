@@ -1,8 +1,8 @@
 #!/usr/bin/env bash
 # Site check: starts the site with run-site.sh on a fresh database (velbevio_ci) and, through the
 # admin's own pages with curl, logs in with the first-start password (captcha read by tesseract),
-# checks that a wrong password is refused, then adds a content model, a category, an article,
-# a role and a manager and finds each in the pages' lists; a member registers and logs in through
+# checks that a wrong password is refused, then adds a content model, a category, an article (and asks
+# for its title's keywords), a role and a manager and finds each in the pages' lists; a member registers and logs in through
 # the member pages. Stops the site at the end.
 set -uo pipefail
 cd "$(dirname "$0")/.."
@@ -69,6 +69,9 @@ post Arti/Add.aspx --data "action=save&classid=${cat:-0}&Type=0&id=0" --data-url
 grep -q "添加成功" "$work/out.txt" && pass "article added" || fail "article added" "$work/out.txt"
 post Arti/Lists.aspx --data "classID=${cat:-0}&Type=0"
 grep -q "CI first article" "$work/out.txt" && pass "article list shows the article" || fail "article list shows the article" "$work/out.txt"
+# The article form's keyword link answers the keywords of the posted title.
+post "AdminFun/ContentKeyword.aspx?modelId=${model:-0}&type=1&num=20&minsize=2" --data-urlencode "${title:-Title}=北京冬季奥运会开幕式精彩纷呈"
+grep -q "奥运会" "$work/out.txt" && pass "keywords of a title" || fail "keywords of a title" "$work/out.txt"
 
 # 4. A role, then a manager in it; both appear in their lists and the new manager logs in.
 post Manager/Roles/Add.aspx --data "action=save" --data-urlencode "roleName=CiEditors" --data-urlencode "roleDescription=CI role"
