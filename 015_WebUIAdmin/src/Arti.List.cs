@@ -16,7 +16,7 @@ namespace Web.UI.Admin
     {
         #region 表单
         /// <summary>
-        /// 按布局（没有布局时逐字段）输出字段表单
+        /// 按布局（没有布局时逐字段）输出字段表单；Hidden 为 null 时只输出字段（放在页面自己的表单中）
         /// </summary>
         static string FormHtml(string ModelID, string ClassID, string ID, string Type, string FieldID, List<MF> fields, DataTable dt, TypeLayout LayoutType, string UserRoles, string Hidden)
         {
@@ -27,7 +27,7 @@ namespace Web.UI.Admin
             bool audit = Content.Model_Layout.IsSysAddModi(LayoutType) && Manager.Users.CheckPermission(Management.GetDirectory() + "ArtiInfo/Lists.aspx", Web.Model.AdminFileType.WebFile);
             Web.Model.Admin.Content.Model_Layout layout = Content.Model_Layout.ReadLayoutContent(ModelID, Type, cid, UserRoles, LayoutType);
             StringBuilder sb = new StringBuilder();
-            sb.Append("<form method=\"post\" action=\"\" id=\"VelbeVioFormArti_" + (int)LayoutType + key + "\" class=\"ArtiForm\">");
+            if (Hidden != null) sb.Append("<form method=\"post\" action=\"\" id=\"VelbeVioFormArti_" + (int)LayoutType + key + "\" class=\"ArtiForm\">");
             int tabs = 0;
             if (fun.pnumeric(layout.ID) && layout.Content.Length > 0)
             {
@@ -55,7 +55,7 @@ namespace Web.UI.Admin
                 }
                 sb.Append("</table>");
             }
-            sb.Append(Hidden + "</form>");
+            if (Hidden != null) sb.Append(Hidden + "</form>");
             return sb.ToString();
         }
 
@@ -98,9 +98,10 @@ namespace Web.UI.Admin
         }
 
         /// <summary>
-        /// 表单模型与会员模型的表单；会员模型的 ID 为会员ID（userid 字段），ID 为 "0" 时为添加
+        /// 表单模型与会员模型的表单；会员模型的 ID 为会员ID（userid 字段），ID 为 "0" 时为添加；
+        /// FieldsOnly 时只有字段，放在会员页面自己的表单中
         /// </summary>
-        public static string GetAddStrModel(string ModelID, TypeLayout LayoutType, string ID, bool IsOperate, string ClassID)
+        public static string GetAddStrModel(string ModelID, TypeLayout LayoutType, string ID, bool IsOperate, string ClassID, bool FieldsOnly = false)
         {
             string table = TableName(ModelID, "0");
             if (table.Length == 0) return "";
@@ -115,7 +116,7 @@ namespace Web.UI.Admin
                 if (dt != null && dt.Rows.Count > 0) ID = dt.Rows[0]["ID"].ToString(); else dt = null;
             }
             fields = fields.FindAll(f => f.FieldType != "userid" && f.FieldType != "ip");
-            return FormHtml(ModelID, ClassID, ID, "0", "", fields, dt, LayoutType, "0", HiddenInput("action", "save") + HiddenInput("modelID", ModelID) + HiddenInput("id", ID));
+            return FormHtml(ModelID, ClassID, ID, "0", "", fields, dt, LayoutType, "0", FieldsOnly ? null : HiddenInput("action", "save") + HiddenInput("modelID", ModelID) + HiddenInput("id", ID));
         }
 
         /// <summary>

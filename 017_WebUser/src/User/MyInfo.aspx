@@ -5,6 +5,6 @@
 <input name="tbDisplayName" value="<%: uModel.Name %>" />
 <input name="tbEmail" value="<%: uModel.UserEmail %>" /> <%=EmailStr%>
 <input name="ddlSex" value="<%: uModel.UserSex %>" />
-<%=System.Text.RegularExpressions.Regex.Replace(UserTypeString, "</?form[^>]*>|<input type=\"hidden\" name=\"(action|modelID|id)\"[^>]*>", "")%>
+<%=UserTypeString%>
 <input type="submit" />
 </form>

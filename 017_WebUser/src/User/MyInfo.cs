@@ -40,7 +40,7 @@ namespace WebUser.User
 
                 if (fun.pnumeric(uModel.UserType) && sModel.IsUserType.Equals("1"))
                 {
-                    UserTypeString = Web.UI.Admin.Arti.GetAddStrModel(uModel.UserType, Web.Model.Admin.Content.Model_Layout.TypeLayout.UserType, uModel.UserID, true, "0");
+                    UserTypeString = Web.UI.Admin.Arti.GetAddStrModel(uModel.UserType, Web.Model.Admin.Content.Model_Layout.TypeLayout.UserType, uModel.UserID, true, "0", true);
                 }
 
                 if (sModel.IsEmail.Equals("1"))

@@ -7,6 +7,6 @@
 <input name="PassWord" />
 <input name="UserEmail" value="<%: uModel.UserEmail %>" />
 <input name="UserSex" value="<%: uModel.UserSex %>" />
-<%=System.Text.RegularExpressions.Regex.Replace(UserTypeString, "</?form[^>]*>|<input type=\"hidden\" name=\"(action|modelID|id)\"[^>]*>", "")%>
+<%=UserTypeString%>
 <input type="submit" />
 </form>

@@ -90,7 +90,7 @@ namespace WebUser.Admin.User
                     WebLogin.Model.Setup set = WebLogin.UI.Setup.Read();
                     if (set.IsUserType.Equals("1") && fun.pnumeric(uModel.UserType))
                     {
-                        UserTypeString = Web.UI.Admin.Arti.GetAddStrModel(uModel.UserType, Web.Model.Admin.Content.Model_Layout.TypeLayout.修改页, id, true, "0");
+                        UserTypeString = Web.UI.Admin.Arti.GetAddStrModel(uModel.UserType, Web.Model.Admin.Content.Model_Layout.TypeLayout.修改页, id, true, "0", true);
                     }
                 }
                 else

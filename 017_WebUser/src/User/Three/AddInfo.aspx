@@ -4,6 +4,6 @@
 <form method="post" action="../Ajax/Load.aspx">
 <input type="hidden" name="action" value="threereg" />
 <%=UserTypeStr%>
-<%=System.Text.RegularExpressions.Regex.Replace(UserTypeString, "</?form[^>]*>|<input type=\"hidden\" name=\"(action|modelID|id)\"[^>]*>", "")%>
+<%=UserTypeString%>
 <input type="submit" />
 </form>

@@ -41,7 +41,7 @@ namespace WebUser.User.Three
                         }
                         if (fun.pnumeric(UserType))
                         {
-                            UserTypeString = Web.UI.Admin.Arti.GetAddStrModel(UserType, Web.Model.Admin.Content.Model_Layout.TypeLayout.Register, "0", true, "0");
+                            UserTypeString = Web.UI.Admin.Arti.GetAddStrModel(UserType, Web.Model.Admin.Content.Model_Layout.TypeLayout.Register, "0", true, "0", true);
                         }
                     }
                 }
