@@ -20,6 +20,7 @@ namespace HttpHandler
         private static readonly ManualResetEvent Unloading = new ManualResetEvent(false);
         private static DateTime ConfigTime;
         private static TimeSpan Timeout;
+        private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
         public void Init(HttpApplication context)
         {
@@ -44,10 +45,13 @@ namespace HttpHandler
             }
             context.BeginRequest += delegate { Interlocked.Increment(ref Running); };
             context.EndRequest += delegate { Interlocked.Decrement(ref Running); };
-            context.ReleaseRequestState += delegate
+            if (IsMono)
             {
-                if (Type.GetType("Mono.Runtime") != null && File.GetLastWriteTimeUtc(HttpRuntime.AppDomainAppPath + "web.config") != ConfigTime) Unloading.WaitOne(Timeout);
-            };
+                context.ReleaseRequestState += delegate
+                {
+                    if (File.GetLastWriteTimeUtc(HttpRuntime.AppDomainAppPath + "web.config") != ConfigTime) Unloading.WaitOne(Timeout);
+                };
+            }
         }
 
         public void Dispose()
