@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Text;
 using Base.Fun;
 using Web.UI.Admin.Manager;
@@ -29,12 +28,8 @@ namespace VelbeVio.Admin.AdminFun
                 nMaxNum = nMaxNum <= 0 ? 10 : nMaxNum;
                 int nRestrictType = Int32.Parse(fun.IsZero(Fetch.get("minsize")));
                 nRestrictType = nRestrictType <= 0 ? 2 : nRestrictType;
-                Dictionary<string, string> keyType = new Dictionary<string, string>();
-                keyType.Add("title", "");
-                if (nSourceField.Contains("2")) keyType.Add("textarea", "");
-                if (nSourceField.Contains("3")) keyType.Add("editor", "");
                 StringBuilder con = new StringBuilder();
-                foreach (Web.Model.Admin.Content.Model_Field ee in Web.UI.Admin.Content.Model_Field.Content_Model_FieldView(ModelID, f => keyType.ContainsKey(f.FieldType)))
+                foreach (Web.Model.Admin.Content.Model_Field ee in Web.UI.Admin.System.ContentKeyword.SourceFields(ModelID, nSourceField))
                 {
                     con.Append(fun.FNoSql(fun.StripHtml(Fetch.post(ee.FieldName + "_" + ModelID))) + "\r\n");
                 }

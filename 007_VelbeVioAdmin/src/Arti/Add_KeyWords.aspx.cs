@@ -61,12 +61,8 @@ namespace VelbeVio.Admin.Arti
 							nRestrictType = Int32.Parse(fun.IsZero(FieldSet[6]));
 							nRestrictType = nRestrictType <= 0 ? 2 : nRestrictType;
 						}
-						Dictionary<string, string> keyType = new Dictionary<string, string>();
-						keyType.Add("title", "");
-						if (nSourceField.Contains("2")) keyType.Add("textarea", "");
-						if (nSourceField.Contains("3")) keyType.Add("editor", "");
 						List<string> nField = new List<string>();
-						List<Web.Model.Admin.Content.Model_Field> modelField = Web.UI.Admin.Content.Model_Field.Content_Model_FieldView(ModelID, f => keyType.ContainsKey(f.FieldType));
+						List<Web.Model.Admin.Content.Model_Field> modelField = Web.UI.Admin.System.ContentKeyword.SourceFields(ModelID, nSourceField);
 						foreach (Web.Model.Admin.Content.Model_Field ee in modelField)
 						{
 							nField.Add(string.Format("[{0}]", ee.FieldName));

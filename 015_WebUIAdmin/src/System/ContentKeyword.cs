@@ -694,6 +694,20 @@ namespace Web.UI.Admin.System
             return string.Join(" ", words.ToArray());
         }
 
+        /// <summary>
+        /// 关键词的来源字段：标题，来源含2时加多行文本，含3时加编辑器
+        /// </summary>
+        /// <param name="ModelID">模型ID</param>
+        /// <param name="SourceField">关键词字段设置的来源</param>
+        public static List<Web.Model.Admin.Content.Model_Field> SourceFields(string ModelID, string SourceField)
+        {
+            Dictionary<string, string> keyType = new Dictionary<string, string>();
+            keyType.Add("title", "");
+            if (SourceField.Contains("2")) keyType.Add("textarea", "");
+            if (SourceField.Contains("3")) keyType.Add("editor", "");
+            return Web.UI.Admin.Content.Model_Field.Content_Model_FieldView(ModelID, f => keyType.ContainsKey(f.FieldType));
+        }
+
         //排序方法，按照值从大到小
         private static void Sort(ref Dictionary<string, double> dic)
         {
