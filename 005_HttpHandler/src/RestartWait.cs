@@ -10,7 +10,8 @@ namespace HttpHandler
     /// 网站重启前等待正在执行的请求结束（最长 httpRuntime 的 shutdownTimeout）。Mono 在 web.config
     /// 被修改后立即卸载程序域并中止其中的请求，写 web.config 的请求因此没有回应；IIS 会等请求结束。
     /// Mono 在触发 DomainUnload 之前先结束进程内会话，与请求释放会话同时进行时释放失败（500）：
-    /// web.config 改写后，请求在释放会话（本模块在 web.config 中排在 Session 之前）前等到 DomainUnload。
+    /// 网站中任一 web.config（含子目录的，如域名目录的 Web.Config）改写后，请求在释放会话（本模块在 web.config
+    /// 中排在 Session 之前）前等到 DomainUnload。
     /// </summary>
     public class RestartWait : IHttpModule
     {
@@ -19,6 +20,8 @@ namespace HttpHandler
         private static readonly object InitLock = new object();
         private static readonly ManualResetEvent Unloading = new ManualResetEvent(false);
         private static DateTime ConfigTime;
+        private static FileSystemWatcher ConfigWatcher;
+        private static volatile bool ConfigChanged = false;
         private static TimeSpan Timeout;
         private static readonly bool IsMono = Type.GetType("Mono.Runtime") != null;
 
@@ -31,10 +34,14 @@ namespace HttpHandler
                     IsInit = true;
                     Timeout = ((HttpRuntimeSection)WebConfigurationManager.GetSection("system.web/httpRuntime")).ShutdownTimeout;
                     ConfigTime = File.GetLastWriteTimeUtc(HttpRuntime.AppDomainAppPath + "web.config");
+                    // Mono 重启网站所看的文件名（子目录中的也算）
+                    ConfigWatcher = new FileSystemWatcher(HttpRuntime.AppDomainAppPath, "?eb.?onfig") { IncludeSubdirectories = true, EnableRaisingEvents = IsMono };
+                    ConfigWatcher.Changed += delegate { ConfigChanged = true; };
                     // 卸载程序域时先触发 DomainUnload，之后才中止程序域中的线程
                     AppDomain.CurrentDomain.DomainUnload += delegate
                     {
                         Unloading.Set();
+                        ConfigWatcher.Dispose();
                         DateTime end = DateTime.Now + Timeout;
                         while (Thread.VolatileRead(ref Running) > 0 && DateTime.Now < end)
                         {
@@ -49,7 +56,7 @@ namespace HttpHandler
             {
                 context.ReleaseRequestState += delegate
                 {
-                    if (File.GetLastWriteTimeUtc(HttpRuntime.AppDomainAppPath + "web.config") != ConfigTime) Unloading.WaitOne(Timeout);
+                    if (ConfigChanged || File.GetLastWriteTimeUtc(HttpRuntime.AppDomainAppPath + "web.config") != ConfigTime) Unloading.WaitOne(Timeout);
                 };
             }
         }
