@@ -21,11 +21,11 @@
 <%=IsOpenWord%>
 <%=SchemeClassID%>
 <%=CateType%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['Content<%: Type %>','Summary<%: Type %>','PageTitle','PageKeyWord','PageDescription'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="action" />
 <input name="parentid" />
 <input name="CateType" />
-<input name="Type" />
+<input name="Type" value="<%: Type %>" />
 <input name="Modelid" />
 <input name="SchemeClassID" />
 <input name="ClassName" />
@@ -34,8 +34,8 @@
 <input name="Property_Bold" />
 <input name="ClassUrl" />
 <input name="ListUrl" />
-<input name="Content" />
-<input name="Summary" />
+<input name="Content<%: Type %>" />
+<input name="Summary<%: Type %>" />
 <input name="IsNavi" />
 <input name="PageTitle" />
 <input name="PageKeyWord" />

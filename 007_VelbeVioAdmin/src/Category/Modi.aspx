@@ -42,7 +42,7 @@
 <%=WinHeight%>
 <%=WinMove%>
 <%=CreateFileExt%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['Content<%: Type %>','Summary<%: Type %>','PageTitle','PageKeyWord','PageDescription'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input type="hidden" name="ClassId" value="<%: ClassId %>" />
 <input type="hidden" name="action" value="save" />
 <input name="Type" value="<%: Type %>" />
@@ -53,12 +53,12 @@
 <input name="WorkFlowID" value="<%: WorkFlowID %>" />
 <input name="ClassUrl" value="<%: classurl %>" />
 <input name="ListUrl" value="<%: listurl %>" />
-<input name="Content<%: Type %>" />
-<input name="Summary<%: Type %>" />
+<textarea name="Content<%: Type %>"><%: content %></textarea>
+<textarea name="Summary<%: Type %>"><%: summary %></textarea>
 <input name="IsNavi" value="<%: isnavi %>" />
-<input name="PageTitle" />
-<input name="PageKeyWord" />
-<input name="PageDescription" />
+<input name="PageTitle" value="<%=pagetitle%>" />
+<input name="PageKeyWord" value="<%=pagekeyword%>" />
+<input name="PageDescription" value="<%=pagedescription%>" />
 <input name="Index_Tem_Classid" value="<%: index_tem_class %>" />
 <input name="Index_Tem_Listid" value="<%: index_tem_list %>" />
 <input name="ClassCompetence" />

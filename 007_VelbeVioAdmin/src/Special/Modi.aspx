@@ -42,7 +42,7 @@
 <%=WinHeight%>
 <%=WinMove%>
 <%=CreateFileExt%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['Content<%: Type %>','Summary<%: Type %>'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input type="hidden" name="SpecialId" value="<%: SpecialId %>" />
 <input type="hidden" name="action" value="save" />
 <input name="Type" value="<%: Type %>" />
@@ -52,8 +52,8 @@
 <input name="Property_Bold" value="<%: property_bold %>" />
 <input name="ClassUrl" value="<%: classurl %>" />
 <input name="ListUrl" value="<%: listurl %>" />
-<input name="Content<%: Type %>" />
-<input name="Summary<%: Type %>" />
+<textarea name="Content<%: Type %>"><%: content %></textarea>
+<textarea name="Summary<%: Type %>"><%: summary %></textarea>
 <input name="IsNavi" value="<%: isnavi %>" />
 <input name="PageTitle" value="<%=pagetitle%>" />
 <input name="PageKeyWord" value="<%=pagekeyword%>" />

@@ -63,7 +63,7 @@
 <%=GlobalIsExist%>
 <%=isAutoTask%>
 <%=IsMediaToFlv%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['copyRight'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input type="hidden" name="action" value="save" />
 <input name="webName" value="<%: webName %>" />
 <input name="cacheName" value="<%: cacheName %>" />
@@ -74,7 +74,7 @@
 <input name="webTitle" value="<%: webTitle %>" />
 <input name="webKeywords" value="<%: webKeywords %>" />
 <input name="webDescription" value="<%: webDescription %>" />
-<input name="copyRight" />
+<textarea name="copyRight"><%: _copyRight %></textarea>
 <input name="icpRecordNumber" value="<%: icpRecordNumber %>" />
 <input name="allowAdminIP" value="<%: allowAdminIP %>" />
 <input name="adminLoginErrorTimes" value="<%: adminLoginErrorTimes %>" />

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.UniversalFrom.Add" %>
 <%=action%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['description'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="action" />
 <input name="modelName" />
 <input name="description" />

@@ -17,11 +17,11 @@
 <%=OkUrl%>
 <%=Ip_Error%>
 <%=Code_Error%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['description'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input type="hidden" name="action" value="save" />
 <input type="hidden" name="ID" value="<%: modelID %>" />
 <input name="modelName" value="<%: modelName %>" />
-<input name="description" />
+<textarea name="description"><%: Base.Fun.fun.FNoSql(description) %></textarea>
 <input name="CheckCode" value="<%: CheckCode %>" />
 <input name="ip" value="<%: ip %>" />
 <input name="Mess" value="<%: Mess %>" />
