@@ -11,7 +11,7 @@
 <%=IsFullPath%>
 <%=IsType%>
 <%=IsStyle%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['DirName','Dir','Path','UploadPath'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="DirName" />
 <input name="Dir" />
 <input name="Path" />

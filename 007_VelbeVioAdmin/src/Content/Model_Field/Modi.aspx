@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Field.Modi" %>
+<meta charset="utf-8" />
 <%=action%>
 <%=LikeSearch1%>
 <%=LikeSearch2%>
@@ -25,7 +26,8 @@
 <%=IsAuto%>
 <%=novalue%>
 <%=CustomList%>
-<form method="post">
+<% string[] obj = (parameters ?? "").Split('|'); int objNum = Math.Max(obj.Length - ((parameters ?? "").EndsWith("|") ? 1 : 0), fieldType == "options" ? 6 : 1); %>
+<form method="post" onsubmit="var f=this;[<% for (int i = 1; i <= objNum; i++) { %>'obj<%= i %>',<% } %>].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input type="hidden" name="ID" value="<%: fieldID %>" />
 <input type="hidden" name="modelID" value="<%: modelID %>" />
 <input type="hidden" name="action" value="save" />
@@ -38,6 +40,9 @@
 <input name="tips" value="<%: tips %>" />
 <input name="fieldType" value="<%: fieldType %>" />
 <input type="hidden" name="parameters" value="<%: parameters %>" />
+<% for (int i = 0; i < objNum; i++) { %><textarea name="obj<%= i + 1 %>">
+<%: Base.Fun.fun.FNoSqlNobr((i < obj.Length ? obj[i] : "").Replace("<br/>", "\n")) %></textarea>
+<% } %>
 <input name="longRange_1" value="<%: (longRange + "|").Split('|')[0] %>" />
 <input name="regular" value="<%: regularuser == null ? regular : "regex," + regularuser %>" />
 <input name="regularTips" value="<%: regularTips %>" />

@@ -1,10 +1,12 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.List.Modiy_Html" %>
+<meta charset="utf-8" />
 <%=action%>
 <%=htmlcontent%>
 <%=id%>
-<form method="post">
-<input name="action" />
+<form method="post" onsubmit="var f=this;['htmlcontent'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
+<input type="hidden" name="action" value="save" />
 <input name="id" value="<%: id %>" />
-<input name="htmlcontent" />
+<textarea name="htmlcontent">
+<%=htmlcontent%></textarea>
 <input type="submit" />
 </form>

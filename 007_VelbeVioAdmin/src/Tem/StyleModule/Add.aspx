@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.StyleModule.Add" %>
-<form method="post">
+<form method="post" onsubmit="var f=this;['title','itemhtml','alter','Footer','Header','Separ','NoItem','css1'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="action" />
 <input name="id" />
 <input name="spid" />
