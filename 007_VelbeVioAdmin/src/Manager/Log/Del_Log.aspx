@@ -3,9 +3,9 @@
 <%=del%>
 <%=timecontent%>
 <form method="post">
-<input name="action" />
-<input name="Type" />
-<input name="AutoTime" />
-<input name="delday" />
+<input type="hidden" name="action" value="save" />
+<input type="hidden" name="Type" value="<%: Base.Fun.Fetch.getpost("Type") %>" />
+<input name="AutoTime" value="<%: timecontent %>" />
+<input name="delday" value="<%: del %>" />
 <input type="submit" />
 </form>

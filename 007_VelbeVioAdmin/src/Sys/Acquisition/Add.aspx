@@ -1,6 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.Acquisition.Add" %>
-<form method="post">
-<input name="action" />
+<meta charset="utf-8" />
+<form method="post" onsubmit="var f=this;['Title','DoMainCode','Url','Acquisition_List','Acquisition_Page','Acquisition_Content','Acquisition_ContentPage'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
+<input type="hidden" name="action" value="save" />
 <input name="ID" />
 <input name="Title" />
 <input name="DoMainCode" />

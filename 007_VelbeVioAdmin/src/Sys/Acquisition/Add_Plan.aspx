@@ -6,10 +6,10 @@
 <%=timecontent%>
 <%=action%>
 <form method="post">
-<input name="ID" />
-<input name="action" />
-<input name="AutoTime" />
-<input name="export" />
-<input name="pageType" />
+<input type="hidden" name="ID" value="<%: ID %>" />
+<input type="hidden" name="action" value="save" />
+<input name="AutoTime" value="<%: timecontent %>" />
+<input name="export" value="<%: Export %>" />
+<input name="pageType" value="<%: pageType %>" />
 <input type="submit" />
 </form>

@@ -9,6 +9,6 @@
 <%=MdbLink%>
 <input name="AutoTime" value="<%: timecontent %>" />
 <input name="delday" value="<%: del %>" />
-<input name="baktype" />
+<input name="baktype" value="<%: baktype %>" />
 <input type="submit" />
 </form>
