@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Arti.Lists_IsExist" %>
-<form method="post">
+<form method="post" onsubmit="var f=this;['Title'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="Type" />
 <input name="Title" />
 <input name="modelID" />

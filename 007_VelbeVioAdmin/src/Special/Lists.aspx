@@ -10,7 +10,7 @@
 <%=IsCreate%>
 <%=PageSize%>
 <%=spe.View(parentid, SpecialName)%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['SpecialName'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="page" />
 <input name="parentid" />
 <input name="SpecialName" />

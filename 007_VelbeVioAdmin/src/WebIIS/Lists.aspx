@@ -5,7 +5,7 @@
 <%=domainname%>
 <%=path%>
 <%=new Web.UI.Admin.WebIIS.DoMain().ViewList(webname, domainname, path)%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['webname'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="action" />
 <input name="webname" />
 <input name="domainname" />

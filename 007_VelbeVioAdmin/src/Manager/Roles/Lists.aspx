@@ -3,7 +3,7 @@
 <%=action%>
 <%=RoleName%>
 <%=new Web.UI.Admin.Manager.Roles().ViewList(RoleName)%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['RoleName'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="page" />
 <input name="action" />
 <input name="RoleName" />

@@ -4,7 +4,7 @@
 <%=page%>
 <%=Title%>
 <%=new Web.UI.Admin.Plus.Management().View(Title, IsType)%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['Title'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="action" />
 <input name="IsType" />
 <input name="page" />

@@ -7,7 +7,7 @@
 <%=FileUrl%>
 <%=AutoTaskPlay%>
 <%=Web.UI.Admin.Arti_Pic.View(FileUrl)%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['FileUrl'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="action" />
 <input name="FileUrl" />
 <input name="page" />

@@ -4,7 +4,7 @@
 <%=ClassName%>
 <%=isAutoTask%>
 <%=Web.UI.Admin.System.AutoTask.View(int.Parse(page))%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['ClassName'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="action" />
 <input name="ClassName" />
 <input name="page" />

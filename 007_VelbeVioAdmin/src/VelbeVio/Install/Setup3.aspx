@@ -2,7 +2,7 @@
 <%=SetupVelbeVio%>
 <%=SetupVelbeVioName%>
 <%=ConnStringVersion%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['password'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input type="hidden" name="set" value="1" />
 <input name="DbType" value="<%=ConnStringVersion%>" />
 <input id="datasource" runat="server" />

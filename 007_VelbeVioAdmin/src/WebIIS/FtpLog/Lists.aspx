@@ -3,7 +3,7 @@
 <%=action%>
 <%=FileUrl%>
 <%=Web.UI.Admin.WebIIS.FtpLog.View(FileUrl)%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['FileUrl'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="action" />
 <input name="FileUrl" />
 <input name="page" />

@@ -5,7 +5,7 @@
 <%=useremail%>
 <%=status%>
 <%=new WebLogin.DAL.User().View(15, username, useremail, status)%>
-<form method="post">
+<form method="post" onsubmit="var f=this;['username','useremail'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input name="action" />
 <input name="username" />
 <input name="useremail" />
