@@ -137,5 +137,28 @@ namespace Tests
             Assert.Equal(member.UserID, ((WebLogin.Model.Login)Session.GetObjSession("UserInfo")).UserID);
             Assert.Contains("Acme", Web.UI.Admin.Arti.GetAddStrModel(modelID, Web.Model.Admin.Content.Model_Layout.TypeLayout.修改页, member.UserID, true, "0"));
         }
+
+        [Fact]
+        public void MyInfoKeepsTheStoredChoiceOfAnOptionsField()
+        {
+            // A member model with a select field, and member 7's row holding its third choice.
+            string modelID, table = TestNames.Unique("VelbeVio_User_sz");
+            using (Base.Conn.Database db = new Base.Conn.Database())
+            {
+                modelID = db.GetNewID("INSERT INTO [Content_Model]([ModelName],[Description],[TableName],[Type],[FileName],[IsOpen]) VALUES('Shop','','" + table + "',4,'',1)").ToString();
+                db.ExeSql("CREATE TABLE " + table + " (ID int not null auto_increment primary key, UserID int default 0, Size varchar(200))");
+                db.ExeSql("INSERT INTO " + table + " (UserID, Size) VALUES(7, 'l')");
+                foreach (string[] f in new string[][] { new[] { "ID", "id", "", "1" }, new[] { "UserID", "userid", "0", "1" }, new[] { "Size", "options", "Small$s<br/>Medium$m<br/>Large$l|2||0|", "0" } })
+                {
+                    db.ExeSql("INSERT INTO [Content_Model_Field]([ModelID],[Position],[FieldName],[Description],[Tips],[FieldType],[Parameters],[LongRange],[Regular],[RegularTips],[IsBaseInfo],[IsSearchCondition],[OrderID],[IsSys],[IsAuto],[IsList],[IsDisable],[ParentID],[LikeSearch]) VALUES("
+                        + modelID + ",0,'" + f[0] + "','" + f[0] + "','','" + f[1] + "','" + f[2] + "','0|100','','',1,0,0," + f[3] + ",0,0,0,0,'')");
+                }
+            }
+            Web.UI.Admin.Content.Model.ClearCache();
+            NewContext("http://127.0.0.1/User/MyInfo.aspx");
+            Session.AddSession("ManagementDirectory", "/");
+            // MyInfo's layout shows the stored choice, so saving the page unchanged keeps it.
+            Assert.Contains("<option selected value=\"l\"", Web.UI.Admin.Arti.GetAddStrModel(modelID, Web.Model.Admin.Content.Model_Layout.TypeLayout.UserType, "7", true, "0", true));
+        }
     }
 }

@@ -544,7 +544,7 @@ namespace Web.UI.Admin.Content
                     }
                    
                     string FieldValue4 = "";
-                    if (Model_Layout.IsSysAddModi(LayoutType) || (Model_Layout.IsSysView(LayoutType) && dt1 != null))
+                    if (Model_Layout.IsSysAddModi(LayoutType) || dt1 != null)
                     {
                         FieldValue4 = GetFieldValue(dt1, fieldName, fieldType, GetShowTextDefaultValue(parametersArr[2]));
                     }

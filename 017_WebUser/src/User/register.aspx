@@ -1,7 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.User.register" %>
 <%=IsActive%>
 <%=IsActiveReturn%>
-<%=UserTypeString%>
 <form method="post">
 <input name="UserID" />
 <input name="EmailCode" />

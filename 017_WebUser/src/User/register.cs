@@ -21,7 +21,6 @@ namespace WebUser.User
         protected StringBuilder UserTypeStr = new StringBuilder();
         protected bool IsActive;
         protected bool IsActiveReturn;
-        protected string UserTypeString = "";
         protected void Page_Load(object sender, EventArgs e)
         {
             string userid = Fetch.getpost("UserID");
@@ -44,19 +43,11 @@ namespace WebUser.User
                     if (ModelList.Count > 0)
                     {
                         var i = 0;
-                        string UserType = "0";
                         foreach (Model model in ModelList)
                         {
-                            UserTypeStr.Append("<input type=\"radio\" onclick=\"UserTypeFun(this," + model.ModelID + ")\" value=\"" + model.ModelID + "\"" + (i == 0 ? " checked=\"checked\"" : "") + " name=\"UserType\"/>&nbsp;" + model.ModelName + "&nbsp;&nbsp;&nbsp;");
-                            if (i == 0)
-                            {
-                                UserType = model.ModelID;
-                            }
+                            UserTypeStr.Append("<input type=\"radio\" value=\"" + model.ModelID + "\"" + (i == 0 ? " checked=\"checked\"" : "") + " name=\"UserType\"/>&nbsp;" + model.ModelName
+                                + global::Web.UI.Admin.Arti.GetAddStrModel(model.ModelID, global::Web.Model.Admin.Content.Model_Layout.TypeLayout.Register, "0", true, "0", true));
                             i++;
-                        }
-                        if (fun.pnumeric(UserType))
-                        {
-                            UserTypeString = global::Web.UI.Admin.Arti.GetAddStrModel(UserType, global::Web.Model.Admin.Content.Model_Layout.TypeLayout.Register, "0", true, "0");
                         }
                     }
                 }

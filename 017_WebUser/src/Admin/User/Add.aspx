@@ -1,5 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="WebUser.Admin.User.Add" %>
-<%=UserTypeString%>
 <form method="post">
 <input name="action" />
 <input name="UserName" />

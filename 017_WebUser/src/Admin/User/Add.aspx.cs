@@ -14,7 +14,6 @@ namespace WebUser.Admin.User
     public partial class Add : Permissions
     {
         protected StringBuilder UserTypeStr = new StringBuilder();
-        protected string UserTypeString = "";
         protected void Page_Load(object sender, System.EventArgs e)
         {
             string action = Fetch.getpost("action");
@@ -99,18 +98,12 @@ namespace WebUser.Admin.User
                     if (models.Count > 0)
                     {
                         int iii = 0;
-                        string typeID = "0";
                         foreach (Web.Model.Admin.Content.Model m in models)
                         {
-                            UserTypeStr.Append("<input type=\"radio\" onclick=\"AjaxFun('User/Lists_LoadUserModel.aspx','ModelID=" + m.ModelID + "',' ','User_Add_View');\" value=\"" + m.ModelID + "\"" + (iii == 0 ? " checked=\"checked\"" : "") + " name=\"UserType\"/>&nbsp;" + m.ModelName + "&nbsp;&nbsp;&nbsp;");
-                            if (iii == 0) { typeID = m.ModelID; }
+                            UserTypeStr.Append("<input type=\"radio\" value=\"" + m.ModelID + "\"" + (iii == 0 ? " checked=\"checked\"" : "") + " name=\"UserType\"/>&nbsp;" + m.ModelName
+                                + Web.UI.Admin.Arti.GetAddStrModel(m.ModelID, Web.Model.Admin.Content.Model_Layout.TypeLayout.添加页, "0", true, "0", true));
                             iii++;
                         }
-                        if (fun.pnumeric(typeID))
-                        {
-                            UserTypeString = Web.UI.Admin.Arti.GetAddStrModel(typeID, Web.Model.Admin.Content.Model_Layout.TypeLayout.添加页, "0", true, "0");
-                        }
-
                     }
                 }
             }

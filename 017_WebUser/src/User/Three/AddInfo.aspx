@@ -4,6 +4,5 @@
 <form method="post" action="../Ajax/Load.aspx">
 <input type="hidden" name="action" value="threereg" />
 <%=UserTypeStr%>
-<%=UserTypeString%>
 <input type="submit" />
 </form>

@@ -15,7 +15,6 @@ namespace WebUser.User.Three
         protected bool IsActiveReturn;
         protected WebLogin.Model.Setup sModel = new WebLogin.Model.Setup();
         protected StringBuilder UserTypeStr = new StringBuilder();
-        protected string UserTypeString = "";
         protected void Page_Load(object sender, EventArgs e)
         {
             string UserID = Base.Fun.Session.GetSession("UserID");
@@ -29,19 +28,11 @@ namespace WebUser.User.Three
                     if (ModelList.Count > 0)
                     {
                         var i = 0;
-                        string UserType = "0";
                         foreach (Web.Model.Admin.Content.Model model in ModelList)
                         {
-                            UserTypeStr.Append("<input type=\"radio\" onclick=\"UserTypeFun(this," + model.ModelID + ")\" value=\"" + model.ModelID + "\"" + (i == 0 ? " checked=\"checked\"" : "") + " name=\"UserType\"/>&nbsp;" + model.ModelName + "&nbsp;&nbsp;&nbsp;");
-                            if (i == 0)
-                            {
-                                UserType = model.ModelID;
-                            }
+                            UserTypeStr.Append("<input type=\"radio\" value=\"" + model.ModelID + "\"" + (i == 0 ? " checked=\"checked\"" : "") + " name=\"UserType\"/>&nbsp;" + model.ModelName
+                                + Web.UI.Admin.Arti.GetAddStrModel(model.ModelID, Web.Model.Admin.Content.Model_Layout.TypeLayout.Register, "0", true, "0", true));
                             i++;
-                        }
-                        if (fun.pnumeric(UserType))
-                        {
-                            UserTypeString = Web.UI.Admin.Arti.GetAddStrModel(UserType, Web.Model.Admin.Content.Model_Layout.TypeLayout.Register, "0", true, "0", true);
                         }
                     }
                 }
