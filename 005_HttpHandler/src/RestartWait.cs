@@ -58,6 +58,11 @@ namespace HttpHandler
                 {
                     if (ConfigChanged || File.GetLastWriteTimeUtc(HttpRuntime.AppDomainAppPath + "web.config") != ConfigTime) Unloading.WaitOne(Timeout);
                 };
+                // Mono 只在读过 Response.Charset 后才把页面的编码（ContentEncoding）写进 Content-Type，IIS 总会写
+                context.PreSendRequestHeaders += delegate
+                {
+                    if (context.Context.Handler is System.Web.UI.Page) _ = context.Response.Charset;
+                };
             }
         }
 

@@ -19,8 +19,8 @@
 <%=PicFormat%>
 <%=VidelFieldList%>
 <%=CustomList%>
-<form method="post">
-<input name="modelID" />
+<form method="post" onsubmit="var f=this;[<% for (int i = 1; i <= 12; i++) { %>'obj<%= i %>',<% } %>].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
+<input name="modelID" value="<%: modelID %>" />
 <input name="action" />
 <input name="longRange_2" />
 <input name="fieldName" />
@@ -28,6 +28,8 @@
 <input name="position" />
 <input name="tips" />
 <input name="fieldType" />
+<% for (int i = 1; i <= 12; i++) { %><textarea name="obj<%= i %>"></textarea>
+<% } %>
 <input name="longRange_1" />
 <input name="regular" />
 <input name="regularTips" />
