@@ -110,18 +110,7 @@ namespace Tests
         public void ThreeSignInStoresTheChosenTypeAndLogsIn()
         {
             // A member model (Type 4) with one field, as Admin/User/Model/Add and Content/Model_Field/Add leave it.
-            string modelID, table = TestNames.Unique("VelbeVio_User_co");
-            using (Base.Conn.Database db = new Base.Conn.Database())
-            {
-                modelID = db.GetNewID("INSERT INTO [Content_Model]([ModelName],[Description],[TableName],[Type],[FileName],[IsOpen]) VALUES('Company','','" + table + "',4,'',1)").ToString();
-                db.ExeSql("CREATE TABLE " + table + " (ID int not null auto_increment primary key, UserID int default 0, Company varchar(200))");
-                foreach (string[] f in new string[][] { new[] { "ID", "id", "1" }, new[] { "UserID", "userid", "1" }, new[] { "Company", "text", "0" } })
-                {
-                    db.ExeSql("INSERT INTO [Content_Model_Field]([ModelID],[Position],[FieldName],[Description],[Tips],[FieldType],[Parameters],[LongRange],[Regular],[RegularTips],[IsBaseInfo],[IsSearchCondition],[OrderID],[IsSys],[IsAuto],[IsList],[IsDisable],[ParentID],[LikeSearch]) VALUES("
-                        + modelID + ",0,'" + f[0] + "','" + f[0] + "','','" + f[1] + "','50|','0|100','','',1,0,0," + f[2] + ",0,0,0,0,'')");
-                }
-            }
-            Web.UI.Admin.Content.Model.ClearCache();
+            string modelID = MemberModel("Company", "Company", "", new[] { "Company", "text", "50|" });
             // A new QQ member whom QQ.aspx left in the session and sent to Three/AddInfo, whose form posts here.
             WebLogin.Model.User member = new WebLogin.Model.User { UserName = TestNames.Unique("QQ_"), UserPassword = "x", Status = "1", ThreeLogin = "QQ",
                 RegisterIP = "127.0.0.1", RegisterTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") };
@@ -142,23 +131,31 @@ namespace Tests
         public void MyInfoKeepsTheStoredChoiceOfAnOptionsField()
         {
             // A member model with a select field, and member 7's row holding its third choice.
-            string modelID, table = TestNames.Unique("VelbeVio_User_sz");
+            string modelID = MemberModel("Shop", "Size", "(UserID, Size) VALUES(7, 'l')", new[] { "Size", "options", "Small$s<br/>Medium$m<br/>Large$l|2||0|" });
+            NewContext("http://127.0.0.1/User/MyInfo.aspx");
+            Session.AddSession("ManagementDirectory", "/");
+            // MyInfo's layout shows the stored choice, so saving the page unchanged keeps it.
+            Assert.Contains("<option selected value=\"l\"", Web.UI.Admin.Arti.GetAddStrModel(modelID, Web.Model.Admin.Content.Model_Layout.TypeLayout.UserType, "7", true, "0", true));
+        }
+
+        // A member model (Content_Model Type 4) whose table has ID, UserID and one column, with its
+        // system fields and the given field (name, type, parameters); row, if given, goes into its table.
+        private static string MemberModel(string name, string column, string row, string[] field)
+        {
+            string modelID, table = TestNames.Unique("VelbeVio_User_" + column.ToLower() + "_");
             using (Base.Conn.Database db = new Base.Conn.Database())
             {
-                modelID = db.GetNewID("INSERT INTO [Content_Model]([ModelName],[Description],[TableName],[Type],[FileName],[IsOpen]) VALUES('Shop','','" + table + "',4,'',1)").ToString();
-                db.ExeSql("CREATE TABLE " + table + " (ID int not null auto_increment primary key, UserID int default 0, Size varchar(200))");
-                db.ExeSql("INSERT INTO " + table + " (UserID, Size) VALUES(7, 'l')");
-                foreach (string[] f in new string[][] { new[] { "ID", "id", "", "1" }, new[] { "UserID", "userid", "0", "1" }, new[] { "Size", "options", "Small$s<br/>Medium$m<br/>Large$l|2||0|", "0" } })
+                modelID = db.GetNewID("INSERT INTO [Content_Model]([ModelName],[Description],[TableName],[Type],[FileName],[IsOpen]) VALUES('" + name + "','','" + table + "',4,'',1)").ToString();
+                db.ExeSql("CREATE TABLE " + table + " (ID int not null auto_increment primary key, UserID int default 0, " + column + " varchar(200))");
+                if (row.Length > 0) db.ExeSql("INSERT INTO " + table + " " + row);
+                foreach (string[] f in new string[][] { new[] { "ID", "id", "50|", "1" }, new[] { "UserID", "userid", "50|", "1" }, new[] { field[0], field[1], field[2], "0" } })
                 {
                     db.ExeSql("INSERT INTO [Content_Model_Field]([ModelID],[Position],[FieldName],[Description],[Tips],[FieldType],[Parameters],[LongRange],[Regular],[RegularTips],[IsBaseInfo],[IsSearchCondition],[OrderID],[IsSys],[IsAuto],[IsList],[IsDisable],[ParentID],[LikeSearch]) VALUES("
                         + modelID + ",0,'" + f[0] + "','" + f[0] + "','','" + f[1] + "','" + f[2] + "','0|100','','',1,0,0," + f[3] + ",0,0,0,0,'')");
                 }
             }
             Web.UI.Admin.Content.Model.ClearCache();
-            NewContext("http://127.0.0.1/User/MyInfo.aspx");
-            Session.AddSession("ManagementDirectory", "/");
-            // MyInfo's layout shows the stored choice, so saving the page unchanged keeps it.
-            Assert.Contains("<option selected value=\"l\"", Web.UI.Admin.Arti.GetAddStrModel(modelID, Web.Model.Admin.Content.Model_Layout.TypeLayout.UserType, "7", true, "0", true));
+            return modelID;
         }
     }
 }

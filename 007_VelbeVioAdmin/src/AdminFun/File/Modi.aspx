@@ -1,5 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.AdminFun.File.Modi" %>
-<meta charset="utf-8" />
 <%=FileContent%>
 <form method="post" onsubmit="var f=this;['FileContent'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input type="hidden" name="action" value="save" />

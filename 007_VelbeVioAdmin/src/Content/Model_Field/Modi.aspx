@@ -1,5 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Content.Model_Field.Modi" %>
-<meta charset="utf-8" />
 <%=action%>
 <%=LikeSearch1%>
 <%=LikeSearch2%>

@@ -1,5 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.Acquisition.Add" %>
-<meta charset="utf-8" />
 <form method="post" onsubmit="var f=this;['Title','DoMainCode','Url','Acquisition_List','Acquisition_Page','Acquisition_Content','Acquisition_ContentPage'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input type="hidden" name="action" value="save" />
 <input name="ID" />

@@ -1,5 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Sys.Acquisition.Modi" %>
-<meta charset="utf-8" />
 <form method="post" onsubmit="var f=this;['Title','DoMainCode','Url','Acquisition_List','Acquisition_Page','Acquisition_Content','Acquisition_ContentPage'].forEach(function(n){f[n].value=encodeURIComponent(f[n].value);});">
 <input type="hidden" name="ID" value="<%: Base.Fun.Fetch.getpost("ID") %>" />
 <input type="hidden" name="action" value="save" />

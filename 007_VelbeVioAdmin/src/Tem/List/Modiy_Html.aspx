@@ -1,5 +1,4 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="VelbeVio.Admin.Tem.List.Modiy_Html" %>
-<meta charset="utf-8" />
 <%=action%>
 <%=htmlcontent%>
 <%=id%>
