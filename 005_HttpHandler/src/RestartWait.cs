@@ -11,7 +11,7 @@ namespace HttpHandler
     /// 被修改后立即卸载程序域并中止其中的请求，写 web.config 的请求因此没有回应；IIS 会等请求结束。
     /// Mono 在触发 DomainUnload 之前先结束进程内会话，与请求释放会话同时进行时释放失败（500）：
     /// 网站中任一 web.config（含子目录的，如域名目录的 Web.Config）改写后，请求在释放会话（本模块在 web.config
-    /// 中排在 Session 之前）前等到 DomainUnload。
+    /// 中排在 Session 之前）前等到 DomainUnload。另外在 Mono 下让页面的 Content-Type 带上其编码（charset），如 IIS。
     /// </summary>
     public class RestartWait : IHttpModule
     {
