@@ -173,6 +173,21 @@ namespace Tests
             Assert.Equal("栏目名称", new Web.UI.Admin.Config().ViewName(null, "-1", "栏目名称"));
         }
 
+        // Special/Add_Two saved by the super administrator keeps the posted navigation flag.
+        [Fact]
+        public void SpecialAddedThroughItsPageKeepsItsNavigationFlag()
+        {
+            string modelID = NewModel(TestNames.Unique("VelbeVio_uispecial")), name = TestNames.Unique("专题");
+            NewContext("http://127.0.0.1/Special/Add_Two.aspx", "Type=0", null, new Dictionary<string, string> {
+                { "action", "save" }, { "parentid", "0" }, { "Modelid", modelID }, { "ClassName", name }, { "IsNavi", "1" } });
+            Session.AddSession("ManagementDirectory", "/");
+            string message;
+            Assert.True(Web.UI.Admin.Manager.Users.Login("admin", "velbevio", out message), message);
+            try { ((System.Web.IHttpHandler)new VelbeVio.Admin.Special.Add_Two()).ProcessRequest(System.Web.HttpContext.Current); }
+            catch (System.Threading.ThreadAbortException) { System.Threading.Thread.ResetAbort(); }
+            Assert.Equal("1", Value("Select [IsNavi] From [Special] Where [SpecialName]='" + name + "'"));
+        }
+
         [Fact]
         public void NewCustomGroupIsOpen()
         {

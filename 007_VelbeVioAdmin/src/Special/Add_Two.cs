@@ -78,6 +78,9 @@ namespace VelbeVio.Admin.Special
 
 
 
+            //判断是否可以编辑栏目
+            IsOpreate = Web.UI.Admin.Manager.Users.CheckPermission(Server.UrlDecode(Fetch.CurrentUrl), AdminFileType.编辑权限);
+
             #region 获取数据 
             if (action.Equals("view"))
             {
@@ -128,8 +131,6 @@ namespace VelbeVio.Admin.Special
                 {
                     IsCreateString = " disabled=\"disabled\" style=\"color:#ACA899\"";
                 }
-                //判断是否可以编辑栏目
-                IsOpreate = Web.UI.Admin.Manager.Users.CheckPermission(Server.UrlDecode(Fetch.CurrentUrl), AdminFileType.编辑权限);
             }
             #endregion
 
