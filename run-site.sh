@@ -22,7 +22,11 @@ stop
 parts="005_HttpHandler/HttpHandler.csproj 007_VelbeVioAdmin/VelbeVioAdmin.csproj 012_WebInstall/WebInstall.csproj 017_WebUser/WebUser.csproj 003_CmsHtmlCmd/CmsHtmlCmd.csproj 014_WebTask/WebTask.csproj 004_FileZip/FileZip.csproj"
 for p in $parts; do dotnet build "$p" -nologo -v q; done
 
-rm -rf "$site"
+# A new database gets a fresh site folder; a restart with the same database keeps the folder, with
+# all the site wrote into it (its web.config and the programs' .exe.config too).
+if ! mariadb -e "select 1" >/dev/null 2>&1; then service mariadb start || service mysql start; fi
+newdb=0; mariadb -e "use $db" 2>/dev/null || newdb=1
+[ "$newdb" = 0 ] || rm -rf "$site"
 mkdir -p "$site/bin" "$site/Admin" "$site/tmp"
 out() { if [ -n "${VBOUT:-}" ]; then echo "$VBOUT/$(basename "$1" .csproj)/bin/net48"; else echo "$(dirname "$1")/bin/Debug/net48"; fi; }
 for p in $parts; do cp -f "$(out "$p")"/*.dll "$site/bin/"; done
@@ -31,11 +35,11 @@ cp -f "$(out 001_Base/Base.csproj)"/SQLite.Interop.dll "$site/bin/" 2>/dev/null 
 for p in 003_CmsHtmlCmd/CmsHtmlCmd.csproj 014_WebTask/WebTask.csproj 004_FileZip/FileZip.csproj; do
   for f in "$(out "$p")"/*.exe; do
     cp -f "$f" "$site/bin/"
-    [ ! -f "$f.config" ] || sed "s|Database=velbevio;|Database=$db;|" "$f.config" > "$site/bin/$(basename "$f").config"
+    [ ! -f "$f.config" ] || [ -f "$site/bin/$(basename "$f").config" ] || sed "s|Database=velbevio;|Database=$db;|" "$f.config" > "$site/bin/$(basename "$f").config"
   done
 done
-sed "s|<add key=\"WebAdminDir\" value=\"\" />|<add key=\"WebAdminDir\" value=\"$site/Admin/\" />|; s|Database=velbevio;|Database=$db;|" 007_VelbeVioAdmin/web.config > "$site/web.config"
-cp -r 013_WebLanguage/language "$site/language"
+[ -f "$site/web.config" ] || sed "s|<add key=\"WebAdminDir\" value=\"\" />|<add key=\"WebAdminDir\" value=\"$site/Admin/\" />|; s|Database=velbevio;|Database=$db;|" 007_VelbeVioAdmin/web.config > "$site/web.config"
+mkdir -p "$site/language" && cp -r 013_WebLanguage/language/. "$site/language/"
 # The folders that the install (VelbeVio/Install/Login.aspx) makes: templates, caches, logs, uploads.
 (cd "$site" && mkdir -p FileCache Template/LabelJs Template/Velbevio_List Template/Velbevio_Spread Template/Velbevio_StyleModule \
   Template/Velbevio_Tem Template/System/Arti_Info Template/System/DataBase Template/System/Model Log/Error Log/Operating DbBack \
@@ -68,8 +72,7 @@ for f in 012_WebInstall/src/UpdatePage/*.aspx; do place "$f" "$site/Admin/System
 # The database: created with its user, schema and first-start data when it does not exist yet.
 # INSTALL=1 leaves a new database empty and the site without the install lock, for the install
 # wizard (/Install/); otherwise the site is installed and locked as the wizard's finish locks it.
-if ! mariadb -e "select 1" >/dev/null 2>&1; then service mariadb start || service mysql start; fi
-if ! mariadb -e "use $db" 2>/dev/null; then
+if [ "$newdb" = 1 ]; then
   mariadb -e "CREATE DATABASE $db CHARACTER SET utf8mb4;
     CREATE USER IF NOT EXISTS 'velbevio'@'127.0.0.1' IDENTIFIED BY 'velbevio';
     CREATE USER IF NOT EXISTS 'velbevio'@'localhost' IDENTIFIED BY 'velbevio';
@@ -79,7 +82,7 @@ if ! mariadb -e "use $db" 2>/dev/null; then
     mariadb "$db" < 007_VelbeVioAdmin/db/data.sql
   fi
 fi
-[ "${INSTALL:-}" = 1 ] || printf '<?xml version="1.0"?>\n<root>\n<createtime>%s</createtime>\n</root>' "$(date '+%Y/%m/%d %H:%M:%S')" > "$site/Install/lock.config"
+[ "${INSTALL:-}" = 1 ] || [ -f "$site/Install/lock.config" ] || printf '<?xml version="1.0"?>\n<root>\n<createtime>%s</createtime>\n</root>' "$(date '+%Y/%m/%d %H:%M:%S')" > "$site/Install/lock.config"
 # The wizard's table definitions and first-start rows, made from schema.sql and data.sql.
 python3 007_VelbeVioAdmin/db/install_sql.py "$db" "$site/Install/SQL"
 
