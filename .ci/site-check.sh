@@ -19,6 +19,15 @@ trap cleanup EXIT
 fail() { echo "FAIL: $1"; [ -n "${2:-}" ] && echo "  output: $(head -c 400 "$2")"; failed=1; }
 pass() { echo "ok:   $1"; }
 
+# readcode IMAGE: reads a captcha one character at a time (VerifyCode draws each 15 pixels after the last, from x=6).
+readcode() {
+  local k
+  for k in 0 1 2 3; do
+    convert "$1" -crop 15x22+$((5 + k * 15))+1 +repage -colorspace Gray -resize 400% -threshold 50% -bordercolor white -border 20 png:- \
+      | tesseract stdin - --psm 10 -c tessedit_char_whitelist=23456789ABCDEFGHJKMNPQRSTUVWXYZ 2>/dev/null | tr -d ' \n' | head -c1
+  done
+}
+
 # login USER PASS JAR: logs in; a misread captcha is only a new try (it does not count against
 # the manager). Prints the final http code and redirect; the page stays in $work/login.html.
 login() {
@@ -26,8 +35,7 @@ login() {
   for i in $(seq 1 30); do
     rm -f "$3"
     curl -s -c "$3" -b "$3" -o "$work/code.jpg" "$base/ValidateCode.aspx"
-    code=$(convert "$work/code.jpg" -colorspace Gray -threshold 55% -resize 400% png:- \
-      | tesseract stdin - --psm 7 -c tessedit_char_whitelist=23456789ABCDEFGHJKMNPQRSTUVWXYZ 2>/dev/null | tr -d ' \n')
+    code=$(readcode "$work/code.jpg")
     [ ${#code} -eq 4 ] || continue
     out=$(curl -s -c "$3" -b "$3" -o "$work/login.html" -w '%{http_code} %{redirect_url}' \
       --data-urlencode "UserName=$1" --data-urlencode "PassWord=$2" --data-urlencode "ValidateCode=$code" "$base/Login.aspx")
@@ -93,8 +101,7 @@ member() {
   local i code out
   for i in $(seq 1 30); do
     curl -s -c "$work/member.jar" -b "$work/member.jar" -o "$work/mcode.jpg" "http://127.0.0.1:$PORT/User/CheckCode.aspx"
-    code=$(convert "$work/mcode.jpg" -colorspace Gray -threshold 55% -resize 400% png:- \
-      | tesseract stdin - --psm 7 -c tessedit_char_whitelist=23456789ABCDEFGHJKMNPQRSTUVWXYZ 2>/dev/null | tr -d ' \n')
+    code=$(readcode "$work/mcode.jpg")
     [ ${#code} -eq 4 ] || continue
     out=$(curl -s -c "$work/member.jar" -b "$work/member.jar" -H "Referer: http://127.0.0.1:$PORT/User/Login.aspx" \
       --data "$1" --data-urlencode "$2=$code" "http://127.0.0.1:$PORT/User/Ajax/Load.aspx")
