@@ -15,7 +15,7 @@ namespace Base.Conn
 
     /// <summary>
     /// Wraps one connection and, when built with sqlTransaction true, one transaction that every
-    /// SQL-text command joins until Close commits it. Not thread-safe: conn, sqlTran and ErrMessage
+    /// command joins until Close commits it. Not thread-safe: conn, sqlTran and ErrMessage
     /// are shared by every call on the instance.
     /// </summary>
     public class Database : IDisposable
@@ -127,10 +127,11 @@ namespace Base.Conn
 
         private void OpenConn()
         {
-            // Open returns true only when it has just opened a new connection, so the transaction
-            // is begun once, on the first command after the connection opens. A connection that is
-            // already open keeps its existing transaction.
-            if (Open() && _sqlTransaction && sqlTran == null)
+            // The transaction is begun on the first command after the connection opens, whether
+            // this call or the caller opened it, and again when the connection was replaced. A
+            // connection that is already open keeps its existing transaction.
+            Open();
+            if (_sqlTransaction && (sqlTran == null || sqlTran.Connection != conn))
             {
                 sqlTran = conn.BeginTransaction();
             }
@@ -164,10 +165,8 @@ namespace Base.Conn
         public bool Close()
         {
             bool ok = false;
-            // ErrMessage is cleared before the commit check below, so the rollback branch depends
-            // only on what Commit itself leaves in ErrMessage, not on errors from earlier
-            // statements.
-            ErrMessage = "";
+            // ErrMessage is cleared after the commit check below, so an error left by the last
+            // statement rolls the transaction back.
             // dbHelper is dropped on Close, so any query method called after Close or Dispose
             // fails with a null reference. The same happens after ModiySQL unless a new helper is
             // set first.
@@ -178,17 +177,18 @@ namespace Base.Conn
                 {
                     // When transactions are on, Close is the only place they are committed, so
                     // work done with sqlTransaction true is not durable until Close or Dispose
-                    // runs. Stored procedure commands never get Transaction assigned in
-                    // CreateProc.
-                    if (_sqlTransaction)
+                    // runs. Stored procedure commands join the same transaction in CreateProc.
+                    if (_sqlTransaction && sqlTran != null)
                     {
                         // If Commit throws, the exception leaves Close; the transaction is not
                         // disposed and the connection stays open.
-                        sqlTran.Commit();
                         if (ErrMessage.Length > 0)
                             sqlTran.Rollback();
                         else
+                        {
+                            sqlTran.Commit();
                             ok = true;
+                        }
                         sqlTran.Dispose();
                         sqlTran = null;
                     }
@@ -196,6 +196,7 @@ namespace Base.Conn
                     conn = null;
                 }
             }
+            ErrMessage = "";
             return ok;
         }
 
@@ -466,13 +467,16 @@ namespace Base.Conn
         /// <returns>返回DbCommand</returns>
         private DbCommand CreateProc(string procName, params DbParameter[] ps)
         {
-            // Stored procedure commands are built with the connection but never given sqlTran.
-            // With transactions on, a provider that insists on the pending transaction rejects
-            // these commands.
+            // Stored procedure commands are built with the connection and, with transactions on,
+            // enlisted in the pending transaction.
             DbCommand cmd = dbHelper.CreateProcCommand(procName);
             OpenConn();
             cmd.Connection = conn;
             cmd.CommandType = CommandType.StoredProcedure;
+            if (_sqlTransaction && sqlTran != null)
+            {
+                cmd.Transaction = sqlTran;
+            }
             if (ps != null)
             {
                 // Cleared before AddRange in case the helper returns a command that already
@@ -533,7 +537,7 @@ namespace Base.Conn
             OpenConn();
             cmd.Connection = conn;
             cmd.CommandType = CommandType.Text;
-            // Only SQL-text commands are enlisted in the pending transaction.
+            // SQL-text commands are enlisted in the pending transaction.
             if (_sqlTransaction && sqlTran != null)
             {
                 cmd.Transaction = sqlTran;
@@ -702,11 +706,10 @@ namespace Base.Conn
                 // runs.
                 foreach (DbParameter p in wPs)
                 {
-                    // Keys are lower-cased parameter names, including the prefix, for example
-                    // "@id". The property-name check below compares them with bare names such as
-                    // "id", so they only match if the caller's names carry no prefix. Two
+                    // Keys are lower-cased parameter names without the '@' prefix, for example
+                    // "id", so they match the bare property names checked below. Two
                     // where-parameters with the same lower-cased name throw here.
-                    wCol.Add(p.ParameterName.ToLower(), "");
+                    wCol.Add(p.ParameterName.ToLower().TrimStart('@'), "");
                 }
                 foreach (string name in properties.Keys)
                 {
@@ -717,8 +720,8 @@ namespace Base.Conn
                         ps.Add(CreateParameter("@" + name, properties[name].value, properties[name].dbType));
                     }
                 }
-                // The where-parameters are added after the model's parameters. A name that appears
-                // in both is added twice.
+                // The where-parameters are added after the model's parameters. Properties that
+                // share their names were skipped above.
                 foreach (DbParameter p in wPs)
                 {
                     ps.Add(p);
@@ -738,9 +741,9 @@ namespace Base.Conn
         /// <returns></returns>
         public int update(string tableName, string setField, params DbParameter[] wPs)
         {
-            // Passes an empty where string, so the SQL ends in "WHERE " with nothing after it and
-            // fails. Put the condition inside setField or use the four-argument overload.
-            return update(tableName, setField, "", wPs);
+            // No WHERE is added. Put the condition inside setField or use the four-argument
+            // overload.
+            return GetRowCount("UPDATE [" + tableName.Trim().TrimStart('[').TrimEnd(']') + "] SET " + setField, wPs);
         }
 
         /// <summary>
@@ -1547,10 +1550,10 @@ namespace Base.Conn
             }
             finally
             {
-                // This closes and disposes the shared connection before returning the reader, so
-                // the reader cannot be read afterwards. The next call opens a fresh connection,
-                // and any pending transaction on the old one is lost.
-                if (cmd.Connection.State != ConnectionState.Closed)
+                // On failure this closes and disposes the shared connection; the next call opens a
+                // fresh connection, and any pending transaction on the old one is lost. On success
+                // the connection stays open for the reader, which the caller must close first.
+                if (rst == null && cmd.Connection.State != ConnectionState.Closed)
                 {
                     cmd.Connection.Close();
                     cmd.Connection.Dispose();
@@ -1692,8 +1695,8 @@ namespace Base.Conn
                         FieldAttribute faModel = null;
                         IList<CustomAttributeData> cusAttributeList = pp.GetCustomAttributesData();
                         // Any attribute that has named arguments is read as a FieldAttribute, and
-                        // the last such attribute wins. An attribute with a named argument that
-                        // FieldAttribute lacks leaves ppp null and throws.
+                        // the last such attribute wins. A named argument that FieldAttribute lacks
+                        // is skipped.
                         foreach (CustomAttributeData data in cusAttributeList)
                         {
                             IList<CustomAttributeNamedArgument> cusAttributeArgList = data.NamedArguments;
@@ -1704,7 +1707,7 @@ namespace Base.Conn
                                 {
                                     PropertyInfo ppp = faModel.GetType().GetProperty(arg.MemberInfo.Name);
                                     object objtemp = arg.TypedValue.Value;
-                                    if (objtemp != null)
+                                    if (ppp != null && objtemp != null)
                                     {
                                         // Nullable attribute properties are set through their
                                         // underlying type, because Convert.ChangeType cannot
@@ -1722,14 +1725,14 @@ namespace Base.Conn
                         {
                             object value = dr[fieldName];
                             // Database NULLs leave the property at its default value. Nullable
-                            // model properties with non-null values make ChangeType throw, because
-                            // it does not unwrap Nullable<T>.
+                            // model properties are converted through their underlying type, because
+                            // ChangeType does not unwrap Nullable<T>.
                             if (value != DBNull.Value)
                             {
                                 // The current culture is used, so text values such as dates or
                                 // decimals parse differently on servers with different regional
                                 // settings.
-                                value = Convert.ChangeType(value, pp.PropertyType, System.Globalization.CultureInfo.CurrentCulture);
+                                value = Convert.ChangeType(value, Nullable.GetUnderlyingType(pp.PropertyType) ?? pp.PropertyType, System.Globalization.CultureInfo.CurrentCulture);
                                 pp.SetValue(t, value, null);
                             }
                         }
@@ -1772,7 +1775,7 @@ namespace Base.Conn
                             {
                                 PropertyInfo ppp = faModel.GetType().GetProperty(arg.MemberInfo.Name);
                                 object objtemp = arg.TypedValue.Value;
-                                if (objtemp != null)
+                                if (ppp != null && objtemp != null)
                                 {
                                     Type t1 = Nullable.GetUnderlyingType(ppp.PropertyType) == null ? ppp.PropertyType : Nullable.GetUnderlyingType(ppp.PropertyType);
                                     ppp.SetValue(faModel, Convert.ChangeType(objtemp, t1), null);
@@ -1788,7 +1791,7 @@ namespace Base.Conn
                         object value = dr[fieldName];
                         if (value != DBNull.Value)
                         {
-                            value = Convert.ChangeType(value, pp.PropertyType, System.Globalization.CultureInfo.CurrentCulture);
+                            value = Convert.ChangeType(value, Nullable.GetUnderlyingType(pp.PropertyType) ?? pp.PropertyType, System.Globalization.CultureInfo.CurrentCulture);
                             pp.SetValue(t, value, null);
                         }
                     }
