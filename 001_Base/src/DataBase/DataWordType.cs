@@ -933,10 +933,10 @@ namespace Base.DataBase
                                                 switch (XmlType)
                                                 {
                                                     case "delete":
-                                                        sqlData.GetRowCount_List("Delete From [" + tableName + "] Where " + wordName.ToString().TrimEnd(new char[] { ',' }), parameter);
+                                                        sqlData.GetRowCount_List("Delete From [" + tableName + "] Where " + wordName.ToString().TrimEnd(new char[] { ',' }).Replace(",", " And "), parameter);
                                                         break;
                                                     case "update":
-                                                        sqlData.GetRowCount_List("Update [" + tableName + "] Set " + wordName.ToString().TrimEnd(new char[] { ',' }) + (keyName.Length > 0 ? " Where " + keyName.ToString().TrimEnd(new char[] { ',' }) : ""), parameter).ToString();
+                                                        sqlData.GetRowCount_List("Update [" + tableName + "] Set " + wordName.ToString().TrimEnd(new char[] { ',' }) + (keyName.Length > 0 ? " Where " + keyName.ToString().TrimEnd(new char[] { ',' }).Replace(",", " And ") : ""), parameter).ToString();
                                                         break;
                                                     default:
                                                         string RetuValue = sqlData.GetNewID_List("Insert into [" + tableName + "](" + wordName.ToString().TrimEnd(new char[] { ',' }) + ")VALUES(" + keyName.ToString().TrimEnd(new char[] { ',' }) + ")", parameter).ToString();
@@ -1015,6 +1015,7 @@ namespace Base.DataBase
                                                     #region//--------追加字段------------
                                                     foreach (XmlNode Node in rowNode.ChildNodes)
                                                     {
+                                                        value = "";
                                                         if (Node.ChildNodes.Count > 0)
                                                         {
                                                             value = Node.ChildNodes[0].InnerText;
