@@ -283,7 +283,7 @@ namespace Base.DataBase
                     }
                     else
                     {
-                        Rstring = "NOW()";
+                        Rstring = "CURDATE()";
                     }
                     break;
             } return Rstring;
@@ -325,25 +325,25 @@ namespace Base.DataBase
                     switch (Parameter1)
                     {
                         case Time_DateDiffParameter.Year:// years
-                            Rstring = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))/365-0.5,0)";
+                            Rstring = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))/365-0.5,0)";
                             break;
                         case Time_DateDiffParameter.Week: //天=》周
-                            Rstring = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))/7-0.5,0)";
+                            Rstring = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))/7-0.5,0)";
                             break;
                         case Time_DateDiffParameter.Second:
-                            Rstring = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))*86400-0.5,0)";//天=》秒
+                            Rstring = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))*86400-0.5,0)";//天=》秒
                             break;
                         case Time_DateDiffParameter.Month: //天转化为月份
-                            Rstring = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))/30-0.5,0)";
+                            Rstring = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))/30-0.5,0)";
                             break;
                         case Time_DateDiffParameter.Minute://天=》分
-                            Rstring = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))*1440-0.5,0)";
+                            Rstring = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))*1440-0.5,0)";
                             break;
                         case Time_DateDiffParameter.Hour://天=》小时
-                            Rstring = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))*24-0.5,0)";
+                            Rstring = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))*24-0.5,0)";
                             break;
                         case Time_DateDiffParameter.Day:
-                            Rstring = "round((julianday(" + Parameter2 + ")-julianday(" + Parameter3 + "))-0.5,0)";//天转化为天
+                            Rstring = "round((julianday(" + Parameter3 + ")-julianday(" + Parameter2 + "))-0.5,0)";//天转化为天
 
                             break;
                     }
