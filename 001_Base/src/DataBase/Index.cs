@@ -41,7 +41,7 @@ namespace Base.DataBase
                         break;
                 }
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
         }
     }
 }
