@@ -657,7 +657,7 @@ drop table #t";
         {
             string dbName = ReadName();
             string sql = "";
-            if (GetVersion().Equals("10"))
+            if (int.Parse(GetVersion()) >= 10)
             {
                 sql = "ALTER DATABASE " + dbName + " SET RECOVERY SIMPLE\r\nALTER DATABASE " + dbName + " SET RECOVERY FULL\r\nDBCC SHRINKDATABASE(" + dbName + ", 0)";
             }
@@ -960,8 +960,7 @@ ORDER BY
                         fm.Name = row[0].ToString();
                         fm.Urn = row[1].ToString();
                         fm.Schema = row[2].ToString();
-                        fm.FunType = row[3].ToString();
-                        fm.CreateData = row[4].ToString();
+                        fm.CreateData = row["CreateDate"].ToString();
                         list.Add(fm);
                     }
                 }
@@ -1025,7 +1024,7 @@ ORDER BY
                     fm.Name = row[0].ToString();
                     fm.Urn = row[1].ToString();
                     fm.Schema = row[2].ToString();
-                    fm.CreateData = row[4].ToString();
+                    fm.CreateData = row["CreateDate"].ToString();
                     list.Add(fm);
                 }
             }
