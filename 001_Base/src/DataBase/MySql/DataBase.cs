@@ -266,7 +266,7 @@ namespace Base.DataBase.MySql
         public bool ExistsMdb(string Mname)
         {
             bool IsExist = false;
-            string strSql = " SELECT count( * ) FROM information_schema.TABLES WHERE table_name = '" + Mname + "';";
+            string strSql = " SELECT count( * ) FROM information_schema.TABLES WHERE table_name = '" + Mname + "' AND table_schema = DATABASE();";
             string strResult = db.GetValue(strSql).ToString();
             if (strResult.Length > 0 && !strResult.Equals("0"))
             {
@@ -477,7 +477,7 @@ namespace Base.DataBase.MySql
                 w = new Word();
                 w.ColName = DR["COLUMN_name"].ToString();
                 w.ColStat = DR["column_key"].ToString().ToUpper().Equals("PRI");
-                if (DR["column_type"].ToString().Contains("("))
+                if (DR["column_type"].ToString().Contains("(") && !DR["column_type"].ToString().Contains("'"))
                 {
                     LeftIndex = DR["column_type"].ToString().IndexOf("(");
                     RightIndex = DR["column_type"].ToString().IndexOf(")");
@@ -608,7 +608,7 @@ namespace Base.DataBase.MySql
             {
                 if (Des != null) Des = Des.Replace("'", "''");
                
-                string str = " select  column_TYPE,column_default,column_comment from information_schema.COLUMNS where TABLE_SCHEMA='" + ReadName() + "' and TABLE_NAME='" + DataBase + "'and column_name = '" + Wid + "';";
+                string str = " select  concat(column_TYPE, if(is_nullable='NO',' NOT NULL','')) as column_TYPE,column_default,column_comment from information_schema.COLUMNS where TABLE_SCHEMA='" + ReadName() + "' and TABLE_NAME='" + DataBase + "'and column_name = '" + Wid + "';";
 
                 DataTable dt = db.GetData(str);
                 string wordType = "";
@@ -819,7 +819,7 @@ namespace Base.DataBase.MySql
            
             try
             {
-                string str = " select 'alter  table  ',table_name,' modify  ' ,c.column_name,' ',c.column_type from information_schema.columns c where c.table_schema='student' and c.table_name='" + DataBase + "';";
+                string str = " select 'alter  table  ',table_name,' modify  ' ,c.column_name,' ',concat(c.column_type, if(c.is_nullable='NO',' NOT NULL','')) as column_type,c.column_comment from information_schema.columns c where c.table_schema='" + ReadName() + "' and c.table_name='" + DataBase + "';";
 
                 DataTable dt = db.GetData(str);
 
@@ -840,11 +840,11 @@ namespace Base.DataBase.MySql
                     string sqlTempexec = "";
                     foreach (DataRow DR in dt1.Rows)
                     {
-                        if (!string.IsNullOrEmpty(Rows["column_default"].ToString()))
+                        if (!string.IsNullOrEmpty(DR["column_default"].ToString()) && !DR["column_default"].ToString().Equals("NULL"))
                         {
-                            wordDefault = Rows["column_default"].ToString();
+                            wordDefault = DR["column_default"].ToString().Trim('\'');
                         }
-                        wordType = Rows["column_type"].ToString();
+                        wordType = DR["column_type"].ToString();
                     }
                     dt.Dispose();
                     strIsAuto = db.GetValue("SELECT t.COLUMN_NAME FROM information_schema.COLUMNS t WHERE t.extra='auto_increment' AND t.TABLE_SCHEMA='" + ReadName() + "' AND t.TABLE_NAME='" + DataBase + "' and t.column_name='" + Rows["column_name"].ToString() + "';").ToString();
@@ -852,30 +852,30 @@ namespace Base.DataBase.MySql
                     {
                         if (!string.IsNullOrEmpty(strIsAuto))
                         {
-                            sqlTempexec = Rows["alter  table  "].ToString() + " " + Rows["table_name"].ToString() + " " + Rows[" modify  "].ToString() + " " + Rows["column_name"].ToString() + " " + Rows["column_type"].ToString() + " auto_increment;";
+                            sqlTempexec = Rows["alter  table  "].ToString() + " " + Rows["table_name"].ToString() + " " + Rows[2].ToString() + " " + Rows["column_name"].ToString() + " " + Rows["column_type"].ToString() + " auto_increment;";
                         }
                         else
                         {
-                            sqlTempexec = Rows["alter  table  "].ToString() + " " + Rows["table_name"].ToString() + " " + Rows[" modify  "].ToString() + " " + Rows["column_name"].ToString() + " " + Rows["column_type"].ToString() + ";";
+                            sqlTempexec = Rows["alter  table  "].ToString() + " " + Rows["table_name"].ToString() + " " + Rows[2].ToString() + " " + Rows["column_name"].ToString() + " " + Rows["column_type"].ToString() + ";";
                         }
                     }
                     else if (wordType.Contains("bit"))
                     {
-                        sqlTempexec = Rows["alter  table  "].ToString() + " " + Rows["table_name"].ToString() + " " + Rows[" modify  "].ToString() + " " + Rows["column_name"].ToString() + " " + Rows["column_type"].ToString() + " default " + wordDefault.Substring(2, 1) + ";";
+                        sqlTempexec = Rows["alter  table  "].ToString() + " " + Rows["table_name"].ToString() + " " + Rows[2].ToString() + " " + Rows["column_name"].ToString() + " " + Rows["column_type"].ToString() + " default " + wordDefault.Substring(2, 1) + ";";
                     }
                     else if (wordType.Contains("int") || wordType.Contains("decimal") || wordType.Contains("datetime"))
                     {
-                        sqlTempexec = Rows["alter  table  "].ToString() + " " + Rows["table_name"].ToString() + " " + Rows[" modify  "].ToString() + " " + Rows["column_name"].ToString() + " " + Rows["column_type"].ToString() + " default " + wordDefault + ";";
+                        sqlTempexec = Rows["alter  table  "].ToString() + " " + Rows["table_name"].ToString() + " " + Rows[2].ToString() + " " + Rows["column_name"].ToString() + " " + Rows["column_type"].ToString() + " default " + wordDefault + ";";
                     }
                     else
                     {
-                        sqlTempexec = Rows["alter  table  "].ToString() + " " + Rows["table_name"].ToString() + " " + Rows[" modify  "].ToString() + " " + Rows["column_name"].ToString() + " " + Rows["column_type"].ToString() + " default '" + wordDefault + "';";
+                        sqlTempexec = Rows["alter  table  "].ToString() + " " + Rows["table_name"].ToString() + " " + Rows[2].ToString() + " " + Rows["column_name"].ToString() + " " + Rows["column_type"].ToString() + " default '" + wordDefault + "';";
                     }
+                    db.ExeSql(sqlTempexec, new DbParameter[0]);
 
 
                 }
                 dt.Dispose();
-                db.ExeSql(str, new DbParameter[0]);
             }
             catch (Exception)
             {
@@ -926,7 +926,7 @@ namespace Base.DataBase.MySql
                 Message = new MdbMessage();
                 Message.Name = ReadName();
                 Message.FileName = "";
-                Message.Size = dt.Rows[0][0].ToString();
+                Message.Size = dt.Rows[0][1].ToString();
                 Message.UsedSpace = "";
                 Message.FileID = Convert.ToString(0);
 
@@ -1215,7 +1215,7 @@ namespace Base.DataBase.MySql
                 string strIsAuto = "";
                 foreach (Word w in ListWord)
                 {
-                    if (w.ColStat)
+                    if (w.ColStat && w.ColName.ToLower().Equals(MdbIndex(TableName).ToLower()))
                     {
                         strIsAuto = w.ColName.ToLower();
                         break;
