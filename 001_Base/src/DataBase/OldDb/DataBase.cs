@@ -434,7 +434,7 @@ namespace Base.DataBase.OldDb
                                     {
                                         if (tyname.Contains("boolean"))
                                         {
-                                            v += (TableValue[dt.Columns[j].ColumnName.Trim().ToLower()].ToString().TrimEnd('N').Equals("false") ? "0" : "1") + ",";
+                                            v += (TableValue[dt.Columns[j].ColumnName.Trim().ToLower()].ToString().TrimEnd('N').Equals("false", StringComparison.OrdinalIgnoreCase) ? "0" : "1") + ",";
                                         }
                                         else if ((tyname.Contains("decimal") || tyname.Contains("numeric") || tyname.Contains("int")))
                                         {
