@@ -255,7 +255,8 @@ namespace Base.DataBase.Oracle
         //一行
         public string DataTable2SQLOne(System.Data.DataTable dt, string TableName, int DataRow_i, System.Collections.Hashtable TableValue)
         {
-            return DataTable2SQL(dt, TableName, DataRow_i, TableValue)[0].ToString();
+            List<string> sqlList = DataTable2SQL(dt, TableName, DataRow_i, TableValue);
+            return sqlList.Count > 0 ? sqlList[0] : "";
         }
 
         /// <summary>
