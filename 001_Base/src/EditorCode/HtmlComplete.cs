@@ -26,10 +26,10 @@ namespace Base.EditorCode
 			while(i < str.Length)
 			{
 				p = str[i++];
-				if (p == '<')
+				if (p == '<' && i < str.Length)
 				{
 					p = str[i++];
-					if (p == '/')//结束标签
+					if (p == '/' && i < str.Length)//结束标签
 					{
 						p = str[i++];
 						int wz = i;
