@@ -23,7 +23,7 @@ namespace Base.Error
             string Path = "";
             try
             {
-                if (System.Web.HttpContext.Current.Server != null)
+                if (System.Web.HttpContext.Current != null && System.Web.HttpContext.Current.Server != null)
                 {
                     Path = System.Web.HttpContext.Current.Server.MapPath("~");
                 }
