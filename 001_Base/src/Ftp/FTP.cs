@@ -238,12 +238,11 @@ namespace Base.Ftp
                     filePath = filePath + fileInfo.Name;
 
                 }
-                outputStream = new FileStream(filePath, FileMode.Create);
-
                 Connect(fileName);
                 reqFTP.Method = WebRequestMethods.Ftp.DownloadFile;
                 response = (FtpWebResponse)reqFTP.GetResponse();
                 ftpStream = response.GetResponseStream();
+                outputStream = new FileStream(filePath, FileMode.Create);
                 // Unused. The copy runs until Read returns 0, not until the content length is
                 // reached.
                 long cl = response.ContentLength;
@@ -431,7 +430,7 @@ namespace Base.Ftp
             {
                 Connect(dirName);
 
-                reqFTP.Method = WebRequestMethods.Ftp.MakeDirectory;
+                reqFTP.Method = WebRequestMethods.Ftp.ListDirectoryDetails;
 
                 response = (FtpWebResponse)reqFTP.GetResponse();
 
@@ -558,7 +557,7 @@ namespace Base.Ftp
             try
             {
                 FileInfo fileInf = new FileInfo(filename);
-                Connect(fileInf.Name);
+                Connect(filename);
                 reqFTP.Method = WebRequestMethods.Ftp.GetFileSize;
 
                 response = (FtpWebResponse)reqFTP.GetResponse();
@@ -605,9 +604,9 @@ namespace Base.Ftp
             try
             {
                 FileInfo fileInf = new FileInfo(currentFilename);
-                // As with GetFileSize, any directory part of currentFilename is dropped.
+                // currentFilename is used as given, directory part included.
                 // newFilename is sent as given.
-                Connect(fileInf.Name);
+                Connect(currentFilename);
 
                 reqFTP.Method = WebRequestMethods.Ftp.Rename;
 
