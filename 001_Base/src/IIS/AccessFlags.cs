@@ -164,14 +164,14 @@ namespace Base.IIS
 		public System.Collections.Generic.List<int> Convert(int adsiValue,int[] Collections)
 		{
 			int Temp=adsiValue;
-			// Sorting then reversing puts the largest weight first, which the greedy subtraction
-			// needs to pick the right weights.
+			// Sorting then reversing puts the largest weight first, so the weights are listed
+			// largest first.
 			Array.Sort(Collections);
 			Array.Reverse(Collections);
 			System.Collections.Generic.List<int> ls=new  System.Collections.Generic.List<int>();
 			for(int i=0;i<Collections.Length;i++)
 			{
-				if((Temp-Collections[i])>=0)
+				if(adsiValue>0 && (Temp & Collections[i])==Collections[i])
 				{
 					Temp=Temp-int.Parse(Collections[i].ToString());
 					ls.Add(Collections[i]);
