@@ -104,7 +104,7 @@ namespace Base.IIS
                 if (entrychild.SchemaClassName == "IIsWebServer" && entrychild_property["ServerComment"][0].ToString().Equals(_webname))
                 {
                     //允许浏览目录:                   
-                    entrychild.Properties["AccessRead"][0] = _browdir;
+                    entrychild.Properties["EnableDirBrowsing"][0] = _browdir;
 
                     entrychild_property["AccessRead"][0] = true;
                     entrychild_property["AccessWrite"][0] = false;
@@ -181,6 +181,10 @@ namespace Base.IIS
                     entrychild.CommitChanges();
                     //需要重启IIS生效
                     entrychild.Invoke("Stop", new object[0]);
+                    if (_state == "2")
+                    {
+                        entrychild.Invoke("Start", new object[0]);
+                    }
                     break;
                 }
                 entrychild.Dispose();
@@ -369,10 +373,10 @@ namespace Base.IIS
                         //备注
                         myPropColletion["ServerComment"][0] = new_webdomain;
                     }
-                    // All bindings are replaced by exactly one binding, built from LOCAL_ADDR,
-                    // postvalue and DoMainName.
+                    // All bindings are replaced by exactly one binding, built from the IP of the
+                    // first existing binding (LOCAL_ADDR when there is none), postvalue and DoMainName.
+                    String Ip = myPropColletion["ServerBindings"].Count > 0 ? myPropColletion["ServerBindings"][0].ToString().Split(':')[0] : System.Web.HttpContext.Current.Request.ServerVariables["LOCAL_ADDR"];//获取IP地址
                     myPropColletion["ServerBindings"].Clear();
-                    String Ip = System.Web.HttpContext.Current.Request.ServerVariables["LOCAL_ADDR"];//获取IP地址
                     myPropColletion["ServerBindings"].Add(Ip + ":" + postvalue + ":" + DoMainName);
                     findEntry.CommitChanges();
                     break;
@@ -434,9 +438,9 @@ namespace Base.IIS
         {
             string SiteID = GetWebSiteNum(siteName, HostName);
             if (SiteID == string.Empty) return;
-            // The leading '/' is trimmed and the rest is appended straight after the site ID with
-            // no separator. For example, site 3 and "/admin" give ".../w3svc/3admin".
-            DirectoryEntry site = new DirectoryEntry(string.Format("IIS://{0}/w3svc/{1}{2}", HostName, SiteID, Path.TrimStart(new char[] { '/' })));
+            // The leading '/' is trimmed and the rest is appended under the site's ROOT.
+            // For example, site 3 and "/admin" give ".../w3svc/3/ROOT/admin".
+            DirectoryEntry site = new DirectoryEntry(string.Format("IIS://{0}/w3svc/{1}/ROOT/{2}", HostName, SiteID, Path.TrimStart(new char[] { '/' })));
             if (WebPath.Length > 0)
             {
                 // The redirect only changes when the entry is a virtual directory. Otherwise
@@ -453,7 +457,7 @@ namespace Base.IIS
                 if (site.SchemaClassName == "IIsWebVirtualDir")
                 {
                     // An empty WebPath clears the redirect.
-                    site.Properties["HttpRedirect"][0] = null;
+                    site.Properties["HttpRedirect"].Clear();
                 }
             }
             site.CommitChanges();
@@ -655,13 +659,13 @@ namespace Base.IIS
         public static int GetIISVersion()
         {
             int ver = 0;
-            // Expects text like "Microsoft-IIS/6.0". A part after '/' that is not an integer, such
-            // as "6.0", leaves ver at 0.
+            // Expects text like "Microsoft-IIS/6.0". Only the part before the first '.' is parsed,
+            // and text that is not an integer leaves ver at 0.
             string result = Base.Fun.fun.IISVersion();
             if (!string.IsNullOrEmpty(result))
             {
                 // A result with no '/' throws IndexOutOfRangeException.
-                result = result.Split('/')[1];
+                result = result.Split('/')[1].Split('.')[0];
                 int.TryParse(result, out ver);
             }
             return ver;
