@@ -60,7 +60,7 @@ namespace Base.IO
                 }
                 else
                 {
-                    using (FileStream fs = new FileStream(fileName, FileMode.Open))
+                    using (FileStream fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         fileEncoding = GetEncoding(fs, defaultEncoding);
                     }
@@ -108,7 +108,7 @@ namespace Base.IO
                     r = System.Text.Encoding.BigEndianUnicode;
 
                 }
-                else if (ss[0] == 0xFF && ss[1] == 0xFE && ss[2] == 0x41)
+                else if (ss[0] == 0xFF && ss[1] == 0xFE)
                 {
 
                     r = System.Text.Encoding.Unicode;
