@@ -182,6 +182,10 @@ namespace Base.Office
                 // check against 65535 is one below the 65,536-row limit of an .xls sheet.
                 if (rowIndex == 65535 || rowIndex == 0)
                 {
+                    if (rowIndex != 0)
+                    {
+                        sheet = workbook.CreateSheet();
+                    }
                     // The title row is written only when the table has a name. The single-table
                     // Export sets that name to the header text. ExportDataSet uses each table's
                     // own name.
@@ -273,10 +277,9 @@ namespace Base.Office
                         case "System.Int32":
                         case "System.Int64":
                         case "System.Byte":
-                            int intV = 0;
-                            // Int64 values outside the int range fail to parse and are written as
-                            // 0.
-                            int.TryParse(drValue, out intV);
+                            long intV = 0;
+                            // Values are parsed as long so that Int64 values keep their range.
+                            long.TryParse(drValue, out intV);
                             newCell.SetCellValue(intV);
                             break;
                         case "System.Decimal"://浮点型
@@ -394,14 +397,14 @@ namespace Base.Office
                 // Any exception stops the read, and the rows built so far are returned.
                 try
                 {
-                    IRow hssfRow = sheet.GetRow(0);
+                    IRow hssfRow = sheet.GetRow(sheet.FirstRowNum);
                     // The column count and column names always come from the first row, whether or
-                    // not isHead is set. A null cell in that row throws.
+                    // not isHead is set. A null cell in that row gets a default column name.
                     int cellCount = hssfRow.LastCellNum;
                     for (int j = 0; j < cellCount; j++)
                     {
                         ICell cell = hssfRow.GetCell(j);
-                        dt.Columns.Add(cell.ToString());
+                        dt.Columns.Add(cell == null ? "" : cell.ToString());
                     }
                     // When isHead is true, the first row is skipped because it is already used as
                     // the column names.
