@@ -278,7 +278,7 @@ namespace Base.Page
             set
             {
                 sqlstr = value;
-                if (data != null)
+                if (data != null && IsCreateLink)
                 {
                     data.Dispose();
                 }
