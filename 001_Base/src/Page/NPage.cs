@@ -263,7 +263,7 @@ namespace Base.Page
                         // Jump box without a message: out-of-range input goes to the last page.
                         // For page 1, everything after the last "/" is cut to match the
                         // directory-style first page.
-                        str.Append("<div class=\"page\"><form method=\"POST\" name=\"VelbeVioPageForm\" action=\"\" onsubmit=\"var dobj=this.getElementsByTagName('input');var d=parseInt(dobj[0].value);if(d>=1 && d<=" + Maxpage.ToString() + " && d!=" + page + "){var url='" + scripturl + "'.replace('$$',d);if(d==1){url = url.substr(0, url.lastIndexOf('/')) + '/';};location.href=url;}else{var url='" + scripturl + "'.replace('$$','" + Maxpage.ToString() + "');if(d==1){url = url.substr(0, url.lastIndexOf('/')) + '/';};location.href=url;}return false;\">");
+                        str.Append("<div class=\"page\"><form method=\"POST\" name=\"VelbeVioPageForm\" action=\"\" onsubmit=\"var dobj=this.getElementsByTagName('input');var d=parseInt(dobj[0].value);if(d>=1 && d<=" + Maxpage.ToString() + " && d!=" + page + "){var url='" + scripturl + "'.replace('$$',d);if(d==1){url = url.replace(/\\/p1\\/$/i, '/');};location.href=url;}else{var url='" + scripturl + "'.replace('$$','" + Maxpage.ToString() + "');if(d==1){url = url.replace(/\\/p1\\/$/i, '/');};location.href=url;}return false;\">");
                     }
                 }
                 else
@@ -494,7 +494,7 @@ namespace Base.Page
             {
                 // Removes every page=1 and _1. form. For "/news/p1/", dropping the last 3
                 // characters leaves "/news/".
-                temp = temp.Replace("?page=1", "").Replace("&page=1", "").Replace("_1.", ".");
+                temp = temp.Replace("?page=1&", "?").Replace("?page=1", "").Replace("&page=1", "").Replace("_1.", ".");
                 if (temp.Length > 0)
                 {
                     if (temp.ToLower().EndsWith("/p1/"))
