@@ -14,6 +14,7 @@ namespace Base.Signal
         public event ResultCallBackPoint _resultCallBackEvent;
 
         private string _sendData;
+        private readonly object _sendLock = new object();
         private string _portName;
         private string _ipPath;
 
@@ -42,8 +43,15 @@ namespace Base.Signal
         /// <param name="sendData"></param>
         public void Send(string sendData)
         {
-            _sendData = sendData;
-            pipeCliendThread = new Thread(PipeClient);
+            string data = sendData;
+            pipeCliendThread = new Thread(() =>
+            {
+                lock (_sendLock)
+                {
+                    _sendData = data;
+                    PipeClient();
+                }
+            });
             pipeCliendThread.IsBackground = true;
             pipeCliendThread.Start();
         }
@@ -133,6 +141,11 @@ namespace Base.Signal
             {
                 pipeServerThread.Abort();
                 pipeServerThread = null;
+            }
+            if (namedPipeServerStream != null)
+            {
+                namedPipeServerStream.Dispose();
+                namedPipeServerStream = null;
             }
         }
     }
