@@ -59,12 +59,11 @@ namespace Base.Threads
                 {
                     ThreadsRunFunction ClassObj = new ThreadsRunFunction();
                     ClassObj.ThreadKey=i;
-                    ClassObj.ID_index=i;
                     ClassObj.IDList = this.IDList;
                     ClassObj.UserFun = this.UserFun;
                     ClassObj.MainFun = new MainRunThread(MainFun);
                     ClassObj.OtherMessage = this.OtherMessage;
-                    OldIDIndex.RemoveAt(0);//删除掉获取的值；
+                    lock (OldIDIndex) { if (OldIDIndex.Count == 0) break; ClassObj.ID_index = OldIDIndex[0]; OldIDIndex.RemoveAt(0); }//删除掉获取的值；
                     ThreadList.Add(i, new Thread(new ThreadStart(ClassObj.Main)));
                     ThreadList[i].IsBackground = true;
                     ThreadList[i].Start();
@@ -100,6 +99,14 @@ namespace Base.Threads
                         if (ErrorNum[ID_index] > ErrorCount)
                         {
                             ErrorNum.Remove(ID_index);
+                            lock (OldIDIndex)
+                            {
+                                if (OldIDIndex.Count > 0)
+                                {
+                                    id = OldIDIndex[0];
+                                    OldIDIndex.RemoveAt(0);
+                                }
+                            }
                         }
                         else
                         {
