@@ -21,7 +21,7 @@ namespace Base.Time
         {
             DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
             long lTime = long.Parse(timeStamp);
-            TimeSpan toNow = new TimeSpan(lTime);
+            TimeSpan toNow = new TimeSpan(lTime * TimeSpan.TicksPerMillisecond);
             return dtStart.Add(toNow);
         }
 
