@@ -48,6 +48,7 @@ namespace Base.UpFiles
             if (flag)
             {
                 //如果是允许文件类型时返回TRUE 不允许返回FALSE
+                flag = false;
                 foreach (string s in _AllowExt)
                 {
                     if (strFileExt.ToLower() == s)
