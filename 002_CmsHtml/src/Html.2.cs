@@ -444,7 +444,7 @@ namespace CmsHtml
 
                         if (GetModel.Style.Trans.Length > 0)
                         {
-                            NewHtmlContent = Transformation(ReturnStringBuilder.ToString(), GetModel.Style.Trans);
+                            NewHtmlContent = Transformation(NewHtmlContent, GetModel.Style.Trans);
                         }
                         ReturnStringBuilder.Clear();
                         ReturnStringBuilder.Append(NewHtmlContent);
