@@ -643,7 +643,7 @@ public partial class Html : System.Web.UI.Page, IDisposable
                         LabelString = "[1," + UserModel.UserID + "]";
                     }
                 }
-                else if (LoginModel.Return.Equals("j1"))
+                else if (LoginModel.Return.Equals("js"))
                 {
                     LabelString = "[0,0]";
                 }
