@@ -316,7 +316,7 @@ namespace CmsHtml
                                     }
                                     else
                                     {
-                                        rangeStart = rangeEnd = int.Parse(fun.IsZero(styleAdded));
+                                        rangeStart = rangeEnd = Math.Min(int.Parse(fun.IsZero(styleAdded)), segments.Length - 1);
                                     }
                                     // Only the start index is clamped into range. The end index is
                                     // not clamped at the low end.
