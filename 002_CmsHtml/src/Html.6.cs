@@ -126,7 +126,7 @@ namespace CmsHtml {
                 }
                 if (csjs[i].IndexOf("</script>", StringComparison.OrdinalIgnoreCase) != -1)
                 {
-                    isCsJs = 0;
+                    isCsJs = 2;
                     csjs[i] = TextReplace(csjs[i], "</script>", "");
                 }
                 if (csjs[i].Trim().Length > 0)
@@ -141,6 +141,10 @@ namespace CmsHtml {
                     {
                         returnString.Append(csjs[i] + "\r\n");
                     }
+                }
+                if (isCsJs == 2)
+                {
+                    isCsJs = 0;
                 }
             }
             return returnString.ToString();
@@ -654,7 +658,7 @@ namespace CmsHtml {
                                 {
                                     SMWord.WordString.Append("[" + W_Arr[0] + "].[" + W_Arr[1] + "],");
                                 }
-                                if (groupStatement && wordStringA.IndexOf(SMWord.WordName[w_I].ToString()) == -1)
+                                if (groupStatement && !wordString[w_I].Equals("avg", StringComparison.OrdinalIgnoreCase) && wordStringA.IndexOf(SMWord.WordName[w_I].ToString()) == -1)
                                 {
                                     wordStringA.Add(SMWord.WordName[w_I].ToString());
                                 }
@@ -941,10 +945,10 @@ namespace CmsHtml {
                         {
                             outString = "<velbevio " + Str_A.Substring(0, tempindex) + "</velbevio>";
 
-                            // If a '/>' comes before </velbevio>, the tag is self-closing and the
-                            // text after it belongs to other markup, so it is cut there.
+                            // If the opening tag itself ends with '/>', the tag is self-closing and
+                            // the text after it belongs to other markup, so it is cut there.
                             tempindex = outString.IndexOf("/>");
-                            if (tempindex != -1)
+                            if (tempindex != -1 && tempindex + 1 == outString.IndexOf(">"))
                             {
                                 outString = outString.Substring(0, tempindex) + "/>";
                             }
