@@ -403,19 +403,19 @@ namespace CmsHtml
                         item.Word = HttpUtility.UrlDecode(XmlToModelAttribute(xml, "word"));
                         // Reading the text moves the reader to the text node. The item is then
                         // finished when the loop reaches its end tag.
-                        item.Value = HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
+                        item.Value = xml.IsEmptyElement ? "" : HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
                     }
                     else
                     {//类型属性不存在则为标题
-                        TemSys.Title = HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
+                        TemSys.Title = xml.IsEmptyElement ? "" : HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
                     }
                 }
 
                 bool IsEnd = (xml.NodeType == XmlNodeType.EndElement);
 
-                // A self-closing item adds the item built just above, or null if it had no type
+                // A self-closing item adds the item built just above, unless it had no type
                 // and was a title. An item with content is added on its end tag.
-                if (xml.IsEmptyElement || (IsEnd && item != null))
+                if ((xml.IsEmptyElement || IsEnd) && item != null)
                 {
                     TemSys.Item.Add(item);
                     item = null;
@@ -774,7 +774,7 @@ namespace CmsHtml
                 if (xml.NodeType == XmlNodeType.Element)
                 {
                     item = new CmsHtml.Model.Factor.Item();
-                    item.ItemV = HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
+                    item.ItemV = xml.IsEmptyElement ? "" : HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
                 }
 
                 // Each item element adds exactly one Item, either on its end tag or straight away
@@ -855,7 +855,7 @@ namespace CmsHtml
                         {
                             item.At = at;
                         }
-                        item.ItemV = HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
+                        item.ItemV = xml.IsEmptyElement ? "" : HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
                     }
 
                     if (xml.IsEmptyElement || (xml.NodeType == XmlNodeType.EndElement && item != null))
