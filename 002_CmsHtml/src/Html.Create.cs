@@ -800,8 +800,8 @@ namespace CmsHtml
                         }
                         #endregion
                     }
-                    // Mode "0" stops the timer here. Other modes started it at 579.
-                    if (TemDate_IsJs.Equals("0"))
+                    // Modes other than "0" stop here the timer they started above.
+                    if (!TemDate_IsJs.Equals("0"))
                     {
                         DhtmlTimeStop();
                     }
