@@ -458,7 +458,7 @@ namespace CmsHtml
                                         Content2 = Label2Html(PageContent[PageI], int.Parse(PageCur), PageI, "", null);
                                         Content1 = Content.Replace(PageContent[PageI].LabelPosition, Content2);
                                     }
-                                    VelbeVioLabel(ref Content1, PageContent[PageI].RunDepth, int.Parse(Base.Fun.fun.IsZero(Base.Fun.Fetch.getpost("Page"))), PageI, "");
+                                    VelbeVioLabel(ref Content1, PageContent[PageI].RunDepth, int.Parse(PageCur), PageI, "");
                                     if ((PageI + 1).Equals(PageContent.Count))
                                     {
                                         Content1 = CreateForMatHtml(Content1);
@@ -558,10 +558,10 @@ namespace CmsHtml
                                     {
                                         FileContent = ContentPageList(0, YPage1, PageYList, FileContent, ContentFileName, PageList);
                                         // For dhtml only the first page is written, and replacing
-                                        // "_$$" with "1" and then "_1." with "." gives the
+                                        // "_$$" with "_1" and then "_1." with "." gives the
                                         // unnumbered name; the other pages come from the Page
                                         // request value at run time.
-                                        string ContentFilePath = (FilePath + ContentFileName).Replace("//", "/").Replace("_$$", "1").Replace("_1.", ".");
+                                        string ContentFilePath = (FilePath + ContentFileName).Replace("//", "/").Replace("_$$", "_1").Replace("_1.", ".");
                                         CreateFileList.Add(ContentFilePath);
                                         Base.IO.File.createfile(CreateForMatHtml(FileContent), YQTemDepth + ContentFilePath, FileCode);
                                     }
