@@ -81,7 +81,7 @@ namespace CmsHtml
                             nMdbId = ReadRowsValue_Mdb(m => m.Shortname == RecName).Id;
                             if (fun.pnumeric(nMdbId))
                             {
-                                var MdbRelationList = ReadRows_Relation(RelationList, r => r.Relationid == MdbID && r.Mdbid == MdbID);
+                                var MdbRelationList = ReadRows_Relation(RelationList, r => r.Relationid == nMdbId && r.Mdbid == MdbID);
                                 if (MdbRelationList.Count > 0)
                                 {
                                     string MdbWordId = MdbRelationList[0].MdbWordid;
@@ -423,7 +423,7 @@ namespace CmsHtml
                         nRelationList.Clear(); nRelationList = null;
                         nWordList.Clear(); nWordList = null;
                         /// 完旧类查询
-                        list = wordList.ToString(); wordList = null;
+                        list = wordList.ToString().TrimEnd('('); wordList = null;
                         if (list.Length > 0)
                         {
                             if (list.EndsWith("("))
