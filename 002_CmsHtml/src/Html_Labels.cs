@@ -430,7 +430,7 @@ namespace CmsHtml
                                 // start is 1-based and is clamped into 1..count. Start 0 becomes
                                 // 1, and start 9 with 5 pieces becomes 5.
                                 if (W_String_IStart <= 0) W_String_IStart = 1;
-                                else if (W_String_IStart > W_String_Values.Length) W_String_IStart = W_String_Values.Length;
+                                else if (W_String_IStart > W_String_Values.Length) W_String_IStart = Math.Max(W_String_Values.Length, 1);
 
                                 if (W_String_OrderBy.Equals("desc", StringComparison.OrdinalIgnoreCase))
                                 {
@@ -548,7 +548,7 @@ namespace CmsHtml
                         // Any other At value offsets the row by At - 1. For example, on row 1 with
                         // At "3", item 2 is used.
                         int W_Forget = W_Num + Int32.Parse(fun.IsZero(ForModel.At)) - 1;
-                        if (W_Forget < W_FOR_Num)
+                        if (W_Forget >= 0 && W_Forget < W_FOR_Num)
                         {
                             Temp_Cache.Append(VelbeVioLabel(ForModel.Item[W_Forget].ItemV, RunDepth, TemID, DataPageCount));
                         }
