@@ -27,7 +27,7 @@ namespace CmsHtml
         }
         private static string CountStr(string str, bool isheight, ref bool bo)
         {
-            double num1 = -1;
+            double num1 = double.NaN;
             double num2 = -1;
             string ch1 = "";
             string numstr = "";
@@ -61,9 +61,13 @@ namespace CmsHtml
                     }
                     else
                     {
-                        if (num1 == -1)
+                        if (double.IsNaN(num1))
                         {
-                            num1 = Double.Parse(numstr);
+                            if (!Double.TryParse(numstr, out num1))
+                            {
+                                bo = false;
+                                break;
+                            }
                             numstr = "";
                             ysf = ch1;
                         }
@@ -81,7 +85,7 @@ namespace CmsHtml
                                             num2 = Double.Parse(numstr);
                                             numstr = "";
                                             num5 = CountValue(num1, num2, ysf, ref bo);
-                                            num1 = -1;
+                                            num1 = double.NaN;
                                             num2 = -1;
                                             ysf = "";
                                         }
@@ -102,12 +106,16 @@ namespace CmsHtml
                                 else
                                 {
                                     // In the high-priority pass, the scan moves past a
-                                    // low-priority operator only when "*", "/" and "%" are all
+                                    // low-priority operator only when "*", "/" or "%" is still
                                     // present in the text.
-                                    if (isheight && str.Contains("*") && str.Contains("/") && str.Contains("%"))
+                                    if (isheight && (str.Contains("*") || str.Contains("/") || str.Contains("%")))
                                     {
                                         //计算完一段之后
-                                        num1 = Double.Parse(numstr);
+                                        if (!Double.TryParse(numstr, out num1))
+                                        {
+                                            bo = false;
+                                            break;
+                                        }
                                         num4 = num3 - numstr.Length;
                                         numstr = "";
                                         ysf = ch1;
@@ -132,7 +140,7 @@ namespace CmsHtml
                     // The text from num4 (the first operand's start) to num3 is replaced by the
                     // result. For example, "2*3+1 " becomes "6+1 ".
                     str = (str.Substring(0, num4) + num5.ToString() + str.Substring(num3)).Trim() + " ";
-                    if (isheight && str.Contains("*") && str.Contains("/") && str.Contains("%"))
+                    if (isheight && (str.Contains("*") || str.Contains("/") || str.Contains("%")))
                     {
                         continue;
                     }
@@ -231,7 +239,7 @@ namespace CmsHtml
                                         s3 = Count(s2.TrimStart('(').TrimEnd(')'), ref bo);
                                         if (bo)
                                         {
-                                            ATStr1 = ATStr1.Substring(0, k2) + s3 + ATStr1.Substring(k1 + 1);
+                                            ATStr1 = ATStr1.Substring(0, k2) + (fun.IsNumeric(s3) ? s3 : "(" + s3 + ")") + ATStr1.Substring(k1 + 1);
                                         }
                                         else
                                         {
