@@ -28,7 +28,10 @@ namespace picfun
             this.Path = "";
             this.oldFileName = "";
             this.FileName = SaveFilenamePath;
-            bitmap = Image.FromFile(FileNamePath);
+            using (Image img = Image.FromFile(FileNamePath))
+            {
+                bitmap = new Bitmap(img);
+            }
             this.Quality = Quality;
         }
 
@@ -357,7 +360,11 @@ namespace picfun
             return pcm;
         }
 
-        private static string gifopen = "";
+        private static string gifopen
+        {
+            get { return HttpContext.Current != null ? (HttpContext.Current.Items["picfun_gifopen"] as string ?? "") : ""; }
+            set { if (HttpContext.Current != null) HttpContext.Current.Items["picfun_gifopen"] = value; }
+        }
         #endregion
     }
 }
