@@ -44,6 +44,11 @@ namespace VelbeVio.Admin.AdminFun.File
             IsType = Fetch.getpost("IsType");
             IsStyle = Fetch.getpost("IsStyle");
             UploadPath = Server.UrlDecode(Fetch.getpost("UploadPath"));
+            if (UploadPath.Contains(".."))
+            {
+                WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
+                Response.End();
+            }
             Web.Model.Admin.System.SiteInfo SiteMessage = new Web.UI.Admin.System.SiteInfo().GetInfo();
             List<Web.Model.Admin.Tem.List> TemList = new List<Web.Model.Admin.Tem.List>();
             if (fun.pnumeric(Listid) || IsStyle.Equals("1"))
@@ -109,7 +114,7 @@ namespace VelbeVio.Admin.AdminFun.File
             }
             if (Path.Length > 0)
             {
-                if (Path.Equals(".") || Path.StartsWith("/") || Path.StartsWith("~"))
+                if (Path.Equals(".") || Path.StartsWith("/") || Path.StartsWith("~") || Path.Contains(".."))
                 {
                     WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
                     Response.End();
@@ -135,6 +140,11 @@ namespace VelbeVio.Admin.AdminFun.File
             ViewPath = ViewPath.Replace("\\", "/");
             if (Dir.Length > 0)
             {
+                if (Dir.Contains(".."))
+                {
+                    WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
+                    Response.End();
+                }
                 if (!UploadPath.EndsWith("/"))
                 {
                     UploadPath = UploadPath + "/";
@@ -153,12 +163,22 @@ namespace VelbeVio.Admin.AdminFun.File
             if (DirName.Length > 0)
             {
                 //创建目录
+                if (DirName.Contains(".."))
+                {
+                    WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
+                    Response.End();
+                }
                 string PathName = UploadPath+DirName;
                 PathName = PathName.TrimStart('~');
                 string Path_DirName = Management.RealDirectory(PathName);
                 Action = Fetch.getpost("Action");
                 if (Action.Equals("del"))
                 {
+                    if (!SuperAdmin && Web.UI.Admin.System.User_CreateDir.ReadList(UserID, UploadPath).Find(m => m.DirPath == UploadPath + DirName) == null)
+                    {
+                        WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
+                        Response.End();
+                    }
                     Web.UI.Dir.DelDir(PathName);
                     Web.UI.Admin.System.User_CreateDir.UserDeleteDir(UploadPath + DirName, SuperAdmin ? "" : UserID);
                     WindowsReturn.WindowsReturnAlert(true, Language.getKeyValue("成功：目录删除成功。"));
@@ -188,7 +208,7 @@ namespace VelbeVio.Admin.AdminFun.File
                     {
                         Response.Write("<script type=\"text/javascript\">$('#FullPathView').html('/" + DirBaseStr + "/');</script>");
                         Response.Write("<ul class=\"jqueryFileTree\">");
-                        Response.Write("<li class=\"directory expanded\"><a href=\"#\" rel=\"" + Path + "/\" relname=\"\\\" cTime=\"\" wTime=\"\">" + Language.getKeyValue("根目录") + "</a>");
+                        Response.Write("<li class=\"directory expanded\"><a href=\"#\" rel=\"" + Server.HtmlEncode(Path) + "/\" relname=\"\\\" cTime=\"\" wTime=\"\">" + Language.getKeyValue("根目录") + "</a>");
                         Response.Write(WriteDirHtml(Path, "~/" + DirPath, true, DirBaseStr, TemList));
                         Response.Write("</li></ul>");
                     }
@@ -197,7 +217,7 @@ namespace VelbeVio.Admin.AdminFun.File
                         if (string.IsNullOrEmpty(Dir))
                         {
                             Response.Write("<ul class=\"jqueryFileTree\">");
-                            Response.Write("<li class=\"directory expanded\"><a href=\"#\" rel=\"" + Path + "/\" relname=\"\\\" cTime=\"\" wTime=\"\">" + Language.getKeyValue("根目录") + "</a>");
+                            Response.Write("<li class=\"directory expanded\"><a href=\"#\" rel=\"" + Server.HtmlEncode(Path) + "/\" relname=\"\\\" cTime=\"\" wTime=\"\">" + Language.getKeyValue("根目录") + "</a>");
                         }
                         else
                         {
