@@ -21,7 +21,7 @@ namespace VelbeVio.Admin.AdminFun.File
             if (!string.IsNullOrEmpty(FileName))
             {
                 FileName = Web.UI.File.FilePath(FileName);
-                if (!FileName.Contains("://") && !FileName.StartsWith("//"))
+                if (!FileName.Contains("://") && !FileName.StartsWith("//") && !FileName.Contains(".."))
                 {
                     string RealDirPath = Management.RealDirectory();
                     if (!Base.IO.File.isexist(RealDirPath + FileName))
@@ -32,7 +32,7 @@ namespace VelbeVio.Admin.AdminFun.File
                     else
                     {
                         string FileType = Base.IO.File.FileExt(FileName);
-                        if (".txt.js.xml.css.html.htm.json".Contains(FileType))
+                        if (new[] { ".txt", ".js", ".xml", ".css", ".html", ".htm", ".json" }.Contains("." + FileType.TrimStart('.')))
                         {
                             if (action.Equals("save"))
                             {
