@@ -46,7 +46,7 @@ namespace VelbeVio.Admin.AdminFun
                     if (action.Equals("stop"))
                     {
                         string FileName = Server.UrlDecode(Fetch.getpost("FileName"));
-                        if (Base.IO.File.isexist(Path + "RunFile/" + FileName))
+                        if (FileName.IndexOfAny(new char[] { '/', '\\', ':' }) < 0 && !FileName.Contains("..") && Base.IO.File.isexist(Path + "RunFile/" + FileName))
                         {
                             if (FileName.StartsWith("[") && FileName.Contains("]"))
                             {
@@ -150,7 +150,7 @@ namespace VelbeVio.Admin.AdminFun
                                 str.Append("<div>");
                                 if (SuperAdmin || UserID.Equals(NowUserID))
                                 {
-                                    str.Append("<span style=\"float:right;\"><a href=\"\" onclick=\"AjaxFun('AdminFun/HouTaiRun.aspx','FileName=" + Server.UrlEncode(file_name) + "','" + Language.getKeyValue("正在结束线程，请稍候...") + "',function(html){if(html=='1'){$('#HouTai_" + ss + "').remove();};})\">" + (Language.getKeyValue("结束")) + "</a></span>");
+                                    str.Append("<span style=\"float:right;\"><a href=\"\" onclick=\"AjaxFun('AdminFun/HouTaiRun.aspx','action=stop&FileName=" + Server.UrlEncode(file_name) + "','" + Language.getKeyValue("正在结束线程，请稍候...") + "',function(html){if(html=='1'){$('#HouTai_" + ss + "').remove();};});return false;\">" + (Language.getKeyValue("结束")) + "</a></span>");
                                 }
                                 str.Append("</fieldset>");
                             }
