@@ -102,7 +102,7 @@ namespace VelbeVio.Admin.Arti
 							data.Dispose();
 							if (Page + 1 <= MaxPage)
 							{
-								Response.Write("<script type=\"text/javascript\">progressWinAlert('Arti/Add_KeyWords.aspx','Type=" + Type + "&ClassID=" + ClassId + "&ID=" + ID + "&Page=" + (Page + 1) + "',null," + (Page + 1) + "," + MaxPage + ");</script>");
+								Response.Write("<script type=\"text/javascript\">progressWinAlert('Arti/Add_KeyWords.aspx','Type=" + Uri.EscapeDataString(Type).Replace("'", "%27") + "&ClassID=" + ClassId + "&ID=" + Uri.EscapeDataString(ID).Replace("'", "%27") + "&Page=" + (Page + 1) + "',null," + (Page + 1) + "," + MaxPage + ");</script>");
 							}
 							else
 							{
