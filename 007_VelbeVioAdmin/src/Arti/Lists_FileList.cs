@@ -126,7 +126,7 @@ namespace VelbeVio.Admin.Arti
                     
                     filename = File.GetFileName(list).Replace("." + FileExt, "");
                     fileid = Web.UI.Admin.ArtiFun.File.FileAdd("", "0", "0", "0", "0", "0", filename, targetfile);
-                    if (fun.pnumeric(fileid)) { strs.Append("FileUploadHtmlView('', '" + fileid + "', '', '', '" + filename + "', '" + targetfile + "', '" + objid + "', '" + modelId + "');"); }
+                    if (fun.pnumeric(fileid)) { strs.Append("FileUploadHtmlView('', '" + fileid + "', '', '', '" + System.Web.HttpUtility.JavaScriptStringEncode(filename) + "', '" + System.Web.HttpUtility.JavaScriptStringEncode(targetfile) + "', '" + System.Web.HttpUtility.JavaScriptStringEncode(objid) + "', '" + System.Web.HttpUtility.JavaScriptStringEncode(modelId) + "');"); }
                 }
                 // The unpacked folder is removed after the loop, including any files that were
                 // skipped.
