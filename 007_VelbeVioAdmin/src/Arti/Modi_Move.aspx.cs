@@ -37,7 +37,7 @@ namespace VelbeVio.Admin.Arti
                         {
                             string AddSpecialid = Fetch.getpost("AddSpecialid");
                             string AddClassId = Fetch.getpost("AddClassId");
-                            if (fun.pnumeric(AddClassId) || fun.pnumeric(AddSpecialid))
+                            if (fun.pnumeric(AddClassId.Replace(",", "")) || fun.pnumeric(AddSpecialid.Replace(",", "")))
                             {
                                 StringBuilder str = new StringBuilder();
                                 Web.UI.Admin.Arti arti = new Web.UI.Admin.Arti();
