@@ -19,7 +19,7 @@ namespace VelbeVio.Admin.Arti
                 string classID = Fetch.getpost("ClassID");
                 string FieldID = Fetch.getpost("FieldID");
 
-                if (fun.pnumeric(classID))
+                if (fun.pnumeric(classID) && fun.IsNumeric(Type))
                 {
                     string OrderID = Fetch.getpost("OrderID_" + classID + "_" + Type + "_" + FieldID);
                     if (Type.Equals("0"))
