@@ -211,7 +211,7 @@ namespace VelbeVio.Admin.Arti
                                      }
                                      else
                                      {
-                                         int Values = Math.Abs(int.Parse(audit));
+                                         int Values = audit.Length > 0 ? Math.Abs(int.Parse(audit)) / 100000 : 0;
                                          //审核中
                                          for (int i = 1; i <= int.Parse(mw.AuditLevel); i++)
                                          {
