@@ -57,7 +57,7 @@ namespace VelbeVio.Admin.ArtiList
                         }
                         dt.Dispose();
                         db.Dispose();
-                        if (page + 1 < maxpage)
+                        if (page < maxpage)
                         {
                             Response.Redirect("Add_KeyWords.aspx?Type=" + Type + "&ModelID=" + modelID + "&ID=" + id + "&Page=" + (page + 1).ToString());
                         }
