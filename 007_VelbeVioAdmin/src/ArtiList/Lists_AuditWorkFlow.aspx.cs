@@ -203,7 +203,7 @@ namespace VelbeVio.Admin.ArtiList
                                                     }
                                                     else
                                                     {
-                                                        int auditstep = Math.Abs(int.Parse(auditvalue));
+                                                        int auditstep = auditvalue.Length > 0 ? Math.Abs(int.Parse(auditvalue)) : 0;
                                                         for (int i = 1; i <= int.Parse(model.AuditLevel); i++)
                                                         {
                                                             if ((i <= auditstep && auditvalue.EndsWith("1")) || ((auditvalue.Contains(i.ToString()) && auditvalue.EndsWith("0"))))
@@ -307,7 +307,7 @@ namespace VelbeVio.Admin.ArtiList
                                                 {
                                                     TaskMess.Delete(Type, readClassid, ID);
                                                 }
-                                                Response.Write(Model.RunFileName(modelID, Type, "property", "", modelID, ID, "", "", ""));
+                                                Response.Write(Model.RunFileName(modelID, Type, "property", "", ID, "isaudit", "", "", ""));
                                                 Response.Write(ri);
                                             }
                                         }
