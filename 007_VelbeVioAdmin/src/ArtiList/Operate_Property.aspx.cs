@@ -12,7 +12,7 @@ using Language = Web.Language;
 
 namespace VelbeVio.Admin.ArtiList
 {
-    public partial class Operate_Property : System.Web.UI.Page
+    public partial class Operate_Property : Permissions
     {
         protected void Page_Load(object sender, EventArgs e)
         {
