@@ -119,7 +119,7 @@ namespace VelbeVio.Admin.Category
                             int startIndex = Content_Url.IndexOf(webPathNoHttp);
                             if (startIndex != -1)
                             {
-                                Content_Url = Content_Url.Substring(startIndex);
+                                Content_Url = Content_Url.Substring(startIndex + webPathNoHttp.Length);
                             }
                         }
                         // Clearing domainstring drops the id and name attributes from the domain
