@@ -51,6 +51,7 @@ namespace VelbeVio.Admin.Content.Model_Field
                                     rowArray[i]["name"] = "";
                                     strArray[j] = "";
                                     num++;
+                                    break;
                                 }
                             }
                         }
