@@ -104,7 +104,7 @@ public partial class Admin_Arti_Format : System.Web.UI.Page
                         data.Dispose();
                         if (Page + 1 <= MaxPage)
                         {
-                            Response.Write("<script type=\"text/javascript\">progressWinAlert('Arti/Format.aspx','Type=" + Type + "&ClassID=" + ClassId + "&ID=" + ID + "&Page=" + (Page + 1) + "',null," + (Page + 1) + "," + MaxPage + ")</script>");
+                            Response.Write("<script type=\"text/javascript\">progressWinAlert('Arti/Format.aspx','Type=" + Server.UrlEncode(Type).Replace("'", "%27") + "&ClassID=" + ClassId + "&ID=" + Server.UrlEncode(ID).Replace("'", "%27") + "&Page=" + (Page + 1) + "',null," + (Page + 1) + "," + MaxPage + ")</script>");
                         }
                         else
                         {
