@@ -168,7 +168,7 @@ public partial class Admin_Tem_List_Modi_InterFile : Web.UI.Permissions
                                                             {
                                                                 Base.Network.Down.Download(urlstr, _rootPath + "Images/" + _fileDir.TrimStart('/'), filename);
                                                             }
-                                                            filecontent = filecontent.Replace(filestr, Base.Fun.fun.String("../", _fileDir.TrimStart('/').Split('/').Length) + "../Images/" + _fileDir.TrimStart('/') + filename);
+                                                            filecontent = filecontent.Replace(filestr, Base.Fun.fun.String("../", _fileDir.TrimStart('/').Split(new char[] { '/' }, StringSplitOptions.RemoveEmptyEntries).Length) + "../Images/" + _fileDir.TrimStart('/') + filename);
                                                             csshash.Add(filestr, "");
                                                         }
                                                     }
