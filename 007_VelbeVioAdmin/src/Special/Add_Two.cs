@@ -284,12 +284,14 @@ namespace VelbeVio.Admin.Special
                         if (result.Length > 0)
                         {
                             WindowsReturn.WindowsReturnAlert(string.Format(Language.getKeyValue("错误：:"), Web.UI.Admin.Config.ViewConfigName(ctModel, int.Parse(Type), "1", SchemeClassID, Web.Model.Admin.ConfigField.封面图片), result));
+                            Response.End();
                         }
 
                         model.SpecialPic = Web.UI.Admin.UpFile.upFile("ClassPic", sinfo.UpFilePath, sinfo.UpFileExt, int.Parse(sinfo.UpFileSize), false, "", "", "", ref result);
                         if (result.Length > 0)
                         {
                             WindowsReturn.WindowsReturnAlert(string.Format(Language.getKeyValue("错误：:"), Web.UI.Admin.Config.ViewConfigName(ctModel, int.Parse(Type), "1", SchemeClassID, Web.Model.Admin.ConfigField.频道封面), result));
+                            Response.End();
                         }
                     }
                     else
