@@ -120,7 +120,7 @@ namespace VelbeVio.Admin.Tem.List
                             Querystr.Append("<fieldset style=\"margin:15px 0;\"><legend>" + Language.getKeyValue("表单项") + "</legend><input type=\"hidden\" value=\"1\" name=\"WebGetValue\"/><table border=\"0\">");
                             foreach (string key in GetPostList.Keys)
                             {
-                                Querystr.Append("<tr><td>" + key + "：</td><td><input type=\"text\" size=\"50\" value=\"" + GetPostList[key] + "\" name=\"" + key + "\"/></td></tr>");
+                                Querystr.Append("<tr><td>" + HttpUtility.HtmlEncode(key) + "：</td><td><input type=\"text\" size=\"50\" value=\"" + HttpUtility.HtmlAttributeEncode(GetPostList[key]) + "\" name=\"" + HttpUtility.HtmlAttributeEncode(key) + "\"/></td></tr>");
                             }
                             Querystr.Append("</table></fieldset>");
                         }
