@@ -63,8 +63,8 @@ namespace VelbeVio.Admin.Tem.StyleModule
 
                     System.Text.StringBuilder Str = new System.Text.StringBuilder();
                     Str.Append("<script type=\"text/javascript\">");
-                    Str.Append("$('#" + action + "Title').val('" + title + "');");
-                    Str.Append("$('#" + action + "T11_0').attr('value','" + mdbid + "');");
+                    Str.Append("$('#" + action + "Title').val('" + HttpUtility.JavaScriptStringEncode(title) + "');");
+                    Str.Append("$('#" + action + "T11_0').attr('value','" + HttpUtility.JavaScriptStringEncode(mdbid) + "');");
                     if (istem.Equals("1"))
                     {
                         Str.Append("$('#" + action + "T11_1').attr(\"checked\",true);");
