@@ -48,7 +48,7 @@ namespace VelbeVio.Admin.Tem.Tem
             }
             else
             {
-                string id = Base.Fun.Fetch.getpost("objid");
+                string id = HttpUtility.JavaScriptStringEncode(Base.Fun.Fetch.getpost("objid"));
                 List<string> dirlist = Base.IO.Dir.ReadDir(m+"Template/containers");
                 string thempath = "/Template/containers/";
                 Web.Model.Admin.System.SiteInfo siM = new Web.UI.Admin.System.SiteInfo().GetInfo();
