@@ -277,12 +277,12 @@ namespace VelbeVio.Install
             }
             else if (s_DbType.Equals("MySql"))
             {
-                ConnectionString = string.Format("Server={0};Database={1};Uid={2};Pwd={3};Charset=utf8;", server, dbname, user, Base.Fun.fun.XmlStr(pwd));
+                ConnectionString = string.Format("Server={0};Database={1};Uid={2};Pwd={3};Charset=utf8;", server, dbname, user, pwd);
                 SqlLinkStr = SqlDataBaseType.MySql;
             }
             else
             {
-                ConnectionString = string.Format("Server={0};Database={1};User={2};Password={3};", server, dbname, user, Base.Fun.fun.XmlStr(pwd));
+                ConnectionString = string.Format("Server={0};Database={1};User={2};Password={3};", server, dbname, user, pwd);
                 SqlLinkStr = SqlDataBaseType.SqlServer;
             }
             return ConnectionString;
