@@ -27,7 +27,7 @@ namespace VelbeVio.Install
             if (!string.IsNullOrEmpty(MdbName))
             {
                 string sitedir = Server.MapPath("~/");
-                MdbName = "/DbBack/" + MdbName;
+                MdbName = "/DbBack/" + System.IO.Path.GetFileName(MdbName);
                 
                 string VelbeVio = "VelbeVio";
                 string ext = Base.IO.File.FileExt(MdbName);
