@@ -167,7 +167,7 @@ namespace VelbeVio.TemResolve
                             url = "";
                         }
                     }
-                    if (url.Length > 0)
+                    if (url.Length > 0 && (url.Equals(D.Url) || !url.Contains("://") && !url.StartsWith("//") && url.IndexOf('\\') < 0))
                     {
                         Response.Redirect(url);
                     }
@@ -175,7 +175,7 @@ namespace VelbeVio.TemResolve
                     {
                         if (!fun.pnumeric(Temid))
                         {
-                            Temid = D.TemPlate.Split('|')[1];
+                            Temid = D.TemPlate.Substring(D.TemPlate.LastIndexOf('|') + 1);
                         }
 
                         if (fun.pnumeric(Temid))
@@ -199,7 +199,7 @@ namespace VelbeVio.TemResolve
                                 StringBuilder buttonstr = new StringBuilder();
                                 foreach (Web.Model.Admin.Tem.List l in rlist)
                                 {
-                                    buttonstr.Append("<a href=\"?Type=" + type + "&ClassID=" + ClassID + "&TemId=" + l.Id + "&ID=" + ID + "&Url=" + Server.UrlEncode(url) + "\">【关联】" + l.Title + "</a>");
+                                    buttonstr.Append("<a href=\"?Type=" + Server.UrlEncode(type) + "&ClassID=" + Server.UrlEncode(ClassID) + "&TemId=" + l.Id + "&ID=" + ID + "&Url=" + Server.UrlEncode(url) + "\">【关联】" + l.Title + "</a>");
                                 }
                                 if (buttonstr.Length > 0)
                                 {
