@@ -38,6 +38,11 @@ namespace VelbeVio.Admin.WebIIS
                     DoMain dm = new DoMain();
                     //获取当前信息.
                     Web.Model.Admin.WebIIS.DoMain dmm = dm.view(id);
+                    if (dmm == null)
+                    {
+                        WindowsReturn.WindowsReturnAlert(Language.getKeyValue("未找到相关信息。"));
+                        Response.End();
+                    }
                     // Type picks which group of posted fields is read. With Type "1", for example,
                     // FtpIP1, FtpUName1 and so on are used. FtpPath and DelSourceFile have no
                     // suffix.
