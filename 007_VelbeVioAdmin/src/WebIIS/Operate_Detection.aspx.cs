@@ -20,7 +20,7 @@ namespace VelbeVio.Admin.WebIIS
                 //获取本ID的信息
                 Web.Model.Admin.WebIIS.DoMain dmm = dm.view(id);
                 // A blank domain name counts as "record not found".
-                if (dmm.DoMainName.Length > 0)
+                if (dmm != null && dmm.DoMainName.Length > 0)
                 {
                     Setup st = new Setup();
                     //获取系统设置的IIS信息。
