@@ -20,6 +20,7 @@ namespace VelbeVio.Task
     {
         #region 调度器
         private Dictionary<String, TaskGather> taskDic = new Dictionary<string, TaskGather>();
+        private readonly Object taskLock = new Object();
         private String path = "";
         /// <summary>  
         /// 调度器  
@@ -65,6 +66,8 @@ namespace VelbeVio.Task
                 // and the plug-in is dropped.
                 String[] msg = at.Content.Split('{')[0].Split(':');
                 #region 加载插件
+                try
+                {
                 if (msg.Length == 2)
                 {
                     Assembly ab = Assembly.LoadFrom(msg[0]);
@@ -82,6 +85,11 @@ namespace VelbeVio.Task
                             }
                         }
                     }
+                }
+                }
+                catch (Exception e)
+                {
+                    Error.WriteError(e, path);
                 }
                 #endregion
             }
@@ -119,7 +127,7 @@ namespace VelbeVio.Task
 
                 // Add throws on a duplicate ID, so a task list with the same ID twice stops
                 // loading at that point.
-                taskDic.Add(at.ID, taskGather);
+                lock (taskLock) taskDic.Add(at.ID, taskGather);
             }
         }
 
@@ -128,6 +136,7 @@ namespace VelbeVio.Task
         //删除一个任务
         public void delete(String id)
         {
+            lock (taskLock)
             if (taskDic.ContainsKey(id))
             {
                 // The timer is disposed before the entry is removed so no callback keeps firing
@@ -141,6 +150,7 @@ namespace VelbeVio.Task
         //立刻运行一个任务
         public void run(String id)
         {
+            lock (taskLock)
             if (taskDic.ContainsKey(id))
             {
                 Web.BLL.Admin.System.AutoTask atask = new Web.BLL.Admin.System.AutoTask();
@@ -173,6 +183,7 @@ namespace VelbeVio.Task
         public void stop(String id)
         {
 
+            lock (taskLock)
             if (taskDic.ContainsKey(id))
             {
                 // Infinite due time halts the timer without disposing it, so run or modi can
@@ -186,6 +197,7 @@ namespace VelbeVio.Task
         {
             // Adding an ID already present is ignored, which keeps addTask from hitting a
             // duplicate key.
+            lock (taskLock)
             if (!taskDic.ContainsKey(id))
             {
                 Web.BLL.Admin.System.AutoTask atask = new Web.BLL.Admin.System.AutoTask();
@@ -196,6 +208,7 @@ namespace VelbeVio.Task
         //修改一个任务
         public void modi(String id)
         {
+            lock (taskLock)
             if (taskDic.ContainsKey(id))
             {
                 Web.BLL.Admin.System.AutoTask atask = new Web.BLL.Admin.System.AutoTask();
@@ -241,9 +254,11 @@ namespace VelbeVio.Task
                 String key = nObject.ToString();
                 // A timer can still fire after delete removed its entry; the key check makes such
                 // a late callback do nothing.
-                if (taskDic.ContainsKey(key))
+                TaskGather taskdi;
+                bool found;
+                lock (taskLock) found = taskDic.TryGetValue(key, out taskdi);
+                if (found)
                 {
-                    TaskGather taskdi = taskDic[key];
                     Console.WriteLine(key + "[start]==>" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:fff"));
                     // isRun decides whether this tick is due; when it says no, nothing is logged
                     // and the timer keeps its current schedule.
@@ -346,7 +361,7 @@ namespace VelbeVio.Task
                                     break;
                                 case "100":
                                     ///反射加载插件
-                                    result = taskDic[key].tif.run(path);
+                                    result = taskdi.tif.run(path);
                                     break;
 
 
@@ -397,7 +412,7 @@ namespace VelbeVio.Task
                             #endregion
                             // Due time 0 fires the callback again right away; isRun then decides
                             // whether the next call really runs the job.
-                            taskdi.myTimer.Change(startTime, seTime);
+                            lock (taskLock) if (taskDic.ContainsKey(key) && taskDic[key] == taskdi) taskdi.myTimer.Change(startTime, seTime);
                         }
                     }
                     Console.WriteLine(key + "[stop]==>" + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:fff"));
