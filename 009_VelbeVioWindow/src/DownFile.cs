@@ -15,8 +15,8 @@ namespace VelbeVio.Window
         /// </summary>
         public static string DownFileName(string FileName, string SaveFileName, bool IsScript, bool isDel = false)
         {
-            return (IsScript ? "<script type=\"text/javascript\">" : "") + "$('#DownFileWin').attr('src','AdminFun/DownFile.aspx?FileName=" + HttpUtility.UrlEncode(FileName) +
-                   "&SaveFileName=" + HttpUtility.UrlEncode(SaveFileName) + "&isDelFile=" + (isDel ? "del" : "") + "');" + (IsScript ? "</script>" : "");
+            return (IsScript ? "<script type=\"text/javascript\">" : "") + "$('#DownFileWin').attr('src','AdminFun/DownFile.aspx?FileName=" + HttpUtility.UrlEncode(FileName).Replace("'", "%27") +
+                   "&SaveFileName=" + HttpUtility.UrlEncode(SaveFileName).Replace("'", "%27") + "&isDelFile=" + (isDel ? "del" : "") + "');" + (IsScript ? "</script>" : "");
         }
 
         /// <summary>
