@@ -80,12 +80,17 @@ namespace Web.DAL.Admin.ArtiFun
             /// <returns></returns>
             public Web.Model.Admin.ArtiFun.Info_Setup GetReadCategoryClassID(string FieldType, string Type, string ParentPath)
             {
+                string IdList = SafeIdList(ParentPath);
+                if (IdList.Length == 0)
+                {
+                    return null;
+                }
                 Database Conn = new Database();
                 DbParameter[] parameter = new DbParameter[] { Conn.CreateParameter("@FieldType", FieldType, DbType.String), Conn.CreateParameter("@Type", Type, DbType.Int32) };
                 // SafeIdList keeps only the parts of ParentPath that parse as integers, so only
                 // digits and commas reach the IN list. Of the settings found on the path, the one
                 // on the deepest category wins, and rows with IsAlone=1 are never inherited.
-                DataTable DT = Conn.GetData(Difference.SelectTop("", "SELECT top 1 a.[FieldType],a.[Type],a.[ClassID],a.[IsAlone],a.[IsExpand] FROM [" + TablePrefix.GetTableName("Sys_Arti_Info_Setup") + "] as a Left join [" + TablePrefix.GetTableName("Category") + "] as b on (a.[ClassID]=b.[ClassID]) Where a.[FieldType]=@FieldType and a.[Type]=@Type and a.[ClassID] in(" + SafeIdList(ParentPath) + ") and a.[IsAlone]=0 order by b.[Depth] desc"), parameter);
+                DataTable DT = Conn.GetData(Difference.SelectTop("", "SELECT top 1 a.[FieldType],a.[Type],a.[ClassID],a.[IsAlone],a.[IsExpand] FROM [" + TablePrefix.GetTableName("Sys_Arti_Info_Setup") + "] as a Left join [" + TablePrefix.GetTableName("Category") + "] as b on (a.[ClassID]=b.[ClassID]) Where a.[FieldType]=@FieldType and a.[Type]=@Type and a.[ClassID] in(" + IdList + ") and a.[IsAlone]=0 order by b.[Depth] desc"), parameter);
                 Web.Model.Admin.ArtiFun.Info_Setup Mymodel = null;
                 if (DT.Rows.Count > 0)
                 {
@@ -164,7 +169,7 @@ namespace Web.DAL.Admin.ArtiFun
                             }                          
                             break;
                         default:
-                            mydpage.Field = "Select a.[Id],a.[Orders],a.[Title],a.[Url],a.[Num],a.[ClassID],'' as ClassName";
+                            mydpage.Field = "a.[Id],a.[Orders],a.[Title],a.[Url],a.[Num],a.[ClassID],'' as ClassName";
                             mydpage.TableName = "[" + TablePrefix.GetTableName("Sys_Arti_Info") + "] as a";                           
                             break;
                     }
@@ -280,8 +285,7 @@ namespace Web.DAL.Admin.ArtiFun
                 }
                 else
                 {
-                    parameter = new DbParameter[] { Conn.CreateParameter("@FieldType", InfoSetupModel.FieldType, DbType.String) };
-                    strSQL = strSQLField + "Where a.[FieldType]=@FieldType" + SQLOrderBy; 
+                    strSQL = strSQLField + SQLOrderBy; 
                 }
                 DataTable MyTable = Conn.GetData(strSQL, parameter);
                 // The result list is never null. It is empty when no entry matches.
