@@ -102,7 +102,7 @@ namespace Web.DAL.Admin
                 {
                     dbParameterList.Add(db.CreateParameter("@PClassName", ParentID, DbType.String));
                     wheresql += " and [ParentID] in(select [ClassID] From [" + tableName + "] Where [ClassName] like "
-                        + Difference.SplitJointString("'%'", "@PClassName", "'%'") + ")";
+                        + Difference.SplitJointString("", "'%'", "@PClassName", "'%'") + ")";
                 }
             }
             if (fun.pnumeric(ClassID.Replace(",", ""))) { wheresql += " and [ClassID] in(" + ClassID + ")"; }
@@ -683,7 +683,7 @@ namespace Web.DAL.Admin
         public void Update_CateOrderMess(string OrderID,string InsideOrderId,string InsideMaxOrderId,string ClassID)
         {
             Database db = new Database();
-            db.ExeSql("Update [Category] set [OrderID]=" + OrderID + ",[InsideOrderId]=" + InsideOrderId + ",[InsideMaxOrderId]=" + InsideMaxOrderId + " Where [ClassID]=" + ClassID);
+            db.ExeSql("Update [" + tableName + "] set [OrderID]=" + OrderID + ",[InsideOrderId]=" + InsideOrderId + ",[InsideMaxOrderId]=" + InsideMaxOrderId + " Where [ClassID]=" + ClassID);
             db.Dispose();
         }
     }
