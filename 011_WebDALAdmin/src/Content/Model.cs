@@ -92,9 +92,9 @@ namespace Web.DAL.Admin.Content
                 return;
             }
             Base.Conn.Database database = new Base.Conn.Database();
-            // Field rows go before the model rows, and they are removed for every listed id,
-            // including models of Type 1 that the next statement keeps.
-            database.ExeSql(string.Format("DELETE FROM [" + TablePrefix.GetTableName("Content_Model_Field") + "] WHERE [ModelID] in({0})", safeIDs));
+            // Field rows go before the model rows, and they are removed only for listed ids
+            // whose model is not of Type 1, since the next statement keeps those models.
+            database.ExeSql(string.Format("DELETE FROM [" + TablePrefix.GetTableName("Content_Model_Field") + "] WHERE [ModelID] in(SELECT [ModelID] FROM [" + TablePrefix.GetTableName("Content_Model") + "] WHERE [Type]<>1 and [ModelID] in({0}))", safeIDs));
             // Rows with Type 1 are never deleted here. The model's data table is not dropped
             // either; DelTable does that.
             database.ExeSql(string.Format("DELETE FROM [" + TablePrefix.GetTableName("Content_Model") + "] WHERE [Type]<>1 and [ModelID] in({0})", safeIDs));
