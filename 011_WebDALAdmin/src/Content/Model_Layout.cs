@@ -89,11 +89,11 @@ namespace Web.DAL.Admin.Content
                                   data.CreateParameter("@ModelID", ModelID, DbType.Int32), 
                                   data.CreateParameter("@Type", (int)Type, DbType.Int32)
                               };
-            // The count is returned as a string, so any numeric result, including "0", makes the
-            // return true. The result does not say whether a layout exists.
+            // The count is returned as a string, so it is parsed and the return is true only when
+            // at least one layout row exists.
             string bl = data.GetValue("Select count([ID]) From "+TableName+" WHERE [ModelID] = @ModelID and [Type] = @Type", para).ToString();
             data.Dispose();
-            return fun.pnumeric(bl);
+            return fun.pnumeric(bl) && long.Parse(bl, NumberStyles.Integer, CultureInfo.InvariantCulture) > 0;
         }
         /// <summary>
         /// 根据布局类型(CateType)、绑定的栏目ID(ClassID)、布局模型ID(ModelID)、用户组ID(RoleID)、布局类型(Type)获取布局ID
