@@ -23,12 +23,10 @@ CREATE TABLE `Manager_Users` (
   PRIMARY KEY (`UserID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 
--- RoleID mirrors ID: the role rename check filters on [RoleID]<>@RoleID
 CREATE TABLE `Manager_Roles` (
   `ID` INT NOT NULL AUTO_INCREMENT,
   `RoleName` VARCHAR(255) NULL,
   `RoleDescription` VARCHAR(1000) NULL,
-  `RoleID` INT AS (`ID`) VIRTUAL,
   PRIMARY KEY (`ID`)
 ) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4;
 

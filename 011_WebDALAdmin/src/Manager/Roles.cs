@@ -116,9 +116,9 @@ namespace Web.DAL.Admin.Manager
         public string GetRID(string RoleName, string RoleID)
         {
             Database db = new Database();
-            // The row whose [RoleID] equals RoleID is left out, so a role being edited does not
+            // The row whose [ID] equals RoleID is left out, so a role being edited does not
             // clash with its own name.
-            string sql = "Select [ID] FROM [" + tableName + "] WHERE [RoleID]<>@RoleID and [RoleName]=@RoleName";
+            string sql = "Select [ID] FROM [" + tableName + "] WHERE [ID]<>@RoleID and [RoleName]=@RoleName";
             string RID = db.GetValue(sql, db.CreateParameter("@RoleID", RoleID, DbType.Int32),
                 db.CreateParameter("@RoleName", RoleName, DbType.String)).ToString();
             db.Dispose();
