@@ -207,7 +207,7 @@ namespace Web.DAL.Admin.System
             Base.Conn.Database dc = new Base.Conn.Database();
             // Both columns are written together, so Old_Version always gets the value passed as
             // oldstring in the same statement.
-            dc.ExeSql("update WebSiteInfo set Version=@Version,Old_Version=@OldVersion"
+            dc.ExeSql("update ["+Web.DAL.TablePrefix.GetTableName("WebSiteInfo")+"] set Version=@Version,Old_Version=@OldVersion"
                 , dc.CreateParameter("@Version", newstring, DbType.String)
                 , dc.CreateParameter("@OldVersion", oldstring, DbType.String));
             dc.Dispose();
