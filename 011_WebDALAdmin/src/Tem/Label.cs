@@ -72,10 +72,10 @@ namespace Web.DAL.Admin.Tem
         /// <returns></returns>
         private static string SafeId(string id)
         {
-            // A null or empty id is returned unchanged instead of as "0".
+            // A null or empty id is returned as "0".
             if (string.IsNullOrEmpty(id))
             {
-                return id;
+                return "0";
             }
             long value;
             // Leading and trailing spaces are allowed; any other non-integer text becomes "0". For
