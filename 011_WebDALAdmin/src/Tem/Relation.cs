@@ -18,9 +18,11 @@ namespace Web.DAL.Admin.Tem
 		/// </summary>
 		public int Delete_MdbID_FieldID(string MdbID, string FieldID)
 		{
+			long mdbIdNum = long.Parse(MdbID);
+			long fieldIdNum = long.Parse(FieldID);
 			Base.Conn.Database MyConn = new Database();
             int Result = MyConn.GetRowCount("DELETE FROM [" + TablePrefix.GetTableName("Tem_Mdb_Relation") + "] WHERE ([MdbId]="
-                + MdbID + " and [MdbWordId]=" + FieldID + ") or ([RelationId]=" + MdbID + " and [RelationWordId]=" + FieldID + ")");
+                + mdbIdNum + " and [MdbWordId]=" + fieldIdNum + ") or ([RelationId]=" + mdbIdNum + " and [RelationWordId]=" + fieldIdNum + ")");
 			MyConn.Dispose();
 			return Result;
 		}
