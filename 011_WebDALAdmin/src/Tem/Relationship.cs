@@ -27,12 +27,13 @@ namespace Web.DAL.Admin.Tem
                 return value;
             }
             // Keeps only digits, commas, minus signs and spaces and drops every other character,
+            // as well as a minus sign that would directly follow another one,
             // so "1, 2;x" becomes "1, 2". Every value joined into the SQL text below goes through
             // this filter.
             StringBuilder sb = new StringBuilder();
             foreach (char c in value)
             {
-                if ((c >= '0' && c <= '9') || c == ',' || c == '-' || c == ' ')
+                if ((c >= '0' && c <= '9') || c == ',' || (c == '-' && (sb.Length == 0 || sb[sb.Length - 1] != '-')) || c == ' ')
                 {
                     sb.Append(c);
                 }
