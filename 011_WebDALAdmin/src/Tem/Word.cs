@@ -227,7 +227,7 @@ namespace Web.DAL.Admin.Tem
             string SafeMdbId = CheckIds(MdbId);
             // Returns the model's own fields plus those of every model listed as related to it,
             // with no ordering.
-            DataTable Dt = Db.GetData("SELECT [Id],[Title],[WordName],[Type],[Show],[Search],[Sort],[Get],[Iscolstat],[IsProperty],[MdbId],[IsFullSearch],[IsDefault],[DefaultValue] FROM [" + TablePrefix.GetTableName("Tem_Mdb_Word") + "] Where [MdbId] =" + SafeMdbId + " or [MdbId] in(select [" + TablePrefix.GetTableName("RelationId") + "] From [Tem_Mdb_Relation] Where [MdbId]=" + SafeMdbId + ")");
+            DataTable Dt = Db.GetData("SELECT [Id],[Title],[WordName],[Type],[Show],[Search],[Sort],[Get],[Iscolstat],[IsProperty],[MdbId],[IsFullSearch],[IsDefault],[DefaultValue] FROM [" + TablePrefix.GetTableName("Tem_Mdb_Word") + "] Where [MdbId] =" + SafeMdbId + " or [MdbId] in(select [RelationId] From [" + TablePrefix.GetTableName("Tem_Mdb_Relation") + "] Where [MdbId]=" + SafeMdbId + ")");
             Db.Dispose();
             return Dt;
         }
