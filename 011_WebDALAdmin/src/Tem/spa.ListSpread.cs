@@ -337,7 +337,7 @@ namespace Web.DAL.Admin.Tem
             Database dtb = new Database();
             // Returns the id only when the entry belongs to the given list, letting callers check
             // that an id really sits under that list.
-            id = dtb.GetValue("SELECT [id] FROM [Tem_Tem_ListSpread] Where [ListID]=" + SafeIdList(ListID) + " and [id]=" + SafeIdList(id)).ToString();
+            id = dtb.GetValue("SELECT [id] FROM [" + TablePrefix.GetTableName("Tem_Tem_ListSpread") + "] Where [ListID]=" + SafeIdList(ListID) + " and [id]=" + SafeIdList(id)).ToString();
             dtb.Dispose();
             return id;
         }
