@@ -109,8 +109,8 @@ namespace Web.DAL.Admin.WebIIS
                                         db.CreateParameter("@FtpPath", DoMainModel.FtpPath, DbType.String),
                                         db.CreateParameter("@DelSourceFile", DoMainModel.DelSourceFile, DbType.Int32),
                                         db.CreateParameter("@IsDoMain", DoMainModel.IsDoMain, DbType.Int32),
-                                        db.CreateParameter("@OssName", DoMainModel.OssName, DbType.String),
-                                        db.CreateParameter("@Type", DoMainModel.Type, DbType.Int32)
+                                        db.CreateParameter("@Type", DoMainModel.Type, DbType.Int32),
+                                        db.CreateParameter("@OssName", DoMainModel.OssName, DbType.String)
 					                                    };
             string chsql = "INSERT INTO [" + TablePrefix.GetTableName("WebIIS_DoMain") + "]([WebName],[DomainName],[IsHttps],[Path],[Status],[FtpIP],[FtpUName],[FtpUPass],[FtpPost],[FtpPassive],[FtpPath],[DelSourceFile],[IsDoMain],[Type],[OssName])VALUES (@WebName,@DomainName,@IsHttps,@Path,@Status,@FtpIP,@FtpUName,@FtpUPass,@FtpPost,@FtpPassive,@FtpPath,@DelSourceFile,@IsDoMain,@Type,@OssName)";
             DoMainModel.ID = db.GetNewID(chsql, parms).ToString();
