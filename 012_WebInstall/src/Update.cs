@@ -437,7 +437,7 @@ namespace Web.Install
                             }
                             attributelist.Add(xml.GetAttributeValue("webconfig/list", i, "con", j, "name"), xml.GetValue("webconfig/list", i, "con", j));
                         }
-                        if (xml.GetAttributeValue("webconfig/list", "type") == "add")
+                        if (xml.GetAttributeValue("webconfig/list", i, "type") == "add")
                         {
                             config.modifyElement(xml.GetAttributeValue("webconfig/list", i, "wz"), xml.GetAttributeValue("webconfig/list", i, "name"), addname, addvalue, attributelist);
                         }
