@@ -1031,11 +1031,10 @@ document.write(""<scr"" + ""ipt src=\"""" + PageJSURL + ""VelbeVio.js\"" auto=\"
                                 // IDENTITY_INSERT lets the seed labels keep fixed IDs 1 to 16. It
                                 // must be turned OFF again before any other table gets an identity
                                 // insert in the same session.
-                                SqlStr += " SET IDENTITY_INSERT [Tem_Tem_Label] ON\r\n";
+                                SqlStr += "IF NOT EXISTS (SELECT * FROM [Tem_Tem_Label] WHERE [ID] BETWEEN 1 AND 16)\r\nBEGIN\r\n SET IDENTITY_INSERT [Tem_Tem_Label] ON\r\n";
 
                                 // The label content is URL-encoded markup stored exactly as it is.
-                                // The inserts are not guarded, so running this again fails on the
-                                // primary key.
+                                // The inserts run only when none of the seed IDs exist yet.
                                 SqlStr += " INSERT [Tem_Tem_Label] ( [ID] , [Title] , [Content] , [Type] , [LabelType] , [UserID] ) VALUES ( 1 , '调用所有的导航显示为1的一级栏目' , '<velbevio type=\"List\" name=\"C\" at=\"::C.ParentId:=:0;AND::C.IsNavi:=:1;\" order=\"C.OrderId:Asc;\" help=\"调用一级栏目导航\">%3Cli%3E%3Ca%20href%3D%22%3Csycms%20type%3D%22Word%22%20name%3D%22C.ClassUrl%22%20%2F%3E%22%3E%3Csycms%20type%3D%22Word%22%20name%3D%22C.ClassName%22%20%2F%3E%3C%2Fa%3E%3C%2Fli%3E</velbevio>' , 0 , 'List' , 0 )\r\n";
                                 SqlStr += " INSERT [Tem_Tem_Label] ( [ID] , [Title] , [Content] , [Type] , [LabelType] , [UserID] ) VALUES ( 2 , '调用当前栏目下的所有导航显示为1的二级栏目' , '<velbevio type=\"List\" name=\"C\" at=\"::C.ParentId:=:%3Csycms%20type%3D%22Sys%22%20name%3D%22VELBEVIO_Category%22%20genre%3D%220%22%20style%3D%22Depth%3A1%3BType%3ACategory%3B%22%2F%3E;AND::C.IsNavi:=:1;\" order=\"C.OrderId:Asc;\" help=\"调用二级栏目导航\">%3Cli%3E%3Ca%20href%3D%22%3Csycms%20type%3D%22Word%22%20name%3D%22C.ClassUrl%22%20%2F%3E%22%3E%3Csycms%20type%3D%22Word%22%20name%3D%22C.ClassName%22%20%2F%3E%3C%2Fa%3E%3C%2Fli%3E</velbevio>' , 0 , 'List' , 0 )\r\n";
                                 SqlStr += " INSERT [Tem_Tem_Label] ( [ID] , [Title] , [Content] , [Type] , [LabelType] , [UserID] ) VALUES ( 3 , '显示当前栏目中上一篇新闻' , '<velbevio type=\"List\" name=\"N\" at=\"::N.ClassID:SYS;AND::N.ID:&lt;:%3Csycms%20type%3D%22Get%22%20name%3D%22ID%22%2F%3E;\" order=\"N.ID:Asc;\" help=\"当前栏目中上一篇新闻\" scope=\"End:1;\">%3Ca%20href%3D%22%3Csycms%20type%3D%22Word%22%20name%3D%22N.Url%22%20%2F%3E%22%3E%3Csycms%20type%3D%22Word%22%20name%3D%22N.Title%22%20%2F%3E%3C%2Fa%3E</velbevio>' , 0 , 'List' , 0 )\r\n";
@@ -1054,7 +1053,7 @@ document.write(""<scr"" + ""ipt src=\"""" + PageJSURL + ""VelbeVio.js\"" auto=\"
                                 SqlStr += " INSERT [Tem_Tem_Label] ( [ID] , [Title] , [Content] , [Type] , [LabelType] , [UserID] ) VALUES ( 16 , '调用栏目的Seo信息，没有时调用系统设置' , '<velbevio type=\"Seo\" name=\"C\" view=\"0,1,2\" at=\"::C.ClassId:GET;\" rec=\"C,1;\" val=\"PageTitle,PageKeyWord,PageDescription;\" sys=\"true\" html=\"true\"> </velbevio>' , 0 , 'Seo' , 0 )\r\n";
 
 
-                                SqlStr += " SET IDENTITY_INSERT [Tem_Tem_Label] OFF";
+                                SqlStr += " SET IDENTITY_INSERT [Tem_Tem_Label] OFF\r\nEND";
                                 SqlStr += "\r\n";
                                 #endregion
 
@@ -1322,7 +1321,7 @@ document.write(""<scr"" + ""ipt src=\"""" + PageJSURL + ""VelbeVio.js\"" auto=\"
                                 // the page name.
                                 string aate = @"<%@ Page Language=""c#"" Trace=""false"" AutoEventWireup=""false"" %>
 <%Server.Transfer(""../../System/UniversalFrom/FormControl/{1}.aspx"",true);%>";
-                                Base.IO.File.createfile(string.Format(aate, TableName, "Lists_View"), sitePath + "/Lists_View.aspx");
+                                Base.IO.File.createfile(string.Format(aate, TableName, "Lists_View"), Base.IO.Dir.Combine(Base.Fun.Management.RealManagementDirectory(), "/Plus/", TableName) + "/Lists_View.aspx");
                                 string bbte = @"<%@ Page Language=""c#"" Inherits=""Web.UI.Admin.Content.Model_Layout_UI.Add"" Trace=""false"" AutoEventWireup=""false"" %>";
                                 Base.IO.File.createfile(bbte, Base.IO.Dir.Combine(sitePath, "/Plus/", TableName) + "/Add.aspx");
 
@@ -1340,7 +1339,7 @@ document.write(""<scr"" + ""ipt src=\"""" + PageJSURL + ""VelbeVio.js\"" auto=\"
                                 Base.IO.Dir.Combine(Base.Fun.Management.RealManagementDirectory(), "/Plus/", TableName);
                                 string aate = @"<%@ Page Language=""c#"" Trace=""false"" AutoEventWireup=""false"" %>
 <%Server.Transfer(""../../System/UniversalFrom/FormControl/{1}.aspx"",true);%>";
-                                Base.IO.File.createfile(string.Format(aate, TableName, "Lists_Export"), sitePath + "/Lists_Export.aspx");
+                                Base.IO.File.createfile(string.Format(aate, TableName, "Lists_Export"), Base.IO.Dir.Combine(Base.Fun.Management.RealManagementDirectory(), "/Plus/", TableName) + "/Lists_Export.aspx");
 
                             }
                         }
