@@ -454,7 +454,7 @@ namespace Web.UI.Admin.ArtiFun
                 {
                     // Each default ID marks its option; the value is trimmed so "1, 2" also
                     // matches.
-                    text = text.Replace("$||Select_" + def.Trim() + "||$", (View.Equals(Model.Admin.ArtiFun.InfoView.InfoViewSelect.Checkbox) ? "checked" : (View.Equals(Model.Admin.ArtiFun.InfoView.InfoViewSelect.Radio) ? "selected" : "checked")));
+                    text = text.Replace("$||Select_" + def.Trim() + "||$", (View.Equals(Model.Admin.ArtiFun.InfoView.InfoViewSelect.Checkbox) ? "checked" : (View.Equals(Model.Admin.ArtiFun.InfoView.InfoViewSelect.Radio) ? "checked" : "selected")));
                 }
             }
             if (View.Equals(Model.Admin.ArtiFun.InfoView.InfoViewSelect.Checkbox))
