@@ -125,7 +125,7 @@ namespace Web.UI.Admin
                         foreach (Web.Model.Admin.CategorySpecial_AssociateCreate INFO in list)
                         {
                             //条件生成-无字段
-                            if (string.IsNullOrEmpty(INFO.Property) && ((cn.ContainsKey(((int)Web.Model.BasicEnum.ManageType.添加).ToString()) && INFO.Conventional.Contains(((int)Web.Model.BasicEnum.ManageType.添加).ToString())) || (cn.ContainsKey(((int)Web.Model.BasicEnum.ManageType.修改).ToString()) && INFO.Conventional.Contains(((int)Web.Model.BasicEnum.ManageType.修改).ToString())) || (cn.ContainsKey(((int)Web.Model.BasicEnum.ManageType.删除).ToString()) && INFO.Conventional.Contains(((int)Web.Model.BasicEnum.ManageType.删除).ToString()))) || (cn.ContainsKey(((int)Web.Model.BasicEnum.ManageType.字段).ToString()) && INFO.Order.Equals("1")))
+                            if (string.IsNullOrEmpty(INFO.Property) && ((cn.ContainsKey(((int)Web.Model.BasicEnum.ManageType.添加).ToString()) && INFO.Conventional.Contains(((int)Web.Model.BasicEnum.ManageType.添加).ToString())) || (cn.ContainsKey(((int)Web.Model.BasicEnum.ManageType.修改).ToString()) && INFO.Conventional.Contains(((int)Web.Model.BasicEnum.ManageType.修改).ToString())) || (cn.ContainsKey(((int)Web.Model.BasicEnum.ManageType.删除).ToString()) && INFO.Conventional.Contains(((int)Web.Model.BasicEnum.ManageType.删除).ToString()))) || (cn.ContainsKey(((int)Web.Model.BasicEnum.ManageType.排序).ToString()) && INFO.Order.Equals("1")))
                             {
                                 // AssociateTC exists only as a seen-set, so each ID appears once
                                 // in the output in first-seen order.
