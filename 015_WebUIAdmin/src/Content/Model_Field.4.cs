@@ -89,6 +89,7 @@ namespace Web.UI.Admin.Content
                                         if (fie.IsSys.Equals(1))
                                         {
                                             isdelName = fie.FieldName;
+                                            valuestr.Append("[" + fie.FieldName + "],");
                                             continue;
                                         }
                                     }
@@ -97,6 +98,7 @@ namespace Web.UI.Admin.Content
                                         if (fie.IsSys.Equals(1))
                                         {
                                             statusName = fie.FieldName;
+                                            valuestr.Append("[" + fie.FieldName + "],");
                                             continue;
                                         }
                                     }
@@ -105,12 +107,13 @@ namespace Web.UI.Admin.Content
                                         if (fie.IsSys.Equals(1))
                                         {
                                             isauditName = fie.FieldName;
+                                            valuestr.Append("[" + fie.FieldName + "],");
                                             continue;
                                         }
                                     }
                                     valuestr.Append("[" + fie.FieldName + "],");
                                 }
-                                DataTable dt = db.GetData("SELECT [" + catidName + "],[" + artiidName + "],[" + fieldName + "],[ID] FROM [" + ModelTableName + "] Where id in(" + Openmodel.FieldValue + ")");
+                                DataTable dt = db.GetData("SELECT [" + catidName + "],[" + artiidName + "],[" + fieldName + "],[ID]" + (isdelName.Length > 0 ? ",[" + isdelName + "]" : "") + (statusName.Length > 0 ? ",[" + statusName + "]" : "") + (isauditName.Length > 0 ? ",[" + isauditName + "]" : "") + " FROM [" + ModelTableName + "] Where id in(" + Openmodel.FieldValue + ")");
                                 if (dt.Rows.Count > 0)
                                 {
                                     StringBuilder upID = new StringBuilder();
@@ -127,7 +130,7 @@ namespace Web.UI.Admin.Content
                                         {
                                             exist = false;
                                         }
-                                        if (exist && isauditName.Length > 0 && dt.Rows[i]["isaudit"].ToString().Equals("0"))
+                                        if (exist && isauditName.Length > 0 && dt.Rows[i][isauditName].ToString().Equals("0"))
                                         {
                                             exist = false;
                                         }
@@ -220,7 +223,7 @@ namespace Web.UI.Admin.Content
                             {
                                 exist = false;
                             }
-                            if (exist && isauditName.Length > 0 && dr["isaudit"].ToString().Equals("0"))
+                            if (exist && isauditName.Length > 0 && dr[isauditName].ToString().Equals("0"))
                             {
                                 exist = false;
                             }
