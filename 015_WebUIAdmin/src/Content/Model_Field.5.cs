@@ -501,7 +501,7 @@ namespace Web.UI.Admin.Content
                                 }
 
                                 string syscutpic = "";
-                                if (ExtName.Equals("Pic") && parametersArr.Length > 9 && parametersArr[8].Length>0)
+                                if (ExtName.Equals("Pic") && parametersArr.Length > 11 && parametersArr[8].Length>0)
                                 {
                                     syscutpic = parametersArr[8] + "|" + parametersArr[9] + "|" + parametersArr[10] + "|" + parametersArr[11];
                                 }
@@ -546,7 +546,7 @@ namespace Web.UI.Admin.Content
                     string FieldValue4 = "";
                     if (Model_Layout.IsSysAddModi(LayoutType) || dt1 != null)
                     {
-                        FieldValue4 = GetFieldValue(dt1, fieldName, fieldType, GetShowTextDefaultValue(parametersArr[2]));
+                        FieldValue4 = GetFieldValue(dt1, fieldName, fieldType, parametersArr.Length > 2 ? GetShowTextDefaultValue(parametersArr[2]) : "");
                     }
 
                     string fontWidth = "";
@@ -632,7 +632,7 @@ namespace Web.UI.Admin.Content
                     }
                     else if (parametersArr[1].Equals("2"))
                     {
-                        str.Append("<select name=\"" + inputIDName + "\"" + checkStrClass(valueText, "select") + " id=\"" + viewID + "_" + inputIDName + "\"" + (parametersArr[3].Equals("1") ? " multiple=\"true\"" : "") + " " + (!string.IsNullOrEmpty(fontWidth) ? "style=\"" + fontWidth + (Model_Layout.IsSystemLayout(LayoutType) ? "height:30px;" : "") + "\"" : "") + ">");
+                        str.Append("<select name=\"" + inputIDName + "\"" + checkStrClass(valueText, "select") + " id=\"" + viewID + "_" + inputIDName + "\"" + (parametersArr.Length > 3 && parametersArr[3].Equals("1") ? " multiple=\"true\"" : "") + " " + (!string.IsNullOrEmpty(fontWidth) ? "style=\"" + fontWidth + (Model_Layout.IsSystemLayout(LayoutType) ? "height:30px;" : "") + "\"" : "") + ">");
 
                         bool isOppen = false;
                         bool isTrue = true;
@@ -898,7 +898,7 @@ namespace Web.UI.Admin.Content
                                 {
                                     string w = parametersArr[5];
                                     string h = parametersArr[6];
-                                    string flv = parametersArr[7];
+                                    string flv = parametersArr.Length > 7 ? parametersArr[7] : "";
                                     vl = " onblur=\"FlvTextChange('" + viewID + "', '" + fieldName + "', '" + classID + "', '" + modelID + "'," + (fun.pnumeric(w) ? w : "null") + ", " + (fun.pnumeric(h) ? h : "null") + ", " + (fun.pnumeric(flv) ? flv : "null") + ")\"";
                                 }
 
@@ -1366,7 +1366,7 @@ namespace Web.UI.Admin.Content
                             str.Append("}");
                             str.Append("else if (com=='Recycle')");
                             str.Append("{");
-                            str.Append("var flexGrid=$(grid);var RecycleButton=flexGrid.find('span.recycle');var text=RecycleButton.html();if(text=='回收站'){"
+                            str.Append("var flexGrid=$(grid);var RecycleButton=flexGrid.find('span.recycle');var text=RecycleButton.html();if(text=='" + Language.getKeyValue("回收站") + "'){"
                                 + "flexGrid.find('span.add').parent().parent().hide();flexGrid.find('span.modiy').parent().parent().hide();flexGrid.find('span.delete').parent().parent().hide();"
                                 + "flexGrid.find('span.Sort').parent().parent().hide();flexGrid.find('span.restore').parent().parent().show();flexGrid.find('span.delrecycle').parent().parent().show();"
                                 + "RecycleButton.html('" + Language.getKeyValue("退出回收站") + "');gridList" + gridKey + ".flexReload(null,null,null,'recycle=1');}else{"
@@ -1451,12 +1451,12 @@ namespace Web.UI.Admin.Content
                         {
                             str.Append("width:$('.ArtiContent').width()-120,");
                         }
-                        str.Append("height: " + (fun.pnumeric(parametersArr[1]) ? parametersArr[1] : "200"));
+                        str.Append("height: " + (parametersArr.Length > 1 && fun.pnumeric(parametersArr[1]) ? parametersArr[1] : "200"));
                         str.Append("}");
                         str.Append(");");
                         if (!ModelType.Equals(Web.Model.Admin.Content.Model.TypeEnum.Form))
                         {
-                            str.Append("setTimeout(function(){gridList" + gridKey + ".flexResize($('.ArtiContent').width()-120, " + (IsMaxWin ? "$('.ArtiContent').height()-125" : (fun.pnumeric(parametersArr[1]) ? parametersArr[1] : "200")) + ");},10);");
+                            str.Append("setTimeout(function(){gridList" + gridKey + ".flexResize($('.ArtiContent').width()-120, " + (IsMaxWin ? "$('.ArtiContent').height()-125" : (parametersArr.Length > 1 && fun.pnumeric(parametersArr[1]) ? parametersArr[1] : "200")) + ");},10);");
                         }
                         str.Append("</script>");
                     }
