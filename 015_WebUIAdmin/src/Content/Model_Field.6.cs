@@ -341,14 +341,14 @@ namespace Web.UI.Admin.Content
 						// is created.
 						if (!string.IsNullOrEmpty(FieldData.FieldDefaultValue) && !FieldData.FieldDefaultValue.Equals("''"))
 						{
-							FieldMessage.CreateWordDefault(ModelTableName, fieldName_Old, FieldData.FieldDefaultValue);
+							FieldMessage.CreateWordDefault(ModelTableName, fieldName, FieldData.FieldDefaultValue);
 						}
 						if (Model.IsExistSpecial(Type))
 						{
 							FieldMessage.ModiFieldName(ModelTableName + "_Special", fieldName, fieldName_Old);
 							if (!string.IsNullOrEmpty(FieldData.FieldDefaultValue) && !FieldData.FieldDefaultValue.Equals("''"))
 							{
-								FieldMessage.CreateWordDefault(ModelTableName + "_Special", fieldName_Old, FieldData.FieldDefaultValue);
+								FieldMessage.CreateWordDefault(ModelTableName + "_Special", fieldName, FieldData.FieldDefaultValue);
 							}
 						}
 					}
