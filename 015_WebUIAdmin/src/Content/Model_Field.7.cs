@@ -624,7 +624,7 @@ namespace Web.UI.Admin.Content
             // Like CreateDefaultIndex, this runs on an empty list or on a comma-wrapped type that
             // takes part in the default indexes. It then drops every index on the table, including
             // ones not made by CreateDefaultIndex.
-            if ((((string.IsNullOrEmpty(FileType) || FileType.Contains(",catid,")) || (FileType.Contains(",template,") || FileType.Contains(",title,"))) || ((FileType.Contains(",pic,") || FileType.Contains(",hits,")) || (FileType.Contains(",adduser,") || FileType.Contains(",modiuser,")))) || (((FileType.Contains(",addtime,") || FileType.Contains(",updatetime,")) || (FileType.Contains(",posid,") || FileType.Contains(",isaudit,"))) || FileType.Contains(",url,")))
+            if ((((string.IsNullOrEmpty(FileType) || FileType.Contains(",catid,")) || (FileType.Contains(",template,") || FileType.Contains(",title,"))) || ((FileType.Contains(",pic,") || FileType.Contains(",hits,")) || (FileType.Contains(",adduser,") || FileType.Contains(",modiuser,")))) || (((FileType.Contains(",addtime,") || FileType.Contains(",updatetime,")) || (FileType.Contains(",posid,") || FileType.Contains(",isaudit,"))) || FileType.Contains(",url,") || FileType.Contains(",status,") || FileType.Contains(",isdel,") || FileType.Contains(",posttime,")))
             {
                 DataBase base2 = new DataBase();
                 foreach (TableIndex index in base2.ReadIndex(TableName))
