@@ -247,8 +247,8 @@ namespace Web.UI.Admin.Content
                 {
                     // Each field becomes one JavaScript object literal with single-quoted values,
                     // for example {FieldType:'text',Text:'Name',FieldID:'5',FieldName:'title'}.
-                    // Values are inserted as stored.
-                    str.Append("{FieldType:'" + mf.FieldType + "'," + "Text:'" + mf.Description + "'," + "FieldID:'" + mf.FieldID + "'," + "FieldName:'" + mf.FieldName + "'},");
+                    // The description is escaped for the literal; other values are inserted as stored.
+                    str.Append("{FieldType:'" + mf.FieldType + "'," + "Text:'" + HttpUtility.JavaScriptStringEncode(mf.Description) + "'," + "FieldID:'" + mf.FieldID + "'," + "FieldName:'" + mf.FieldName + "'},");
                 }
             }
             // The trailing comma is removed before bracketing, so no fields gives "[]".
