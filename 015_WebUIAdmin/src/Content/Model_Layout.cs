@@ -119,7 +119,7 @@ namespace Web.UI.Admin.Content
             {
                 for (int i = 0; i < num; i++)
                 {
-                    sb.Append("<Name>" + Fetch.getpost("Title_" + i) + "</Name>");
+                    sb.Append("<Name>" + HttpUtility.HtmlEncode(Fetch.getpost("Title_" + i)) + "</Name>");
                 }
             }
             sb.Append("</Title>");
@@ -314,7 +314,7 @@ namespace Web.UI.Admin.Content
             // layout holds it.
             if (fun.pnumeric(Layout.ID))
             {
-                if (!Layout.ID.Equals(MaxID))
+                if (fun.pnumeric(MaxID) && !Layout.ID.Equals(MaxID))
                 {
                     bb = true;
                 }
@@ -1502,7 +1502,7 @@ namespace Web.UI.Admin.Content
                             // NoField stays as "," or ",,", length 2 or less, when empty.
                             if (NoField.Length <= 2 && RecycleStr.Length > 0)
                             {
-                                NoField = NoField + RecycleStr + ",";
+                                NoField = (NoField.StartsWith(",") ? NoField : ",") + RecycleStr + ",";
                             }
 
 
