@@ -219,9 +219,8 @@ namespace Web.UI.Admin.Content
                     foreach (Web.Model.Admin.Content.Model_Sort Meojel in mList)
                     {
                         // The matching and removal both need the ", " form with a direction after
-                        // the ID, so a field listed first in a column, with no comma before it, is
-                        // not found.
-                        if (Meojel.Column1.Contains("," + FieldID + " ") || Meojel.Column2.Contains("," + FieldID + " "))
+                        // the ID; a comma is put before each column so its first field matches too.
+                        if (("," + Meojel.Column1).Contains("," + FieldID + " ") || ("," + Meojel.Column2).Contains("," + FieldID + " "))
                         {
                             FMBLL.DeleteMdbIndex(TableName, TableName + "_" + Meojel.ID);
                             FMBLL.DeleteMdbIndex(TableName + "_Special", TableName + "_Special_" + Meojel.ID);
