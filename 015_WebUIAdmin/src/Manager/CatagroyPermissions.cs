@@ -168,6 +168,12 @@ namespace Web.UI.Admin.Manager
 
                 }
                 string[] strRoles = Roles.Split(',');
+                bool boS = Users.UserSuperAdmin();
+                string RoleList = "";
+                if (!boS)
+                {
+                    RoleList = "," + Department.ViewRoles(Users.GetDepartmentID(Users.GetUserInfo().UserID)) + "," + Users.GetUserInfo().RoleIDS + ",";
+                }
                 //修改栏目为同父栏目设置
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
@@ -188,7 +194,7 @@ namespace Web.UI.Admin.Manager
                         //判断有没有该角色ID
                         for (int j = 0; j < strRoles.Length; j++)
                         {
-                            if (Base.Fun.fun.pnumeric(strRoles[j]))
+                            if (Base.Fun.fun.pnumeric(strRoles[j]) && (boS || RoleList.Contains("," + strRoles[j] + ",")))
                             {
                                 //修改
                                 CModel.Pvalue = UserRolePermPvalue(strRoles[j], "UserRolePerm_Pvalue_");
@@ -203,7 +209,7 @@ namespace Web.UI.Admin.Manager
                         bll.Del(CModel.Type, CModel.ClassID);//原来的权限全部删掉,再添加数据
                         for (int j = 0; j < strRoles.Length; j++)
                         {
-                            if (Base.Fun.fun.pnumeric(strRoles[j]))
+                            if (Base.Fun.fun.pnumeric(strRoles[j]) && (boS || RoleList.Contains("," + strRoles[j] + ",")))
                             {
                                 CModel.Pvalue = UserRolePermPvalue(strRoles[j], "UserRolePerm_Pvalue_");
                                 CModel.PArtiValue = UserRolePermPvalue(strRoles[j], "UserRolePerm_PArtiValue_");
@@ -545,7 +551,7 @@ namespace Web.UI.Admin.Manager
                             }
                         }
                     }
-                    catch (Exception ex) { Base.Error.Error.WriteError(ex); }
+                    catch (Exception ex) { NotOperate = true; Base.Error.Error.WriteError(ex); }
                     finally { Conn.Dispose(); }
                 }
                 else
