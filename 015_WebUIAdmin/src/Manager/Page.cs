@@ -132,7 +132,7 @@ namespace Web.UI.Admin.Manager
                 int i=0;
                 foreach(Web.Model.Admin.Manager.Page WorkFlowInfo in WPMList)
                 {
-                    sb.Append("new Array(\"" + WorkFlowInfo.ID + "\", \"" + WorkFlowInfo.Title + "\")" + (((i+1) != WPMList.Count) ? "," : ""));
+                    sb.Append("new Array(\"" + WorkFlowInfo.ID + "\", \"" + HttpUtility.JavaScriptStringEncode(WorkFlowInfo.Title) + "\")" + (((i+1) != WPMList.Count) ? "," : ""));
                     i++;
                 }
                 sb.Append(");");
