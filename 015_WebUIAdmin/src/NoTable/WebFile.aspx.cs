@@ -126,6 +126,13 @@ namespace Web.UI.Admin.NoTable
             }
             return !name.Any(char.IsWhiteSpace);
         }
+        /// <summary>
+        /// 是否为备份目录下的单个文件名
+        /// </summary>
+        private static bool IsBakFileName(string name)
+        {
+            return !string.IsNullOrEmpty(name) && name != "." && name != ".." && name.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 && name.IndexOf('\\') < 0;
+        }
         #endregion
 
         #region 读取网站备份列表
@@ -220,6 +227,10 @@ namespace Web.UI.Admin.NoTable
         /// <param name="FileName">文件名</param>
         public static void Del(string FileName)
         {
+            if (!IsBakFileName(FileName))
+            {
+                return;
+            }
             string Path = Management.RealDirectory();
             Base.IO.File.DelFileNoDir(Path + WebFileDir + FileName);
             DoMain.CreateConSoleMainSite(Path, "/" + WebFileDir + "", false, false, "/" + WebFileDir + "/" + FileName);
@@ -233,6 +244,10 @@ namespace Web.UI.Admin.NoTable
         /// <param name="FileName">文件名</param>
         public static void Down(string FileName)
         {
+            if (!IsBakFileName(FileName))
+            {
+                return;
+            }
             string FilePath = Management.RealDirectory(WebFileDir) + FileName;
             Base.IO.File.DownFile(FilePath, "VelbeVio_Bak_" + fun.Get_Date(DateTime.Parse(Base.IO.File.ReadFileCreateDate(FilePath)), "YY04MMDDHHMISS") + ".zip", false);
         }
@@ -311,6 +326,10 @@ namespace Web.UI.Admin.NoTable
         {
             bool stu = true;
             string RootWebPath = Management.RealDirectory();
+            if (string.IsNullOrEmpty(FileName) || !Path.GetFullPath(RootWebPath + FileName).StartsWith(Path.GetFullPath(RootWebPath + WebFileDir), StringComparison.OrdinalIgnoreCase))
+            {
+                return false;
+            }
             string nodel = Fetch.getpost("nodel");
             //临时目录
             string ReductionWebPath = RootWebPath + "Template/VelbeVio_" + fun.GetGuidRandom(5, "1") + "/";
