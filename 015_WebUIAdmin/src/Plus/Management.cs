@@ -525,7 +525,7 @@ namespace Web.UI.Admin.Plus
                                         double.TryParse(fun.Replace(list4[num16].ToString(), ".aspx", ""), out num14);
                                         if ((double.Parse(version) < num14) && (double.Parse(management.Version) >= num14))
                                         {
-                                            HttpContext.Current.Server.Transfer(str9 + "Plus/" + management.Path + "/Install/Upgrade/" + list4[num16]);
+                                            HttpContext.Current.Server.Execute(str9 + "Plus/" + management.Path + "/Install/Upgrade/" + list4[num16]);
                                         }
                                     }
                                 }
@@ -542,7 +542,7 @@ namespace Web.UI.Admin.Plus
                                 List<string> list5 = Base.IO.Dir.ReadDirFile(str5 + management.Path + "/Install/", "", false, "*.aspx");
                                 for (int num17 = 0; num17 < list5.Count; num17++)
                                 {
-                                    HttpContext.Current.Server.Transfer("Plus/" + management.Path + "/Install/" + list5[num17]);
+                                    HttpContext.Current.Server.Execute("Plus/" + management.Path + "/Install/" + list5[num17]);
                                     Base.IO.File.DelFile(str5 + management.Path + "/Install/" + list5[num17]);
                                 }
                                 Dictionary<string, List<string>> dictionary3 = Base.DataBase.DataWordType.XmlToDataBaseValue("VelbeVio", Base.IO.File.ReadFile(str5 + management.Path + "/Install/AutoTableValue.xml"));
@@ -634,6 +634,7 @@ namespace Web.UI.Admin.Plus
             {
                 UnInstallPlus(management);
                 this.PlusBLL.Del(ID);
+                flag = true;
                 CreateJs();
             }
             return flag;
