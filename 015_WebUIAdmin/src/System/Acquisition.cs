@@ -176,7 +176,7 @@ namespace Web.UI.Admin.System
                             // each page number. A missing attribute becomes 0 through fun.IsZero,
                             // so a zero step with start <= end loops forever. With start 1, end 3,
                             // step 1 and digit 2 this gives "01", "02" and "03".
-                            for (int i = pageStart; i <= pageEnd; i += pageGo)
+                            for (int i = pageStart; pageGo > 0 && i <= pageEnd; i += pageGo)
                             {
                                 currpage = i.ToString();
                                 if (currpage.Length < pageDigit)
@@ -612,7 +612,7 @@ namespace Web.UI.Admin.System
             if (!LinkUrl.Contains("://") && !LinkUrl.StartsWith("//"))
             {
                 string[] PageStartUrlA = PageStartUrl.Split('/');
-                if (PageStartUrlA[PageStartUrlA.Length - 1].Contains("."))
+                if (PageStartUrlA.Length > 3 && PageStartUrlA[PageStartUrlA.Length - 1].Contains("."))
                 {
                     PageStartUrl = PageStartUrl.Substring(0, PageStartUrl.LastIndexOf("/"));
                 }
@@ -707,13 +707,13 @@ namespace Web.UI.Admin.System
                 //取得页码数量
                 int MaxLen = trueLinkHttp[0].Length;
                 // Extends from MinLen while the substring stays numeric, so MaxLen becomes the
-                // index of the last page-number digit. In the example above "2." is not numeric at
-                // index 19, so MaxLen is 18.
+                // index just after the last page-number digit. In the example above "2." is not numeric at
+                // index 19, so MaxLen is 19.
                 for (int i = MinLen; i < trueLinkHttp[0].Length; i++)
                 {
                     if (!fun.IsNumeric(trueLinkHttp[0].Substring(MinLen, i - MinLen + 1)))
                     {
-                        MaxLen = i - 1;
+                        MaxLen = i;
                         if (MaxLen < MinLen)
                         {
                             MaxLen = MinLen;
