@@ -348,11 +348,16 @@ namespace Web.UI.Admin.System
                         // "2" and 1 becomes "3". ShowPageListsColumns relies on the same offset.
                         atmodel.Type = (Type + 2).ToString();
                         atmodel.ClassID = sr;
-                        // The model here has no Run set, so the result depends on the model's
-                        // default Run value.
-                        string RunTime = SetNextTime(atmodel);
+                        // The stored task supplies its own Run and AutoTime values. A running or
+                        // stopped task keeps the time that Web.Task gave it.
+                        Web.Model.Admin.System.AutoTask stored = new AutoTask().Read(atmodel);
+                        if (stored.Run != "0")
+                        {
+                            continue;
+                        }
+                        string RunTime = SetNextTime(stored);
                         Web.BLL.Admin.System.AutoTask bll = new Web.BLL.Admin.System.AutoTask();
-                        bll.UpdateRunTime(atmodel, RunTime);
+                        bll.UpdateRunTime(stored, RunTime);
                     }
                 }
             }
