@@ -195,7 +195,7 @@ namespace Web.UI.Admin.System
                         {
                             // A word found in both lists is struck out of OldWords, so that
                             // whatever is left afterwards is treated as removed.
-                            OldWords = OldWords.Replace("," + New[i] + ",", ",");
+                            OldWords = ("," + OldWords + ",").Replace("," + New[i] + ",", ",");
                         }
                     }
                     //删除不用的
