@@ -324,6 +324,7 @@ namespace Web.UI.Admin.System
                         if (LineField.Length == 4)
                         {
                             //得到上层ID
+                            ParentID = "0";
                             if (IDs.ContainsKey(LineField[2]))
                             {
                                 ParentID = IDs[LineField[2]];
