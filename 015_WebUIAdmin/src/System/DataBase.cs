@@ -538,8 +538,8 @@ namespace Web.UI.Admin.System
                     #region Mssql 记录BAK和LDF
                     case DataBaseType.SqlDataBaseType.Mssql:
                         IsSuccess = true;
-                        Base.DataBase.Model.MdbMessage MdbModel = new Base.DataBase.Model.MdbMessage();
-                        Base.DataBase.Model.MdbMessage LogModel = new Base.DataBase.Model.MdbMessage();
+                        Base.DataBase.Model.MdbMessage MdbModel = null;
+                        Base.DataBase.Model.MdbMessage LogModel = null;
                         Base.DataBase.DataBase bll_database = new Base.DataBase.DataBase(list[i, 0]);
                         try
                         {
