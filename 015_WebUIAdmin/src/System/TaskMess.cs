@@ -311,13 +311,14 @@ namespace Web.UI.Admin.System
                         case "1"://Js提示，弹出页面
 
                             //过滤非本人消息
-                            if ((tm.UserID.Equals(UserID) || ("," + RoleID + ",").Contains("," + tm.RoleID + ",")) != true)
+                            if ((tm.UserID.Equals(UserID) || (!string.IsNullOrEmpty(tm.RoleID) && ("," + RoleID + ",").Contains("," + tm.RoleID + ","))) != true)
                             {
                                 continue;
                             }
                             sb.Append("{\"MessType\":\"" + tm.MessType + "\",\"Type\":\"\",\"ClassID\":\"\",\"ArtiID\":\"\",\"Content\":\"" + HttpUtility.UrlEncode(tm.Content) + "\"},");
                             //删除消息
                             BLL.Delete(tm.ID);
+                            ClearCache();
                             break;
                         case "2"://审核提示
 
