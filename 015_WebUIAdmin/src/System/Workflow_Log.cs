@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Net;
 
 using Web.Model;
 using Web.Model.Admin.Manager;
@@ -32,10 +33,10 @@ namespace Web.UI.Admin.System
             {
                 str.Append("<fieldset style=\"padding:5px;margin:5px;\">");
                 str.Append("<legend>" + LL.AddTime + "</legend>");
-                str.Append("<b>" + Web.Language.Language.getKeyValue("操 作 人") + "：</b>" + LL.UserName + "<br/>");
+                str.Append("<b>" + Web.Language.Language.getKeyValue("操 作 人") + "：</b>" + WebUtility.HtmlEncode(LL.UserName) + "<br/>");
                 str.Append("<b>" + Web.Language.Language.getKeyValue("审核步骤") + "：</b>" + LL.Step + "</br>");
                 str.Append("<b>" + Web.Language.Language.getKeyValue("操作状态") + "：</b>" + (LL.Status.Equals("1") ? Web.Language.Language.getKeyValue("通过") : Web.Language.Language.getKeyValue("驳回")) + "<br/>");
-                str.Append(LL.Content);
+                str.Append(WebUtility.HtmlEncode(LL.Content));
                 str.Append("</fieldset>");
             }
             return str.ToString();
