@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Web;
 using Web.BLL.Admin.Tem;
 using Web.BLL.Admin.System;
 using Web.Model.Admin.Tem;
@@ -164,6 +165,7 @@ namespace Web.UI.Admin.Tem
             }
             if (action.Equals("del") || string.IsNullOrEmpty(q))
             {
+                q = "['1','" + Web.Language.Language.getKeyValue("删除成功！") + "']";
                 List<Model.Admin.Tem.Class> CModel = CBLL.Read(id);
                 if (CModel.Count > 0)
                 {
@@ -280,7 +282,7 @@ namespace Web.UI.Admin.Tem
                 str.Append("{");
                 for (int i = 0; i < n; i++)
                 {
-                    str.Append("Class_" + CList[i].Id + ":'" + CList[i].Title + "'" + (((i + 1) < n) ? "," : ""));
+                    str.Append("Class_" + CList[i].Id + ":'" + HttpUtility.JavaScriptStringEncode(CList[i].Title) + "'" + (((i + 1) < n) ? "," : ""));
                 }
                 str.Append("}");
             }
