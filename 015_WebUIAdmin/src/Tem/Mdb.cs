@@ -64,8 +64,8 @@ namespace Web.UI.Admin.Tem
                     {
                         // Only links touching MdbId count. Because MdbId is already in dit, these
                         // branches write nothing for MdbId itself.
-                        if (ReM.Mdbid.Equals(MdbId) && !dit.ContainsKey(ReM.Mdbid)) { Re.CreateRelationFile(path, ReM.Mdbid); Word.CreateWordFile(path, ReM.Mdbid); dit.Add(ReM.Mdbid, ReM.Mdbid); }
-                        if (ReM.Relationid.ToString().Equals(MdbId) && !dit.ContainsKey(ReM.Relationid)) { Re.CreateRelationFile(path, ReM.Relationid); Word.CreateWordFile(path, ReM.Relationid); dit.Add(ReM.Relationid, ReM.Relationid); }
+                        if (ReM.Mdbid.Equals(MdbId) && !dit.ContainsKey(ReM.Relationid)) { Re.CreateRelationFile(path, ReM.Relationid); Word.CreateWordFile(path, ReM.Relationid); dit.Add(ReM.Relationid, ReM.Relationid); }
+                        if (ReM.Relationid.ToString().Equals(MdbId) && !dit.ContainsKey(ReM.Mdbid)) { Re.CreateRelationFile(path, ReM.Mdbid); Word.CreateWordFile(path, ReM.Mdbid); dit.Add(ReM.Mdbid, ReM.Mdbid); }
                     }
                     dit = null;
                 }
@@ -433,7 +433,7 @@ namespace Web.UI.Admin.Tem
                     Word wBll = new Word();
                     foreach (Web.Model.Admin.Tem.Mdb m in list)
                     {
-                        js1.Append( "[\"" + m.Title + "\",\"" + m.Shortname + "\",\"" + m.Mdbname + "\",\"" + m.Id + "\",\"" + m.IsView + "\",\"" + ( string.IsNullOrEmpty( m.SqlLink ) ? "velbevio" : m.SqlLink.ToLower() ) + "\"]," );
+                        js1.Append( "[\"" + JScript.htmltojavascript(fun.FNoSql(m.Title)) + "\",\"" + m.Shortname + "\",\"" + m.Mdbname + "\",\"" + m.Id + "\",\"" + m.IsView + "\",\"" + ( string.IsNullOrEmpty( m.SqlLink ) ? "velbevio" : m.SqlLink.ToLower() ) + "\"]," );
                         List<Web.Model.Admin.Tem.RelationMdb> Relist = reBLL.ReadRelationListNameWord( m.Id );//关联表
                         // One inner array is written per table, even an empty one, so MdbConn and
                         // WordList stay aligned index for index with MdbList.
@@ -508,7 +508,7 @@ namespace Web.UI.Admin.Tem
                         {
                             foreach( Web.Model.Admin.Tem.Word m in WList )
                             {
-                                js5.Append("[\"{" + mModel.Title + "}" + JScript.htmltojavascript(fun.FNoSql(m.Title)) + "\",\"" + mModel.Shortname + "." + m.Wordname + "\"],");
+                                js5.Append("[\"{" + JScript.htmltojavascript(fun.FNoSql(mModel.Title)) + "}" + JScript.htmltojavascript(fun.FNoSql(m.Title)) + "\",\"" + mModel.Shortname + "." + m.Wordname + "\"],");
                             }
                         }
                         // ReadMdbMessage output is appended straight into the object literal, so
