@@ -32,7 +32,7 @@ namespace Web.UI.Admin.Tem
         /// <returns></returns>
         public static bool VelbevioAutoDel( string TableName, string FieldName )
         {
-            // This always returns false, even after a link has been deleted.
+            // This returns true once a link has been deleted.
             bool result = false;
             string MdbId = Mdb.GetMdbID( TableName );
             if( fun.pnumeric( MdbId ) )
@@ -42,6 +42,7 @@ namespace Web.UI.Admin.Tem
                 {
                     Web.BLL.Admin.Tem.Relation reBLL = new Web.BLL.Admin.Tem.Relation();
                     reBLL.Delete_MdbID_FieldID( MdbId, wordId );
+                    result = true;
                 }
             }
             return result;
