@@ -632,6 +632,11 @@ namespace Web.UI.Admin.Tem
                       }
 
                       Dictionary<string, string> WwwFileNameList = new Dictionary<string, string>();
+                      if (!IsInDir(RealWebSiteDir + "Template/Js/StyleModule/" + StylePath + "/", RealWebSiteDir + "Template/Js/StyleModule/"))
+                      {
+                          Errstr = Web.Language.Language.getKeyValue("未找到相关信息。");
+                          return false;
+                      }
                       if (WwwJsList.Length > 0)
                       {
                           SysId = "1";
@@ -641,6 +646,10 @@ namespace Web.UI.Admin.Tem
                           {
                               FileElements = tempWwwListJsFile[i];
                               LocationFile = RealWebSiteDir + "Template/Js/StyleModule/" + StylePath + "/" + FileElements;
+                              if (!IsInDir(LocationFile, RealWebSiteDir + "Template/Js/StyleModule/" + StylePath + "/"))
+                              {
+                                  continue;
+                              }
                               Base.IO.Dir.CheckDir(Base.IO.Dir.ReMoveFileName(LocationFile));
                               Down.Download("http://stylemodule.example/lib/" + action + "/" + FileElements, "", LocationFile);
                               if (tempWwwListJsFile[i].ToLower().EndsWith(".js"))
@@ -656,6 +665,10 @@ namespace Web.UI.Admin.Tem
                               {
                                   FileElements = tempWwwListJsFile[i];
                                   LocationFile = RealWebSiteDir + "Template/Js/StyleModule/" + StylePath + "/" + FileElements;
+                                  if (!IsInDir(LocationFile, RealWebSiteDir + "Template/Js/StyleModule/" + StylePath + "/"))
+                                  {
+                                      continue;
+                                  }
                                   Base.IO.Dir.CheckDir(Base.IO.Dir.ReMoveFileName(LocationFile));
                                   Down.Download("http://stylemodule.example/lib/" + action + "/" + FileElements, "", LocationFile);
                                   if (tempWwwListJsFile[i].ToLower().EndsWith(".js") || tempWwwListJsFile[i].ToLower().EndsWith(".css"))
@@ -675,6 +688,10 @@ namespace Web.UI.Admin.Tem
                           {
                               FileElements = tempWwwListImgFile[i];
                               LocationFile = RealWebSiteDir + "Template/Images/StyleModule/" + StylePath + "/" + FileElements;
+                              if (!IsInDir(LocationFile, RealWebSiteDir + "Template/Images/StyleModule/" + StylePath + "/"))
+                              {
+                                  continue;
+                              }
                               Base.IO.Dir.CheckDir(Base.IO.Dir.ReMoveFileName(LocationFile));
                               Down.Download("http://stylemodule.example/lib/" + action + "/" + tempWwwListImgFile[i], "", LocationFile);
                               if (tempWwwListImgFile[i].ToLower().EndsWith(".css"))
@@ -688,7 +705,7 @@ namespace Web.UI.Admin.Tem
                       {
                           WriteFileFiled = WriteFileFiled.TrimEnd(',');
                           WriteFileFiled2 = WriteFileFiled2.TrimEnd(',');
-                          string[] WriteFileFiledList = (WriteFileFiled + WriteFileFiled2).Trim(',').Split(',');
+                          string[] WriteFileFiledList = (WriteFileFiled + "," + WriteFileFiled2).Trim(',').Split(',');
                           string Content = "";
                           for (int i = 0; i < WriteFileFiledList.Length; i++)
                           {
@@ -768,6 +785,16 @@ namespace Web.UI.Admin.Tem
               }
               return JsonStr;
 
+          }
+
+          /// <summary>
+          /// 判断路径是否位于指定目录内
+          /// </summary>
+          private static bool IsInDir(string FilePath, string BaseDir)
+          {
+              string full = global::System.IO.Path.GetFullPath(FilePath);
+              string root = global::System.IO.Path.GetFullPath(BaseDir);
+              return full.Length > root.Length && full.StartsWith(root, StringComparison.OrdinalIgnoreCase);
           }
 
           /// <summary>
