@@ -442,6 +442,7 @@ namespace Web.UI.Admin.Tem
                 }
                 else
                 {
+                    returnInformation = "['1','" + Web.Language.Language.getKeyValue("删除成功！") + "']";
                     // Relationships and files are removed only after the row delete has succeeded.
                     Relationship.DelTem(id);
                     DelFile(id);
