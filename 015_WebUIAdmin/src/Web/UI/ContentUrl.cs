@@ -32,8 +32,11 @@ namespace Web.UI
                                 case "specialid":
                                     Url = Base.Fun.fun.Replace(Url, "[specialid]", ClassID);
                                     break;
-                                case "id":
+                                case "modelid":
                                     Url = Base.Fun.fun.Replace(Url, "[modelid]", ModelID);
+                                    break;
+                                case "id":
+                                    Url = Base.Fun.fun.Replace(Url, "[id]", NewID);
                                     break;
                                 default:
                                     #region 处理标签
