@@ -238,7 +238,7 @@ namespace Web.UI
         public static string createfile(string content, string WebPath, string FilePath, string TextBm, int DoMainID)
         {
             Base.IO.File.createfile(content, Base.IO.Dir.Combine(WebPath, FilePath), TextBm);
-            return DoMain.CreateConSole(DoMainID.ToString(), FilePath);
+            return DoMain.CreateConSole(WebPath, DoMainID.ToString(), false, FilePath);
         }
         #endregion
 
