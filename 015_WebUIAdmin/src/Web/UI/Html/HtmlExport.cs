@@ -60,9 +60,10 @@ namespace Web.UI.Html
                     try
                     {
                         #region
+                        string StrWhere = "";
                         if (SortName.Count > 0)
                         {
-                            string StrWhere = " Where (";
+                            StrWhere = " Where (";
                             string mdbRelationId = "";
                             for (int i = 0; i < SortName.Count; i++)
                             {
@@ -114,6 +115,7 @@ namespace Web.UI.Html
                                 Tem_Mdb_List.WriteXml(MapPath + Path + "/templatemes/Mdb_Sort.yq");
                                 Tem_Mdb_List.Dispose();
                             }
+                        }
                             if (TemList.Count > 0)
                             {
                                 StrWhere = " Where id in(0";
@@ -222,7 +224,6 @@ namespace Web.UI.Html
                                 }
 
                             }
-                        }
                         DataTable Tem_Tem_Class = new DataTable();
                         Tem_Tem_Class = db.GetData("SELECT " + GetReadWord("Tem_Tem_Class") + " FROM [Tem_Tem_Class] Where Id in(" + ClassIDs + ")");
                         Tem_Tem_Class.TableName = "TemClass";
@@ -364,7 +365,7 @@ namespace Web.UI.Html
                         PicArr = Regxp.RegExpValue(Fontpic, "Pic");
                         if (PicArr.Length > 0)
                         {
-                            FileList.Add(PicArr);
+                            FileList.Add("0："+PicArr);
                         }
                     }
                 }
