@@ -402,6 +402,7 @@ namespace Web.UI.Html
                 {
                     TabName = MdbModel.Mdbname;
                     TemShortMdbName = MdbModel.Shortname;
+                    TemMdbId = "";
                     isreturnjx = Fetch.getpost(TabName + "_Modiy");
                     if (TabModel.ContainsKey(TabName))
                     {
@@ -1170,7 +1171,7 @@ namespace Web.UI.Html
                             {
                                 PageValue = PageValue.Replace("Style:" + PageStyle + ";", "Style:" + this.PageID[PageStyle] + ";");
                             }
-                            refhtml.SetValue("page", PageValue);
+                            refhtml.SetAttributeValue("velbevio", "page", PageValue);
                         }
                         LabelString = refhtml.Save();
                         Content = Content.Replace(i.LabelPosition, CmsHtml.Html.UrlHtml(LabelString, i.UrlCount));
