@@ -279,7 +279,7 @@ namespace Web.UI.Admin
                         string name = Enum.GetName(typeof(Model.Admin.ConfigField), e);
                         // Rows whose FieldID is not a member name already in the set are ignored,
                         // so only enum-defined fields can be overridden.
-                        if (cfset.ContainsKey(name))
+                        if (name != null && cfset.ContainsKey(name))
                         {
                             cfset[name] = cf;
                         }
@@ -294,7 +294,7 @@ namespace Web.UI.Admin
                     {
                         Model.Admin.ConfigField e = (Model.Admin.ConfigField)int.Parse(cf.FieldID);
                         string name = Enum.GetName(typeof(Model.Admin.ConfigField), e);
-                        if (cfset.ContainsKey(name))
+                        if (name != null && cfset.ContainsKey(name))
                         {
                             cfset[name] = cf;
                         }
