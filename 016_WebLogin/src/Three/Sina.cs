@@ -40,7 +40,7 @@ namespace WebLogin.Three
         /// <returns></returns>
         public static oauth2_token oauth2_access_token(string AppKey, string AppSecret, string code, string UserWebPath)
         {
-            string requestString = "client_id=" + HttpUtility.UrlEncode(AppKey) + "&client_secret=" + HttpUtility.UrlEncode(AppSecret) + "&grant_type=authorization_code&code=" + HttpUtility.UrlEncode(code) + "&redirect_uri=" + UserWebPath;
+            string requestString = "client_id=" + HttpUtility.UrlEncode(AppKey) + "&client_secret=" + HttpUtility.UrlEncode(AppSecret) + "&grant_type=authorization_code&code=" + HttpUtility.UrlEncode(code) + "&redirect_uri=" + HttpUtility.UrlEncode(UserWebPath);
             string page = WebContent.getPage(Url + "/oauth2/access_token", requestString);
             oauth2_token result = new oauth2_token();
             if (page.Contains("access_token") && page.Contains("expires_in"))
