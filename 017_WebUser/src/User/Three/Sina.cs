@@ -24,6 +24,10 @@ namespace WebUser.User.Three
                     if (Returnurl.Length > 0)
                     {
                         Returnurl = Server.UrlDecode(Returnurl); ;
+                        if (!IsSafeReturnUrl(Returnurl))
+                        {
+                            Returnurl = fun.Replace(url, "/Three/Sina.aspx", "/");
+                        }
                     }
                     else
                     {
@@ -44,6 +48,10 @@ namespace WebUser.User.Three
                 if (Returnurl.Length > 0)
                 {
                     Returnurl = Server.UrlDecode(Returnurl); ;
+                    if (!IsSafeReturnUrl(Returnurl))
+                    {
+                        Returnurl = fun.Replace(url, "/Three/Sina.aspx", "/");
+                    }
                 }
                 else
                 {
@@ -53,6 +61,16 @@ namespace WebUser.User.Three
             }
             Response.End();
 
+        }
+
+        private bool IsSafeReturnUrl(string u)
+        {
+            if (string.IsNullOrEmpty(u) || u.IndexOfAny(new char[] { '\'', '"', '<', '>', '\\', '\t', '\r', '\n' }) >= 0) return false;
+            if (u.StartsWith("/") && !u.StartsWith("//")) return true;
+            Uri target;
+            return Uri.TryCreate(u, UriKind.Absolute, out target)
+                && (target.Scheme == Uri.UriSchemeHttp || target.Scheme == Uri.UriSchemeHttps)
+                && string.Equals(target.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase);
         }
     }
 }
