@@ -15,7 +15,8 @@ namespace WebUser.User
         {
             WebLogin.Logout.UserLogout();
             String surl = Fetch.getpost("surl");
-            if (surl.Length == 0)
+            Uri target;
+            if (surl.Length == 0 || surl.IndexOfAny(new char[] { '\\', '\t', '\r', '\n' }) >= 0 || !Uri.TryCreate(Request.Url, surl, out target) || !String.Equals(target.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase))
             {
                 surl = Fetch.CurrentPath;
             }
