@@ -687,7 +687,7 @@ namespace Base.DataBase.MySql
                 else
                 {
                     if (Des != null) Des = Des.Replace("'", "''");
-                    string str = " select  column_TYPE,column_default from information_schema.COLUMNS where TABLE_SCHEMA='" + ReadName() + "' and TABLE_NAME='" + DataBase + "'and column_name = '" + Wid + "';";
+                    string str = " select  concat(column_TYPE, if(is_nullable='NO',' NOT NULL','')) as column_TYPE,column_default from information_schema.COLUMNS where TABLE_SCHEMA='" + ReadName() + "' and TABLE_NAME='" + DataBase + "'and column_name = '" + Wid + "';";
                     DataTable dt = db.GetData(str);
                     string wordType = "";
                     string wordDefault = "";
