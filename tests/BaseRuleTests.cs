@@ -143,6 +143,46 @@ namespace Tests
             }
         }
 
+        // A Database built with transactions on begins one even when the caller opened it first,
+        // and Close rolls the work back when the last statement failed.
+        [Fact]
+        public void TransactionIsBegunAfterOpenAndRolledBackOnError()
+        {
+            string table = TestNames.Unique("vb_tran");
+            using (Database da = new Database())
+            {
+                da.RunSql("CREATE TABLE [" + table + "] ([id] int)");
+                Database opened = new Database(true);
+                opened.Open();
+                opened.RunSql("INSERT INTO [" + table + "] ([id]) VALUES (1)");
+                Assert.True(opened.Close());
+                Database failing = new Database(true);
+                failing.RunSql("INSERT INTO [" + table + "] ([id]) VALUES (2)");
+                failing.RunSql("INSERT INTO [" + table + "] ([missing]) VALUES (3)");
+                Assert.False(failing.Close());
+                Assert.Equal("1", da.GetValue("SELECT COUNT(*) FROM [" + table + "]").ToString());
+                da.RunSql("DROP TABLE [" + table + "]");
+            }
+        }
+
+        // An update's added fields each get only their own default: OssName follows Type, which
+        // has one, as in the 2.8 update.
+        [Fact]
+        public void AddedFieldWithoutDefaultGetsNone()
+        {
+            string table = TestNames.Unique("vb_addf");
+            using (Database da = new Database())
+            {
+                da.RunSql("CREATE TABLE [" + table + "] ([id] int)");
+                DataWordType.XmlToDataBase("", "<?xml version=\"1.0\" encoding=\"utf-8\" ?><root><database tablename=\"" + table + "\"><fields type=\"add\">"
+                    + "<field fieldname=\"Type\" fieldtype=\"Int\" length=\"4\"><default name=\"DF_Type\">((0))</default></field>"
+                    + "<field fieldname=\"OssName\" fieldtype=\"String\" length=\"200\"></field></fields></database></root>");
+                Assert.Equal("0", da.GetValue("SELECT [column_default] FROM information_schema.COLUMNS WHERE [table_schema]=DATABASE() AND [table_name]=@t AND [column_name]='Type'", da.CreateParameter("@t", table, DbType.String)).ToString());
+                Assert.Equal("NULL", da.GetValue("SELECT [column_default] FROM information_schema.COLUMNS WHERE [table_schema]=DATABASE() AND [table_name]=@t AND [column_name]='OssName'", da.CreateParameter("@t", table, DbType.String)).ToString());
+                da.RunSql("DROP TABLE [" + table + "]");
+            }
+        }
+
         // The install's first rows keep their IDs: an insert with a parameter named @ID still runs
         // on MySql, whose new-id query no longer holds @@IDENTITY for that name to rewrite.
         [Fact]

@@ -194,6 +194,21 @@ namespace Tests
         }
 
         [Fact]
+        public void NotNullFieldStaysNotNullThroughComment()
+        {
+            string table = Unique("vb_field");
+            Web.BLL.Admin.FieldMessage fm = new Web.BLL.Admin.FieldMessage();
+            new Web.BLL.Admin.Content.Model().CreateTable(table);
+            Assert.True(fm.CreateMdbField(table, "Hits", "int NOT NULL", "0"));
+            fm.AddDataDescription(table, "Hits", "hits");
+            using (Base.Conn.Database db = new Base.Conn.Database())
+            {
+                Assert.Equal("NO hits", db.GetValue("SELECT concat([is_nullable],' ',[column_comment]) FROM information_schema.COLUMNS WHERE [table_schema]=DATABASE() AND [table_name]=@t AND [column_name]='Hits'",
+                    db.CreateParameter("@t", table, DbType.String)).ToString());
+            }
+        }
+
+        [Fact]
         public void ModelSortsAreReadWithTheirModel()
         {
             Web.BLL.Admin.Content.Model_Sort bll = new Web.BLL.Admin.Content.Model_Sort();
