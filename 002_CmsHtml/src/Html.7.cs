@@ -811,7 +811,7 @@ namespace CmsHtml
                     if (xml.NodeType == XmlNodeType.Element)
                     {
                         item = new CmsHtml.Model.Factor.Item();
-                        item.ItemV = HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
+                        item.ItemV = xml.IsEmptyElement ? "" : HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
                     }
 
                     if (xml.IsEmptyElement || (xml.NodeType == XmlNodeType.EndElement && item != null))
@@ -868,7 +868,7 @@ namespace CmsHtml
                 {
                     if (xml.NodeType == XmlNodeType.Element)
                     {
-                        If.Default = HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
+                        If.Default = xml.IsEmptyElement ? "" : HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
                     }
                 }
             }
@@ -928,7 +928,7 @@ namespace CmsHtml
                     {
                         item.Pass = true;
                     }
-                    item.Item = HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
+                    item.Item = xml.IsEmptyElement ? "" : HttpUtility.UrlDecode(XmlToModelNodeValue(xml));
                 }
 
                 if (xml.IsEmptyElement || (xml.NodeType == XmlNodeType.EndElement && item != null))
