@@ -129,5 +129,61 @@ namespace Tests
                 }
             }
         }
+
+        // Stores body as a list template and builds it to fileName; returns the files written.
+        static string Build(string site, string body, string fileName)
+        {
+            string temId = new Random().Next(100000, 999999).ToString();
+            string dir = Unique("T");
+            Directory.CreateDirectory(site + "Template/Velbevio_List");
+            Directory.CreateDirectory(site + "Template/" + dir);
+            File.WriteAllText(site + "Template/Velbevio_List/Path_" + temId + ".yq", dir);
+            File.WriteAllText(site + "Template/Velbevio_List/ParentPath_" + temId + ".yq", dir);
+            File.WriteAllText(site + "Template/" + dir + "/Index.html", body);
+            CmsHtml.Html html = new CmsHtml.Html(site);
+            try
+            {
+                html.SetQuerystring = "";
+                html.TemId = temId;
+                html.FilePath = "";
+                html.FileName = fileName;
+                html.CreateHtml();
+                return string.Join(",", html.CreateFileList);
+            }
+            finally
+            {
+                html.Dispose();
+            }
+        }
+
+        // Cases of the builder that need no content table: count expressions, factor labels
+        // whose items are self-closing, and an article paged in dhtml mode.
+        [Fact]
+        public void CountsFactorItemsAndPagedDhtmlAreBuiltAsWritten()
+        {
+            Assert.Equal("7", CmsHtml.Number.RunStringHtml("1+2*3", false, 0));
+            Assert.Equal("26", CmsHtml.Number.RunStringHtml("2*3+4*5", false, 0));
+            Assert.Equal("-4", CmsHtml.Number.RunStringHtml("1-2-3", false, 0));
+            Assert.Equal("14", CmsHtml.Number.RunStringHtml("(1+2*3)*2", false, 0));
+
+            string site = Path.Combine(Path.GetTempPath(), Unique("cmsbuild_")) + "/";
+            try
+            {
+                Build(site, "<html><body><p><velbevio type=\"Factor_Or\"><item/><item>Second</item></velbevio></p></body></html>", "/or/index.html");
+                Assert.Contains("<p>Second</p>", File.ReadAllText(site + "or/index.html"));
+
+                string page = "<div style=\"page-break-after: always\"><span style=\"display: none\">&nbsp;</span></div>";
+                Assert.Equal("/paged/5.dhtml", Build(site, "<html><body><YQPAGE>One" + page + "Two<YQPAGE></body></html>", "/paged/5.dhtml"));
+                Assert.Contains("One", File.ReadAllText(site + "paged/5.dhtml"));
+            }
+            finally
+            {
+                Base.Cache.Cache.RemoveAllCache();
+                if (Directory.Exists(site))
+                {
+                    Directory.Delete(site, true);
+                }
+            }
+        }
     }
 }
