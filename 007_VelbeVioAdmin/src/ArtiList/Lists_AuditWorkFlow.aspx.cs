@@ -203,7 +203,7 @@ namespace VelbeVio.Admin.ArtiList
                                                     }
                                                     else
                                                     {
-                                                        int auditstep = auditvalue.Length > 0 ? Math.Abs(int.Parse(auditvalue)) : 0;
+                                                        int auditstep = auditvalue.Length > 0 ? Math.Abs(int.Parse(auditvalue)) / 100000 : 0;
                                                         for (int i = 1; i <= int.Parse(model.AuditLevel); i++)
                                                         {
                                                             if ((i <= auditstep && auditvalue.EndsWith("1")) || ((auditvalue.Contains(i.ToString()) && auditvalue.EndsWith("0"))))
