@@ -118,7 +118,7 @@ namespace VelbeVio.Admin.Special
                             int domainstatus = Content_Url.IndexOf(DomainDirectory);
                             if (domainstatus != -1)
                             {
-                                Content_Url = Content_Url.Substring(domainstatus);
+                                Content_Url = Content_Url.Substring(domainstatus + DomainDirectory.Length);
                             }
                         }
                         //添加二级域名
