@@ -397,11 +397,13 @@ namespace VelbeVio.Admin.Special
                                     if (err.Length > 0)
                                     {
                                         VelbeVio.Window.WindowsReturn.WindowsReturnAlert(string.Format(Web.Language.Language.getKeyValue("错误：:"), sz.ViewName(null, "-2", "栏目配图"), err));
+                                        Response.End();
                                     }
                                     ms.SpecialPic = Web.UI.Admin.UpFile.upFile("ClassPic", mf.UpFilePath, mf.UpFileExt, (int.Parse(mf.UpFileSize)), false, "", "", "", ref err);
                                     if (err.Length > 0)
                                     {
                                         VelbeVio.Window.WindowsReturn.WindowsReturnAlert(string.Format(Web.Language.Language.getKeyValue("错误：:"), sz.ViewName(null, "-3", "栏目图片"), err));
+                                        Response.End();
                                     }
                                 }
                                 else
