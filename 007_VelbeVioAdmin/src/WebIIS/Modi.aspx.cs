@@ -42,6 +42,11 @@ namespace VelbeVio.Admin.WebIIS
                     DoMain dm = new DoMain();
                     //获取当前信息.
                     Web.Model.Admin.WebIIS.DoMain dmm = dm.view(id);
+                    if (dmm == null)
+                    {
+                        WindowsReturn.WindowsReturnAlert(Language.getKeyValue("未找到相关信息。"));
+                        Response.End();
+                    }
                     WebName = fun.NoSql(Fetch.post("webname"));//获取新的站点名称
                     // The web server is checked only when sites are created automatically. The
                     // site must still exist under its stored name, and a changed name must not be
