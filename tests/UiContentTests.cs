@@ -188,6 +188,32 @@ namespace Tests
             Assert.Equal("1", Value("Select [IsNavi] From [Special] Where [SpecialName]='" + name + "'"));
         }
 
+        // Arti/Modi_Move moves articles to the categories picked, which it posts as a comma-separated list.
+        [Fact]
+        public void ArticleMovedThroughItsPageToPickedCategories()
+        {
+            string modelID = NewModel(TestNames.Unique("VelbeVio_uimodel")), from = NewCategory("0", modelID), to = NewCategory("0", modelID), other = NewCategory("0", modelID);
+            string id = NewArticle(modelID, from), message;
+            NewContext("http://127.0.0.1/Arti/Modi_Move.aspx", "", null, new Dictionary<string, string> {
+                { "action", "save" }, { "ClassId", from }, { "Type", "0" }, { "Id", id }, { "Move", "true" }, { "AddClassId", to + "," + other } });
+            Session.AddSession("ManagementDirectory", "/");
+            Assert.True(Web.UI.Admin.Manager.Users.Login("admin", "velbevio", out message), message);
+            try { ((System.Web.IHttpHandler)new VelbeVio.Admin.Arti.Modi_Move()).ProcessRequest(System.Web.HttpContext.Current); }
+            catch (System.Threading.ThreadAbortException) { System.Threading.Thread.ResetAbort(); }
+            Assert.Equal(to, Value("Select [ClassID] From [" + Web.UI.Admin.Content.Model.GetModelTableName(modelID) + "] Where [ID]=" + id));
+        }
+
+        // TemResolve/ViewContent previews an article opened from the list without a template id.
+        [Fact]
+        public void ArticlePreviewWithoutTemplateIdRuns()
+        {
+            string modelID = NewModel(TestNames.Unique("VelbeVio_uimodel")), classID = NewCategory("0", modelID), id = NewArticle(modelID, classID);
+            NewContext("http://127.0.0.1/TemResolve/ViewContent.aspx", "Type=0&ClassID=" + classID + "&ModelID=" + modelID + "&ID=" + id);
+            Session.AddSession("ManagementDirectory", "/");
+            try { ((System.Web.IHttpHandler)new VelbeVio.TemResolve.ViewContent()).ProcessRequest(System.Web.HttpContext.Current); }
+            catch (System.Threading.ThreadAbortException) { System.Threading.Thread.ResetAbort(); }
+        }
+
         [Fact]
         public void NewCustomGroupIsOpen()
         {
