@@ -112,13 +112,18 @@ namespace Web.DAL.Admin.ArtiFun
             /// <param name="ParentPath"></param>
             public Web.Model.Admin.ArtiFun.Info_Setup GetReadSpecialClassID(string FieldType, string Type, string ParentPath)
             {
+                string IdList = SafeIdList(ParentPath);
+                if (IdList.Length == 0)
+                {
+                    return null;
+                }
                 Database Conn = new Database();
                 DbParameter[] parameter = new DbParameter[] { Conn.CreateParameter("@FieldType", FieldType, DbType.String), Conn.CreateParameter("@Type", Type, DbType.Int32) };
                 // This is the same nearest-ancestor lookup as for categories, but joined to the
                 // Special table on SpecialID. Depth ordering therefore comes from the topic tree,
                 // and IsAlone=0 keeps settings that are meant only for their own topic out of the
                 // result.
-                DataTable DT = Conn.GetData(Difference.SelectTop("", "SELECT top 1 a.[FieldType],a.[Type],a.[ClassID],a.[IsAlone],a.[IsExpand] FROM [" + TablePrefix.GetTableName("Sys_Arti_Info_Setup") + "] as a Left join [" + TablePrefix.GetTableName("Special") + "] as b on (a.[ClassID]=b.[SpecialID]) Where a.[FieldType]=@FieldType and a.[Type]=@Type and a.[ClassID] in(" + SafeIdList(ParentPath) + ") and a.[IsAlone]=0 order by b.[Depth] desc"), parameter);
+                DataTable DT = Conn.GetData(Difference.SelectTop("", "SELECT top 1 a.[FieldType],a.[Type],a.[ClassID],a.[IsAlone],a.[IsExpand] FROM [" + TablePrefix.GetTableName("Sys_Arti_Info_Setup") + "] as a Left join [" + TablePrefix.GetTableName("Special") + "] as b on (a.[ClassID]=b.[SpecialID]) Where a.[FieldType]=@FieldType and a.[Type]=@Type and a.[ClassID] in(" + IdList + ") and a.[IsAlone]=0 order by b.[Depth] desc"), parameter);
                 Web.Model.Admin.ArtiFun.Info_Setup Mymodel = null;
                 if (DT.Rows.Count > 0)
                 {
