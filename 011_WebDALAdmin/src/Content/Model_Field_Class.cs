@@ -86,7 +86,7 @@ namespace Web.DAL.Admin.Content
             StringBuilder builder = new StringBuilder();
             foreach (char c in ids)
             {
-                if (((c >= '0') && (c <= '9')) || (c == ',') || (c == '-'))
+                if (((c >= '0') && (c <= '9')) || (c == ',') || ((c == '-') && ((builder.Length == 0) || (builder[builder.Length - 1] != '-'))))
                 {
                     builder.Append(c);
                 }
