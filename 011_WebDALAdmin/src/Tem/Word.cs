@@ -430,6 +430,10 @@ namespace Web.DAL.Admin.Tem
             {
                 return ids;
             }
+            if (ids.Contains("--"))
+            {
+                return "0";
+            }
             foreach (char c in ids)
             {
                 if ((c < '0' || c > '9') && c != ',' && c != '-')
