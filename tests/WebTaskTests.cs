@@ -155,6 +155,13 @@ namespace Tests
             at.ClassID = "0";
             at.Content = "";
             at.AutoTime = HttpUtility.UrlEncode("<velbevio name=\"week\" daycontent=\"1234567\" minute=\"time\" minutecontent=\"03:00\" />");
+            // A plug-in task loaded first whose assembly is missing is dropped without stopping the load.
+            Web.Model.Admin.System.AutoTask plugin = new Web.Model.Admin.System.AutoTask();
+            plugin.Type = "100";
+            plugin.ClassID = "0";
+            plugin.Content = "Missing.Plugin.dll:Missing.Plugin.Task";
+            plugin.AutoTime = at.AutoTime;
+            string pluginId = bll.Insert(plugin);
             string taskId = bll.Insert(at);
             VelbeVio.Task.Task task = new VelbeVio.Task.Task();
             Base.Conn.Database db = new Base.Conn.Database();
@@ -176,6 +183,7 @@ namespace Tests
             {
                 task.delete(taskId);
                 bll.Delete(taskId);
+                bll.Delete(pluginId);
                 db.RunSql("DELETE FROM [System_AutoTak_Log] WHERE [AtId]=@Id", db.CreateParameter("@Id", taskId, DbType.Int32));
                 db.Dispose();
                 files.Del(oldID + "," + freshID);
