@@ -158,6 +158,26 @@ namespace Tests
             Assert.True(rows.Columns.Contains("Score"));
         }
 
+        // Deleting a list that holds a category model (Type 1) keeps that model and its fields.
+        [Fact]
+        public void CategoryModelKeepsItsFieldsWhenDeletedInAList()
+        {
+            Web.BLL.Admin.Content.Model modelBll = new Web.BLL.Admin.Content.Model();
+            Web.Model.Admin.Content.Model kept = modelBll.Insert(new Web.Model.Admin.Content.Model("0", Unique("model_"), "", Unique("VelbeVio_C"), Web.Model.Admin.Content.Model.TypeEnum.Category, ""));
+            Web.Model.Admin.Content.Model gone = modelBll.Insert(new Web.Model.Admin.Content.Model("0", Unique("model_"), "", Unique("VelbeVio_F"), Web.Model.Admin.Content.Model.TypeEnum.Form, ""));
+            using (Base.Conn.Database db = new Base.Conn.Database())
+            {
+                foreach (string id in new string[] { kept.ModelID, gone.ModelID })
+                    db.ExeSql("INSERT INTO [Content_Model_Field]([ModelID],[FieldName]) VALUES(" + id + ",'Score')");
+                modelBll.Del(kept.ModelID + "," + gone.ModelID);
+                Assert.Equal("1", db.GetValue("SELECT COUNT(*) FROM [Content_Model] WHERE [ModelID]=" + kept.ModelID).ToString());
+                Assert.Equal("1", db.GetValue("SELECT COUNT(*) FROM [Content_Model_Field] WHERE [ModelID]=" + kept.ModelID).ToString());
+                Assert.Equal("0", db.GetValue("SELECT COUNT(*) FROM [Content_Model_Field] WHERE [ModelID]=" + gone.ModelID).ToString());
+                db.ExeSql("DELETE FROM [Content_Model_Field] WHERE [ModelID]=" + kept.ModelID);
+                db.ExeSql("DELETE FROM [Content_Model] WHERE [ModelID]=" + kept.ModelID);
+            }
+        }
+
         // The column's default as MariaDB shows it: NULL as the word NULL, text quoted.
         static string ColumnDefault(string table, string column)
         {
