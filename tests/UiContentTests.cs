@@ -101,6 +101,32 @@ namespace Tests
             using (Base.Conn.Database db = new Base.Conn.Database()) return db.GetValue(sql).ToString();
         }
 
+        // Content added with rows of an embedded model that has a system delete flag gets its own copies of those rows.
+        [Fact]
+        public void EmbeddedRowsOfAModelWithADeleteFlagAreCopiedToNewContent()
+        {
+            string table = TestNames.Unique("VelbeVio_uiparts"), owner = TestNames.Unique("VelbeVio_uiowner"), modelID, rowID;
+            Post(new Dictionary<string, string>());
+            using (Base.Conn.Database db = new Base.Conn.Database())
+            {
+                modelID = db.GetNewID("INSERT INTO [Content_Model]([ModelName],[Description],[TableName],[Type],[FileName],[IsOpen]) VALUES('部件','','" + table + "',0,'',0)").ToString();
+                db.ExeSql("CREATE TABLE " + table + " (ID int not null auto_increment primary key, Title varchar(50), ClassID bigint default 0, ArtiID bigint default 0, FieldID int default 0, IsDel int default 0)");
+                foreach (string[] f in new string[][] { new[] { "ID", "id" }, new[] { "Title", "title" }, new[] { "ClassID", "catid" }, new[] { "ArtiID", "artiid" }, new[] { "FieldID", "field" }, new[] { "IsDel", "isdel" } })
+                {
+                    db.ExeSql("INSERT INTO [Content_Model_Field]([ModelID],[Position],[FieldName],[Description],[Tips],[FieldType],[Parameters],[LongRange],[Regular],[RegularTips],[IsBaseInfo],[IsSearchCondition],[OrderID],[IsSys],[IsAuto],[IsList],[IsDisable],[ParentID],[LikeSearch]) VALUES("
+                        + modelID + ",0,'" + f[0] + "','" + f[0] + "','','" + f[1] + "','0|','0|0','','',0,0,0,1,0,1,0,0,'')");
+                }
+                rowID = db.GetNewID("INSERT INTO [" + table + "]([Title],[ClassID],[ArtiID],[FieldID],[IsDel]) VALUES('轮子',1,5,3,0)").ToString();
+                db.ExeSql("CREATE TABLE " + owner + " (ID int not null primary key, Parts varchar(100))");
+                db.ExeSql("INSERT INTO [" + owner + "]([ID],[Parts]) VALUES(7,'')");
+            }
+            Web.UI.Admin.Content.Model.ClearCache();
+            Web.UI.Admin.Content.Model_Field.UpdateContentArti(new List<Web.Model.Admin.Arti_Openmodel> { new Web.Model.Admin.Arti_Openmodel(modelID, rowID, "3", "Parts") }, "0", "2", "7", owner);
+            string copy = Value("Select [Parts] From [" + owner + "] Where [ID]=7");
+            Assert.True(fun.pnumeric(copy) && copy != rowID, copy);
+            Assert.Equal("轮子", Value("Select [Title] From [" + table + "] Where [ArtiID]=7 and [ID]=" + copy));
+        }
+
         [Fact]
         public void CategoryMovedUnderParentWithOneChildComesAfterIt()
         {
