@@ -159,6 +159,21 @@ namespace Tests
             Assert.Equal("0", Value("Select [IsOper] From [Arti_Related_File_Log] Where [TableName]='uitable' and [ArtiID]=" + id + " and [FileID]=" + fileID));
         }
 
+        // Content/Model_Layout/Modi saving a layout under a role that has none yet moves it there.
+        [Fact]
+        public void LayoutSavedUnderARoleWithoutOneMovesThere()
+        {
+            string modelID = new Random().Next(900000, 999999).ToString();
+            Web.Model.Admin.Content.Model_Layout.TypeLayout type = Web.Model.Admin.Content.Model_Layout.TypeLayout.List;
+            Post(new Dictionary<string, string> { { "roleid", "1" } });
+            Assert.Equal("", Web.UI.Admin.Content.Model_Layout.SaveLayout(new Web.Model.Admin.Content.Model_Layout("0", modelID, type)));
+            string id = Web.UI.Admin.Content.Model_Layout.SelectID("0", "0", modelID, "1", type);
+            Post(new Dictionary<string, string> { { "roleid", "2" } });
+            Assert.NotEqual("-1", Web.UI.Admin.Content.Model_Layout.SaveLayout(Web.UI.Admin.Content.Model_Layout.ReadID(id)));
+            Assert.Equal(id, Web.UI.Admin.Content.Model_Layout.SelectID("0", "0", modelID, "2", type));
+            Web.UI.Admin.Content.Model_Layout.LayoutDel(id);
+        }
+
         [Fact]
         public void ModelOpenedThenClosed()
         {
