@@ -108,5 +108,37 @@ namespace Tests
             Assert.NotNull(other.ID);
             new Web.BLL.Admin.System.AutoTask().Delete(other.ID);
         }
+
+        // A category built by hand (CreateArti action=class) moves its auto-build plan (type 2) to the next run;
+        // while Web.Task runs the plan (Run 1) the time that Web.Task gave it stays.
+        [Fact]
+        public void CategoryBuildKeepsItsPlanNextRun()
+        {
+            string id = new System.Random().Next(900000, 999999).ToString();
+            string time = System.Web.HttpUtility.UrlEncode(System.Web.HttpUtility.UrlEncode("<velbevio name=\"day\" daycontent=\"1\" minute=\"time\" minutecontent=\"03:00\"></velbevio>"));
+            Web.UI.Admin.System.AutoTask ui = new Web.UI.Admin.System.AutoTask();
+            ui.Update(new Web.Model.Admin.System.AutoTask("", "2", id, "", "<timecontent>" + time + "</timecontent>"));
+            Web.UI.Admin.System.AutoTask.HtmlCreateHtml(0, id);
+            Web.Model.Admin.System.AutoTask saved = ui.Read(new Web.Model.Admin.System.AutoTask("", "2", id, "", ""));
+            Assert.Equal(System.DateTime.Today.AddDays(1).AddHours(3), System.DateTime.Parse(saved.RunTime));
+            Web.BLL.Admin.System.AutoTask bll = new Web.BLL.Admin.System.AutoTask();
+            bll.SetRun(saved.ID, 1, "2030-01-02 03:00:00");
+            Web.UI.Admin.System.AutoTask.HtmlCreateHtml(0, id);
+            Assert.Equal(new System.DateTime(2030, 1, 2, 3, 0, 0), System.DateTime.Parse(bll.Read(saved.ID).RunTime));
+            bll.Delete(saved.ID);
+        }
+
+        // The crawl's paging: relative links of a start address that is only a host, and numbered list pages.
+        [Fact]
+        public void CrawlFindsLinksAndPagingOfItsListPages()
+        {
+            Assert.Equal("http://127.0.0.1/a.html", Web.UI.Admin.System.Acquisition.PageLinkBuQuan("http://127.0.0.1", "a.html"));
+            System.Collections.Generic.Dictionary<string, string> links = new System.Collections.Generic.Dictionary<string, string> { { "list_2.html", "" }, { "list_3.html", "" } };
+            string maxPage = "", pageUrl = "";
+            int digit = 0;
+            Web.UI.Admin.System.Acquisition.ReadPageMessage(links, "http://127.0.0.1/news/list_1.html", ref maxPage, ref pageUrl, ref digit);
+            Assert.Equal("http://127.0.0.1/news/list_[" + Web.Language.Language.getKeyValue("分页") + "].html", pageUrl);
+            Assert.Equal("3", maxPage);
+        }
     }
 }
