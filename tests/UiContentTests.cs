@@ -262,6 +262,33 @@ namespace Tests
             Assert.Equal("0", Value("Select [IsClose] From [Sys_Custom] Where [ID]=" + id));
         }
 
+        // A group's items imported in the export's layout (id, title, parent id, depth): a top item after a child stays on top.
+        [Fact]
+        public void ImportedTopItemAfterAChildStaysOnTop()
+        {
+            string group = new Web.BLL.Admin.System.Custom().Insert(new Web.Model.Admin.System.Custom { title = TestNames.Unique("组"), userroleid = "0" });
+            string file = "/UpLoadFile/Temp/" + TestNames.Unique("custom") + ".txt";
+            Base.IO.File.createfile("1\t甲\t0\t1\r\n2\t甲一\t1\t2\r\n3\t乙\t0\t1\r\n", Base.Fun.Management.RealDirectory(file));
+            Web.UI.Admin.System.Custom_Item.Import(group, file, false);
+            Base.IO.File.DelFile(Base.Fun.Management.RealDirectory(file));
+            List<Web.Model.Admin.System.Custom_Item> items = new Web.BLL.Admin.System.Custom_Item().ReadList(group);
+            Assert.Equal(items.Find(i => i.title == "甲").id, items.Find(i => i.title == "甲一").parentid);
+            Assert.Equal("0", items.Find(i => i.title == "乙").parentid);
+        }
+
+        // A content address rule with the model id and id tags is saved with both filled in.
+        [Fact]
+        public void ArticleUrlTagsAreFilledIn()
+        {
+            string modelID = NewModel("VelbeVio_UiUrl" + Guid.NewGuid().ToString("N").Substring(0, 6)), classID = NewCategory("0", modelID);
+            Post(new Dictionary<string, string> { { "Title_" + modelID, "地址" }, { "Url_" + modelID, "/news/[modelid]/[id].html" } });
+            string error;
+            Web.Model.Admin.Arti info;
+            string id = Web.UI.Admin.Arti.Add(classID, "0", "0", out error, "", "", out info);
+            Assert.True(fun.pnumeric(id), error);
+            Assert.Equal("/news/" + modelID + "/" + id + ".html", info.Url);
+        }
+
         [Fact]
         public void BlockWithUnclosedLabelIsRefused()
         {
