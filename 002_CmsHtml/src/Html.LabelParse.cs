@@ -39,18 +39,18 @@ namespace CmsHtml {
             {
                 // Results are cached under the MD5 of the SQL text, so identical queries in one
                 // request share one round trip.
-                string Mdb5Sql = SqlToMd5Str(Sql);
+                string md5_Key = SqlToMd5Str(Sql);
 
                 int DataStrCount = ReadDataStrList.Count;
-                if (DataStrCount > 0 && ReadDataStrList.ContainsKey(Mdb5Sql))
+                if (DataStrCount > 0 && ReadDataStrList.ContainsKey(md5_Key))
                 {
-                    result = ReadDataStrList[Mdb5Sql];
+                    result = ReadDataStrList[md5_Key];
                 }
                 else
                 {
-                    SaveSqlTime(Sql, RunDepth, TemID, Mdb5Sql);
+                    SaveSqlTime(Sql, RunDepth, TemID, md5_Key);
                     result = ReadDataLink(SqlLink).GetValue(Sql).ToString();
-                    StopSqlTime(Mdb5Sql);
+                    StopSqlTime(md5_Key);
                     // Empty results are never cached, so the query runs again next time.
                     if (result.Length > 0)
                     {
@@ -72,7 +72,7 @@ namespace CmsHtml {
                         {
                             // Add throws on a duplicate key; the ContainsKey check above keeps
                             // that from happening within this path.
-                            ReadDataStrList.Add(Mdb5Sql, result);
+                            ReadDataStrList.Add(md5_Key, result);
                         }
                     }
                 }

@@ -472,10 +472,10 @@ namespace VelbeVio.Admin.Sys.SiteInfo
                     }
                     ImgProtectHadler = Base.Fun.Fetch.post("ImgProtectHadler");
                     //图片文件夹保护
-                    string templtms66 = Base.Fun.Fetch.post("OldImgProtectHadler");
+                    string OldImgProtectHadler = Base.Fun.Fetch.post("OldImgProtectHadler");
                     // Handler entries change only when the posted value differs from the hidden
                     // old value.
-                    if (!templtms66.Equals(ImgProtectHadler))
+                    if (!OldImgProtectHadler.Equals(ImgProtectHadler))
                     {
                         isModiXml = true;
                         System.Collections.Generic.Dictionary<string, string> hydic = new System.Collections.Generic.Dictionary<string, string>();
