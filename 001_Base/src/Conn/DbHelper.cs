@@ -396,8 +396,7 @@ namespace Base.Conn
         public DbDataReader ExecuteReader(DbCommand cmd)
         {
             // Closing the reader also closes the connection. The connection must already be open.
-            DbDataReader dr = cmd.ExecuteReader(CommandBehavior.CloseConnection);
-            return dr;
+            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
         }
 
         /// <summary>
@@ -408,8 +407,7 @@ namespace Base.Conn
         public int ExecuteNonQuery(DbCommand cmd)
         {
             // The connection must already be open. Nothing here opens or closes it.
-            int rows = cmd.ExecuteNonQuery();
-            return rows;
+            return cmd.ExecuteNonQuery();
         }
 
         /// <summary>
@@ -419,8 +417,7 @@ namespace Base.Conn
         /// <returns></returns>
         public object ExecuteScalar(DbCommand cmd)
         {
-            object o = cmd.ExecuteScalar();
-            return o;
+            return cmd.ExecuteScalar();
         }
 
         public object returnID(DbCommand cmd, ref string ErrMessage)

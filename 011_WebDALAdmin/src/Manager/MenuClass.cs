@@ -37,7 +37,7 @@ namespace Web.DAL.Admin.Manager
         }
         private static object NullID(string id)
         {
-            return (fun.pnumeric(id) && long.Parse(id) > 0) ? (object)id : null;
+            return (fun.pnumeric(id) && long.Parse(id) > 0) ? id : null;
         }
         public void SetOrder(string OrderID, string ID)
         {

@@ -48,7 +48,6 @@ namespace Web.UI.Admin.NoTable
         public static bool WebBak(string DirList, string WebPath, bool yb)
         {
             bool stu = true;
-            const string WebFileDir = "SystemWebZip/";
             if (!string.IsNullOrEmpty(DirList))
             {
                 string[] ArrDir = DirList.Split(',').Where(IsSiteEntryName).ToArray();
@@ -78,7 +77,6 @@ namespace Web.UI.Admin.NoTable
         public static bool WebBakWeb(string DirList, string WebPath)
         {
             bool stu = true;
-            const string WebFileDir = "SystemWebZip/";
             string ZipFileName = WebFileDir + "VelbeVio_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".zip";
             string ZipFileFull = WebPath + ZipFileName;
 
