@@ -285,13 +285,13 @@ namespace WebLogin.UI
                 string FileExt = File.FileExt(Faceurl);
                 switch (FaceType)
                 {
-                    case 0:
+                    case Cut_Model.Small:
                         StrImageUrl = fun.Replace(Faceurl, "." + FileExt, "_cen4848." + FileExt);
                         break;
-                    case 1:
+                    case Cut_Model.Middle:
                         StrImageUrl = fun.Replace(Faceurl, "." + FileExt, "_cen120120." + FileExt);
                         break;
-                    case 2:
+                    case Cut_Model.Large:
                         StrImageUrl = fun.Replace(Faceurl, "." + FileExt, "_cen160160." + FileExt);
                         break;
                     default:

@@ -982,7 +982,7 @@ namespace Web.UI.Html
         {
             if (Content.Length > 0)
             {
-                List<CmsHtml.HtmlLabel> HtmlLab = html.GetHtmlArray(ref Content, "template|list|navigate|word|get|sys", 10);
+                List<CmsHtml.HtmlLabel> HtmlLab = html.GetHtmlArray(ref Content, "template|list|navigate|word|get|sys", CmsHtml.Html.VelbeVioDepthDefault);
                 string StyleModuleID = "",StyleModuleContent="",ListContent="",LabelString="",LabType="",LabName="",TemId="",PageValue="",PageStyle="";
                 string[] ABCDE;
                 Base.Xml.XmlHelper refhtml;
