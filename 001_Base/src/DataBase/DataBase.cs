@@ -32,7 +32,7 @@ namespace Base.DataBase
             switch (db.GetSQL())
             {
                 case DataBaseType.SqlDataBaseType.Access:
-                    database = new OldDb.DataBase(db);
+                    database = new OleDb.DataBase(db);
                     return;
                 case DataBaseType.SqlDataBaseType.SqLite:
                     database = new SQLite.DataBase(db);

@@ -12,7 +12,7 @@ using Base.DataBase;
 using Base.Fun;
 
 
-namespace Base.DataBase.OldDb
+namespace Base.DataBase.OleDb
 {
     public class DataBase : DataBaseInterface
     {
