@@ -88,6 +88,19 @@ namespace WebLogin.UI
         }
 
         /// <summary>
+        /// 授权返回后跳转的地址是否可用：本站的相对地址，或与当前地址同主机的http(s)地址，且不含引号、尖括号、反斜杠和控制字符
+        /// </summary>
+        public static bool IsSafeReturnUrl(string u, Uri current)
+        {
+            if (string.IsNullOrEmpty(u) || u.IndexOfAny(new char[] { '\'', '"', '<', '>', '\\', '\t', '\r', '\n' }) >= 0) return false;
+            if (u.StartsWith("/") && !u.StartsWith("//")) return true;
+            Uri target;
+            return Uri.TryCreate(u, UriKind.Absolute, out target)
+                && (target.Scheme == Uri.UriSchemeHttp || target.Scheme == Uri.UriSchemeHttps)
+                && string.Equals(target.Host, current.Host, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
         /// 以第三方帐号登录，没有时注册
         /// </summary>
         private static WebLogin.Model.Login LoginThree(WebLogin.Model.ThreeLogin tl, string openid, string accessToken, string name, string faceUrl, string sex)

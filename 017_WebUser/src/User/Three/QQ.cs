@@ -29,7 +29,7 @@ namespace WebUser.User.Three
                     if (Returnurl.Length > 0)
                     {
                         Returnurl = Server.UrlDecode(Returnurl); ;
-                        if (!IsSafeReturnUrl(Returnurl))
+                        if (!WebLogin.UI.ThreeLogin.IsSafeReturnUrl(Returnurl, Request.Url))
                         {
                             Returnurl = fun.Replace(url, "/Three/QQ.aspx", "/");
                         }
@@ -53,7 +53,7 @@ namespace WebUser.User.Three
                 if (Returnurl.Length > 0)
                 {
                     Returnurl = Server.UrlDecode(Returnurl); ;
-                    if (!IsSafeReturnUrl(Returnurl))
+                    if (!WebLogin.UI.ThreeLogin.IsSafeReturnUrl(Returnurl, Request.Url))
                     {
                         Returnurl = fun.Replace(url, "/Three/QQ.aspx", "/");
                     }
@@ -66,16 +66,6 @@ namespace WebUser.User.Three
             }
             Response.End();
 
-        }
-
-        private bool IsSafeReturnUrl(string u)
-        {
-            if (string.IsNullOrEmpty(u) || u.IndexOfAny(new char[] { '\'', '"', '<', '>', '\\', '\t', '\r', '\n' }) >= 0) return false;
-            if (u.StartsWith("/") && !u.StartsWith("//")) return true;
-            Uri target;
-            return Uri.TryCreate(u, UriKind.Absolute, out target)
-                && (target.Scheme == Uri.UriSchemeHttp || target.Scheme == Uri.UriSchemeHttps)
-                && string.Equals(target.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase);
         }
     }
 }

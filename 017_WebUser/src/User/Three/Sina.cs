@@ -24,7 +24,7 @@ namespace WebUser.User.Three
                     if (Returnurl.Length > 0)
                     {
                         Returnurl = Server.UrlDecode(Returnurl); ;
-                        if (!IsSafeReturnUrl(Returnurl))
+                        if (!WebLogin.UI.ThreeLogin.IsSafeReturnUrl(Returnurl, Request.Url))
                         {
                             Returnurl = fun.Replace(url, "/Three/Sina.aspx", "/");
                         }
@@ -48,7 +48,7 @@ namespace WebUser.User.Three
                 if (Returnurl.Length > 0)
                 {
                     Returnurl = Server.UrlDecode(Returnurl); ;
-                    if (!IsSafeReturnUrl(Returnurl))
+                    if (!WebLogin.UI.ThreeLogin.IsSafeReturnUrl(Returnurl, Request.Url))
                     {
                         Returnurl = fun.Replace(url, "/Three/Sina.aspx", "/");
                     }
@@ -61,16 +61,6 @@ namespace WebUser.User.Three
             }
             Response.End();
 
-        }
-
-        private bool IsSafeReturnUrl(string u)
-        {
-            if (string.IsNullOrEmpty(u) || u.IndexOfAny(new char[] { '\'', '"', '<', '>', '\\', '\t', '\r', '\n' }) >= 0) return false;
-            if (u.StartsWith("/") && !u.StartsWith("//")) return true;
-            Uri target;
-            return Uri.TryCreate(u, UriKind.Absolute, out target)
-                && (target.Scheme == Uri.UriSchemeHttp || target.Scheme == Uri.UriSchemeHttps)
-                && string.Equals(target.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase);
         }
     }
 }
