@@ -462,7 +462,7 @@ namespace Web.DAL.Admin.Content
         /// Keeps only digits, commas and minus signs, so a value spliced into SQL cannot carry
         /// other syntax. For example "3, 7;x" becomes "3,7". Null or empty is returned unchanged.
         /// </summary>
-        private static string SafeIdList(string ids)
+        internal static string SafeIdList(string ids)
         {
             if (string.IsNullOrEmpty(ids))
             {

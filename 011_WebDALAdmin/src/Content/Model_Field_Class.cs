@@ -6,7 +6,6 @@ namespace Web.DAL.Admin.Content
     using global::System.Collections.Generic;
     using global::System.Data;
     using global::System.Data.Common;
-    using global::System.Text;
     using Web.Model.Admin.Content;
 
     /// <summary>
@@ -26,7 +25,7 @@ namespace Web.DAL.Admin.Content
             DataTable dt = new DataTable();
             Database database = new Database();
             List<Web.Model.Admin.Content.Model_Field_Class> list = new List<Web.Model.Admin.Content.Model_Field_Class>();
-            dt = database.GetData("SELECT [OrderID],[Title],[IsSys],[LayoutID] FROM " + this.TableName + " Where [LayoutID]=" + SafeIdList(LayoutID) + " order by [OrderID] desc");
+            dt = database.GetData("SELECT [OrderID],[Title],[IsSys],[LayoutID] FROM " + this.TableName + " Where [LayoutID]=" + Model_Field.SafeIdList(LayoutID) + " order by [OrderID] desc");
             database.Dispose();
             foreach (DataRow row in dt.Rows)
             {
@@ -50,7 +49,7 @@ namespace Web.DAL.Admin.Content
         public int Del_ID(string LayoutID)
         {
             Database database = new Database();
-            int rowCount = database.GetRowCount("DELETE FROM " + this.TableName + " WHERE [LayoutID]=" + SafeIdList(LayoutID));
+            int rowCount = database.GetRowCount("DELETE FROM " + this.TableName + " WHERE [LayoutID]=" + Model_Field.SafeIdList(LayoutID));
             database.Dispose();
             return rowCount;
         }
@@ -62,7 +61,7 @@ namespace Web.DAL.Admin.Content
         public int Insert(Web.Model.Admin.Content.Model_Field_Class ModelFieldClassModel)
         {
             Database database = new Database();
-            int rowCount = database.GetRowCount("INSERT INTO " + this.TableName + "([Title],[IsSys],[OrderID],[LayoutID]) VALUES (@Title," + SafeIdList(ModelFieldClassModel.IsSys) + "," + SafeIdList(ModelFieldClassModel.OrderID) + "," + SafeIdList(ModelFieldClassModel.LayoutID) + ")", new DbParameter[] { database.CreateParameter("@Title", ModelFieldClassModel.Title, DbType.String) });
+            int rowCount = database.GetRowCount("INSERT INTO " + this.TableName + "([Title],[IsSys],[OrderID],[LayoutID]) VALUES (@Title," + Model_Field.SafeIdList(ModelFieldClassModel.IsSys) + "," + Model_Field.SafeIdList(ModelFieldClassModel.OrderID) + "," + Model_Field.SafeIdList(ModelFieldClassModel.LayoutID) + ")", new DbParameter[] { database.CreateParameter("@Title", ModelFieldClassModel.Title, DbType.String) });
             database.Dispose();
             return rowCount;
         }
@@ -75,23 +74,6 @@ namespace Web.DAL.Admin.Content
             class2.IsSys = dr["IsSys"].ToString();
             class2.LayoutID = dr["layoutID"].ToString();
             return class2;
-        }
-
-        private static string SafeIdList(string ids)
-        {
-            if (string.IsNullOrEmpty(ids))
-            {
-                return ids;
-            }
-            StringBuilder builder = new StringBuilder();
-            foreach (char c in ids)
-            {
-                if (((c >= '0') && (c <= '9')) || (c == ',') || ((c == '-') && ((builder.Length == 0) || (builder[builder.Length - 1] != '-'))))
-                {
-                    builder.Append(c);
-                }
-            }
-            return builder.ToString();
         }
     }
 }
