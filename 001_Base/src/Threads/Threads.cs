@@ -63,11 +63,25 @@ namespace Base.Threads
                     ClassObj.UserFun = this.UserFun;
                     ClassObj.MainFun = new MainRunThread(MainFun);
                     ClassObj.OtherMessage = this.OtherMessage;
-                    lock (OldIDIndex) { if (OldIDIndex.Count == 0) break; ClassObj.ID_index = OldIDIndex[0]; OldIDIndex.RemoveAt(0); }//删除掉获取的值；
+                    ClassObj.ID_index = TakeIndex();//删除掉获取的值；
+                    if (ClassObj.ID_index == -1) break;
                     ThreadList.Add(i, new Thread(new ThreadStart(ClassObj.Main)));
                     ThreadList[i].IsBackground = true;
                     ThreadList[i].Start();
                 }
+            }
+        }
+        /// <summary>
+        /// 取出下一个待处理的ID序号，没有时返回-1
+        /// </summary>
+        private int TakeIndex()
+        {
+            lock (OldIDIndex)
+            {
+                if (OldIDIndex.Count == 0) return -1;
+                int id = OldIDIndex[0];
+                OldIDIndex.RemoveAt(0);
+                return id;
             }
         }
         /// <summary>
@@ -81,14 +95,7 @@ namespace Base.Threads
             int id = -1;
             if (Run)//成功则从需要处理的ID从获取；
             {
-                lock (OldIDIndex)
-                {
-                    if (OldIDIndex.Count > 0)
-                    {
-                        id = OldIDIndex[0];
-                        OldIDIndex.RemoveAt(0);
-                    }
-                }
+                id = TakeIndex();
             }
             else //失败则判断处理此ID数据是否超次数。
             {
@@ -99,14 +106,7 @@ namespace Base.Threads
                         if (ErrorNum[ID_index] > ErrorCount)
                         {
                             ErrorNum.Remove(ID_index);
-                            lock (OldIDIndex)
-                            {
-                                if (OldIDIndex.Count > 0)
-                                {
-                                    id = OldIDIndex[0];
-                                    OldIDIndex.RemoveAt(0);
-                                }
-                            }
+                            id = TakeIndex();
                         }
                         else
                         {
