@@ -44,7 +44,7 @@ namespace VelbeVio.Admin.AdminFun.File
             IsType = Fetch.getpost("IsType");
             IsStyle = Fetch.getpost("IsStyle");
             UploadPath = Server.UrlDecode(Fetch.getpost("UploadPath"));
-            if (UploadPath.Contains(".."))
+            if (UploadPath.Contains("..") || Path.Contains("..") || Dir.Contains("..") || DirName.Contains(".."))
             {
                 WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
                 Response.End();
@@ -114,7 +114,7 @@ namespace VelbeVio.Admin.AdminFun.File
             }
             if (Path.Length > 0)
             {
-                if (Path.Equals(".") || Path.StartsWith("/") || Path.StartsWith("~") || Path.Contains(".."))
+                if (Path.Equals(".") || Path.StartsWith("/") || Path.StartsWith("~"))
                 {
                     WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
                     Response.End();
@@ -140,11 +140,6 @@ namespace VelbeVio.Admin.AdminFun.File
             ViewPath = ViewPath.Replace("\\", "/");
             if (Dir.Length > 0)
             {
-                if (Dir.Contains(".."))
-                {
-                    WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
-                    Response.End();
-                }
                 if (!UploadPath.EndsWith("/"))
                 {
                     UploadPath = UploadPath + "/";
@@ -163,11 +158,6 @@ namespace VelbeVio.Admin.AdminFun.File
             if (DirName.Length > 0)
             {
                 //创建目录
-                if (DirName.Contains(".."))
-                {
-                    WindowsReturn.WindowsReturnAlert(Language.getKeyValue("错误：参数传递错误。"));
-                    Response.End();
-                }
                 string PathName = UploadPath+DirName;
                 PathName = PathName.TrimStart('~');
                 string Path_DirName = Management.RealDirectory(PathName);
