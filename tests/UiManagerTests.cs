@@ -176,6 +176,24 @@ namespace Tests
             Assert.Equal("['-1']", output.ToString());
         }
 
+        // The admin pages that change or read site data derive from Web.UI.Permissions: nobody logged
+        // in gets the login signal before the page runs.
+        [Fact]
+        public void AdminPagesAnswerTheLoginSignalToNobodyLoggedIn()
+        {
+            Type[] pages = { typeof(VelbeVio.Admin.ArtiList.Add_KeyWords), typeof(VelbeVio.Admin.Manager.Department.Lists_Per),
+                typeof(Admin_System_Task_Modi), typeof(Admin_System_Task_Operate), typeof(VelbeVio.Admin.Special.Lists_Category),
+                typeof(VelbeVio.Admin.Sys.Acquisition.Content.Modi), typeof(VelbeVio.Admin.Sys.Custom.Item.Lists_Import),
+                typeof(VelbeVio.Admin.Tem.Label.Lists_Load), typeof(VelbeVio.Admin.Tem.List.Modi_SqlTime), typeof(WebUser.Admin.User.Modi_Info) };
+            foreach (Type page in pages)
+            {
+                StringWriter output = NewContext("http://127.0.0.1/Admin/" + page.Name + ".aspx?id=1");
+                typeof(System.Web.UI.Control).GetMethod("OnInit", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(Activator.CreateInstance(page), new object[] { EventArgs.Empty });
+                Assert.True(output.ToString() == "['-1']", page.Name);
+            }
+        }
+
         [Fact]
         public void LeftMenuShowsOnlyTheFilesOfTheRole()
         {

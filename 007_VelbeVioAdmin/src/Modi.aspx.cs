@@ -9,7 +9,7 @@ using Web.BLL.Admin.System;
 using VelbeVio.Task;
 using Web.UI.Admin.System;
 
-public partial class Admin_System_Task_Modi : System.Web.UI.Page
+public partial class Admin_System_Task_Modi : Web.UI.Permissions
 {
     protected Web.Model.Admin.System.AutoTask atModel = new Web.Model.Admin.System.AutoTask();
 

@@ -16,7 +16,7 @@ using VelbeVio.Task;
 using Web.BLL.Admin.System;
 using Base.Process;
 
-public partial class Admin_System_Task_Operate : System.Web.UI.Page
+public partial class Admin_System_Task_Operate : Web.UI.Permissions
 {
     protected void Page_Load(object sender, EventArgs e)
     {

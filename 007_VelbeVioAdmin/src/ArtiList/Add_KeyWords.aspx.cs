@@ -11,7 +11,7 @@ using System.Data;
 
 namespace VelbeVio.Admin.ArtiList
 {
-    public partial class Add_KeyWords : System.Web.UI.Page
+    public partial class Add_KeyWords : Web.UI.Permissions
     {
         protected void Page_Load(object sender, EventArgs e)
         {

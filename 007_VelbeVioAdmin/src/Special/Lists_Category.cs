@@ -3,7 +3,7 @@ using Base.Fun;
 
 namespace VelbeVio.Admin.Special
 {
-    public partial class Lists_Category : System.Web.UI.Page
+    public partial class Lists_Category : Web.UI.Permissions
     {
         protected void Page_Load(object sender, EventArgs e)
         {

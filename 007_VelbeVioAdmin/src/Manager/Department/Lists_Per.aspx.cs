@@ -11,7 +11,7 @@ using Web.UI;
 using Web.UI.Admin.System;
 namespace VelbeVio.Admin.Manager.Department
 {
-    public partial class Lists_Per : System.Web.UI.Page
+    public partial class Lists_Per : Web.UI.Permissions
     {
         protected string action = "";
         protected string DepID = "";

@@ -13,7 +13,7 @@ namespace VelbeVio.Admin.Tem.Label
     /// <summary>
     /// Lists_Load
     /// </summary>
-    public class Lists_Load : System.Web.UI.Page
+    public class Lists_Load : Web.UI.Permissions
     {
         protected void Page_Load(object sender, EventArgs e)
         {

@@ -18,7 +18,7 @@ using VelbeVio.Window;
 
 namespace VelbeVio.Admin.Tem.List
 {
-    public partial class Modi_SqlTime : System.Web.UI.Page
+    public partial class Modi_SqlTime : Web.UI.Permissions
     {
         protected void Page_Load(object sender, EventArgs e)
         {

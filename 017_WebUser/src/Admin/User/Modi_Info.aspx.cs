@@ -14,7 +14,7 @@ using Web.UI;
 
 namespace WebUser.Admin.User
 {
-    public partial class Modi_Info : System.Web.UI.Page
+    public partial class Modi_Info : Web.UI.Permissions
     {
         protected WebLogin.Model.User uModel = new WebLogin.Model.User();
         protected string UserTypeString = "";

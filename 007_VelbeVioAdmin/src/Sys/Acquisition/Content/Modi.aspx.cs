@@ -9,7 +9,7 @@ namespace VelbeVio.Admin.Sys.Acquisition.Content
 	/// <summary>
 	/// Modi
 	/// </summary>
-	public class Modi : System.Web.UI.Page
+	public class Modi : Web.UI.Permissions
 	{
 		protected void Page_Load(object sender, EventArgs e)
 		{

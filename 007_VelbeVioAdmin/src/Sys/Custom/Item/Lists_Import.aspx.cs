@@ -9,7 +9,7 @@ using Web.Model.Admin.System;
 
 namespace VelbeVio.Admin.Sys.Custom.Item
 {
-    public partial class Lists_Import : System.Web.UI.Page
+    public partial class Lists_Import : Web.UI.Permissions
     {
         #region [ Page Load]
 
