@@ -2,6 +2,9 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
 using Gif.Components;
 using Xunit;
 
@@ -77,6 +80,28 @@ namespace Tests
             using (Bitmap t = new Bitmap(dir + name))
             {
                 Assert.Equal(new Size(100, 100), t.Size);
+            }
+        }
+
+        // The picture tool (VelbeVio/Pic) fetches the pictures of other sites; a picture at an address of this
+        // machine is not asked for.
+        [Fact]
+        public void PictureAtAnInternalAddressIsNotFetched()
+        {
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            try
+            {
+                picfun.PicCutModel settings = new picfun.PicCutModel();
+                settings.Watermark_OutTime = "1000";
+                object image = typeof(picfun.picfun).GetMethod("DownFile", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(new picfun.picfun(settings), new object[] { "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port + "/a.png" });
+                Assert.Null(image);
+                Assert.False(server.Pending());
+            }
+            finally
+            {
+                server.Stop();
             }
         }
 

@@ -732,12 +732,20 @@ namespace picfun
             try
             {
                 System.Net.WebResponse response = null;
+                //只抓取外网地址：本机、内网与链路本地地址不抓取
+                foreach (System.Net.IPAddress ip in System.Net.Dns.GetHostAddresses(new Uri(URL).DnsSafeHost))
+                {
+                    if (IsInternalAddress(ip))
+                    {
+                        return null;
+                    }
+                }
                 System.Net.HttpWebRequest request = ((System.Net.HttpWebRequest)(System.Net.WebRequest.Create(URL)));//通过指定URI创建请求。
                 if (URL.ToLower().Contains("https://"))//是否验证
                 {
                     System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                 }
-                request.AllowAutoRedirect = true;//允许重定向
+                request.AllowAutoRedirect = false;//不跟随重定向，重定向的地址不经上面的检查
                 request.UserAgent = "Mozilla/5.0 (compatible;Windows NT 6.1; WOW64;Trident/6.0;MSIE 9.0) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/33.0.1750.27 Safari/537.36";//请求客户端
                 request.Timeout = int.Parse(Watermark.Watermark_OutTime);//超时
                 response = request.GetResponse();
@@ -767,6 +775,23 @@ namespace picfun
             {
                 return null;
             }
+        }
+
+        /// <summary>
+        /// 是否为本机、内网或链路本地地址
+        /// </summary>
+        private static bool IsInternalAddress(System.Net.IPAddress ip)
+        {
+            if (ip.IsIPv4MappedToIPv6)
+            {
+                ip = ip.MapToIPv4();
+            }
+            byte[] b = ip.GetAddressBytes();
+            if (b.Length == 16)
+            {
+                return System.Net.IPAddress.IsLoopback(ip) || ip.IsIPv6LinkLocal || ip.IsIPv6SiteLocal || (b[0] & 0xFE) == 0xFC || ip.Equals(System.Net.IPAddress.IPv6Any);
+            }
+            return b[0] == 0 || b[0] == 10 || b[0] == 127 || (b[0] == 169 && b[1] == 254) || (b[0] == 172 && (b[1] & 0xF0) == 16) || (b[0] == 192 && b[1] == 168);
         }
 
         private static bool CreateMd(string md, string WebPath)
