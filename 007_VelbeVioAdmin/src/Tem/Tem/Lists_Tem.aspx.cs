@@ -15,7 +15,7 @@ namespace VelbeVio.Admin.Tem.Tem
             string Id = Base.Fun.Fetch.getpost("id");
             string action = Base.Fun.Fetch.getpost("action");
             string listid = Base.Fun.Fetch.getpost("listid");
-            string Label = Base.Fun.Fetch.getpost("Label");
+            string Label = Base.Fun.fun.IsSelfRefer() ? Base.Fun.Fetch.post("Label") : "";
             if (Base.Fun.fun.pnumeric(Id))
             {
                 Web.UI.Admin.Tem.Tem Sv = new Web.UI.Admin.Tem.Tem();
