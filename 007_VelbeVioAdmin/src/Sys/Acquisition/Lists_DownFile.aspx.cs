@@ -27,8 +27,12 @@ namespace VelbeVio.Admin.Sys.Acquisition
 					string FileUrl = Fetch.getpost("FileUrl");
 					if(FileUrl.Length>0)
 					{
-						FileUrl = Management.RealDirectory(FileUrl);
-						Base.IO.File.DownFile(FileUrl, FileName, false);
+						//只下载导出目录中的文件
+						FileUrl = Path.GetFullPath(Management.RealDirectory(FileUrl));
+						if(FileUrl.StartsWith(Path.GetFullPath(Management.RealDirectory("Template/Acquisition/")), StringComparison.OrdinalIgnoreCase))
+						{
+							Base.IO.File.DownFile(FileUrl, FileName, false);
+						}
 					}
 				}
 			}
