@@ -116,7 +116,7 @@ namespace VelbeVio.Admin.Tem.List
                         if ((FileName.Contains("://") || FileName.StartsWith("//")))
                         {
                             FileContent = "<div style=\"width:500px;height:400px;overflow:auto;\" id=\"FileContent\"><img src=\"" +
-                                          FileName + "\"/></div>";
+                                          System.Web.HttpUtility.HtmlAttributeEncode(FileName) + "\"/></div>";
                         }
                     }
                     else if (".js.css".Contains(filext))
