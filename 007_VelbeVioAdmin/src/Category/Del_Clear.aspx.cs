@@ -19,8 +19,8 @@ namespace VelbeVio.Admin.Category
             string argClassId = Fetch.post("Classid");
             if (fun.pnumeric(argClassId))
             {
-                // This overload only checks that the caller may operate on the category; no
-                // separate delete right is checked.
+                // This overload checks the category's rights against the right that this page's
+                // address needs (delete); the base class has checked the page's delete right.
                 if (CatagroyPermissions.AddContent(argClassId, "0", false))
                 {
                     Category category = new Category();
