@@ -16,13 +16,14 @@ namespace Tests
     // the way the register and login pages post to it.
     public class WebUserTests : WebTest
     {
-        // Runs the page for one request with its own session, in which CheckCode.aspx left the code "K7Q2".
-        private static string Post(string query, out HttpSessionState session)
+        // Runs the page for one request with its own session, in which CheckCode.aspx left the code "K7Q2"
+        // (or none, when code is empty).
+        private static string Post(string query, out HttpSessionState session, string code = "K7Q2")
         {
             StringWriter output = NewContext("http://127.0.0.1/User/Ajax/Load.aspx", query);
             HttpContext context = HttpContext.Current;
             session = context.Session;
-            session["CmsUserGetCode"] = "K7Q2";
+            session["CmsUserGetCode"] = code;
             ((IHttpHandler)new WebUser.User.Ajax.Load()).ProcessRequest(context);
             context.Response.Flush();
             return output.ToString();
@@ -33,6 +34,8 @@ namespace Tests
         {
             string name = "mb" + Guid.NewGuid().ToString("N").Substring(0, 12);
             HttpSessionState session;
+            // A session that never showed a code refuses an empty one.
+            Assert.Contains("验证码错误", Post("action=reg&UserName=" + name + "&Password=secret123&Email=" + name + "%40example.com&ValidateCode=", out session, ""));
             string reg = Post("action=reg&UserName=" + name + "&Password=secret123&Email=" + name + "%40example.com&ValidateCode=K7Q2", out session);
             Assert.Contains("\"start\":\"1\"", reg);
             // Registration without mail activation logs the new member in and uses up the code.
@@ -47,6 +50,8 @@ namespace Tests
             // The login form (with its verify code) in a new session.
             string wrong = Post("action=login&username=" + name + "&password=wrong1234&verifycode=K7Q2", out session);
             Assert.Equal("{\"start\":\"2\",\"message\":\"帐号或密码错误，请检查。\"}", wrong);
+            Assert.Null(session["UserInfo"]);
+            Assert.Equal("", Post("action=login&username=" + name + "&password=secret123&verifycode=", out session, ""));
             Assert.Null(session["UserInfo"]);
             string login = Post("action=login&username=" + name + "&password=secret123&verifycode=K7Q2", out session);
             Assert.Equal("{\"start\":\"1\",\"message\":\"登录成功。\"}", login);

@@ -40,7 +40,7 @@ namespace WebUser.User.Ajax
                     String verifyCode = Base.Fun.Session.GetSession("CmsUserGetCode");
                     WebLogin.Model.Setup sModel = WebLogin.UI.Setup.Read();
                     if (sModel.IsOpenLoginCode.Equals("0")
-                        || (sModel.IsOpenLoginCode.Equals("1") && getCode.Equals(verifyCode)))
+                        || (sModel.IsOpenLoginCode.Equals("1") && getCode.Length > 0 && getCode.Equals(verifyCode)))
                     {
                         Base.Fun.Session.ClearSession("CmsUserGetCode");
                         if (fun.AscAZ19(userName, 6, 18) && password.Length >= 6 && password.Length <= 18)
@@ -213,7 +213,7 @@ namespace WebUser.User.Ajax
                            userTypeReg = fun.IsZero(Fetch.getpost("UserType")),
                            validateCodeReg = Fetch.getpost("ValidateCode"),
                            SessionCodeReg=Base.Fun.Session.GetSession("CmsUserGetCode");
-                            if(validateCodeReg.Equals(SessionCodeReg))
+                            if(validateCodeReg.Length > 0 && validateCodeReg.Equals(SessionCodeReg))
                             {
                                 Base.Fun.Session.ClearSession("CmsUserGetCode");
                                 if (fun.AscAZ19(userNameReg, 6, 18))
@@ -477,7 +477,7 @@ namespace WebUser.User.Ajax
                             }
                             break;
                     }
-                    Response.Write("{\"jsonValidateReturn\":[\"" + validateId + "\",\"" + validateError +
+                    Response.Write("{\"jsonValidateReturn\":[\"" + HttpUtility.JavaScriptStringEncode(validateId) + "\",\"" + validateError +
                     "\",\"" + isv.ToString().ToLower() + "\",\"" + msg + "\"]}");
                 }
             }
