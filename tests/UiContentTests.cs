@@ -214,6 +214,22 @@ namespace Tests
             Assert.Equal("栏目名称", new Web.UI.Admin.Config().ViewName(null, "-1", "栏目名称"));
         }
 
+        // The special list of a manager who holds no role lists none of the specials.
+        [Fact]
+        public void SpecialListOfAManagerWithoutRolesIsEmpty()
+        {
+            Post(new Dictionary<string, string>());
+            using (Base.Conn.Database db = new Base.Conn.Database())
+            {
+                db.GetNewID("INSERT INTO [Special]([SpecialName],[Type],[ParentID]) VALUES('根专题',0,0)");
+            }
+            System.Data.DataTable dt = null;
+            new Web.BLL.Admin.Special().ReadList(15, true, "", "0", "", ref dt);
+            Assert.NotEqual(0, dt.Rows.Count);
+            new Web.BLL.Admin.Special().ReadList(15, false, "", "0", "", ref dt);
+            Assert.Equal(0, dt.Rows.Count);
+        }
+
         // Special/Add_Two saved by the super administrator keeps the posted navigation flag.
         [Fact]
         public void SpecialAddedThroughItsPageKeepsItsNavigationFlag()

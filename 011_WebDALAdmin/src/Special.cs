@@ -713,9 +713,9 @@ namespace Web.DAL.Admin
                 db.FilterList.Add(" [Parentid]=" + fun.IsZero(ParentID));
             }
             //读取当前管理员拥有管理权限的系列
-            else if (fun.pnumeric(RoleIDS.Replace(",", "")))
+            else
             {
-                db.FilterList.Add(" [Parentid]=" + fun.IsZero(ParentID) + " and [SpecialId] in(Select [Classid] From [" + TablePrefix.GetTableName("Manager_CatagroyPermissions") + "] Where [Type]=1 and [Roleid] in (" + RoleIDS + "))");
+                db.FilterList.Add(" [Parentid]=" + fun.IsZero(ParentID) + " and [SpecialId] in(Select [Classid] From [" + TablePrefix.GetTableName("Manager_CatagroyPermissions") + "] Where [Type]=1 and [Roleid] in (" + (fun.pnumeric(RoleIDS.Replace(",", "")) ? RoleIDS : "0") + "))");
             }
             if (ParentName.Length > 0)
             {

@@ -1082,10 +1082,10 @@ namespace Web.UI.Admin
                         switch (Action.ToLower())
                         {
                             case "radio":
-                                str.Append("<input onclick='event.cancelBubble=true;' type=\"radio\"" + CheckedStr + " Name=\"" + Name + "\" id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
+                                str.Append("<input onclick='event.cancelBubble=true;' type=\"radio\"" + CheckedStr + " Name=\"" + global::System.Web.HttpUtility.HtmlAttributeEncode(Name) + "\" id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
                                 break;
                             case "checkbox":
-                                str.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + CheckedStr + " Name=\"" + Name + "\" " + ((("," + model.SpecialId + ",").Contains("," + SpecialID + ",")) ? "Checked" : "") + " id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
+                                str.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + CheckedStr + " Name=\"" + global::System.Web.HttpUtility.HtmlAttributeEncode(Name) + "\" " + ((("," + model.SpecialId + ",").Contains("," + SpecialID + ",")) ? "Checked" : "") + " id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
                                 break;
 
                         }
@@ -1098,7 +1098,7 @@ namespace Web.UI.Admin
                     str.Append("<span>" + model.SpecialName + "</span>");
                     str.Append("<ul class=\"ajax\">");
                     str.Append("<li>");
-                    str.Append("{url:Special/Lists_Tree.aspx?&PassType=" + PassType + "&Type=" + Type + "&ModelId=" + ModelID + "&Specialid=" + SpecialID + "&action=" + Action + "&Name=" + Name + "&Parentid=" + model.SpecialId + "}");
+                    str.Append("{url:Special/Lists_Tree.aspx?&PassType=" + PassType + "&Type=" + Type + "&ModelId=" + ModelID + "&Specialid=" + SpecialID + "&action=" + Action + "&Name=" + global::System.Web.HttpUtility.UrlEncode(Name) + "&Parentid=" + model.SpecialId + "}");
                     str.Append("</li>");
                     str.Append("</ul>");
 
@@ -1167,10 +1167,10 @@ namespace Web.UI.Admin
                     switch (Action.ToLower())
                     {
                         case "radio":
-                            str.Append("<input onclick='event.cancelBubble=true;' type=\"radio\"" + CheckedStr + " Name=\"" + Name + "\" id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
+                            str.Append("<input onclick='event.cancelBubble=true;' type=\"radio\"" + CheckedStr + " Name=\"" + global::System.Web.HttpUtility.HtmlAttributeEncode(Name) + "\" id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
                             break;
                         case "checkbox":
-                            str.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + CheckedStr + " Name=\"" + Name + "\" " + ((("," + model.SpecialId + ",").Contains("," + SpecialID + ",")) ? "Checked" : "") + " id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
+                            str.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + CheckedStr + " Name=\"" + global::System.Web.HttpUtility.HtmlAttributeEncode(Name) + "\" " + ((("," + model.SpecialId + ",").Contains("," + SpecialID + ",")) ? "Checked" : "") + " id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
                             break;
 
                     }
@@ -1185,7 +1185,7 @@ namespace Web.UI.Admin
                     str.Append("<label for=\"FSpecialid_" + model.SpecialId + "\">" + model.SpecialName + "</label></span>");
                     str.Append("<ul class=\"ajax\">");
                     str.Append("<li>");
-                    str.Append("{url:Special/Lists_Tree.aspx?Type=" + Type + "&select=all&ModelId=" + ModelID + "&Specialid=" + SpecialID + "&action=" + Action + "&Name=" + Name + "&Parentid=" + model.SpecialId + "}");
+                    str.Append("{url:Special/Lists_Tree.aspx?Type=" + Type + "&select=all&ModelId=" + ModelID + "&Specialid=" + SpecialID + "&action=" + Action + "&Name=" + global::System.Web.HttpUtility.UrlEncode(Name) + "&Parentid=" + model.SpecialId + "}");
                     str.Append("</li>");
                     str.Append("</ul>");
 
