@@ -25,6 +25,8 @@ namespace Tests
             Assert.Equal(DataBaseType.SqlDataBaseType.SqlServer, new DbHelper("Server=127.0.0.1;Database=x;User Id=a;Password=b").ProviderName);
             // A plain name is looked up in connectionStrings.
             Assert.Equal(DataBaseType.SqlDataBaseType.MySql, new DbHelper("VelbeVio").ProviderName);
+            // The Oracle member's provider name reads back as Oracle.
+            Assert.Equal(DataBaseType.SqlDataBaseType.Oracle, DataBaseType.GetDataBaseType(Base.Fun.EnumHelper.GetDescriptionByEnum(DataBaseType.SqlDataBaseType.Oracle)));
         }
 
         [Fact]
@@ -210,6 +212,31 @@ namespace Tests
 
             Assert.Equal(new[] { "a.txt", "sub/b.txt" }, Base.IO.Dir.ReadDirFile(dir, "*.txt").ToArray());
             Assert.Equal(1, Base.IO.Dir.ReadDirFileCount(dir, "*.run"));
+        }
+
+        // A file deleted from the upload folder takes its folder with it when only Thumbs.db is left there.
+        [Fact]
+        public void DeletedFileTakesAFolderLeftWithThumbsDb()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "vbdel" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "pics"));
+            File.WriteAllText(Path.Combine(dir, "keep.txt"), "");
+            File.WriteAllText(Path.Combine(dir, "pics", "a.jpg"), "");
+            File.WriteAllText(Path.Combine(dir, "pics", "Thumbs.db"), "");
+
+            Base.IO.File.DelFile(Path.Combine(dir, "pics", "a.jpg"));
+
+            Assert.False(Directory.Exists(Path.Combine(dir, "pics")));
+            Assert.True(File.Exists(Path.Combine(dir, "keep.txt")));
+        }
+
+        // A UTF-16 big-endian file is known by its byte order mark, whatever its first character.
+        [Fact]
+        public void BigEndianUnicodeFileIsKnownByItsMark()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "vbenc" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(file, "中文模板", System.Text.Encoding.BigEndianUnicode);
+            Assert.Equal(System.Text.Encoding.BigEndianUnicode, Base.IO.Encod.GetEncoding(file));
         }
 
         // The forgot-password mail goes to the site's EmailSmtp "host:port"; Mono refuses default credentials.

@@ -84,7 +84,7 @@ namespace Base.DataBase
             /// <summary>
             /// Oracle数据库
             /// </summary>
-            [System.ComponentModel.Description("System.Data.OrlaceClient")]
+            [System.ComponentModel.Description("System.Data.OracleClient")]
             Oracle,
             /// <summary>
             /// ODBC 连接的 Access 数据库
@@ -125,7 +125,7 @@ namespace Base.DataBase
             sqlite = SqLite,
             [System.ComponentModel.Description("MySql.Data.MySqlClient")]
             mysql = MySql,
-            [System.ComponentModel.Description("System.Data.OrlaceClient")]
+            [System.ComponentModel.Description("System.Data.OracleClient")]
             oracle = Oracle,
         }
     }

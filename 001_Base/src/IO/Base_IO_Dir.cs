@@ -195,9 +195,8 @@ namespace Base.IO
                 //如果无文件并且无文件夹
                 if (delFlag && objDir.GetDirectories().Length == 0)
                 {
-                    // Directory.Delete without recursion fails while Thumbs.db is still present,
-                    // so a folder holding only that file throws here.
-                    objDir.Delete();
+                    // Deleted with its contents, so a Thumbs.db left in it goes too.
+                    objDir.Delete(true);
                     objDir = null;
 
                     DirPath = DirPath.TrimEnd('/');

@@ -100,9 +100,8 @@ namespace Base.IO
             // Files shorter than 4 bytes keep defaultEncoding.
             if (ss.Length == 4)
             {
-                // FE FF is the UTF-16 big-endian BOM. The third byte must also be 0, so it matches
-                // only when the first character is below U+0100.
-                if (ss[0] == 0xFE && ss[1] == 0xFF && ss[2] == 0x00)
+                // FE FF is the UTF-16 big-endian BOM.
+                if (ss[0] == 0xFE && ss[1] == 0xFF)
                 {
 
                     r = System.Text.Encoding.BigEndianUnicode;

@@ -47,7 +47,7 @@ namespace VelbeVio.Admin.Sys.DataBase
                 LikeType = fun.GetProviderName(mdbname);
                 switch (LikeType)
                 {
-                    case "System.Data.OrlaceClient":
+                    case "System.Data.OracleClient":
                         LikeType = LikeType + "<input type=\"hidden\" name=\"LikeType\" value=\"1\">";
                         break;
                     case "MySql.Data.MySqlClient":
