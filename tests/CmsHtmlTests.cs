@@ -156,6 +156,60 @@ namespace Tests
             }
         }
 
+        // With second domains on and a picture domain for the upload folder, an uploaded file's path
+        // that a field shows, and one in the template's stylesheet, point at the picture domain.
+        [Fact]
+        public void UploadedFilesAreServedFromThePictureDomain()
+        {
+            string table = Unique("cms_pic_"), n = Unique("P"), dir = Unique("T");
+            string temId = new Random().Next(100000, 999999).ToString();
+            Base.Conn.Database db = new Base.Conn.Database();
+            string site = Path.Combine(Path.GetTempPath(), Unique("cmshtml_")) + "/";
+            try
+            {
+                RegisterTable(db, table, n);
+                Row(db, table, 5, "/UpLoadFile/2024/a.jpg");
+                Directory.CreateDirectory(site + "Template/Velbevio_List");
+                Directory.CreateDirectory(site + "Template/" + dir + "/Style");
+                File.WriteAllText(site + "Template/Velbevio_List/Path_" + temId + ".yq", dir);
+                File.WriteAllText(site + "Template/Velbevio_List/ParentPath_" + temId + ".yq", dir);
+                File.WriteAllText(site + "Template/" + dir + "/Style/All.css", ".a{background:url(/UpLoadFile/bg.png)}");
+                string item = "<li><velbevio type=\"Word\" name=\"" + n + ".Title\" /></li>";
+                File.WriteAllText(site + "Template/" + dir + "/Index.html", "<html><body><ul><velbevio type=\"List\" name=\"" + n + "\" at=\"::" + n + ".ClassID:=:5;\">"
+                    + HttpUtility.UrlEncode(item).Replace("+", "%20") + "</velbevio></ul></body></html>");
+                db.RunSql("UPDATE [WebSiteInfo] SET [IsOpenSecondDomain]=1,[PicDomainUrl]='http://pic.example.org/'");
+                Base.Cache.Cache.RemoveAllCache();
+                CmsHtml.Html html = new CmsHtml.Html(site);
+                try
+                {
+                    html.SetQuerystring = "?Classid=5";
+                    html.TemId = temId;
+                    html.FilePath = "";
+                    html.FileName = "/pic/index.html";
+                    html.CreateHtml();
+                    Assert.Contains("url(http://pic.example.org/bg.png)", html.Css());
+                }
+                finally
+                {
+                    html.Dispose();
+                }
+                Assert.Contains("<li>http://pic.example.org/2024/a.jpg</li>", File.ReadAllText(site + "pic/index.html"));
+            }
+            finally
+            {
+                db.RunSql("UPDATE [WebSiteInfo] SET [IsOpenSecondDomain]=0,[PicDomainUrl]=''");
+                db.RunSql("DELETE FROM [Tem_Mdb_Word] WHERE [MdbId] IN (SELECT [id] FROM [Tem_Mdb_List] WHERE [MdbName]=@t)", db.CreateParameter("@t", table, DbType.String));
+                db.RunSql("DELETE FROM [Tem_Mdb_List] WHERE [MdbName]=@t", db.CreateParameter("@t", table, DbType.String));
+                db.RunSql("DROP TABLE IF EXISTS [" + table + "]");
+                db.Dispose();
+                Base.Cache.Cache.RemoveAllCache();
+                if (Directory.Exists(site))
+                {
+                    Directory.Delete(site, true);
+                }
+            }
+        }
+
         // Cases of the builder that need no content table: count expressions, factor labels
         // whose items are self-closing, and an article paged in dhtml mode.
         [Fact]

@@ -58,9 +58,6 @@ namespace CmsHtml
                 FileText = FileText.Replace("{$Path$}", "..").Replace("[$Path$]", "..").Replace("{$TemPath$}", "../..").Replace("[$TemPath$]", "../..");
             }
             FileText = cssc.AllIntegrationStyle(FileText);
-            // The upload rewrite below works on Content, not on FileText, so it never changes the
-            // returned stylesheet text. Its only effects are on the UploadPath, UploadPathReplace
-            // and Content members.
             if (UploadPath.Length > 0 && UploadPathReplace.Length > 0)//自定义替换路径
             {
                 // Both paths are normalised to a leading and trailing "/" so the "url(" prefix
@@ -80,12 +77,12 @@ namespace CmsHtml
                 {
                     UploadPathReplace = UploadPathReplace + "/";
                 }
-                Content = TextReplace(Content, "url(" + UploadPath, "url(" + UploadPathReplace);
+                FileText = TextReplace(FileText, "url(" + UploadPath, "url(" + UploadPathReplace);
                 // A WebPath of length 0 or 1, such as "/", would turn "url(/" back into itself, so
                 // the root rewrite is skipped.
                 if (WebPath.Length > 1)
                 {
-                    Content = TextReplace(Content, "url(/", "url(" + WebPath);
+                    FileText = TextReplace(FileText, "url(/", "url(" + WebPath);
                 }
             }
             return FileText;
@@ -277,9 +274,9 @@ namespace CmsHtml
         /// <param name="FilePath"></param>
         private string FilePathAddWeb(string FilePath)
         {
-            // Despite its name, this only acts on addresses that already contain "://" or start
-            // with "//". A plain local path is returned unchanged.
-            if (FilePath.Contains("://") || FilePath.StartsWith("//"))
+            // Only a local path is mapped; an address that already contains "://" or starts with
+            // "//" is returned unchanged.
+            if (FilePath.Contains("://") == false && FilePath.StartsWith("//") == false)
             {
                 //文件地址那么就开始进行域名验证筛选了
                 if (DoMainList == null)
