@@ -51,5 +51,25 @@ namespace Tests
             // A reply that is not a version message offers nothing.
             Assert.Equal("", Web.Install.Update.LiveContent("not found", installed, false));
         }
+
+        // An update's webconfig section: each of its lists adds its own element to web.config.
+        [Fact]
+        public void UpdateAddsEveryListOfItsWebConfigSection()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "vbupd" + Guid.NewGuid().ToString("N") + ".config");
+            File.WriteAllText(file, "<?xml version=\"1.0\"?><configuration><appSettings></appSettings></configuration>");
+            string lists = "";
+            foreach (string key in new[] { "a", "b", "c" })
+            {
+                lists += "<list type=\"add\" wz=\"/configuration/appSettings\" name=\"add\"><con name=\"key\">" + key + "</con><con name=\"value\">v" + key + "</con></list>";
+            }
+            Base.Xml.XmlHelper reply = new Base.Xml.XmlHelper("", "<?xml version=\"1.0\"?><velbevio><webconfig>" + lists + "</webconfig></velbevio>");
+            typeof(Web.Install.Update).GetMethod("UpdateWebConfig", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { reply, file });
+            string config = File.ReadAllText(file);
+            foreach (string key in new[] { "a", "b", "c" })
+            {
+                Assert.Contains("key=\"" + key + "\" value=\"v" + key + "\"", config);
+            }
+        }
     }
 }

@@ -420,7 +420,7 @@ namespace Web.Install
 
                 Dictionary<string, string> attributelist = new Dictionary<string, string>();
 
-                int Child = xml.GetNodeLength("webconfig/list");
+                int Child = xml.GetNodeListLength("webconfig/list");
                 if (Child > 0)
                 {
                     string addname = "";
@@ -428,7 +428,7 @@ namespace Web.Install
                     for (int i = 0; i < Child; i++)
                     {
                         attributelist.Clear();
-                        for (int j = 0; j < Child; j++)
+                        for (int j = 0; j < xml.GetNodeList("webconfig/list")[i].SelectNodes("con").Count; j++)
                         {
                             if (j == 0)
                             {

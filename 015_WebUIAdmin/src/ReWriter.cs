@@ -109,9 +109,7 @@ namespace Web.UI.Admin
 
                 foreach (Web.Model.Admin.Special model2 in specialLists)
                 {
-                    // Topics are looked up by SpecialId through Category.DoMain, the same lookup
-                    // used for sections.
-                    NewDoMain = Category.DoMain(model2.SpecialId);
+                    NewDoMain = Special.DoMain(model2.SpecialId);
                     if (ReadDoMainID.Equals(NewDoMain))
                     {
                         if (fun.pnumeric(NewDoMain))

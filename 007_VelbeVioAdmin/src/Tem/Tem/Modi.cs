@@ -114,9 +114,9 @@ namespace VelbeVio.Admin.Tem.Tem
                                             demo.IsNoGoUrl = true;
                                             string htmlcode = demo.CreateHtml();
                                             // Both placeholder spellings in the CSS are replaced
-                                            // with the resolved template path so the preview
-                                            // resolves relative files.
-                                            Css = Css.Replace("{$Path$}", demo.TemContentPath).Replace("[$Path$]", demo.TemContentPath);
+                                            // with the template folder under /Template/ so the
+                                            // preview resolves relative files.
+                                            Css = Css.Replace("{$Path$}", "/Template/" + demo.TemContentPath).Replace("[$Path$]", "/Template/" + demo.TemContentPath);
                                             var jsfile = new StringBuilder();
                                             foreach (string js in demo._BaseFileJs)
                                             {
