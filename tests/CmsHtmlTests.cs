@@ -49,6 +49,20 @@ namespace Tests
             return mdb.Id;
         }
 
+        // Undoes RegisterTable, drops the table and removes the built site folder.
+        internal static void Unregister(Base.Conn.Database db, string table, string site)
+        {
+            db.RunSql("DELETE FROM [Tem_Mdb_Word] WHERE [MdbId] IN (SELECT [id] FROM [Tem_Mdb_List] WHERE [MdbName]=@t)", db.CreateParameter("@t", table, DbType.String));
+            db.RunSql("DELETE FROM [Tem_Mdb_List] WHERE [MdbName]=@t", db.CreateParameter("@t", table, DbType.String));
+            db.RunSql("DROP TABLE IF EXISTS [" + table + "]");
+            db.Dispose();
+            Base.Cache.Cache.RemoveAllCache();
+            if (Directory.Exists(site))
+            {
+                Directory.Delete(site, true);
+            }
+        }
+
         static void Row(Base.Conn.Database db, string table, int classId, string title)
         {
             db.RunSql("INSERT INTO [" + table + "] ([ClassID],[Title]) VALUES (@ClassID,@Title)",
@@ -86,20 +100,7 @@ namespace Tests
 
                 // Other tests may have cached the model list; CreateHtml must see the new table.
                 Base.Cache.Cache.RemoveAllCache();
-                CmsHtml.Html html = new CmsHtml.Html(site);
-                try
-                {
-                    html.SetQuerystring = "?Classid=5";
-                    html.TemId = temId;
-                    html.FilePath = "";
-                    html.FileName = "/news/index.html";
-                    html.CreateHtml();
-                    Assert.Contains("/news/index.html", html.CreateFileList);
-                }
-                finally
-                {
-                    html.Dispose();
-                }
+                Assert.Contains("/news/index.html", Create(site, temId, "?Classid=5", "/news/index.html", h => string.Join(",", h.CreateFileList)).Split(','));
 
                 string page = File.ReadAllText(site + "news/index.html");
                 DataTable rows = db.GetData("SELECT [ID],[Title] FROM [" + table + "] WHERE [ClassID]=5 ORDER BY [ID]");
@@ -118,15 +119,7 @@ namespace Tests
             }
             finally
             {
-                db.RunSql("DELETE FROM [Tem_Mdb_Word] WHERE [MdbId] IN (SELECT [id] FROM [Tem_Mdb_List] WHERE [MdbName]=@t)", db.CreateParameter("@t", table, DbType.String));
-                db.RunSql("DELETE FROM [Tem_Mdb_List] WHERE [MdbName]=@t", db.CreateParameter("@t", table, DbType.String));
-                db.RunSql("DROP TABLE IF EXISTS [" + table + "]");
-                db.Dispose();
-                Base.Cache.Cache.RemoveAllCache();
-                if (Directory.Exists(site))
-                {
-                    Directory.Delete(site, true);
-                }
+                Unregister(db, table, site);
             }
         }
 
@@ -140,15 +133,22 @@ namespace Tests
             File.WriteAllText(site + "Template/Velbevio_List/Path_" + temId + ".yq", dir);
             File.WriteAllText(site + "Template/Velbevio_List/ParentPath_" + temId + ".yq", dir);
             File.WriteAllText(site + "Template/" + dir + "/Index.html", body);
+            return Create(site, temId, "", fileName, h => string.Join(",", h.CreateFileList));
+        }
+
+        // Builds the stored list template temId to fileName with the query; returns what read takes
+        // from the builder before it is disposed.
+        static string Create(string site, string temId, string query, string fileName, Func<CmsHtml.Html, string> read)
+        {
             CmsHtml.Html html = new CmsHtml.Html(site);
             try
             {
-                html.SetQuerystring = "";
+                html.SetQuerystring = query;
                 html.TemId = temId;
                 html.FilePath = "";
                 html.FileName = fileName;
                 html.CreateHtml();
-                return string.Join(",", html.CreateFileList);
+                return read(html);
             }
             finally
             {
@@ -179,34 +179,13 @@ namespace Tests
                     + HttpUtility.UrlEncode(item).Replace("+", "%20") + "</velbevio></ul></body></html>");
                 db.RunSql("UPDATE [WebSiteInfo] SET [IsOpenSecondDomain]=1,[PicDomainUrl]='http://pic.example.org/'");
                 Base.Cache.Cache.RemoveAllCache();
-                CmsHtml.Html html = new CmsHtml.Html(site);
-                try
-                {
-                    html.SetQuerystring = "?Classid=5";
-                    html.TemId = temId;
-                    html.FilePath = "";
-                    html.FileName = "/pic/index.html";
-                    html.CreateHtml();
-                    Assert.Contains("url(http://pic.example.org/bg.png)", html.Css());
-                }
-                finally
-                {
-                    html.Dispose();
-                }
+                Assert.Contains("url(http://pic.example.org/bg.png)", Create(site, temId, "?Classid=5", "/pic/index.html", h => h.Css()));
                 Assert.Contains("<li>http://pic.example.org/2024/a.jpg</li>", File.ReadAllText(site + "pic/index.html"));
             }
             finally
             {
                 db.RunSql("UPDATE [WebSiteInfo] SET [IsOpenSecondDomain]=0,[PicDomainUrl]=''");
-                db.RunSql("DELETE FROM [Tem_Mdb_Word] WHERE [MdbId] IN (SELECT [id] FROM [Tem_Mdb_List] WHERE [MdbName]=@t)", db.CreateParameter("@t", table, DbType.String));
-                db.RunSql("DELETE FROM [Tem_Mdb_List] WHERE [MdbName]=@t", db.CreateParameter("@t", table, DbType.String));
-                db.RunSql("DROP TABLE IF EXISTS [" + table + "]");
-                db.Dispose();
-                Base.Cache.Cache.RemoveAllCache();
-                if (Directory.Exists(site))
-                {
-                    Directory.Delete(site, true);
-                }
+                Unregister(db, table, site);
             }
         }
 

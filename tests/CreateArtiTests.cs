@@ -80,15 +80,7 @@ namespace Tests
                 {
                     db.RunSql("DELETE FROM [Category] WHERE [ClassID]=@id", db.CreateParameter("@id", classId, DbType.Int32));
                 }
-                db.RunSql("DELETE FROM [Tem_Mdb_Word] WHERE [MdbId] IN (SELECT [id] FROM [Tem_Mdb_List] WHERE [MdbName]=@t)", db.CreateParameter("@t", table, DbType.String));
-                db.RunSql("DELETE FROM [Tem_Mdb_List] WHERE [MdbName]=@t", db.CreateParameter("@t", table, DbType.String));
-                db.RunSql("DROP TABLE IF EXISTS [" + table + "]");
-                db.Dispose();
-                Base.Cache.Cache.RemoveAllCache();
-                if (Directory.Exists(site))
-                {
-                    Directory.Delete(site, true);
-                }
+                CmsHtmlTests.Unregister(db, table, site);
             }
         }
 
