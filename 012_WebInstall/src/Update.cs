@@ -428,7 +428,8 @@ namespace Web.Install
                     for (int i = 0; i < Child; i++)
                     {
                         attributelist.Clear();
-                        for (int j = 0; j < xml.GetNodeList("webconfig/list")[i].SelectNodes("con").Count; j++)
+                        int ConChild = xml.GetNodeList("webconfig/list")[i].SelectNodes("con").Count;
+                        for (int j = 0; j < ConChild; j++)
                         {
                             if (j == 0)
                             {
