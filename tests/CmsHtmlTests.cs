@@ -100,7 +100,7 @@ namespace Tests
 
                 // Other tests may have cached the model list; CreateHtml must see the new table.
                 Base.Cache.Cache.RemoveAllCache();
-                Assert.Contains("/news/index.html", Create(site, temId, "?Classid=5", "/news/index.html", h => string.Join(",", h.CreateFileList)).Split(','));
+                Assert.Contains("/news/index.html", Create(site, temId, "?Classid=5", "/news/index.html", h => new System.Collections.Generic.List<string>(h.CreateFileList)));
 
                 string page = File.ReadAllText(site + "news/index.html");
                 DataTable rows = db.GetData("SELECT [ID],[Title] FROM [" + table + "] WHERE [ClassID]=5 ORDER BY [ID]");
@@ -138,7 +138,7 @@ namespace Tests
 
         // Builds the stored list template temId to fileName with the query; returns what read takes
         // from the builder before it is disposed.
-        static string Create(string site, string temId, string query, string fileName, Func<CmsHtml.Html, string> read)
+        static T Create<T>(string site, string temId, string query, string fileName, Func<CmsHtml.Html, T> read)
         {
             CmsHtml.Html html = new CmsHtml.Html(site);
             try
