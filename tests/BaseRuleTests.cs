@@ -299,5 +299,41 @@ namespace Tests
 
             Assert.True(File.Exists(file));
         }
+
+        // A sheet whose header names a column twice is refused, not read in part.
+        [Fact]
+        public void ExcelSheetWithARepeatedHeaderIsRefused()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "vbxls" + Guid.NewGuid().ToString("N") + ".xls");
+            NPOI.HSSF.UserModel.HSSFWorkbook book = new NPOI.HSSF.UserModel.HSSFWorkbook();
+            NPOI.SS.UserModel.IRow row = book.CreateSheet("News").CreateRow(0);
+            row.CreateCell(0).SetCellValue("Title");
+            row.CreateCell(1).SetCellValue("Title");
+            using (FileStream fs = File.Create(file)) book.Write(fs);
+
+            Assert.Throws<DuplicateNameException>(() => Base.Office.ExcelHelper.Import(file));
+        }
+
+        // A table made with no columns named gets its id column, as MySql makes no table without one.
+        [Fact]
+        public void NewTableIsMadeWithItsIdColumn()
+        {
+            string table = TestNames.Unique("vb_new");
+            using (Base.DataBase.DataBase bll = new Base.DataBase.DataBase())
+            {
+                bll.CreateMdb(table);
+                Assert.True(bll.ExistsMdb(table));
+                bll.DeleteMdb(table);
+            }
+        }
+
+        // A SQL Server GUID column is read as text and a timestamp as binary, not as numbers.
+        [Fact]
+        public void SqlServerGuidAndTimestampColumnsAreNotNumbers()
+        {
+            DataWordType sql = new DataWordType(DataBaseType.SqlDataBaseType.SqlServer);
+            Assert.Equal(DataWordType.WordType.Ntext, sql.SqlType("uniqueidentifier", 0));
+            Assert.Equal(DataWordType.WordType.Images, sql.SqlType("timestamp", 0));
+        }
     }
 }

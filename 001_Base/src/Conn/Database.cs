@@ -895,7 +895,7 @@ namespace Base.Conn
         /// <typeparam name="T">model类</typeparam>
         /// <param name="tableName">表名</param>
         /// <param name="whereStr">查询条件，不带 Where关键字，也不用强制加 prefix</param>
-        /// <param name="orderStr">排序，不带 Order By 关键字，也不用强制加 prefix</param>
+        /// <param name="orderStr">排序，带 Order By 关键字，也不用强制加 prefix</param>
         /// <returns></returns>
         [Obsolete]
         public T selectWhere<T>(string tableName, string whereStr, string orderStr, params DbParameter[] ps) where T : new()
@@ -909,7 +909,7 @@ namespace Base.Conn
         /// <typeparam name="T">model类</typeparam>
         /// <param name="tableName">表名</param>
         /// <param name="whereStr">查询条件，不带 Where关键字，也不用强制加 prefix</param>
-        /// <param name="orderStr">排序，不带 Order By 关键字，也不用强制加 prefix</param>
+        /// <param name="orderStr">排序，带 Order By 关键字，也不用强制加 prefix</param>
         /// <param name="prefix">查询字段前的前缀，不带有[]方框号，有些如连接查询时，有可能出现重复字段，所以需要指定表名或命别名，如：A.id，系统会自动在字段前加一个英文句号(.)</param>
         /// <returns></returns>
         [Obsolete]
@@ -983,7 +983,7 @@ namespace Base.Conn
         /// <typeparam name="T">model类</typeparam>
         /// <param name="tableName">表名</param>
         /// <param name="whereStr">查询条件，不带 Where关键字，也不用强制加 prefix</param>
-        /// <param name="orderStr">排序，不带 Order By 关键字，也不用强制加 prefix</param>
+        /// <param name="orderStr">排序，带 Order By 关键字，也不用强制加 prefix</param>
         /// <returns></returns>
         public List<T> selectListWhere<T>(string tableName, string whereStr, string orderStr, params DbParameter[] ps) where T : new()
         {
@@ -996,7 +996,7 @@ namespace Base.Conn
         /// <typeparam name="T">model类</typeparam>
         /// <param name="tableName">表名</param>
         /// <param name="whereStr">查询条件，不带 Where关键字，也不用强制加 prefix</param>
-        /// <param name="orderStr">排序，不带 Order By 关键字，也不用强制加 prefix</param>
+        /// <param name="orderStr">排序，带 Order By 关键字，也不用强制加 prefix</param>
         /// <param name="num">最多显示的条数</param>
         /// <returns></returns>
         public List<T> selectListWhere<T>(string tableName, string whereStr, string orderStr, string num, params DbParameter[] ps) where T : new()
@@ -1010,7 +1010,7 @@ namespace Base.Conn
         /// <typeparam name="T">model类</typeparam>
         /// <param name="tableName">表名</param>
         /// <param name="whereStr">查询条件，不带 Where关键字，也不用强制加 prefix</param>
-        /// <param name="orderStr">排序，不带 Order By 关键字，也不用强制加 prefix</param>
+        /// <param name="orderStr">排序，带 Order By 关键字，也不用强制加 prefix</param>
         /// <param name="num">最多显示的条数</param>
         /// <param name="prefix">查询字段前的前缀，不带有[]方框号，有些如连接查询时，有可能出现重复字段，所以需要指定表名或命别名，如：A.id，系统会自动在字段前加一个英文句号(.)</param>
         /// <returns></returns>

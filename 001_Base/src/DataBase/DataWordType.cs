@@ -188,8 +188,6 @@ namespace Base.DataBase
                             Word = WordType.Bool;
                             break;
                         case "cursor":
-                        case "timestamp":
-                        case "uniqueidentifier":
                         case "tinyint":
                         case "int":
                         case "smallint":
@@ -234,9 +232,11 @@ namespace Base.DataBase
                             break;
                         case "text":
                         case "ntext":
+                        case "uniqueidentifier":
                             Word = WordType.Ntext;
                             break;
                         case "image":
+                        case "timestamp":
                             Word = WordType.Images;
                             break;
                         default:

@@ -118,10 +118,8 @@ namespace Base.IIS
                     {
                         nac.Dispose();
                     }
+                    Iimp.endIMP();
                 }
-                // Not reached if the try block throws, so an exception there leaves the
-                // impersonation active.
-                Iimp.endIMP();
             }
             else
             {

@@ -394,7 +394,7 @@ namespace Base.Office
             DataTable dt = new DataTable();
             if (sheet != null)
             {
-                // Any exception stops the read, and the rows built so far are returned.
+                // Any exception stops the read and reaches the caller.
                 try
                 {
                     IRow hssfRow = sheet.GetRow(sheet.FirstRowNum);
@@ -424,9 +424,9 @@ namespace Base.Office
                         dt.Rows.Add(dr);
                     }
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
-
+                    throw;
                 }
             }
             return dt;

@@ -151,8 +151,9 @@ fetch next from getspid into @spid
 end
 close getspid
 deallocate getspid
-RESTORE DATABASE [{0}] FROM  DISK = N'{1}' WITH  FILE = 1,  MOVE N'" + dt.Rows[0][0].ToString() + "' TO N'" + mdbMessage.FileName + "',  MOVE N'" + dt.Rows[1][0].ToString() + "' TO N'" + logMessage.FileName + "',  NOUNLOAD,  REPLACE,  STATS = 10;\r\n", databasename, databasefile);
+", databasename);
                     }
+                    sql += string.Format("RESTORE DATABASE [{0}] FROM  DISK = N'{1}' WITH  FILE = 1,  MOVE N'" + dt.Rows[0][0].ToString() + "' TO N'" + mdbMessage.FileName + "',  MOVE N'" + dt.Rows[1][0].ToString() + "' TO N'" + logMessage.FileName + "',  NOUNLOAD,  REPLACE,  STATS = 10;\r\n", databasename, databasefile);
                     if (!dt.Rows[0][0].ToString().Equals(mdbMessage.Name))
                     {
                         sql += "ALTER DATABASE [" + databasename + "] MODIFY FILE (NAME=N'" + dt.Rows[0][0].ToString() + "', NEWNAME=N'" + mdbMessage.Name + "')\r\n";
@@ -245,8 +246,7 @@ RESTORE DATABASE [{0}] FROM  DISK = N'{1}' WITH  FILE = 1,  MOVE N'" + dt.Rows[0
         /// </summary>
         public void CreateMdb(string mname)
         {
-            DeleteMdb(mname);
-            db.ExeSql("CREATE TABLE " + mname);
+            CreateMdbID(mname);
         }
 
         /// <summary>

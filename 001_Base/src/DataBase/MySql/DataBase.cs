@@ -206,8 +206,7 @@ namespace Base.DataBase.MySql
         #region 创建表
         public void CreateMdb(string mname)
         {
-            DeleteMdb(mname);
-            db.ExeSql(" CREATE TABLE " + mname, new DbParameter[0]);
+            CreateMdbID(mname);
         }
         #endregion
 
