@@ -185,7 +185,7 @@ namespace picfun
                 {
                     if (Url.Contains(".gif") && Watermark.GifOpen.Equals("1"))//gif图片
                     {
-                        GifPut(originalImage, width, height, mode, FileName, Url, Path);
+                        GifPut(originalImage, width, height, mode, FileName, Url, Path, false);
                     }
                     else
                     {
@@ -203,7 +203,7 @@ namespace picfun
             }
             return FileName;
         }
-        public void GifPut(Image imgGif, int width, int height, string mode, string FileName, string OldFileName, string Path)
+        public void GifPut(Image imgGif, int width, int height, string mode, string FileName, string OldFileName, string Path, bool type = true)
         {
             try
             {
@@ -223,7 +223,10 @@ namespace picfun
                     s.AddFrame(Image1);
                 }
                 s.Finish();
-                ReadFileUrl(Path + FileName);
+                if (type)
+                {
+                    ReadFileUrl(Path + FileName);
+                }
             }
             catch (Exception)
             {
@@ -231,9 +234,12 @@ namespace picfun
                 {
                     PicCutMessage whstr = SlicePicWH(imgGif, width, height, mode);
                     imgGif = SlicePic(imgGif, whstr);
-                    imgGif = PicCut(Path + FileName, imgGif, whstr, true);
+                    imgGif = PicCut(Path + FileName, imgGif, whstr, type);
                     @file httpfile = new @file(); httpfile.GetFileInf(Path, OldFileName, FileName, imgGif, Watermark.Watermark_Quality); httpfile.SaveFile();
-                    ReadFileUrl(Path + FileName);
+                    if (type)
+                    {
+                        ReadFileUrl(Path + FileName);
+                    }
                 }
                 catch (Exception)
                 {
@@ -342,6 +348,7 @@ namespace picfun
                     if (mode.Length > 0)
                     {
                         PicCutMessage whstr = SlicePicWH(imgPhoto, width, height, mode);
+                        imgPhoto = SlicePic(imgPhoto, whstr);
                         imgPhoto = PicCut(SavePath + weburl, imgPhoto, whstr, false);
                     }
                     @file httpfile = new @file(); httpfile.GetFileInf(SavePath, Url, weburl, imgPhoto, Watermark.Watermark_Quality); httpfile.SaveFile();
@@ -796,7 +803,7 @@ namespace picfun
 
         private static bool CreateMd(string md, string WebPath)
         {
-            int a = md.LastIndexOf("/");
+            int a = md.LastIndexOfAny(new char[] { '/', '\\' });
             string b = md.Substring(0, a);
             // Without a drive letter (Linux), a path under the site's root is physical too.
             if (!b.Contains(":") && !Base.IO.Dir.UnderSiteRoot(b))
