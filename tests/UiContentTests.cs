@@ -101,7 +101,8 @@ namespace Tests
             using (Base.Conn.Database db = new Base.Conn.Database()) return db.GetValue(sql).ToString();
         }
 
-        // Content added with rows of an embedded model that has a system delete flag gets its own copies of those rows.
+        // Content added with rows of an embedded model that has a system delete flag gets its own copies of those rows;
+        // a deleted row is copied but not listed.
         [Fact]
         public void EmbeddedRowsOfAModelWithADeleteFlagAreCopiedToNewContent()
         {
@@ -117,13 +118,14 @@ namespace Tests
                         + modelID + ",0,'" + f[0] + "','" + f[0] + "','','" + f[1] + "','0|','0|0','','',0,0,0,1,0,1,0,0,'')");
                 }
                 rowID = db.GetNewID("INSERT INTO [" + table + "]([Title],[ClassID],[ArtiID],[FieldID],[IsDel]) VALUES('轮子',1,5,3,0)").ToString();
+                rowID += "," + db.GetNewID("INSERT INTO [" + table + "]([Title],[ClassID],[ArtiID],[FieldID],[IsDel]) VALUES('旧轮',1,5,3,1)");
                 db.ExeSql("CREATE TABLE " + owner + " (ID int not null primary key, Parts varchar(100))");
                 db.ExeSql("INSERT INTO [" + owner + "]([ID],[Parts]) VALUES(7,'')");
             }
             Web.UI.Admin.Content.Model.ClearCache();
             Web.UI.Admin.Content.Model_Field.UpdateContentArti(new List<Web.Model.Admin.Arti_Openmodel> { new Web.Model.Admin.Arti_Openmodel(modelID, rowID, "3", "Parts") }, "0", "2", "7", owner);
             string copy = Value("Select [Parts] From [" + owner + "] Where [ID]=7");
-            Assert.True(fun.pnumeric(copy) && copy != rowID, copy);
+            Assert.True(fun.pnumeric(copy) && !("," + rowID + ",").Contains("," + copy + ","), copy);
             Assert.Equal("轮子", Value("Select [Title] From [" + table + "] Where [ArtiID]=7 and [ID]=" + copy));
         }
 

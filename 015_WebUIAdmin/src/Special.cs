@@ -625,7 +625,7 @@ namespace Web.UI.Admin
                             spmodel.SpecialUrl = Arti.UrlDoMain(spmodel.SpecialUrl, webdomain);
                             spmodel.ListUrl = Arti.UrlDoMain(spmodel.ListUrl, webdomain);
                         }
-                        newdoid = Category.DoMain(NewClassID);
+                        newdoid = DoMain(NewClassID);
                         if (spmodel.Index_Tem.Length > 0 && spmodel.SpecialUrl.Length > 0)
                         {
                             if (!spmodel.SpecialUrl.Contains("://") && !spmodel.SpecialUrl.StartsWith("//") && !fun.pnumeric(newdoid))
@@ -1085,7 +1085,7 @@ namespace Web.UI.Admin
                                 str.Append("<input onclick='event.cancelBubble=true;' type=\"radio\"" + CheckedStr + " Name=\"" + global::System.Web.HttpUtility.HtmlAttributeEncode(Name) + "\" id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
                                 break;
                             case "checkbox":
-                                str.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + CheckedStr + " Name=\"" + global::System.Web.HttpUtility.HtmlAttributeEncode(Name) + "\" " + ((("," + model.SpecialId + ",").Contains("," + SpecialID + ",")) ? "Checked" : "") + " id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
+                                str.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + CheckedStr + " Name=\"" + global::System.Web.HttpUtility.HtmlAttributeEncode(Name) + "\" " + ((("," + SpecialID + ",").Contains("," + model.SpecialId + ",")) ? "Checked" : "") + " id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
                                 break;
 
                         }
@@ -1170,7 +1170,7 @@ namespace Web.UI.Admin
                             str.Append("<input onclick='event.cancelBubble=true;' type=\"radio\"" + CheckedStr + " Name=\"" + global::System.Web.HttpUtility.HtmlAttributeEncode(Name) + "\" id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
                             break;
                         case "checkbox":
-                            str.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + CheckedStr + " Name=\"" + global::System.Web.HttpUtility.HtmlAttributeEncode(Name) + "\" " + ((("," + model.SpecialId + ",").Contains("," + SpecialID + ",")) ? "Checked" : "") + " id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
+                            str.Append("<input onclick='event.cancelBubble=true;' type=\"checkbox\"" + CheckedStr + " Name=\"" + global::System.Web.HttpUtility.HtmlAttributeEncode(Name) + "\" " + ((("," + SpecialID + ",").Contains("," + model.SpecialId + ",")) ? "Checked" : "") + " id=\"FSpecialid_" + model.SpecialId + "\" value=\"" + model.SpecialId + "\">");
                             break;
 
                     }

@@ -153,6 +153,7 @@ namespace VelbeVio.Admin.Arti
                                              wl.Status = ok.Equals("no") ? "0" : "1";
                                              wl.Step = step;
                                              wl.UserName = base.UserName;
+                                             wl.Content = nocontent;
                                              Web.BLL.Admin.System.Workflow_Log wl2 = new Web.BLL.Admin.System.Workflow_Log();
                                              wl2.Insert(wl);
                                              if (newaudit == "0" || newaudit.StartsWith("-"))

@@ -149,6 +149,7 @@ namespace VelbeVio.Admin.ArtiList
                                                             workflowlogmodel.Status = ok.Equals("no") ? "0" : "1";
                                                             workflowlogmodel.Step = step;
                                                             workflowlogmodel.UserName = UserName;
+                                                            workflowlogmodel.Content = nocontent;
                                                             Web.BLL.Admin.System.Workflow_Log worlfowlog = new Web.BLL.Admin.System.Workflow_Log();
                                                             worlfowlog.Insert(workflowlogmodel);
                                                             if (ri == "0" || ri.StartsWith("-"))

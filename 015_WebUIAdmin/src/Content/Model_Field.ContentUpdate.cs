@@ -134,7 +134,6 @@ namespace Web.UI.Admin.Content
                                         {
                                             exist = false;
                                         }
-                                        exist = true;
                                         if (fun.pnumeric(dt.Rows[i][artiidName].ToString()) && fun.pnumeric(dt.Rows[i][fieldName].ToString()) && dt.Rows[i][artiidName].ToString().Trim().Length != 18)
                                         {
                                             if (dt.Rows[i][catidName].ToString().Equals(Type) && dt.Rows[i][artiidName].ToString().Equals(classID) && dt.Rows[i][fieldName].ToString().Equals(fun.pnumeric(newid) ? newid : classID))
